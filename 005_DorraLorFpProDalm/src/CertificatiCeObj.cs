@@ -1,0 +1,68 @@
+namespace DorraLor.FpPro.Dal_m
+{
+    /// <summary>
+    /// CE certificate row held entirely as strings, including dimensions, the obsolete flag and the
+    /// year, so any parsing is left to callers.
+    /// </summary>
+    public class CertificatiCeObj
+    {
+       public string PkId;
+       public string TipoApertura;
+       public string Marca;
+       public string Serie;
+       public string DescrUso;
+       public string DirettivaRiferimento;
+       public string ModelloEtichetta;
+       public string ModelloEtichettaMini;
+       public string Prm;
+       public string NumeroAnte;
+       public string Pdf;
+       public string Notes;
+       public string Laboratorio;
+       public string NumCertificato;
+       public string DimL;
+       public string DimH;
+       public string CertifPdf;
+       public string NumIdentif;
+       public string AoC1;
+       public string AnnoNorma;
+       public string DoorWin;
+       public string Materiale;
+       public string Obsoleto;
+       public string NomeCertificatore;
+       public string NumeroCertificatoCe;
+
+        /// <summary>
+        /// Every field starts as an empty string, so an unset field cannot be told apart from a
+        /// stored empty value.
+        /// </summary>
+        public CertificatiCeObj()
+        {
+            PkId = string.Empty;
+            TipoApertura = string.Empty;
+            Marca = string.Empty;
+            Serie= string.Empty;
+            DescrUso=string.Empty;
+            DirettivaRiferimento = string.Empty;
+            ModelloEtichetta=string.Empty;
+            ModelloEtichettaMini=string.Empty;
+            Prm=string.Empty;
+            NumeroAnte = string.Empty;
+            Pdf=string.Empty;
+            Notes = string.Empty;
+            Laboratorio = string.Empty;
+            NumCertificato = string.Empty;
+            DimL = string.Empty;
+            DimH = string.Empty;
+            CertifPdf =string.Empty;
+            NumIdentif=string.Empty;
+            AoC1 = string.Empty;
+            AnnoNorma = string.Empty;
+            DoorWin = string.Empty;
+            Materiale = string.Empty;
+            Obsoleto = string.Empty;
+            NomeCertificatore = string.Empty;
+            NumeroCertificatoCe = string.Empty;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+namespace DorraLor.DLKData
+{
+    /// <summary>
+    /// Representing an interface of the production quality  utensil model
+    /// </summary>
+    public interface IJobQualityProductionUtensil : IJobQualityUtensil
+    {
+        /// <summary>
+        /// Gets the checks collection.
+        /// </summary>
+        /// <value>
+        /// The checks.
+        /// </value>
+        JobQualityProductionCheckCollection Checks { get; }
+        /// <summary>
+        /// Gets the count of checks.
+        /// </summary>
+        /// <value>
+        /// The checks count.
+        /// </value>
+        int ChecksCount { get; }
+
+        /// <summary>
+        /// Saves this quality utensil model.
+        /// </summary>
+        void Save();
+        /// <summary>
+        /// Deletes this quality utensil model.
+        /// </summary>
+        void Delete();
+    }
+}

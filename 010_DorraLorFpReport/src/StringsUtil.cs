@@ -1,0 +1,42 @@
+using System;
+
+namespace DorraLor.FpReport 
+{
+   public static class StringsUtil
+    {
+
+       /// <summary>
+       /// Each piece is converted with Convert.ChangeType, which uses the current culture. An empty
+       /// piece, such as one from "1||2", throws for numeric types, and a null input throws on
+       /// Split.
+       /// </summary>
+       public static TOut[] ConvertStringToIntArray<TOut>(string stringToConvert, char sep = '|')
+       {
+            string[] stringsArray = stringToConvert.Split(sep);
+
+            TOut[] arrays = Array.ConvertAll(stringsArray, new Converter<string, TOut>((string input) => (TOut)Convert.ChangeType(input, typeof(TOut))));
+
+            return arrays;
+       }
+
+        /// <summary>
+        /// Every element is written with a leading "|", so {1,2,3} gives "|1|2" and the sep
+        /// argument is ignored. The loop stops at Length - 1, so the final element is left out and
+        /// the first branch inside the loop is never taken.
+        /// </summary>
+        public static string ConvertTInArrayToString<TIn>(TIn[] arrayToConvert, char sep = '|')
+        {
+            string str = string.Empty;
+            for (int i = 0; i < arrayToConvert.Length - 1; i++)
+            {
+                if (i == arrayToConvert.Length - 1)
+                    str += "|" + arrayToConvert[i] + "|" + arrayToConvert[arrayToConvert.Length - 1];               
+                else
+                    str += "|" + arrayToConvert[i];
+                    
+            }
+
+            return str;
+        }
+    }
+}
