@@ -914,5 +914,103 @@ namespace DorraLor.Core.FPPro
                 throw newEx;
             }
         }
+
+        /// <summary>
+        /// Recupera l'identificativo univoco di una commessa/ordine
+        /// </summary>
+        /// <param name="jobName">Nome della commessa/ordine</param>
+        /// <returns>L'identificativo univoco in caso di successo altrimenti una stringa vuota</returns>
+        public static string GetUniqueJobID(string jobName)
+        {
+            try
+            {
+                using (var sqlCmd = CreateCommand("SELECT IdUnivoco FROM StatoCommesse WHERE NomeCommOrdine = ?", jobName))
+                {
+                    var id = sqlCmd.ExecuteScalar();
+                    return (id == null || id == DBNull.Value ? String.Empty : id.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                var newEx = new Exception("GetUniqueJobID - " + ex.Message);
+                throw newEx;
+            }
+        }
+
+        /// <summary>
+        /// Recupera il riferimento al tipo di materiale di tutte le serie di profili
+        /// </summary>
+        /// <returns>Dizionario di serie e riferimento alla tabella di associazione ai tipi di materiale</returns>
+        public static Dictionary<string, string> SelectAllSeriesDescriptionMaterial()
+        {
+            try
+            {
+                var series = new Dictionary<string, string>();
+                using (var sqlCmd = CreateCommand("SELECT SERIE,IDMATERIALE FROM SERIE_PROFILI"))
+                using (var sqlReader = sqlCmd.ExecuteReader())
+                    while (sqlReader.Read())
+                    {
+                        var serie = sqlReader[0] as string;
+                        if (!String.IsNullOrEmpty(serie) && !series.ContainsKey(serie))
+                            series.Add(serie, sqlReader[1].ToString());
+                    }
+                return series;
+            }
+            catch (Exception ex)
+            {
+                var newEx = new Exception("SelectAllSeriesDescriptionMaterial - " + ex.Message);
+                throw newEx;
+            }
+        }
+
+        /// <summary>
+        /// Recupera la serie profili di un elemento di una commessa/ordine
+        /// </summary>
+        /// <param name="jobName">Nome della commessa/ordine</param>
+        /// <param name="itemLabel">Codice dell'elemento</param>
+        /// <returns>La serie dell'elemento in caso di successo altrimenti una stringa vuota</returns>
+        public static string SelectJobItemSerie(string jobName, string itemLabel)
+        {
+            try
+            {
+                using (var sqlCmd = CreateCommand("SELECT SerieProfili FROM VociCommessa WHERE Nome = ? AND Label = ?", jobName, itemLabel))
+                {
+                    var serie = sqlCmd.ExecuteScalar() as string;
+                    return (serie == null ? String.Empty : serie);
+                }
+            }
+            catch (Exception ex)
+            {
+                var newEx = new Exception("SelectJobItemSerie - " + ex.Message);
+                throw newEx;
+            }
+        }
+
+        /// <summary>
+        /// Recupera le serie profili degli elementi di una commessa/ordine
+        /// </summary>
+        /// <param name="jobName">Nome della commessa/ordine</param>
+        /// <returns>Le serie distinte, vuote escluse</returns>
+        public static List<string> SelectJobSerie(string jobName)
+        {
+            try
+            {
+                var series = new List<string>();
+                using (var sqlCmd = CreateCommand("SELECT DISTINCT SerieProfili FROM VociCommessa WHERE Nome = ?", jobName))
+                using (var sqlReader = sqlCmd.ExecuteReader())
+                    while (sqlReader.Read())
+                    {
+                        var serie = sqlReader[0] as string;
+                        if (!String.IsNullOrEmpty(serie))
+                            series.Add(serie);
+                    }
+                return series;
+            }
+            catch (Exception ex)
+            {
+                var newEx = new Exception("SelectJobSerie - " + ex.Message);
+                throw newEx;
+            }
+        }
     }
 }

@@ -146,6 +146,27 @@ namespace DorraLor.Core.FPPro
             }
         }
         /// <summary>
+        /// Draws the DXF file through the native DrawDXF onto a white bitmap of the given size.
+        /// </summary>
+        public static System.Drawing.Image CreateImageFromFile(string dxfFile, int width, int height, bool orientation, bool leftRight, bool upDown, double rotate)
+        {
+            var image = new System.Drawing.Bitmap(width, height);
+            using (var graphics = System.Drawing.Graphics.FromImage(image))
+            {
+                graphics.Clear(System.Drawing.Color.White);
+                var hdc = graphics.GetHdc();
+                try
+                {
+                    DrawDXF(hdc, 0, 0, width, height, dxfFile, orientation ? 1 : 0, leftRight ? 1 : 0, upDown ? 1 : 0, rotate);
+                }
+                finally
+                {
+                    graphics.ReleaseHdc(hdc);
+                }
+            }
+            return image;
+        }
+        /// <summary>
         /// CleanUp errors are swallowed, and finalization is suppressed anyway. If FreeDXF throws,
         /// _disposed stays false, but the finalizer will no longer retry.
         /// </summary>

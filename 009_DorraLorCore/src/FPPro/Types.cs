@@ -9,7 +9,8 @@ namespace DorraLor.Core.FPPro {
     /// every later language.
     /// </summary>
     public enum LanguageSetup : short {
-        ITALIANO, ENGLISH, DEUTSCH, FRANCAIS, ESPAGNOL, PORTUGUES, GREEK, RUSSIAN, POLSKI, HRVATSKI, SLOVENSCINA, BULGARIAN, TURKISH, CATALA, CZECK, CHINESE
+        ITALIANO, ENGLISH, DEUTSCH, FRANCAIS, ESPAGNOL, PORTUGUES, GREEK, RUSSIAN, POLSKI, HRVATSKI, SLOVENSCINA, BULGARIAN, TURKISH, CATALA, CZECK, CHINESE,
+        CSY = CHINESE
     }
 
     /// <summary>
@@ -32,7 +33,12 @@ namespace DorraLor.Core.FPPro {
         CameraEsterna = 1,
         CameraInterna = 3,
         AlettaInterna = 4,
-        IngombroMassimo = 5
+        IngombroMassimo = 5,
+        Glass = CameraEsterna,
+        Wing = AlettaEsterna,
+        InternalGlass = CameraInterna,
+        InternalWing = AlettaInterna,
+        TotalOverall = IngombroMassimo
     }
 
     /// <summary>
@@ -42,7 +48,9 @@ namespace DorraLor.Core.FPPro {
     public enum MacListMode : short {
         PuntaAlta = 1,
         PuntaBassa = 2,
-        Fresatrice = 3
+        Fresatrice = 3,
+        Punta_alta = PuntaAlta,
+        Punta_bassa = PuntaBassa
     }
 
     /// <summary>
@@ -51,7 +59,8 @@ namespace DorraLor.Core.FPPro {
     /// </summary>
     public enum MacListPiecesSorting : short {
         ByUse = 1,
-        ByCode = 2
+        ByCode = 2,
+        ByUtilization = ByUse
     }
 
     /// <summary>

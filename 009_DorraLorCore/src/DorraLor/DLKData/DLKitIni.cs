@@ -173,6 +173,12 @@ namespace DorraLor.DLKData
             set { SetString("DLKITDRIVER", "DATAMANAGER", value.ToString()); }
         }
 
+        JobImportType IDLKitIniDriverSection.ImportLevel
+        {
+            get { return (JobImportType)Enum.Parse(typeof(JobImportType), GetString("DLKITDRIVER", "IMPORTLEVEL", JobImportType.Assembly.ToString()), true); }
+            set { SetString("DLKITDRIVER", "IMPORTLEVEL", value.ToString().ToUpper()); }
+        }
+
         bool IDLKitIniDriverSection.ReplaceJobEnabled
         {
             get { return string.Compare(GetString("DLKITDRIVER", "REPLACEJOBENABLED"), "TRUE", true) == 0; }
