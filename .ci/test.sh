@@ -6,6 +6,8 @@ export MONO_IOMAP=all
 [ -n "${DISPLAY:-}" ] || { export DISPLAY=:99; pgrep -x Xvfb >/dev/null || (Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &); sleep 1; }
 dotnet build DorraLor.slnx -c Release 2>&1 | grep -E "error|Build succeeded|Warn.*\(s\)|Error\(s\)" | grep -v "warning" | sort -u
 [ "${PIPESTATUS[0]}" = 0 ] || { echo "0 passed, 1 failed (build)"; exit 1; }
+# The design-program database (MariaDB on 127.0.0.1:3306) that the Dal_m, FppFileManager and DLKData tests read.
+bash 005_DorraLorFpProDalm/sql/start-mariadb.sh >/dev/null 2>&1 || echo "MariaDB did not start"
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 out=$(mono "$runner" tests/bin/Release/net48/Tests.dll -noappdomain "$@" 2>&1); rc=$?
 echo "$out" | grep -vE "^\s*$" | tail -60

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DorraLor.Core.FPPro;
 using System.Text.RegularExpressions;
-using FppCoreLib;
 using FppLogManager;
 
 
@@ -39,7 +38,7 @@ namespace FppFileManager
 
                 if (firstOrderType == ItemDataOrderType.ORDER_CLASS)
                 {
-                    foreach (var itemClass in FpProDataList.Where(ic => ic.machineCODE == readerType.machineCode))
+                    foreach (var itemClass in FpProDataList.Where(ic => ic.readerType == readerType))
                     {
                         // Only the previous record's classType is compared. A class whose records
                         // are not adjacent is processed again for each run, and its second
@@ -51,7 +50,7 @@ namespace FppFileManager
                             {
                                 Dictionary<string, List<FPProItemData>> tempListCode = new Dictionary<string, List<FPProItemData>>();
                                 string refCode = string.Empty;
-                                foreach (var itemProvis in FpProDataList.Where(ip => ip.machineCODE == readerType.machineCode))
+                                foreach (var itemProvis in FpProDataList.Where(ip => ip.readerType == readerType))
                                 { // itero in base alla seriecode e trattamenti                           
                                     List<FPProItemData> tempList = new List<FPProItemData>();
 
@@ -67,7 +66,7 @@ namespace FppFileManager
                                         // Each new key rescans the whole list for this machine.
                                         // Group contents therefore include non-adjacent matches,
                                         // and only the start of a group depends on adjacency.
-                                        foreach (var itemUse in FpProDataList.Where(i => i.machineCODE == readerType.machineCode && i.series == itemProvis.series && i.code == itemProvis.code && i.internalTreatment == itemProvis.internalTreatment && i.externalTreatment == itemProvis.externalTreatment))
+                                        foreach (var itemUse in FpProDataList.Where(i => i.readerType == readerType && i.series == itemProvis.series && i.code == itemProvis.code && i.internalTreatment == itemProvis.internalTreatment && i.externalTreatment == itemProvis.externalTreatment))
                                         {
                                             tempList.Add(itemUse);
                                         }
@@ -101,7 +100,7 @@ namespace FppFileManager
 
                                 int refUsage = -1;
 
-                                foreach (var itemUse in FpProDataList.Where(iu => iu.machineCODE == readerType.machineCode))
+                                foreach (var itemUse in FpProDataList.Where(iu => iu.readerType == readerType))
                                 {
                                     if (itemUse.usage != refUsage)
                                     {
@@ -110,7 +109,7 @@ namespace FppFileManager
                                         Dictionary<string, List<FPProItemData>> tempListCode = new Dictionary<string, List<FPProItemData>>();
                                         string refCode = string.Empty;
 
-                                        foreach (var itemProvis in FpProDataList.Where(ip => ip.machineCODE == readerType.machineCode))
+                                        foreach (var itemProvis in FpProDataList.Where(ip => ip.readerType == readerType))
                                         {
                                             List<FPProItemData> tempList = new List<FPProItemData>();
                                             // These fields are joined with no separator. Series
@@ -121,7 +120,7 @@ namespace FppFileManager
                                             {
                                                 refCode = itemProvis.series + itemProvis.code + itemProvis.externalTreatment.ToString() + itemProvis.internalTreatment.ToString() + itemProvis.usage.ToString();
 
-                                                foreach (var itemUse2 in FpProDataList.Where(i => i.machineCODE == readerType.machineCode && i.series == itemProvis.series && i.code == itemProvis.code && i.internalTreatment == itemProvis.internalTreatment && i.externalTreatment == itemProvis.externalTreatment && i.usage == itemProvis.usage))
+                                                foreach (var itemUse2 in FpProDataList.Where(i => i.readerType == readerType && i.series == itemProvis.series && i.code == itemProvis.code && i.internalTreatment == itemProvis.internalTreatment && i.externalTreatment == itemProvis.externalTreatment && i.usage == itemProvis.usage))
                                                 {
                                                     tempList.Add(itemUse2);
                                                 }
@@ -157,7 +156,7 @@ namespace FppFileManager
                     {
                         string refClass = string.Empty;
 
-                        foreach (var itemUse in FpProDataList.Where(iu => iu.machineCODE == readerType.machineCode))
+                        foreach (var itemUse in FpProDataList.Where(iu => iu.readerType == readerType))
                         {
                             // As with classType, only a change from the previous record's usage
                             // opens a group. A usage value that reappears later makes
@@ -167,14 +166,14 @@ namespace FppFileManager
                                 refClass = itemUse.usage.ToString();
                                 Dictionary<string, List<FPProItemData>> tempListCode = new Dictionary<string, List<FPProItemData>>();
                                 string refCode = string.Empty;
-                                foreach (var itemProvis in FpProDataList.Where(ip => ip.machineCODE == readerType.machineCode))
+                                foreach (var itemProvis in FpProDataList.Where(ip => ip.readerType == readerType))
                                 {
                                     List<FPProItemData> tempList = new List<FPProItemData>();
                                     if (refCode != itemProvis.series + itemProvis.code + itemProvis.externalTreatment.ToString() + itemProvis.internalTreatment.ToString() + itemProvis.usage.ToString())
                                     {
                                         refCode = itemProvis.series + itemProvis.code + itemProvis.externalTreatment.ToString() + itemProvis.internalTreatment.ToString() + itemProvis.usage.ToString();
 
-                                        foreach (var itemUse2 in FpProDataList.Where(i => i.machineCODE == readerType.machineCode && i.series == itemProvis.series && i.code == itemProvis.code && i.internalTreatment == itemProvis.internalTreatment && i.externalTreatment == itemProvis.externalTreatment && i.usage == itemProvis.usage))
+                                        foreach (var itemUse2 in FpProDataList.Where(i => i.readerType == readerType && i.series == itemProvis.series && i.code == itemProvis.code && i.internalTreatment == itemProvis.internalTreatment && i.externalTreatment == itemProvis.externalTreatment && i.usage == itemProvis.usage))
                                         {
                                             tempList.Add(itemUse2);
                                         }
@@ -201,7 +200,7 @@ namespace FppFileManager
                     {
                         string refCode = string.Empty;
 
-                        foreach (var itemProf in FpProDataList.Where(i => i.machineCODE == readerType.machineCode))
+                        foreach (var itemProf in FpProDataList.Where(i => i.readerType == readerType))
                         {
                             List<FPProItemData> tempList = new List<FPProItemData>();
                             // The key joins series, code and treatments with no separator and no
@@ -210,7 +209,7 @@ namespace FppFileManager
                             {
                                 refCode = itemProf.series + itemProf.code + itemProf.externalTreatment.ToString() + itemProf.internalTreatment.ToString();
 
-                                foreach (var itemUse in FpProDataList.Where(i => i.machineCODE == readerType.machineCode && i.series == itemProf.series && i.code == itemProf.code && i.internalTreatment == itemProf.internalTreatment && i.externalTreatment == itemProf.externalTreatment))
+                                foreach (var itemUse in FpProDataList.Where(i => i.readerType == readerType && i.series == itemProf.series && i.code == itemProf.code && i.internalTreatment == itemProf.internalTreatment && i.externalTreatment == itemProf.externalTreatment))
                                 {
                                     tempList.Add(itemUse);
                                 }

@@ -310,7 +310,7 @@ namespace FppFileManager
 
             try
             {
-                List<FPProJidPieceData> LstPieceData = FPProJidReader.GetItemPieces(_jobName, itemID);
+                List<FPProJidPieceData> LstPieceData = FPProJidReader.GetItemPieces(_jobName, itemID).ToList();
                 foreach (var piece in LstPieceData)
                 {
                     if (!string.IsNullOrEmpty(piece.layerRef))
@@ -348,7 +348,7 @@ namespace FppFileManager
 
             try
             {
-                List<FPProJidPieceData> LstPieceData = FPProJidReader.GetItemPieces(_jobName, itemID);
+                List<FPProJidPieceData> LstPieceData = FPProJidReader.GetItemPieces(_jobName, itemID).ToList();
                 foreach (var piece in LstPieceData)
                 {
                     if (pieceID.Equals(piece.oldIdCode))
@@ -378,7 +378,7 @@ namespace FppFileManager
 
             try
             {
-                List<FPProJidPieceData> LstPieceData = FPProJidReader.GetItemPieces(_jobName, itemID);
+                List<FPProJidPieceData> LstPieceData = FPProJidReader.GetItemPieces(_jobName, itemID).ToList();
                 foreach (var piece in LstPieceData)
                 {
                     if (!string.IsNullOrEmpty(piece.layerRef))

@@ -28,7 +28,7 @@ namespace DorraLor.FpPro.Dal_m
         public const int KIT_ACC_TRATT_COLORE = 101;
     }
 
-    public static class GruppiStampa
+    public static partial class GruppiStampa
     {
         /// <summary>
         /// Plain value struct. A default instance has null strings and arrotonda set to 0.

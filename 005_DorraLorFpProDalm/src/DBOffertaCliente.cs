@@ -3,7 +3,6 @@ using System.Linq;
 using DorraLor.FpPro.Dal_m.DataBaseModel;
 using DorraLor.Core.FPPro;
 using FppUtilities;
-using DataBaseEnum = DorraLor.FpPro.Dal_m.DataBaseModel.DataBaseEnum;
 using System.IO;
 
 namespace DorraLor.FpPro.Dal_m

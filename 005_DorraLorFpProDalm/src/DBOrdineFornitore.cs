@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data;
 using DorraLor.FpPro.Dal_m.DataBaseModel;
-using DorraLor.FpPro.Commons_m;
 using DorraLor.Core.FPPro;
 using FppLogManager;
 

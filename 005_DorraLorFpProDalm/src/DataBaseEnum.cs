@@ -70,6 +70,8 @@ namespace DorraLor.FpPro.Dal_m
             ,TIP_LIB_ML = 22      //'TIPOLOGIE LIBERE
             ,TIP_LIB_MQ = 23      //'TIPOLOGIE LIBERE
             ,TIP_LIB_GZ = 24      //'TIPOLOGIE LIBERE
+            ,costo = KIT_ACC_PZ
+            ,tipLiberaPezzo = TIP_LIB_PZ
         }
     }
 }

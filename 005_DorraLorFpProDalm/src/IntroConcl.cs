@@ -1,6 +1,5 @@
 using System;
 using FppUtilities;
-using DorraLor.FpPro.Commons_m;
 
 namespace DorraLor.FpPro.Dal_m
 {

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 using FppUtilities;
 using DorraLor.FpPro.Dal_m.DataBaseModel;
-using FpDal;//per Col
-using FppBusinessObject;//per Col
 
 namespace DorraLor.FpPro.Dal_m
 {

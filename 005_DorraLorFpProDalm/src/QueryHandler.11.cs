@@ -9,10 +9,7 @@ using DorraLor.FpPro.Dal_m.DataBaseModel;
 using DorraLor.FpPro.Dal_m;
 
 using FppUtilities;
-using DorraLor.FpPro.FppCoreLib.FppPathHelper;
-using DorraLor.FpPro.FppLogManager;
 using FppTranslator;
-using DorraLor.FpPro.FppCoreLib;
 
 namespace DorraLor.FpPro.Dal_m
 {

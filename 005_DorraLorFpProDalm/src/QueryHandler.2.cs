@@ -5,9 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 
-using DorraLor.FPP.Manager;
-using DorraLor.FPP.Core;
-using DorraLor.FpPro.Common;
 
 namespace DorraLor.FpPro.Dal_m
 {

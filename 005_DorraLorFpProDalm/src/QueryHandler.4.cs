@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
-using DorraLor.FpPro.Utilities;
 
 
 using FppLogManager;

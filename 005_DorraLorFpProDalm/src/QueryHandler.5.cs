@@ -2,7 +2,6 @@ using System;
 using System.Data.Common;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using FppSharedClasses;
 using FppLogManager;
 
 namespace DorraLor.FpPro.Dal_m

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
 
-using DorraLor.FpPro.Dal_m.BL.DataClasses;
 using FppUtilities;
 using FppLogManager;
 

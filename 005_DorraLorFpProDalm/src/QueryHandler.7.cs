@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
-using DorraLor.FpPro.Utilities;
 
 namespace DorraLor.FpPro.Dal_m
 {

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
-using DorraLor.FpUtilities;
-using DorraLor.FpPro.Data;
 
 namespace DorraLor.FpPro.Dal_m
 {

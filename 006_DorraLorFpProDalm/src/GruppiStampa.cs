@@ -9,7 +9,7 @@ namespace DorraLor.FpPro.Dal_m
     /// <summary>
     ///     Per gestire il database delle classi
     /// </summary>
-    public static class GruppiStampa
+    public static partial class GruppiStampa
     {
 
         #region Constants

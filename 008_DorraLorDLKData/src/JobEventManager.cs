@@ -65,6 +65,11 @@ namespace DorraLor.DLKData
             }
         }
 
+        internal void OnProcessComplete(DLKitDataSource sender, JobEventProcessType processType, bool cancelled)
+        {
+            OnProcessComplete(sender, processType, cancelled, null);
+        }
+
         internal void OnProcessComplete(DLKitDataSource sender, JobEventProcessType processType, bool cancelled, Exception exception)
         {
             try

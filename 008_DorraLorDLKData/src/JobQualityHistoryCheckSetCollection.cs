@@ -61,15 +61,15 @@ namespace DorraLor.DLKData
 
         /// <summary>
         /// A set counts as not executed when it has no checks or when every check is still
-        /// Undefined. Checks is enumerated only when ChecksCount is positive. Example: statuses
-        /// Undefined, Undefined, Undefined mean removal; adding one check with any other status
+        /// Unknown. Checks is enumerated only when ChecksCount is positive. Example: statuses
+        /// Unknown, Unknown, Unknown mean removal; adding one check with any other status
         /// keeps the set.
         /// </summary>
         private bool IsNotExecuted(IJobQualityHistoryCheckSet set)
         {
             if (set.ChecksCount > 0)
                 foreach (IJobQualityHistoryCheckExec check in set.Checks)
-                    if (check.Status != JobQualityCheckType.Undefined)
+                    if (check.Status != JobQualityCheckStatus.Unknown)
                         return false;
             return true;
         }

@@ -16,6 +16,10 @@ namespace DorraLor.DLKData
         /// <summary>
         /// The job item, phase associates directly with a check of the job item
         /// </summary>
-        JobItem
+        JobItem,
+        /// <summary>
+        /// Not a stored type; left out of the type descriptions
+        /// </summary>
+        Undefined = -1
     }
 }

@@ -391,10 +391,10 @@ namespace DorraLor.DLKData
 
             foreach (MSADBJobQualityProductionCheck check in checkCollection)
             {
-                // DLKitDataItemType.None on either side works as a wildcard. Otherwise a check is
+                // JobItemType.None on either side works as a wildcard. Otherwise a check is
                 // linked only when its item type equals the plan's. For example, a plan of type A
                 // accepts checks of type A or None and skips type B without error.
-                if (plan.JobItemType == DLKitDataItemType.None || check.JobItemType == DLKitDataItemType.None || plan.JobItemType == check.JobItemType)
+                if (plan.JobItemType == JobItemType.None || check.JobItemType == JobItemType.None || plan.JobItemType == check.JobItemType)
                 {
                     if (!checkIdList.Contains(check.PK))
                     {

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 
 namespace DorraLor.FpReport
 {
+public delegate void MyDelgate<T>(T methodToexecute);
+
 public class DelegateList<T>
 	{
 		List<MyDelgate<T>> _mydelgateList = new List<MyDelgate<T>>();

@@ -49,7 +49,7 @@ namespace DorraLor.FpReport
                 // user; any other exception ends the call with no message.
                 if (ex.Message.Contains("ReadItemPieces"))
                 {
-                    DorraLor.FpReport.Utilities.LogUtils.WriteLogException(ex.Message);
+                    LogUtils.WriteLogException(ex.Message);
                     MessageBox.Show(FppTranslator.FppTranslatorMsg.GetValue("RICALCOLARE_LA_COMMESSA","") + " (" + JobName + ")", FppTranslator.FppTranslatorMsg.GetValue("STAMPA",""));
                 }
             } 

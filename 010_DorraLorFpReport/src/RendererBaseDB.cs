@@ -40,6 +40,16 @@ namespace DorraLor.FpReport
         /// </summary>
         protected int dd = 8;
 
+        /// <summary>
+        /// Font size of the body of the supplier order tables; the titles add to it.
+        /// </summary>
+        protected int mediumFontSize = 8;
+
+        /// <summary>
+        /// Font size of the title row of the order detail table.
+        /// </summary>
+        protected int RowRColor = 8;
+
         #endregion
 
 
@@ -547,9 +557,9 @@ namespace DorraLor.FpReport
         {
             string val = string.Empty;
             if (lunghezza > 0 && altezza > 0)
-                val = FppUtility.MeasurementUnits.FormatDistance(lunghezza, true, false) + " x " + FppUtility.MeasurementUnits.FormatDistance(altezza);
+                val = MeasurementUnits.FormatDistance(lunghezza, true, false) + " x " + MeasurementUnits.FormatDistance(altezza);
             else if (lunghezza > 0)
-                val = FppUtility.MeasurementUnits.FormatDistance(lunghezza);
+                val = MeasurementUnits.FormatDistance(lunghezza);
             return val;
         }
 

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace DorraLor.FpReport 
 {
@@ -37,6 +39,23 @@ namespace DorraLor.FpReport
             }
 
             return str;
+        }
+
+        /// <summary>
+        /// Writes every decimal number of the text (inches, "." as separator) as whole inches and a
+        /// fraction rounded to 1/16 and reduced, so "|24.5 x 36.0625" gives "|24 1/2 x 36 1/16";
+        /// the rest of the text is kept as it is.
+        /// </summary>
+        public static string parseInchToInchFraction(string text)
+        {
+            return Regex.Replace(text, @"\d+\.\d+", m =>
+            {
+                int sixteenths = (int)Math.Round(double.Parse(m.Value, CultureInfo.InvariantCulture) * 16);
+                int whole = sixteenths / 16, num = sixteenths % 16, den = 16;
+                while (num > 0 && num % 2 == 0) { num /= 2; den /= 2; }
+                if (num == 0) return whole.ToString();
+                return (whole > 0 ? whole + " " : "") + num + "/" + den;
+            });
         }
     }
 }

@@ -204,15 +204,22 @@ namespace System.Data.OleDb
         private SqliteCommand ToSqlite()
         {
             var cmd = new SqliteCommand(JetToSqlite(CommandText), Connection.Inner, Transaction != null ? Transaction.Inner : null);
-            foreach (OleDbParameter p in _parameters) cmd.Parameters.Add(p.ToSqlite());
+            for (int i = 0; i < _parameters.Count; i++)
+            {
+                var p = ((OleDbParameter)_parameters[i]).ToSqlite();
+                p.ParameterName = (i + 1).ToString(); // Mono.Data.Sqlite matches `?N` by "N"
+                cmd.Parameters.Add(p);
+            }
             return cmd;
         }
 
         // Jet SQL to SQLite, only the idioms the code's SQL uses. Outside quotes and brackets every
-        // `?` and `@name` becomes `?`: Jet binds parameters by position, whatever their names.
+        // `?` and `@name` becomes a numbered `?N`: Jet binds parameters by position, whatever their
+        // names, and a name used again in the statement is the same parameter.
         internal static string JetToSqlite(string sql)
         {
             var sb = new StringBuilder();
+            var names = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
             char close = '\0';
             for (int i = 0; i < sql.Length; i++)
             {
@@ -221,10 +228,16 @@ namespace System.Data.OleDb
                 else if (c == '\'' || c == '"') close = c;
                 else if (c == '[') close = ']';
                 else if (c == '@' && i + 1 < sql.Length && sql[i + 1] == '@') { sb.Append("@@"); i++; continue; }
+                else if (c == '?') { sb.Append('?').Append(names.Count + 1); names.Add("?" + i, names.Count + 1); continue; }
                 else if (c == '@')
                 {
+                    int start = i;
                     while (i + 1 < sql.Length && (char.IsLetterOrDigit(sql[i + 1]) || sql[i + 1] == '_')) i++;
-                    c = '?';
+                    string name = sql.Substring(start, i - start + 1);
+                    int n;
+                    if (!names.TryGetValue(name, out n)) names.Add(name, n = names.Count + 1);
+                    sb.Append('?').Append(n);
+                    continue;
                 }
                 sb.Append(c);
             }

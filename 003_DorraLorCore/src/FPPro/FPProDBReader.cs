@@ -943,6 +943,9 @@ namespace DorraLor.Core.FPPro
         /// <returns>Dizionario di serie e riferimento alla tabella di associazione ai tipi di materiale</returns>
         public static Dictionary<string, string> SelectAllSeriesDescriptionMaterial()
         {
+            // Called from the item classes outside any open/close pair: open for this call only.
+            bool own = _connection == null;
+            if (own) OpenConnection();
             try
             {
                 var series = new Dictionary<string, string>();
@@ -961,6 +964,10 @@ namespace DorraLor.Core.FPPro
                 var newEx = new Exception("SelectAllSeriesDescriptionMaterial - " + ex.Message);
                 throw newEx;
             }
+            finally
+            {
+                if (own) CloseConnection();
+            }
         }
 
         /// <summary>
@@ -971,6 +978,9 @@ namespace DorraLor.Core.FPPro
         /// <returns>La serie dell'elemento in caso di successo altrimenti una stringa vuota</returns>
         public static string SelectJobItemSerie(string jobName, string itemLabel)
         {
+            // Called from the item classes outside any open/close pair: open for this call only.
+            bool own = _connection == null;
+            if (own) OpenConnection();
             try
             {
                 using (var sqlCmd = CreateCommand("SELECT SerieProfili FROM VociCommessa WHERE Nome = ? AND Label = ?", jobName, itemLabel))
@@ -984,6 +994,10 @@ namespace DorraLor.Core.FPPro
                 var newEx = new Exception("SelectJobItemSerie - " + ex.Message);
                 throw newEx;
             }
+            finally
+            {
+                if (own) CloseConnection();
+            }
         }
 
         /// <summary>
@@ -993,6 +1007,9 @@ namespace DorraLor.Core.FPPro
         /// <returns>Le serie distinte, vuote escluse</returns>
         public static List<string> SelectJobSerie(string jobName)
         {
+            // Called from the item classes outside any open/close pair: open for this call only.
+            bool own = _connection == null;
+            if (own) OpenConnection();
             try
             {
                 var series = new List<string>();
@@ -1010,6 +1027,10 @@ namespace DorraLor.Core.FPPro
             {
                 var newEx = new Exception("SelectJobSerie - " + ex.Message);
                 throw newEx;
+            }
+            finally
+            {
+                if (own) CloseConnection();
             }
         }
     }

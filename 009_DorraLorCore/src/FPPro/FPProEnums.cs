@@ -5,18 +5,24 @@ namespace DorraLor.Core.FPPro
     /// </summary>
     public enum FPReaderType
     {
-        OPT_READER, OPA_READER, LST_READER, LSA_READER, READ_OPTA, READ_LOP,
-        READER_FP3, READER_FP3_ARC, READER_FP3_PANNELLO, READER_FP3_VETRO, FPPRO200, FPPROR,
-        FPS_LIST, FPS_OPT_LIST, FPS_OPT_LIST_ARC,
+        OPT_READER, OPA_READER, LST_READER, LSA_READER,
+        READER_FP3_PANNELLO, READER_FP3_VETRO,
         FPREAD_TYPE_GPLIST_GLS, FPREAD_TYPE_GPLIST_PAN, FPREAD_TYPE_GPLIST_DOGHE,
         LST, LSA, GLS, PAN, GLAS, PANN, CDINN, C01, C02, cte_lx,
-        rPrf_Machine, rPrf_Machine_Opt, rArc_Machine, rArc_Machine_Opt, rGls_Machine, rPnl_Machine, rFit_Machine, rDog_Machine
+        rFit_Machine, rDog_Machine,
+        // Other names of the same readers, used by the file manager and the reports.
+        READ_OPTA = OPT_READER, READ_LOP = OPA_READER, READER_FP3 = LST_READER, FPPRO200 = LST_READER,
+        READER_FP3_ARC = LSA_READER, FPPROR = LSA_READER,
+        FPS_LIST = LST_READER, rPrf_Machine = LST_READER, FPS_OPT_LIST = OPT_READER, rPrf_Machine_Opt = OPT_READER,
+        FPS_OPT_LIST_ARC = OPA_READER, rArc_Machine_Opt = OPA_READER, rArc_Machine = LSA_READER,
+        rPnl_Machine = READER_FP3_PANNELLO, rGls_Machine = READER_FP3_VETRO
     }
 
     public enum ItemDataOrderType
     {
         ORDER_NONE, ORDER_ITEM, ORDER_CLASS, ORDER_CODE, ORDER_UTIL, ORDER_LEN_CRE, ORDER_LEN_DEC,
-        BAR_ID, GROUP_LABEL, LENGTH_DECREASING, LENGTH_INCREASING, PROFILE_NAME, PROFILE_USAGE, PROFILE_USE_OPTA
+        GROUP_LABEL = ORDER_CLASS, PROFILE_NAME = ORDER_ITEM, BAR_ID = ORDER_NONE, PROFILE_USAGE = ORDER_CODE,
+        PROFILE_USE_OPTA = ORDER_UTIL, LENGTH_INCREASING = ORDER_LEN_CRE, LENGTH_DECREASING = ORDER_LEN_DEC
     }
 
     public enum FPItemType

@@ -93,7 +93,7 @@ namespace DorraLor.FpReport.Reports
             catch (Exception _ex)
             {
 
-                Utilities.LogUtils.WriteLogException("(RenderBasePageDLKIT) GetIdCommessa - EXCEPTION: " + _ex.Message);
+                LogUtils.WriteLogException("(RenderBasePageDLKIT) GetIdCommessa - EXCEPTION: " + _ex.Message);
             }
 
             return res;

@@ -334,7 +334,7 @@ namespace DorraLor.FpReport.Reports
             //Catch any exception that may occur and write error log file
             catch (Exception ex)
             {
-                Utilities.LogUtils.WriteLogException("(RenderCompactedItemsList) RenderItemsTextMode - " + ex.Message);
+                LogUtils.WriteLogException("(RenderCompactedItemsList) RenderItemsTextMode - " + ex.Message);
             }
         }
 
@@ -1310,7 +1310,7 @@ namespace DorraLor.FpReport.Reports
             //Catch any exception that may occur and write error log file
             catch (Exception ex)
             {
-                Utilities.LogUtils.WriteLogException("(RenderManufacturingCompact) RenderImage - " + ex.Message);
+                LogUtils.WriteLogException("(RenderManufacturingCompact) RenderImage - " + ex.Message);
             }
             return resImg;
         }

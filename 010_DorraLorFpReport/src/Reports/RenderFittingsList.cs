@@ -11,7 +11,7 @@ using DorraLor.FpReport.Config;
 using DorraLor.FpReport.Wpf.CC;
 using DorraLor.FpReport.DataSources;
 using System.Text.RegularExpressions;
-using DorraLor.FpPro.Dal_m.GruppiStampa;
+using static DorraLor.FpPro.Dal_m.GruppiStampa;
 using DorraLor.FpPro.Dal_m;
 using DorraLor.FpPro.Dal_m.Measures;
 using System.Globalization;

@@ -538,7 +538,7 @@ namespace DorraLor.FpReport.Reports
             }
             catch (Exception ex)
             {
-                Utilities.LogUtils.WriteLogException("(RenderJobFaseDLKIT) Ristampa - EXCEPTION: " + ex.Message);
+                LogUtils.WriteLogException("(RenderJobFaseDLKIT) Ristampa - EXCEPTION: " + ex.Message);
             }
             #endregion
         }

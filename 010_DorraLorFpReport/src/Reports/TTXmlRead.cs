@@ -977,7 +977,7 @@ namespace DorraLor.FpReport.Reports
             {
                 // Errors are logged and swallowed. rtfText keeps whatever replacements were done
                 // before the failure, and the caller gets no exception.
-                DorraLor.FpReport.Utilities.LogUtils.WriteLogException("(TTUtils.cs) ReplaceTagsRtfFile - EXCEPTION: " + ex.Message);
+                LogUtils.WriteLogException("(TTUtils.cs) ReplaceTagsRtfFile - EXCEPTION: " + ex.Message);
             }
         }
 

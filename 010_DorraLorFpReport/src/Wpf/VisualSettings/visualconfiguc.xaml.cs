@@ -822,7 +822,7 @@ namespace DorraLor.FpReport.Wpf.VisualSettings
                 // because changes are made only after a section is chosen.
                 string page = ((XmlElement)this.lstviewPages.SelectedItem).Attributes["Name"].Value;
                 string section = ((XmlElement)this.lstviewSections.SelectedItem).Attributes["Name"].Value;
-                DorraLor.FpReport.Utilities.LogUtils.TraceCfgFileAction("--SAVE BUTTON CLICKED--");
+                LogUtils.TraceCfgFileAction("--SAVE BUTTON CLICKED--");
                 DorraLor.FpReport.Config.ConfigRead.SaveConfigChanges(this._dictOptChanges, page, section, this._doc);
                 MessageBox.Show(DorraLor.FpReport.Config.ConfigRead.TranslateTagName("CONFIG_SAVED_MSG"), DorraLor.FpReport.Config.ConfigRead.TranslateTagName("CONFIG_SAVED_TITLE"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 // Pending changes and the visible list are cleared only after the save call

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace DorraLor.FpReport.Utilities
+namespace FppTranslator
 {
     /// <summary>
     /// Maps a profile code to a message key. An empty key means the code is known but has no label.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 
-namespace DorraLor.FpReport
+namespace FppUtilities
 {
     /// <summary>
     /// Floating point comparisons that treat values closer than a tolerance as equal. The default

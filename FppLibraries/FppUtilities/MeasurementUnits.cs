@@ -1,7 +1,8 @@
 using DorraLor.Core.FPPro;
 using System;
+using Translator = FppTranslator.FppTranslatorMsg;
 
-namespace DorraLor.FpReport
+namespace FppUtilities
 {
     /// <summary>
     /// Unit system chosen once for the whole process. Values come in as millimetres for lengths,
@@ -189,7 +190,7 @@ namespace DorraLor.FpReport
         /// The input is in square millimetres. For 1,000,000 mm², SI output is 1 and imperial
         /// output is 10.76.
         /// </summary>
-        public static string FormatArea(double value, bool addUnit, int sIdigits = -1, int iMdigits = -1)
+        public static string FormatArea(double value, bool addUnit = false, int sIdigits = -1, int iMdigits = -1)
         {
             if (_measurementSys == MeasurementSytem.Imperial)
             {
@@ -218,6 +219,43 @@ namespace DorraLor.FpReport
 
                 return mq.ToString();
             }
+        }
+
+        /// <summary>
+        /// The unit label FormatArea adds.
+        /// </summary>
+        public static string AreaUnitString
+        {
+            get
+            {
+                if (_measurementSys == MeasurementSytem.Imperial)
+                    return Translator.GetValue("SQFT", "");
+                return Translator.GetValue("IDL_MQ", "");
+            }
+        }
+
+        /// <summary>
+        /// A length in inches as whole inches and a fraction rounded to step and reduced: 24.5 with
+        /// step 0.0625 (1/16) gives "24 1/2"; addUnit appends the inch mark.
+        /// </summary>
+        public static string ConvertMMtoInchFract(decimal inches, bool addUnit, decimal step)
+        {
+            int denominator = (int)Math.Round(1 / step);
+            int units = (int)Math.Round(inches * denominator);
+            int whole = units / denominator, num = units % denominator, den = denominator;
+            while (num > 0 && num % 2 == 0 && den % 2 == 0) { num /= 2; den /= 2; }
+            string text = num == 0 ? whole.ToString() : (whole > 0 ? whole + " " : "") + num + "/" + den;
+            return addUnit ? text + "\"" : text;
+        }
+
+        /// <summary>
+        /// A length in inches as feet and inches with a fraction: 39.375 gives 3' 3 3/8.
+        /// </summary>
+        public static string ConvertInchDotToFeetAndInchFract(decimal inches, bool addUnit, decimal step)
+        {
+            decimal rounded = Math.Round(inches / step) * step;
+            int feet = (int)(rounded / 12);
+            return feet + "' " + ConvertMMtoInchFract(rounded - feet * 12, addUnit, step);
         }
 
         public static string CurrentMassUnit

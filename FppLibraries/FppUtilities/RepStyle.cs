@@ -5,11 +5,13 @@ using System.Drawing;
 using System.Text.RegularExpressions;
 using DorraLor.Core.FPPro;
 
-namespace DorraLor.FpReport
+namespace FppUtilities
 {
-    public class StyleRep
+    public static partial class FppUtility
     {
-        public Unit GridwhiteLineSepWidth
+    public static class RepStyle
+    {
+        public static Unit GridwhiteLineSepWidth
         {
             get
             {
@@ -18,7 +20,7 @@ namespace DorraLor.FpReport
 
         }
 
-        public int SectionHeaderHeight
+        public static int SectionHeaderHeight
         {
             get
             {
@@ -26,7 +28,7 @@ namespace DorraLor.FpReport
             }
         }
 
-        public LineDef GridWhiteLineSep
+        public static LineDef GridWhiteLineSep
         {
             get
             {
@@ -37,7 +39,7 @@ namespace DorraLor.FpReport
 
         }
 
-        public Color SectionHeaderBackgroundColor
+        public static Color SectionHeaderBackgroundColor
         {
 
             get
@@ -47,18 +49,18 @@ namespace DorraLor.FpReport
 
         }
 
-        public Font SectionHeaderFontTitle
+        public static Font SectionHeaderFontTitle
         {
             get
             {
-                Font f = FontCache.GetFontObject(this.RepFontName, 13, FontStyle.Bold);
+                Font f = FontCache.GetFontObject(RepFontName, 13, FontStyle.Bold);
 
                 return f;
             }
 
         }
 
-        public int RowSectionTitleHeight
+        public static int RowSectionTitleHeight
         {
             get
             {
@@ -66,7 +68,7 @@ namespace DorraLor.FpReport
             }
         }
 
-        public LineDef GridLineStyle
+        public static LineDef GridLineStyle
         {
             get
             {
@@ -75,7 +77,7 @@ namespace DorraLor.FpReport
             }
         }
 
-        public LineDef GridLineSepSectionStyle
+        public static LineDef GridLineSepSectionStyle
         {
             get
             {
@@ -85,7 +87,7 @@ namespace DorraLor.FpReport
 
         }
 
-        public LineDef GridLineDashedStyle
+        public static LineDef GridLineDashedStyle
         {
             get
             {
@@ -94,7 +96,7 @@ namespace DorraLor.FpReport
             }
         }
 
-        public string RepFontName
+        public static string RepFontName
         {
             get
             {
@@ -116,7 +118,7 @@ namespace DorraLor.FpReport
         /// Inserts two rows at rowIndex: a shaded title row, then a thin 3-unit spacer spanning all
         /// columns. Rows that were at rowIndex and after move down by two.
         /// </summary>
-        public void SetSectionHeaderTitleStyle(RenderTable rndTable, int rowIndex, bool mustBreakPage, string title)
+        public static void SetSectionHeaderTitleStyle(RenderTable rndTable, int rowIndex, bool mustBreakPage, string title)
         {
 
             rndTable.Rows.Insert(rowIndex);
@@ -143,34 +145,51 @@ namespace DorraLor.FpReport
             rndTable.Cells[rowIndex, 0].SpanCols = rndTable.Cols.Count;
 
             // Overrides the height of 7 set above; the final height is RowSectionTitleHeight.
-            rndTable.Rows[rowIndex].Height = Utility.RepStyle.RowSectionTitleHeight;
+            rndTable.Rows[rowIndex].Height = FppUtility.RepStyle.RowSectionTitleHeight;
             rndTable.Cells[rowIndex, 0].CellStyle.Padding.Right = 1;
-            rndTable.Cells[rowIndex, 0].CellStyle.BackColor = Utility.RepStyle.SectionHeaderBackgroundColor;
+            rndTable.Cells[rowIndex, 0].CellStyle.BackColor = FppUtility.RepStyle.SectionHeaderBackgroundColor;
             // Side borders in the background colour widen the shaded band by 3 pixels on each side
             // without a visible edge.
-            rndTable.Cells[rowIndex, 0].CellStyle.Borders.Left = new LineDef((Unit)"3pix", Utility.RepStyle.SectionHeaderBackgroundColor);
-            rndTable.Cells[rowIndex, 0].CellStyle.Borders.Right = new LineDef((Unit)"3pix", Utility.RepStyle.SectionHeaderBackgroundColor);
+            rndTable.Cells[rowIndex, 0].CellStyle.Borders.Left = new LineDef((Unit)"3pix", FppUtility.RepStyle.SectionHeaderBackgroundColor);
+            rndTable.Cells[rowIndex, 0].CellStyle.Borders.Right = new LineDef((Unit)"3pix", FppUtility.RepStyle.SectionHeaderBackgroundColor);
 
 
 
             rndTable.Cells[rowIndex, 0].Style.TextAlignHorz = AlignHorzEnum.Right;
             rndTable.Cells[rowIndex, 0].Style.TextAlignVert = AlignVertEnum.Center;
-            rndTable.Cells[rowIndex, 0].Style.Font = Utility.RepStyle.SectionHeaderFontTitle;
+            rndTable.Cells[rowIndex, 0].Style.Font = FppUtility.RepStyle.SectionHeaderFontTitle;
             rndTable.Cells[rowIndex, 0].Text = title;
 
         }
 
-        public void SetSectionHeaderTitleStyle(RenderTable rndTable, int rowIndex, bool mustBreakPage)
+        public static void SetSectionHeaderTitleStyle(RenderTable rndTable, int rowIndex, bool mustBreakPage)
         {
-            this.SetSectionHeaderTitleStyle(rndTable, rowIndex, mustBreakPage, string.Empty);
+            SetSectionHeaderTitleStyle(rndTable, rowIndex, mustBreakPage, string.Empty);
         }
 
-        public void SetBoldCellStyle(TableCell cell, string text, bool bottomBorderDashed, int fontsize)
+        /// <summary>
+        /// As SetSectionHeaderTitleStyle, with the shaded title row split into a left and a right half.
+        /// </summary>
+        public static void SetSectionHeaderTitleStyleTwoCol(RenderTable rndTable, int rowIndex, bool mustBreakPage)
+        {
+            SetSectionHeaderTitleStyle(rndTable, rowIndex, mustBreakPage, string.Empty);
+            int half = rndTable.Cols.Count / 2;
+            rndTable.Cells[rowIndex, 0].SpanCols = half;
+            rndTable.Cells[rowIndex, half].SpanCols = rndTable.Cols.Count - half;
+            rndTable.Cells[rowIndex, half].CellStyle.BackColor = SectionHeaderBackgroundColor;
+        }
+
+        public static void SetBoldCellStyle(TableCell cell, string text, int size)
+        {
+            SetBoldCellStyle(cell, text, false, size);
+        }
+
+        public static void SetBoldCellStyle(TableCell cell, string text, bool bottomBorderDashed, int fontsize, double padding = 0.5)
         {
             // Bold text is drawn one point larger than the size passed in, so bold and regular
             // cells called with the same size differ by one point.
             fontsize++;
-            Font fnt = FontCache.GetFontObject(this.RepFontName, fontsize, FontStyle.Bold);
+            Font fnt = FontCache.GetFontObject(RepFontName, fontsize, FontStyle.Bold);
 
 
             cell.Style.Font = fnt;
@@ -178,34 +197,34 @@ namespace DorraLor.FpReport
             {
                 cell.CellStyle.Borders.Bottom = GridLineDashedStyle;
             }
-            cell.CellStyle.Padding.Left = (Unit)0.5;
+            cell.CellStyle.Padding.Left = (Unit)padding;
             cell.Text = text;
         }
 
-        public void SetBoldCellStyle(TableCell cell, string text, bool bottomBorderDashed, AlignHorzEnum alignHoriz, int fontSize)
+        public static void SetBoldCellStyle(TableCell cell, string text, bool bottomBorderDashed, AlignHorzEnum alignHoriz, int fontSize, double padding = 0.5)
         {
 
-            this.SetBoldCellStyle(cell, text, bottomBorderDashed, fontSize);
+            SetBoldCellStyle(cell, text, bottomBorderDashed, fontSize, padding);
             cell.Style.TextAlignHorz = alignHoriz;
         }
 
-        public void SetBoldCellStyle(TableCell cell, string text, bool bottomBorderDashed, AlignHorzEnum alignHoriz, int fontSize, bool setBackColorToGray)
+        public static void SetBoldCellStyle(TableCell cell, string text, bool bottomBorderDashed, AlignHorzEnum alignHoriz, int fontSize, bool setBackColorToGray)
         {
 
-            this.SetBoldCellStyle(cell, text, bottomBorderDashed, alignHoriz, fontSize);
+            SetBoldCellStyle(cell, text, bottomBorderDashed, alignHoriz, fontSize);
             if (setBackColorToGray)
-                cell.Style.BackColor = Utility.RepStyle.SectionHeaderBackgroundColor;
+                cell.Style.BackColor = FppUtility.RepStyle.SectionHeaderBackgroundColor;
         }
 
-        public void SetBoldCellStyle(TableCell cell, string text, bool bottomBorderDashed, AlignVertEnum alignVert,
+        public static void SetBoldCellStyle(TableCell cell, string text, bool bottomBorderDashed, AlignVertEnum alignVert,
             AlignHorzEnum alignHoriz, int fontSize, bool setBackColorToGray)
         {
 
             // The gray fill is already applied inside the called overload; this method adds the
             // vertical alignment.
-            this.SetBoldCellStyle(cell, text, bottomBorderDashed, alignHoriz, fontSize, setBackColorToGray);
+            SetBoldCellStyle(cell, text, bottomBorderDashed, alignHoriz, fontSize, setBackColorToGray);
             if (setBackColorToGray)
-                cell.Style.BackColor = Utility.RepStyle.SectionHeaderBackgroundColor;
+                cell.Style.BackColor = FppUtility.RepStyle.SectionHeaderBackgroundColor;
             cell.Style.TextAlignVert = alignVert;
         }
 
@@ -213,10 +232,10 @@ namespace DorraLor.FpReport
         /// Replaces the cell content with a nested 2x3 table: a bold top rule, a Webdings "i"
         /// glyph, and the text in italics one point smaller than fontSize.
         /// </summary>
-        public void SetCellInfoStyle(TableCell cell, string text, int fontSize)
+        public static void SetCellInfoStyle(TableCell cell, string text, int fontSize)
         {
             Font fntWeb = FontCache.GetFontObject("webdings", fontSize, FontStyle.Regular);
-            Font fntCalibri = FontCache.GetFontObject(this.RepFontName, fontSize - 1, FontStyle.Italic);
+            Font fntCalibri = FontCache.GetFontObject(RepFontName, fontSize - 1, FontStyle.Italic);
 
             RenderTable rndTable = new RenderTable(2, 3);
 
@@ -244,10 +263,10 @@ namespace DorraLor.FpReport
         /// <summary>
         /// Set the standard cell style. Ex header data cell style, track codes style etc
         /// </summary>
-        public void SetCellStyle(TableCell cell, string text, bool bottomBorderDashed,
-            bool setBackColorToGray, int fontSize, AlignHorzEnum horzAlignEnum = AlignHorzEnum.Left, AlignVertEnum vertAlignEnum = AlignVertEnum.Top)
+        public static void SetCellStyle(TableCell cell, string text, bool bottomBorderDashed,
+            bool setBackColorToGray, int fontSize, AlignHorzEnum horzAlignEnum = AlignHorzEnum.Left, AlignVertEnum vertAlignEnum = AlignVertEnum.Top, double padding = 0.5)
         {
-            Font fnt = FontCache.GetFontObject(this.RepFontName, fontSize, FontStyle.Regular);
+            Font fnt = FontCache.GetFontObject(RepFontName, fontSize, FontStyle.Regular);
             cell.Style.Font = fnt;
             if (bottomBorderDashed)
             {
@@ -256,9 +275,9 @@ namespace DorraLor.FpReport
 
             if (setBackColorToGray)
             {
-                cell.CellStyle.BackColor = Utility.RepStyle.SectionHeaderBackgroundColor;
+                cell.CellStyle.BackColor = FppUtility.RepStyle.SectionHeaderBackgroundColor;
             }
-            cell.CellStyle.Padding.Left = (Unit)0.5;
+            cell.CellStyle.Padding.Left = (Unit)padding;
             cell.Text = text;
 
             // Alignment is set on both CellStyle and Style so the text is aligned whichever of the
@@ -271,10 +290,10 @@ namespace DorraLor.FpReport
 
         }
 
-        public void SetCellStyle(TableCell cell, string text, bool bottomBorderDashed, bool setBackColorToGray, int fontSize)
+        public static void SetCellStyle(TableCell cell, string text, bool bottomBorderDashed, bool setBackColorToGray, int fontSize)
         {
 
-            this.SetCellStyle(cell, text, bottomBorderDashed, setBackColorToGray, fontSize, AlignHorzEnum.Left, AlignVertEnum.Top);
+            SetCellStyle(cell, text, bottomBorderDashed, setBackColorToGray, fontSize, AlignHorzEnum.Left, AlignVertEnum.Top);
         }
 
         /// <summary>
@@ -282,7 +301,7 @@ namespace DorraLor.FpReport
         /// </summary>
         public static Font _fnBC = FontCache.GetFontObject("EAN13", 30, FontStyle.Regular);
 
-        public void SetCellBarCode(TableCell cell, string barCode, int ID)
+        public static void SetCellBarCode(TableCell cell, string barCode, int ID, int isOrder)
         {
             String barCodeRep = barCode;
 
@@ -305,10 +324,10 @@ namespace DorraLor.FpReport
 
             // A barcode is printed only when the current job is an order; otherwise the cell stays
             // empty but keeps the barcode font and layout.
-            if (CurrentJob.JobIsOrder == 1)
+            if (isOrder == 1)
             {
                 cell.Text = barCodeRep;
-                cell.Text = Utility.CodificaBC(barCodeRep, 0);
+                cell.Text = FppUtility.CodificaBC(barCodeRep, 0);
             }
             else
             {
@@ -321,4 +340,5 @@ namespace DorraLor.FpReport
         }
 
     }
+}
 }

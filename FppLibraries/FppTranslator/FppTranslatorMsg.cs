@@ -1,6 +1,4 @@
 using DorraLor.Core.FPPro;
-using DorraLor.FpReport.Utilities;
-using FpReportMgr.wBasePrj;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,14 +7,14 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 
-namespace DorraLor.FpReport 
+namespace FppTranslator
 {
 
     /// <summary>
     /// Message keys are stored in upper case and mapped to text read from fp_pro.msg in the start
     /// folder. Any key with no entry is returned unchanged.
     /// </summary>
-    public static class Translator
+    public static class FppTranslatorMsg
     {
         private static Dictionary<string, string> _dictionary = new Dictionary<string, string>();
         private static ProfileUseLabels _profileUseLabels = null;
@@ -38,7 +36,7 @@ namespace DorraLor.FpReport
             return sFitUm;
         }
 
-        static Translator()
+        static FppTranslatorMsg()
         {
             // The static constructor throws when the file is missing. Once that happens, every use
             // of Translator fails with TypeInitializationException for the rest of the process.
@@ -165,7 +163,7 @@ namespace DorraLor.FpReport
 
             string label = string.Empty;
             if (_profileUseLabels.TryGetValue(profileCode, out label))
-                return Translator.GetValue(label, true);
+                return GetValue(label, true);
 
             // An unknown code gives an empty string. A known code with an empty key passes "" to
             // GetValue and returns its result.

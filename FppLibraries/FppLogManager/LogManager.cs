@@ -2,11 +2,11 @@ using DorraLor.Core.FPPro;
 using System;
 using System.IO;
 
-namespace DorraLor.FpReport.Utilities
+namespace FppLogManager
 {
-    public static class LogUtils
+    public static class LogManager
     {
-        const string LOG_FILE = "fpreport.log";
+        static string LOG_FILE = "fpreport.log";
         const string CFG_LOG_FILE = "fpreport_cfg.log";
         const int EXCEPTION = 1;
         const int WARNING = 2;
@@ -31,6 +31,15 @@ namespace DorraLor.FpReport.Utilities
                 }
                 return _logFile;
             }
+        }
+
+        /// <summary>
+        /// Sends the log of this process to LogPath\&lt;name&gt;.log instead of fpreport.log.
+        /// </summary>
+        public static void InitLog(string name)
+        {
+            LOG_FILE = Path.HasExtension(name) ? name : name + ".log";
+            _logFile = string.Empty;
         }
 
         static string cfgLogFile = System.IO.Path.Combine(FPProIni.System.LogPath, CFG_LOG_FILE);

@@ -1,9 +1,9 @@
 using System;
 using C1.C1Preview ;
 
-namespace DorraLor.FpReport
+namespace FppUtilities
 {
-     public static class Utility
+     public static partial class FppUtility
     {
 
 
@@ -15,7 +15,6 @@ namespace DorraLor.FpReport
         private const int A4Width = 210;
         private const int A3Height = 420;
         private const int A3Width = 297;
-        private static StyleRep _styleRep;
 
         //--
         public static int ConvertMmToPixels(int value)
@@ -103,15 +102,12 @@ namespace DorraLor.FpReport
             get { return A3Width - 20 ; }
         }
 
-        public static StyleRep RepStyle
+        /// <summary>
+        /// Keeps only the digits of an id, e.g. "12.3456.78" gives "12345678".
+        /// </summary>
+        public static string ConvertOnlyDigitsId(string sid)
         {
-            get 
-            {
-                if (_styleRep == null)
-                    _styleRep = new StyleRep();
-
-                return _styleRep;
-            }
+            return new string(Array.FindAll(sid.ToCharArray(), char.IsDigit));
         }
 
 

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Collections.Generic;
 
-namespace DorraLor.FpReport
+namespace FppUtilities
 {
     /// <summary>
     /// Creates each font only once for a given name, size and style. The FontList must be created

@@ -1,0 +1,192 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DorraLor.Core.FPPro;
+using FppLogManager;
+
+namespace FppFileManager
+{
+    public partial class FppFileManagerClass
+    {
+        /// <summary>
+        /// Which job files ReadItems loads. FFMLOADMODE_NET, the report program's default, loads
+        /// them all like MODE_UNKNOW; MODE_JOB_INFO loads none and keeps only the job items.
+        /// </summary>
+        public enum FFMLoadMode
+        {
+            MODE_UNKNOW = 0,
+            MODE_OPT,
+            MODE_NON_OPT,
+            MODE_FIT,
+            MODE_JOB_INFO,
+            FFMLOADMODE_NET = MODE_UNKNOW
+        }
+
+        public FppFileManagerClass(string jobPath, string jobName, string bmpPath, out bool bResult)
+            : this(jobPath, jobName, bmpPath, out bResult, FFMLoadMode.MODE_UNKNOW)
+        {
+        }
+
+        private void ReadOPTItems(string fileName)
+        {
+            _fppOPT.FileName = fileName;
+            _fppOPT.LoadFile(ref myBarID);
+        }
+
+        private void ReadOPAItems(string fileName)
+        {
+            _fppOPA.FileName = fileName;
+            _fppOPA.LoadFile(ref myBarID);
+        }
+
+        private void ReadLSTItems(string fileName)
+        {
+            _fppLST.FileName = fileName;
+            _fppLST.LoadFile();
+        }
+
+        private void ReadLSAItems(string fileName)
+        {
+            _fppLSA.FileName = fileName;
+            _fppLSA.LoadFile();
+        }
+
+        private void ReadFITItems(string fileName)
+        {
+            _fppFIT.FileName = fileName;
+            _fppFIT.LoadFile();
+        }
+
+        private void WriteOPTItems(string fileName)
+        {
+            _fppOPT.FileName = fileName;
+            _fppOPT.SaveFile();
+        }
+
+        private void WriteOPAItems(string fileName)
+        {
+            _fppOPA.FileName = fileName;
+            _fppOPA.SaveFile();
+        }
+
+        private void WriteLSTItems(string fileName)
+        {
+            _fppLST.FileName = fileName;
+            _fppLST.SaveFile();
+        }
+
+        private void WriteLSAItems(string fileName)
+        {
+            _fppLSA.FileName = fileName;
+            _fppLSA.SaveFile();
+        }
+
+        private void WriteFITItems(string fileName)
+        {
+            _fppFIT.FileName = fileName;
+            _fppFIT.SaveFile();
+        }
+
+        /// <summary>
+        /// One job item per item of the job's .dlj file (label, description, size), computed when
+        /// its pieces were loaded from the LST/LSA files; the job description comes from the loaded
+        /// records. A job without .dlj file gets no items (logged).
+        /// </summary>
+        private void ReadJobItemsData()
+        {
+            try
+            {
+                string jobDescription = FpProDataList.Select(x => x.JobDescription).FirstOrDefault() ?? string.Empty;
+                foreach (FPProJidItemData jidItem in FPProJidReader.GetItemsData(_jobName))
+                {
+                    JobItemData jobItem = new JobItemData();
+                    jobItem.jobName = _jobName;
+                    jobItem.jobDescription = jobDescription;
+                    jobItem.item = jidItem.id;
+                    jobItem.label = jidItem.label;
+                    jobItem.description = jidItem.description;
+                    jobItem.length = jidItem.xMax;
+                    jobItem.height = jidItem.yMax;
+                    jobItem.Computed = JobComputedList.Contains(jidItem.id) ? 1 : 0;
+                    JobItemsList.Add(jobItem);
+                }
+            }
+            catch (Exception ex)
+            {
+                LogManager.WriteLogException("ReadJobItemsData EXCEPTION - " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Cutting cycles of the bar optimisation (.OPT file).
+        /// </summary>
+        public long GetOptCycleCuts()
+        {
+            return _fppOPT.OptCycleCut;
+        }
+
+        /// <summary>
+        /// Sorts the pieces of one optimisation file (OPA_READER: .OPA, otherwise .OPT) by class
+        /// (ORDER_CLASS, then usage for ORDER_UTIL), profile, bar and piece length
+        /// (Values[indexValue]), reloads the items, marks the pieces as bar entries and adds one
+        /// class entry per class and one profile entry per profile, then rebuilds the four OPTA
+        /// dictionaries from them.
+        /// </summary>
+        public void OrderOPTAPieceItems(ItemDataOrderType firstOrderType, ItemDataOrderType secondOrderType, ItemDataOrderType thirdOrderType, int indexValue, FPReaderType readerType)
+        {
+            try
+            {
+                FppFileOPTA fppOPTA = (readerType == FPReaderType.OPA_READER) ? _fppOPA : _fppOPT;
+                bool byClass = firstOrderType == ItemDataOrderType.ORDER_CLASS;
+                bool byUse = byClass && secondOrderType == ItemDataOrderType.ORDER_UTIL;
+                var sorted = fppOPTA.OPTADataList.OrderBy(x => byClass ? x.classType : string.Empty).ThenBy(x => byUse ? x.usage : 0)
+                    .ThenBy(x => x.series).ThenBy(x => x.code).ThenBy(x => x.externalTreatment.ToString()).ThenBy(x => x.internalTreatment.ToString())
+                    .ThenBy(x => x.BarId);
+                if (thirdOrderType == ItemDataOrderType.ORDER_LEN_DEC)
+                    fppOPTA.OPTADataList = sorted.ThenByDescending(x => x.Values[indexValue]).ToList();
+                else
+                    fppOPTA.OPTADataList = sorted.ThenBy(x => x.Values[indexValue]).ToList();
+
+                ReloadItems();
+
+                string classKey = null;
+                string profileKey = null;
+                foreach (FPProItemData piece in fppOPTA.OPTADataList)
+                {
+                    piece.itemType = FPItemType.ITEMTYPE_BAR;
+                    piece.indexValue = indexValue;
+                    piece.shapeId = piece.BarId;
+                    piece.setId = piece.BarId;
+                    piece.data1 = piece.Values[indexValue];
+                    piece.data2 = piece.Values[indexValue];
+
+                    if (piece.classType != classKey)
+                    {
+                        classKey = piece.classType;
+                        FPProItemData classItem = new FPProItemData(piece);
+                        classItem.itemType = FPItemType.ITEMTYPE_CLASS;
+                        FpProDataList.Add(classItem);
+                    }
+                    string key = piece.classType + "|" + piece.usage + "|" + piece.series + "|" + piece.code + "|" + piece.externalTreatment + "|" + piece.internalTreatment;
+                    if (key != profileKey)
+                    {
+                        profileKey = key;
+                        FPProItemData profileItem = new FPProItemData(piece);
+                        profileItem.itemType = FPItemType.ITEMTYPE_PROFILE;
+                        FpProDataList.Add(profileItem);
+                    }
+                }
+
+                DictByClassCodeOPTA.Clear();
+                DictByClassUseOPTA.Clear();
+                DictByCodeOPTA.Clear();
+                DictByUseOPTA.Clear();
+                ReloadDictionariesOPTA(firstOrderType, secondOrderType, thirdOrderType, readerType, indexValue);
+            }
+            catch (Exception ex)
+            {
+                LogManager.WriteLogException("OrderOPTAPieceItems EXCEPTION - " + ex.Message);
+            }
+        }
+    }
+}

@@ -1,0 +1,336 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using DorraLor.Core.FPPro;
+using FppFileManager;
+using FppFileManager.Repository;
+using MySqlConnector;
+using Xunit;
+
+namespace Tests
+{
+    // Needs the design-program database: 005_DorraLorFpProDalm/sql/start-mariadb.sh.
+    public class FppFileManagerTests : IDisposable
+    {
+        private readonly string _dir, _oldDir, _jobs, _job, _serie;
+
+        public FppFileManagerTests()
+        {
+            string id = Guid.NewGuid().ToString("N").Substring(0, 6);
+            _job = "FM" + id;
+            _serie = "S" + id;
+            _dir = Path.Combine(Path.GetTempPath(), "ffm" + id);
+            _jobs = Path.Combine(_dir, "jobs");
+            Directory.CreateDirectory(Path.Combine(_jobs, _job));
+            Directory.CreateDirectory(Path.Combine(_dir, "tmp"));
+            string sql = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(FppFileManagerTests).Assembly.Location), "../../../../005_DorraLorFpProDalm/sql/"));
+            File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"),
+                "[SYSTEM]\nCONN_STR_FP_PRO=1\nJOB_PATH=" + _jobs + "\nJOB_ARCHIVE_PATH=" + _dir + "/archive\nTMP_PATH=" + _dir + "/tmp\n" +
+                "LOG_PATH=" + _dir + "\nSQL_PATH=" + sql + "\n" +
+                "[MYSQL]\nDB_SERVER_NAME=127.0.0.1\nDB_PORT=3306\nDB_NAME=fppro\nDB_USER=fpp\nDB_PASSWORD=fpp\n");
+            File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=Server=127.0.0.1;Port=3306;Database=fppro;user=fpp;Password=fpp;\n");
+            _oldDir = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = _dir;
+            FPProJidReader.SetJobPath(_jobs);
+            // MySqlConnector registered as the tests' App.config does (DalTests).
+            typeof(DalTests).GetMethod("RegisterProviders", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { true });
+            Sql("INSERT INTO serie_profili (Serie) VALUES (@s); INSERT INTO profili (SerieId, Codice, Descr) VALUES (LAST_INSERT_ID(), 'P100', 'Profile 100')");
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = _oldDir;
+        }
+
+        private void Sql(string text)
+        {
+            using (var conn = new MySqlConnection("Server=127.0.0.1;Port=3306;Database=fppro;Uid=fpp;Pwd=fpp"))
+            {
+                conn.Open();
+                var cmd = new MySqlCommand(text, conn);
+                cmd.Parameters.AddWithValue("@s", _serie);
+                cmd.Parameters.AddWithValue("@j", _job);
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        // --- job files, written with the records FppFileManager reads ---
+        private static byte[] Raw<T>(T rec)
+        {
+            int size = Marshal.SizeOf(typeof(T));
+            IntPtr p = Marshal.AllocHGlobal(size);
+            Marshal.StructureToPtr(rec, p, false);
+            byte[] b = new byte[size];
+            Marshal.Copy(p, b, 0, size);
+            Marshal.FreeHGlobal(p);
+            return b;
+        }
+
+        private static long_double LD(double v)
+        {
+            return new long_double { value = BitConverter.GetBytes(v) };
+        }
+
+        private static readonly FPProTreatmentData Ral = new FPProTreatmentData { name = "RAL", color = "9010", description = "" };
+
+        private string P(string file)
+        {
+            return Path.Combine(_jobs, _job, _job + file);
+        }
+
+        private LST_RECORD Rec(int item, string cls, string code, string id, int use, short values)
+        {
+            return new LST_RECORD { JobName = _job, JobDescription = "Job " + _job, ItemNumber = item, ItemLabel = "Voce " + item,
+                Class = cls, Serie = _serie, Code = code, ID = id, ElementType = use, Multiply = 1, ValuesNumber = values,
+                AppliedMachinings = 1, ExternalColor = Ral, InternalColor = Ral };
+        }
+
+        // Record, its values (the length in slot 12) and one machining.
+        private static void Piece<T>(BinaryWriter w, T rec, double len, short values = 13)
+        {
+            w.Write(Raw(rec));
+            for (int i = 0; i < values; i++)
+                w.Write(Raw(LD(i == 12 ? len : values < 13 ? len + i : i)));
+            w.Write(Raw(new APP_MAC_RECORD_LD { Name = "FORO", Quote1 = LD(10), Quote2 = LD(20) }));
+        }
+
+        private void WriteJob()
+        {
+            using (var w = new BinaryWriter(File.Create(P(".LST"))))
+            {
+                w.Write(Encoding.ASCII.GetBytes("FILE_VERSION 0002"));
+                Piece(w, Rec(1, "A", "P100", "P1", 2, 13), 800);
+                Piece(w, Rec(1, "A", "P100", "P2", 2, 13), 1200);
+                Piece(w, Rec(2, "B", "P100", "P3", 3, 13), 1000);
+                Piece(w, Rec(2, "B", "PAN", "G1", 8500, 4), 500, 4);
+            }
+            using (var w = new BinaryWriter(File.Create(P(".LSA"))))
+                Piece(w, new LST_RECORD_OLD { JobName = _job, ItemNumber = 1, ItemLabel = "Voce 1", Class = "A", Serie = _serie,
+                    Code = "P100", ID = "P4", ElementType = 2, Multiply = 1, ValuesNumber = 13, AppliedMachinings = 1 }, 1500);
+            WriteOpt(P(".OPT"), 2, 1);
+            WriteOpt(P(".OPA"), 1);
+            using (var w = new BinaryWriter(File.Create(P(".FIT"))))
+                foreach (string code in new[] { "F1", "F2" })
+                    w.Write(Raw(new FIT_RECORD { JobName = _job, ItemNumber = 1, ItemLabel = "Voce 1", Class = "CL", Brand = "B", Serie = "S",
+                        Code = code, Description = "Hinge " + code, Category = "CAT", Treatment = Ral, Multiply = LD(2.5), Length = LD(12), Height = LD(0) }));
+            WriteDlj();
+        }
+
+        // One profile; each bar (Multiply given) holds two pieces of item 1.
+        private void WriteOpt(string file, params short[] barMultiply)
+        {
+            using (var w = new BinaryWriter(File.Create(file)))
+            {
+                w.Write(Raw(new OPT_HEADER_LD { FrontWaste = LD(5), EndWaste = LD(6), PositioningWaste = LD(7), BladeWaste = LD(4),
+                    PercUsed = LD(0), PercReusable = LD(0), PercScrap = LD(0) }));
+                w.Write(Raw(new PROFILE_HEADER_LD { Serie = _serie, Code = "P100", ExternalColor = Ral, InternalColor = Ral, BarLength = LD(6500),
+                    BarsNumber = (short)barMultiply.Length, RecordsNumber = (short)barMultiply.Length, MultiBar = 1,
+                    PercUsed = LD(90), PercReusable = LD(5), PercScrap = LD(5), ReusableScrap = LD(300) }));
+                for (int b = 0; b < barMultiply.Length; b++)
+                {
+                    w.Write(Raw(new BAR_HEADER_LD { BarLength = LD(6500), Thickness = LD(4), Residue = LD(100 + b), MultiBar = 1,
+                        Multiply = barMultiply[b], RecordsNumber = 2 }));
+                    Piece(w, Rec(1, "A", "P100", "O" + b + "a", 2, 13), 900);
+                    Piece(w, Rec(1, "A", "P100", "O" + b + "b", 2, 13), 2000);
+                }
+            }
+        }
+
+        private static void Str(BinaryWriter w, string s, int size)
+        {
+            byte[] b = new byte[size];
+            Encoding.ASCII.GetBytes(s, 0, s.Length, b, 0);
+            w.Write(b);
+        }
+
+        // Items 1 and 2 (no pieces) and item 3, whose two pieces lie on layers 1_2 and 1_3.
+        private void WriteDlj()
+        {
+            using (var w = new BinaryWriter(File.Create(P(".dlj"))))
+            {
+                Str(w, "DLJ_VERSION 0006", 17);
+                w.Write((ushort)3);
+                w.Write(new byte[253]);
+                for (short id = 1; id <= 3; id++)
+                {
+                    string[] layers = id == 3 ? new[] { "1_2", "1_3" } : new string[0];
+                    w.Write((uint)(layers.Length * 60));
+                    w.Write((byte)0);
+                    Str(w, "Window " + id, 100);
+                    w.Write((ushort)layers.Length);
+                    w.Write(1000.0);
+                    w.Write(1400.0);
+                    w.Write((short)0);
+                    w.Write(id);
+                    Str(w, id.ToString(), 20);
+                    Str(w, "W" + id, 13);
+                    w.Write(new byte[95]);
+                    foreach (string layer in layers)
+                    {
+                        w.Write((ushort)1);
+                        w.Write((ushort)0);
+                        w.Write(id);
+                        Str(w, "P100", 20);
+                        w.Write(0);
+                        Str(w, "OLD" + layer, 18);
+                        Str(w, layer, 10);
+                        w.Write((short)0);
+                    }
+                }
+            }
+        }
+
+        private FppFileManagerClass Load(string labels = "")
+        {
+            bool ok;
+            var mgr = new FppFileManagerClass(_jobs, _job, _dir + "/tmp/bmp", out ok, FppFileManagerClass.FFMLoadMode.FFMLOADMODE_NET, labels);
+            Assert.True(ok);
+            return mgr;
+        }
+
+        [Fact]
+        public void LoadsJobFolderWithAndWithoutLabelFilter()
+        {
+            WriteJob();
+            var mgr = Load();
+
+            var lst = mgr.FpProDataList.Where(x => x.readerType == FPReaderType.LST_READER).ToList();
+            Assert.Equal(new[] { "P1", "P2", "P3" }, lst.Select(x => x.id));
+            Assert.Equal(1200, lst[1].length);
+            Assert.Equal("Profile 100", lst[0].Description);
+            Assert.Equal("FORO", lst[0].Machinings.Single().Name);
+            var panel = mgr.FpProDataList.Single(x => x.readerType == FPReaderType.READER_FP3_PANNELLO);
+            Assert.Equal(500, panel.area);
+            Assert.Equal(503, panel.length);
+            var lsa = mgr.FpProDataList.Single(x => x.readerType == FPReaderType.LSA_READER);
+            Assert.Equal(1, lsa.isarc);
+            Assert.Equal(4, mgr.FpProDataList.Count(x => x.readerType == FPReaderType.OPT_READER));
+            Assert.Equal(2, mgr.FpProDataList.Count(x => x.readerType == FPReaderType.OPA_READER));
+            var fit = mgr.FpProDataList.Where(x => x.readerType == FPReaderType.rFit_Machine).ToList();
+            Assert.Equal(new[] { "F1", "F2" }, fit.Select(x => x.code));
+            Assert.Equal(2.5, fit[0].FMultiply);
+            Assert.Equal(2, fit[0].quantity);
+            Assert.Equal(4, mgr.OPTHeaderData.BladeWaste);
+            Assert.Equal(5, mgr.OPAHeaderData.FrontWaste);
+            Assert.Equal(new[] { 1, 1, 0 }, mgr.JobItemsList.Select(x => x.Computed));
+            Assert.Equal("Job " + _job, mgr.JobItemsList[0].jobDescription);
+            Assert.Empty(mgr.VarItemsList);
+            Assert.Empty(mgr.FpProDataListSelected);
+
+            mgr = Load("1\v3");
+            Assert.All(mgr.FpProDataListSelected, x => Assert.Equal(1, x.item));
+            Assert.Equal(11, mgr.FpProDataListSelected.Count);
+            Assert.Equal(new[] { 1, 3 }, mgr.JobItemsListSelected.Select(x => x.item));
+        }
+
+        [Fact]
+        public void OrdersLstaPiecesByCodeAndByClassUsage()
+        {
+            WriteJob();
+            var mgr = Load();
+            string key = _serie + "P100" + Ral + Ral;
+
+            mgr.OrderLSTAPieceItems(ItemDataOrderType.ORDER_ITEM, ItemDataOrderType.ORDER_CODE, ItemDataOrderType.ORDER_LEN_DEC, 12, FPReaderType.FPPRO200);
+            Assert.Equal(new[] { "P2", "P3", "P1" }, mgr.DictByCodeLSTA[key].Select(x => x.id));
+
+            mgr.OrderLSTAPieceItems(ItemDataOrderType.ORDER_CLASS, ItemDataOrderType.ORDER_UTIL, ItemDataOrderType.ORDER_LEN_CRE, 12, FPReaderType.FPPRO200);
+            Assert.Equal(new[] { "A", "B" }, mgr.DictByClassUseLSTA.Keys);
+            Assert.Equal(new[] { "P1", "P2" }, mgr.DictByClassUseLSTA["A"]["2"][key + "2"].Select(x => x.id));
+            Assert.Equal(new[] { "P3" }, mgr.DictByClassUseLSTA["B"]["3"][key + "3"].Select(x => x.id));
+        }
+
+        [Fact]
+        public void OrdersOptaBarsAndCountsCuttingCycles()
+        {
+            WriteJob();
+            var mgr = Load();
+
+            mgr.OrderOPTAPieceItems(ItemDataOrderType.ORDER_CLASS, ItemDataOrderType.ORDER_CODE, ItemDataOrderType.ORDER_LEN_DEC, 12, FPReaderType.OPT_READER);
+            var bars = mgr.DictByClassCodeOPTA["A"]["A" + _serie + "P100" + Ral + Ral];
+            Assert.Equal(2, bars.Count);
+            Assert.Equal(new[] { "O0b", "O0a" }, bars.First().Value.Select(x => x.id));
+            // bar 1: 2 pieces x Multiply 2, bar 2: 2 pieces x 1
+            Assert.Equal(6, mgr.GetOptCycleCuts());
+        }
+
+        [Fact]
+        public void SavesEditedItemsAndReloadsThem()
+        {
+            WriteJob();
+            var mgr = Load();
+            mgr.FpProDataList.First(x => x.readerType == FPReaderType.LST_READER).Values[12] = 850;
+            mgr.FpProDataList.First(x => x.readerType == FPReaderType.OPT_READER).code = "P200";
+            mgr.FpProDataList.First(x => x.readerType == FPReaderType.rFit_Machine).FMultiply = 7;
+            mgr.SaveLSTA = mgr.SaveOPTA = mgr.SaveFIT = true;
+            mgr.WriteAllItems();
+            for (int i = 0; i < 100 && !File.Exists(P(".FIT.bck")); i++)
+                Thread.Sleep(100);
+
+            mgr = Load();
+            Assert.Equal(850, mgr.FpProDataList.First(x => x.readerType == FPReaderType.LST_READER).Values[12]);
+            Assert.Equal(new[] { "P200", "P100", "P100", "P100" }, mgr.FpProDataList.Where(x => x.readerType == FPReaderType.OPT_READER).Select(x => x.code));
+            Assert.Equal(new[] { 7.0, 2.5 }, mgr.FpProDataList.Where(x => x.readerType == FPReaderType.rFit_Machine).Select(x => x.FMultiply));
+            Assert.Equal(4, mgr.FpProDataList.Count(x => x.readerType == FPReaderType.LST_READER || x.readerType == FPReaderType.READER_FP3_PANNELLO));
+            Assert.True(File.Exists(P(".LSA.bck")) && File.Exists(P(".OPA.bck")));
+        }
+
+        [Fact]
+        public void FiltersFittingsAndPiecesByLayer()
+        {
+            WriteJob();
+            string xml = P(".xml");
+            File.WriteAllText(xml, "<lot><job><item><label>1</label><opening>" +
+                "<fitting><brand>B</brand><series>S</series><code>F1</code><description>Hinge F1</description><class>CL</class>" +
+                "<category>CAT</category><qty>1.000</qty><treatment><tr_type>RAL</tr_type><code>9010</code><color_descr/></treatment></fitting>" +
+                "<pieces><piece><classic_id>P2</classic_id></piece></pieces>" +
+                "<opening layer_ref=\"1_2\"><fitting><brand>B</brand><series>S</series><code>F2</code><description>Hinge F2</description>" +
+                "<class>CL</class><category>CAT</category><qty>3.000</qty><length>40</length>" +
+                "<treatment><tr_type>RAL</tr_type><code>9010</code><color_descr/></treatment></fitting></opening>" +
+                "</opening></item></job></lot>");
+            var mgr = Load();
+
+            var fit0 = mgr.GetFitListFromLayer(xml, "1", "_0").Single();
+            Assert.Equal("F1", fit0.code);
+            Assert.Equal(2, fit0.quantity);
+            var fit2 = mgr.GetFitListFromLayer(xml, "1", "_2").Single();
+            Assert.Equal(3, fit2.quantity);
+            Assert.Equal(40, fit2.length);
+            Assert.Equal("P2", mgr.GetPieceListFromLayer(xml, "1", "_0").Single().id);
+
+            Assert.Equal(new[] { "2", "3" }, mgr.GetLayersList(3));
+            Assert.Equal(new[] { "1" }, mgr.GetOpeningMLList(3));
+            Assert.Equal(new[] { "1_3" }, mgr.GetMLayersList(3, "OLD1_3"));
+            Assert.Empty(mgr.GetLayersList(1));
+        }
+
+        [Fact]
+        public void MissingFilesLoadNothingAndMissingTempFolderFails()
+        {
+            var mgr = Load();
+            Assert.Empty(mgr.FpProDataList);
+            Assert.Empty(mgr.JobItemsList);
+
+            WriteJob();
+            Directory.Delete(Path.Combine(_dir, "tmp"));
+            bool ok;
+            mgr = new FppFileManagerClass(_jobs, _job, "", out ok);
+            Assert.False(ok);
+            Assert.Empty(mgr.JobItemsList);
+        }
+
+        [Fact]
+        public void ArchivedJobIsReadFromTheYearFolder()
+        {
+            WriteJob();
+            Directory.CreateDirectory(Path.Combine(_dir, "archive", "2023"));
+            Directory.Move(Path.Combine(_jobs, _job), Path.Combine(_dir, "archive", "2023", _job));
+            Sql("INSERT INTO statocommesse (NomeCommessa, AnnoArchiviazione) VALUES (@j, 2023)");
+            Assert.Equal(4, Load().FpProDataList.Count(x => x.readerType == FPReaderType.LST_READER || x.readerType == FPReaderType.READER_FP3_PANNELLO));
+        }
+    }
+}
