@@ -40,7 +40,12 @@ namespace DLKDRV
                 fpPro.EventManager.InsertJob += (sender, e) => e.Replace = DLKitIni.Driver.ReplaceJobEnabled;
 
                 if (args[0] == "-a")
+                {
                     fpPro.SaveJobWithName(target, name, DLKitIni.Driver.ImportLevel, version);
+                    // DLKIT.INI [DLKITDRIVER] AUTOMAPPINGQUALITYENABLED maps the new job on the default quality plans.
+                    if (DLKitIni.Driver.AutoMappingQualityEnabled)
+                        target.ExecuteJobQualityDefaultMapping(new[] { target.GetJobWithName(name) });
+                }
                 else if (args[0] == "-d")
                 {
                     target.DeleteJobWithName(name, false);
