@@ -16,6 +16,7 @@ namespace DorraLor.DLKData
         Louvres = 8,
         FoldingOpening = 16,
         Frame = 32,
-        MullionAndRail = 64
+        MullionAndRail = 64,
+        All = Facade | CasementOpening | SlidingOpening | Louvres | FoldingOpening | Frame | MullionAndRail
     }
 }

@@ -13,6 +13,10 @@ namespace DorraLor.DLKData
         /// </summary>
         Generic = 0,
         /// <summary>
+        /// No option set
+        /// </summary>
+        Nothing = Generic,
+        /// <summary>
         /// Quality plan is default for the associated job item
         /// </summary>
         Default = 1

@@ -232,7 +232,7 @@ namespace DorraLor.DLKData
             var names = new List<string>();
             foreach (JobItemType flag in Enum.GetValues(typeof(JobItemType)))
             {
-                if (flag != JobItemType.None && (type & flag) == flag)
+                if (flag != JobItemType.None && flag != JobItemType.All && (type & flag) == flag)
                     names.Add(Text("JOBITEMTYPE_" + flag, Words(flag)));
             }
             if (names.Count == 0)

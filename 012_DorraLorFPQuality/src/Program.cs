@@ -68,14 +68,14 @@ namespace DorraLor.FPQuality
                     // errors during release are ignored so they cannot replace the test result.
                     try
                     {
-                        version = DorraLor.Core.Device.AladdinHardLock.TestFPPro();
+                        version = DorraLor.Core.Device.AladdinHardLock.HardLock.TestFPPro();
                         _fpProVersion = version;
                         if (version == FPProVersion.None)
                             throw new FENLERENException(Translator.ErrorLabelHARDLOCK);
                     }
                     finally
                     {
-                        try { DorraLor.Core.Device.AladdinHardLock.Release(); }
+                        try { DorraLor.Core.Device.AladdinHardLock.HardLock.Release(); }
                         catch { }
                     }
 

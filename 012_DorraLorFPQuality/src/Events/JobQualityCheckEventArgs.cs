@@ -1,6 +1,5 @@
 using System;
 using FPQ = DorraLor.FPQuality;
-using DB = DorraLor.FPQuality.BusinessEntities;
 using DorraLor.DLKData;
 
 namespace DorraLor.FPQuality.Events

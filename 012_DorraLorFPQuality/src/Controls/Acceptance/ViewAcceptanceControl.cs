@@ -4,7 +4,6 @@ using DorraLor.Core.DataAccess;
 using DorraLor.Core;
 using DorraLor.Core.Forms;
 using DorraLor.FPQuality.Components;
-using DorraLor.FPQuality.Forms.Acceptance;
 using DorraLor.DLKData;
 using DorraLor.FPQuality.Events;
 

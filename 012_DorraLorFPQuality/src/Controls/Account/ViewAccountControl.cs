@@ -8,7 +8,6 @@ using Data = DorraLor.FPQuality.DataSources;
 using DorraLor.Core.Forms;
 using System.ComponentModel;
 using DorraLor.FPQuality.Events;
-using DorraLor.FPQuality.BusinessEntities;
 
 namespace DorraLor.FPQuality.Controls.Account
 {

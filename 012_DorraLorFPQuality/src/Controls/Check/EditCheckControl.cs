@@ -5,12 +5,10 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Security.Permissions;
 
-using DorraLor.FPQuality.Services;
 
 using DorraLor.Core.Forms;
 using Microsoft.Win32;
 using DorraLor.DLKData;
-using DorraLor.FPQuality.Tables.JobCheck;
 using DorraLor.FPQuality.Events;
 using DorraLor.FPQuality.Components;
 using DorraLor.FPQuality.Forms;

@@ -45,7 +45,7 @@ namespace DorraLor.FPQuality.Controls.Utensil
             if (_utensil.IsExpirationValid)
                 dtpExpirationDate.Value = _utensil.Expiration;
 
-            Events.EventsProxy.Manager.UtensilDeleted += new FPQEvents.JobQualityUtensilEventHandler(OnUtensilDeleted);
+            FPQEvents.EventsProxy.Manager.UtensilDeleted += new FPQEvents.JobQualityUtensilEventHandler(OnUtensilDeleted);
         }
         #endregion
 
@@ -82,7 +82,7 @@ namespace DorraLor.FPQuality.Controls.Utensil
                     // The event and the close come after Save. If Save fails, the tab stays open
                     // and the utensil keeps the values assigned above.
                     _utensil.Save();
-                    Events.EventsProxy.Manager.RaiseUtensilAccepted(this, new FPQEvents.JobQualityUtensilEventArgs(_utensil));
+                    FPQEvents.EventsProxy.Manager.RaiseUtensilAccepted(this, new FPQEvents.JobQualityUtensilEventArgs(_utensil));
                     TabStrip.CloseTab(this);
                 }
                 catch (Exception ex)

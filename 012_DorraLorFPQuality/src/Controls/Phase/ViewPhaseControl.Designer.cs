@@ -1,0 +1,326 @@
+namespace DorraLor.FPQuality.Controls.Phase
+{
+    partial class ViewPhaseControl
+    {
+        /// <summary> 
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary> 
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary> 
+        /// Required method for Designer support - do not modify 
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.Windows.Forms.ToolStripButton bindingNavigatorAddNewItem = new System.Windows.Forms.ToolStripButton();
+            System.Windows.Forms.ToolStripLabel bindingNavigatorCountItem = new System.Windows.Forms.ToolStripLabel();
+            System.Windows.Forms.ToolStripButton bindingNavigatorMoveFirstItem = new System.Windows.Forms.ToolStripButton();
+            System.Windows.Forms.ToolStripButton bindingNavigatorMovePreviousItem = new System.Windows.Forms.ToolStripButton();
+            System.Windows.Forms.ToolStripSeparator bindingNavigatorSeparator = new System.Windows.Forms.ToolStripSeparator();
+            System.Windows.Forms.ToolStripTextBox bindingNavigatorPositionItem = new System.Windows.Forms.ToolStripTextBox();
+            System.Windows.Forms.ToolStripSeparator bindingNavigatorSeparator1 = new System.Windows.Forms.ToolStripSeparator();
+            System.Windows.Forms.ToolStripButton bindingNavigatorMoveNextItem = new System.Windows.Forms.ToolStripButton();
+            System.Windows.Forms.ToolStripButton bindingNavigatorMoveLastItem = new System.Windows.Forms.ToolStripButton();
+            System.Windows.Forms.ToolStripSeparator bindingNavigatorSeparator2 = new System.Windows.Forms.ToolStripSeparator();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
+            this.bnPhases = new System.Windows.Forms.BindingNavigator(this.components);
+            this.bsPhases = new System.Windows.Forms.BindingSource(this.components);
+            this.bindingNavigatorDeleteItem = new System.Windows.Forms.ToolStripButton();
+            this.bindingNavigatorEditItem = new System.Windows.Forms.ToolStripButton();
+            this.bindingNavigatorViewChecksItem = new System.Windows.Forms.ToolStripButton();
+            this.tscMain = new System.Windows.Forms.ToolStripContainer();
+            this.dgvPhases = new System.Windows.Forms.DataGridView();
+            this.dgvtbcName = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.dgvtbcDescription = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.dgvtbcTypology = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.dgvtbcPosition = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            ((System.ComponentModel.ISupportInitialize)(this.bnPhases)).BeginInit();
+            this.bnPhases.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.bsPhases)).BeginInit();
+            this.tscMain.ContentPanel.SuspendLayout();
+            this.tscMain.TopToolStripPanel.SuspendLayout();
+            this.tscMain.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dgvPhases)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // bnPhases
+            // 
+            this.bnPhases.AddNewItem = null;
+            this.bnPhases.BindingSource = this.bsPhases;
+            this.bnPhases.CountItem = bindingNavigatorCountItem;
+            this.bnPhases.CountItemFormat = "/ {0}";
+            this.bnPhases.DeleteItem = null;
+            this.bnPhases.Dock = System.Windows.Forms.DockStyle.None;
+            this.bnPhases.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            bindingNavigatorMoveFirstItem,
+            bindingNavigatorMovePreviousItem,
+            bindingNavigatorSeparator,
+            bindingNavigatorPositionItem,
+            bindingNavigatorCountItem,
+            bindingNavigatorSeparator1,
+            bindingNavigatorMoveNextItem,
+            bindingNavigatorMoveLastItem,
+            bindingNavigatorSeparator2,
+            bindingNavigatorAddNewItem,
+            this.bindingNavigatorDeleteItem,
+            this.bindingNavigatorEditItem,
+            this.bindingNavigatorViewChecksItem});
+            this.bnPhases.Location = new System.Drawing.Point(3, 0);
+            this.bnPhases.MoveFirstItem = bindingNavigatorMoveFirstItem;
+            this.bnPhases.MoveLastItem = bindingNavigatorMoveLastItem;
+            this.bnPhases.MoveNextItem = bindingNavigatorMoveNextItem;
+            this.bnPhases.MovePreviousItem = bindingNavigatorMovePreviousItem;
+            this.bnPhases.Name = "bnPhases";
+            this.bnPhases.PositionItem = bindingNavigatorPositionItem;
+            this.bnPhases.Size = new System.Drawing.Size(304, 25);
+            this.bnPhases.TabIndex = 0;
+            // 
+            // bindingNavigatorDeleteItem
+            // 
+            this.bindingNavigatorDeleteItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.bindingNavigatorDeleteItem.Enabled = false;
+            this.bindingNavigatorDeleteItem.Image = global::DorraLor.FPQuality.Properties.Resources.error;
+            this.bindingNavigatorDeleteItem.Name = "bindingNavigatorDeleteItem";
+            this.bindingNavigatorDeleteItem.RightToLeftAutoMirrorImage = true;
+            this.bindingNavigatorDeleteItem.Size = new System.Drawing.Size(23, 22);
+            this.bindingNavigatorDeleteItem.Text = "BNBTNDELETEITEM";
+            this.bindingNavigatorDeleteItem.Click += new System.EventHandler(this.bindingNavigatorDeleteItem_Click);
+            // 
+            // bindingNavigatorEditItem
+            // 
+            this.bindingNavigatorEditItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.bindingNavigatorEditItem.Enabled = false;
+            this.bindingNavigatorEditItem.Image = global::DorraLor.FPQuality.Properties.Resources.pencil;
+            this.bindingNavigatorEditItem.Name = "bindingNavigatorEditItem";
+            this.bindingNavigatorEditItem.RightToLeftAutoMirrorImage = true;
+            this.bindingNavigatorEditItem.Size = new System.Drawing.Size(23, 22);
+            this.bindingNavigatorEditItem.Text = "BNBTNEDITITEM";
+            this.bindingNavigatorEditItem.Click += new System.EventHandler(this.bindingNavigatorEditItem_Click);
+            // 
+            // bindingNavigatorViewChecksItem
+            // 
+            this.bindingNavigatorViewChecksItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.bindingNavigatorViewChecksItem.Enabled = false;
+            this.bindingNavigatorViewChecksItem.Image = global::DorraLor.FPQuality.Properties.Resources.clipboard;
+            this.bindingNavigatorViewChecksItem.Name = "bindingNavigatorViewChecksItem";
+            this.bindingNavigatorViewChecksItem.Size = new System.Drawing.Size(23, 22);
+            this.bindingNavigatorViewChecksItem.Text = "BNBTNVIEWCHECKSITEM";
+            this.bindingNavigatorViewChecksItem.Click += new System.EventHandler(this.bindingNavigatorViewChecksItem_Click);
+            // 
+            // tscMain
+            // 
+            this.tscMain.BottomToolStripPanelVisible = false;
+            // 
+            // tscMain.ContentPanel
+            // 
+            this.tscMain.ContentPanel.Controls.Add(this.dgvPhases);
+            this.tscMain.ContentPanel.Size = new System.Drawing.Size(458, 283);
+            this.tscMain.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tscMain.LeftToolStripPanelVisible = false;
+            this.tscMain.Location = new System.Drawing.Point(0, 0);
+            this.tscMain.Name = "tscMain";
+            this.tscMain.RightToolStripPanelVisible = false;
+            this.tscMain.Size = new System.Drawing.Size(458, 308);
+            this.tscMain.TabIndex = 1;
+            this.tscMain.TopToolStripPanel.Controls.Add(this.bnPhases);
+            // 
+            // dgvPhases
+            // 
+            this.dgvPhases.AllowUserToAddRows = false;
+            this.dgvPhases.AllowUserToDeleteRows = false;
+            this.dgvPhases.AutoGenerateColumns = false;
+            this.dgvPhases.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
+            this.dgvPhases.AutoSizeRowsMode = System.Windows.Forms.DataGridViewAutoSizeRowsMode.DisplayedCells;
+            this.dgvPhases.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dgvPhases.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.dgvtbcName,
+            this.dgvtbcDescription,
+            this.dgvtbcTypology,
+            this.dgvtbcPosition});
+            this.dgvPhases.DataSource = this.bsPhases;
+            dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+            dataGridViewCellStyle1.BackColor = System.Drawing.SystemColors.Window;
+            dataGridViewCellStyle1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            dataGridViewCellStyle1.ForeColor = System.Drawing.SystemColors.ControlText;
+            dataGridViewCellStyle1.SelectionBackColor = System.Drawing.SystemColors.Highlight;
+            dataGridViewCellStyle1.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            dataGridViewCellStyle1.WrapMode = System.Windows.Forms.DataGridViewTriState.NotSet;
+            this.dgvPhases.DefaultCellStyle = dataGridViewCellStyle1;
+            this.dgvPhases.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dgvPhases.Location = new System.Drawing.Point(0, 0);
+            this.dgvPhases.MultiSelect = false;
+            this.dgvPhases.Name = "dgvPhases";
+            this.dgvPhases.ReadOnly = true;
+            this.dgvPhases.RowHeadersVisible = false;
+            this.dgvPhases.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.dgvPhases.Size = new System.Drawing.Size(458, 283);
+            this.dgvPhases.TabIndex = 0;
+            this.dgvPhases.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvPhases_CellDoubleClick);
+            this.dgvPhases.SelectionChanged += new System.EventHandler(this.dgvPhases_SelectionChanged);
+            // 
+            // dgvtbcName
+            // 
+            this.dgvtbcName.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.dgvtbcName.DataPropertyName = "Name";
+            this.dgvtbcName.FillWeight = 25F;
+            this.dgvtbcName.HeaderText = "DGVTBCNAME";
+            this.dgvtbcName.Name = "dgvtbcName";
+            this.dgvtbcName.ReadOnly = true;
+            // 
+            // dgvtbcDescription
+            // 
+            this.dgvtbcDescription.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.dgvtbcDescription.DataPropertyName = "Description";
+            this.dgvtbcDescription.FillWeight = 45F;
+            this.dgvtbcDescription.HeaderText = "DGVTBCDESCRIPTION";
+            this.dgvtbcDescription.Name = "dgvtbcDescription";
+            this.dgvtbcDescription.ReadOnly = true;
+            // 
+            // dgvtbcTypology
+            // 
+            this.dgvtbcTypology.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.dgvtbcTypology.DataPropertyName = "TypeDescription";
+            this.dgvtbcTypology.FillWeight = 20F;
+            this.dgvtbcTypology.HeaderText = "DGVTBCTYPOLOGY";
+            this.dgvtbcTypology.Name = "dgvtbcTypology";
+            this.dgvtbcTypology.ReadOnly = true;
+            // 
+            // dgvtbcPosition
+            // 
+            this.dgvtbcPosition.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.dgvtbcPosition.DataPropertyName = "Position";
+            this.dgvtbcPosition.FillWeight = 10F;
+            this.dgvtbcPosition.HeaderText = "DGVTBCPOSITION";
+            this.dgvtbcPosition.Name = "dgvtbcPosition";
+            this.dgvtbcPosition.ReadOnly = true;
+            // 
+            // bindingNavigatorAddNewItem
+            // 
+            bindingNavigatorAddNewItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            bindingNavigatorAddNewItem.Image = global::DorraLor.FPQuality.Properties.Resources.phase;
+            bindingNavigatorAddNewItem.Name = "bindingNavigatorAddNewItem";
+            bindingNavigatorAddNewItem.RightToLeftAutoMirrorImage = true;
+            bindingNavigatorAddNewItem.Size = new System.Drawing.Size(23, 22);
+            bindingNavigatorAddNewItem.Text = "BNBTNADDNEWITEM";
+            bindingNavigatorAddNewItem.Click += new System.EventHandler(this.bindingNavigatorAddNewItem_Click);
+            // 
+            // bindingNavigatorCountItem
+            // 
+            bindingNavigatorCountItem.Name = "bindingNavigatorCountItem";
+            bindingNavigatorCountItem.Size = new System.Drawing.Size(30, 22);
+            bindingNavigatorCountItem.Text = "/ {0}";
+            bindingNavigatorCountItem.ToolTipText = "BNLBLCOUNTITEM";
+            // 
+            // bindingNavigatorMoveFirstItem
+            // 
+            bindingNavigatorMoveFirstItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            bindingNavigatorMoveFirstItem.Image = global::DorraLor.FPQuality.Properties.Resources.navleft;
+            bindingNavigatorMoveFirstItem.Name = "bindingNavigatorMoveFirstItem";
+            bindingNavigatorMoveFirstItem.RightToLeftAutoMirrorImage = true;
+            bindingNavigatorMoveFirstItem.Size = new System.Drawing.Size(23, 22);
+            bindingNavigatorMoveFirstItem.Text = "BNBTNMOVEFIRSTITEM";
+            // 
+            // bindingNavigatorMovePreviousItem
+            // 
+            bindingNavigatorMovePreviousItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            bindingNavigatorMovePreviousItem.Image = global::DorraLor.FPQuality.Properties.Resources.navleft;
+            bindingNavigatorMovePreviousItem.Name = "bindingNavigatorMovePreviousItem";
+            bindingNavigatorMovePreviousItem.RightToLeftAutoMirrorImage = true;
+            bindingNavigatorMovePreviousItem.Size = new System.Drawing.Size(23, 22);
+            bindingNavigatorMovePreviousItem.Text = "BNBTNMOVEPREVIOUSITEM";
+            // 
+            // bindingNavigatorSeparator
+            // 
+            bindingNavigatorSeparator.Name = "bindingNavigatorSeparator";
+            bindingNavigatorSeparator.Size = new System.Drawing.Size(6, 25);
+            // 
+            // bindingNavigatorPositionItem
+            // 
+            bindingNavigatorPositionItem.AutoSize = false;
+            bindingNavigatorPositionItem.Name = "bindingNavigatorPositionItem";
+            bindingNavigatorPositionItem.Size = new System.Drawing.Size(50, 21);
+            bindingNavigatorPositionItem.Text = "0";
+            bindingNavigatorPositionItem.TextBoxTextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            bindingNavigatorPositionItem.ToolTipText = "BNTBXPOSITIONITEM";
+            // 
+            // bindingNavigatorSeparator1
+            // 
+            bindingNavigatorSeparator1.Name = "bindingNavigatorSeparator1";
+            bindingNavigatorSeparator1.Size = new System.Drawing.Size(6, 25);
+            // 
+            // bindingNavigatorMoveNextItem
+            // 
+            bindingNavigatorMoveNextItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            bindingNavigatorMoveNextItem.Image = global::DorraLor.FPQuality.Properties.Resources.navright;
+            bindingNavigatorMoveNextItem.Name = "bindingNavigatorMoveNextItem";
+            bindingNavigatorMoveNextItem.RightToLeftAutoMirrorImage = true;
+            bindingNavigatorMoveNextItem.Size = new System.Drawing.Size(23, 22);
+            bindingNavigatorMoveNextItem.Text = "BNBTNMOVENEXTITEM";
+            // 
+            // bindingNavigatorMoveLastItem
+            // 
+            bindingNavigatorMoveLastItem.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            bindingNavigatorMoveLastItem.Image = global::DorraLor.FPQuality.Properties.Resources.navright;
+            bindingNavigatorMoveLastItem.Name = "bindingNavigatorMoveLastItem";
+            bindingNavigatorMoveLastItem.RightToLeftAutoMirrorImage = true;
+            bindingNavigatorMoveLastItem.Size = new System.Drawing.Size(23, 22);
+            bindingNavigatorMoveLastItem.Text = "BNBTNMOVELASTITEM";
+            // 
+            // bindingNavigatorSeparator2
+            // 
+            bindingNavigatorSeparator2.Name = "bindingNavigatorSeparator2";
+            bindingNavigatorSeparator2.Size = new System.Drawing.Size(6, 25);
+            // 
+            // ViewPhaseControl
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.tscMain);
+            this.Name = "ViewPhaseControl";
+            this.Size = new System.Drawing.Size(458, 308);
+            ((System.ComponentModel.ISupportInitialize)(this.bnPhases)).EndInit();
+            this.bnPhases.ResumeLayout(false);
+            this.bnPhases.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.bsPhases)).EndInit();
+            this.tscMain.ContentPanel.ResumeLayout(false);
+            this.tscMain.TopToolStripPanel.ResumeLayout(false);
+            this.tscMain.TopToolStripPanel.PerformLayout();
+            this.tscMain.ResumeLayout(false);
+            this.tscMain.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dgvPhases)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.BindingNavigator bnPhases;
+        private System.Windows.Forms.ToolStripButton bindingNavigatorDeleteItem;
+        private System.Windows.Forms.ToolStripContainer tscMain;
+        private System.Windows.Forms.DataGridView dgvPhases;
+        private System.Windows.Forms.BindingSource bsPhases;
+        private System.Windows.Forms.ToolStripButton bindingNavigatorEditItem;
+        private System.Windows.Forms.ToolStripButton bindingNavigatorViewChecksItem;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvtbcName;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvtbcDescription;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvtbcTypology;
+        private System.Windows.Forms.DataGridViewTextBoxColumn dgvtbcPosition;
+    }
+}
