@@ -21,6 +21,8 @@ namespace DorraLor.FpReport
         private const string ARCSLISTSETTINGS = "ArcsListSettings";
         private static MacListSettings _maclist = null;
         private const string MACSLISTETTINGS = "MacList";
+        private static DrawLineWidthSettings _drawLineWidthSettings = null;
+        private const string DRAWLINEWIDTHSETTINGS = "DrawLineWidth";
         private static Configuration _config;
 
         static ConfigurationSettings()
@@ -92,6 +94,15 @@ namespace DorraLor.FpReport
             {
                 _maclist = cigMainMenu.Sections[MACSLISTETTINGS] as MacListSettings;
             }
+            if (cigMainMenu.Sections[DRAWLINEWIDTHSETTINGS] == null)
+            {
+                _drawLineWidthSettings = new DrawLineWidthSettings();
+                cigMainMenu.Sections.Add(DRAWLINEWIDTHSETTINGS, _drawLineWidthSettings);
+            }
+            else
+            {
+                _drawLineWidthSettings = cigMainMenu.Sections[DRAWLINEWIDTHSETTINGS] as DrawLineWidthSettings;
+            }
 
             // ForceSave makes Save write these sections even when every value still equals its
             // default, so a fresh file gets the full section written out.
@@ -101,6 +112,7 @@ namespace DorraLor.FpReport
             // The arcs list section gets no ForceSave, so while it holds only defaults it may not
             // be written by Save.
             _maclist.SectionInformation.ForceSave = true;
+            _drawLineWidthSettings.SectionInformation.ForceSave = true;
 
         }
         public static ItemsCompactListSettings ItemsCompactListSettings
@@ -122,6 +134,10 @@ namespace DorraLor.FpReport
         public static MacListSettings MacListSettings
         {
             get { return _maclist; }
+        }
+        public static DrawLineWidthSettings DrawLineWidthSettings
+        {
+            get { return _drawLineWidthSettings; }
         }
         /// <summary>
         /// Writes every section of the file; failures such as a read-only install folder are

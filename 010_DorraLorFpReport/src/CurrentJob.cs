@@ -4,6 +4,7 @@ using System.Linq;
 using DorraLor.Core.FPPro;
 using DorraLor.FpReport.Forms;
 using System.IO;
+using System.Globalization;
 
 namespace DorraLor.FpReport
 {
@@ -99,6 +100,11 @@ namespace DorraLor.FpReport
         #endregion
 
         public static long NumCyclesOpt { get; set; }
+
+        /// <summary>
+        /// Number format of the texts written into the reports (the current culture's).
+        /// </summary>
+        public static NumberFormatInfo NumberFormat { get; set; } = NumberFormatInfo.CurrentInfo;
 
         public static int JobState { get; set; }
 

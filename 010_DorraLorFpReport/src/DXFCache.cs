@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace DorraLor.FpReport
+namespace FppUtilities
 {
    /// <summary>
    /// Keeps profile drawings read from DXF files, keyed by file name, orientation and layer list.

@@ -5,13 +5,13 @@ using System.IO;
 using System.Linq;
 using C1.C1Preview;
 
-namespace DorraLor.FpReport
+namespace FppUtilities
 {
     /// <summary>
     /// Holds the entities read from one DXF file and draws them through TentitiesList. Only LINE,
     /// ARC, CIRCLE, POLYLINE/VERTEX, ATTDEF and TEXT entities are turned into entities.
     /// </summary>
-    public class DxfDocument
+    public partial class DxfDocument
     {
         // Constants
         const string LINE_TAG = "LINE";

@@ -129,7 +129,8 @@ namespace DorraLor.Core.FPPro
         public string jobName = string.Empty, jobDescription = string.Empty;
         public int item;
         public string label = string.Empty, description = string.Empty, note = string.Empty, NameStr = string.Empty;
-        public string location = string.Empty, Barrotillo = string.Empty;
+        public string location = string.Empty;
+        public int Barrotillo;
         public int quantity;
         public int Computed;
         public double length, height, area, Weight, Perimeter;

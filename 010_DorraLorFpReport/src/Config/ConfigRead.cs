@@ -16,7 +16,7 @@ namespace DorraLor.FpReport.Config
     /// it back. On any error a translated message box is shown, and the method returns whatever
     /// default it started with instead of throwing.
     /// </summary>
-    public static class ConfigRead
+    public static partial class ConfigRead
     {
         /// <summary>
         /// Settings file version this build expects. It names the per-version marker file ("ver"
@@ -252,7 +252,7 @@ namespace DorraLor.FpReport.Config
         public static void CheckConfigFileCompatibility()
         {
             string strStart = DorraLor.Core.FPPro.FPProIni.System.StartPath;
-            string pathConfigOrig = strStart + $"\\FPREPORT\\{CONFIG_FILE}";
+            string pathConfigOrig = strStart + $"\\fpreport\\{CONFIG_FILE}";
             try
             {
                 if (!File.Exists(VerFirstPath))

@@ -16,6 +16,12 @@ namespace DorraLor.FpReport.DataSources
     /// </summary>
     public class JobItemInfo : JobItemData
     {
+        /// <summary>
+        /// Weight of the item's fittings; the design program's item data gives none, so it counts
+        /// 0 in the item's total weight unless set.
+        /// </summary>
+        public double fitWeight;
+
         public JobItemInfo()
             : base()
         {

@@ -18,7 +18,8 @@ namespace DorraLor.FpReport.Reports
     /// </summary>
     public enum TableType
     {
-        COMPACT, EXTENDED_MAC_NO, EXTENDED_MAC_V, EXTENDED_MAC_H
+        COMPACT, EXTENDED_MAC_NO, EXTENDED_MAC_V, EXTENDED_MAC_H,
+        STANDARD = COMPACT
     }
 
     /// <summary>
@@ -26,7 +27,8 @@ namespace DorraLor.FpReport.Reports
     /// </summary>
     public enum SplitType
     {
-        NONE, FACADE, MODULE, MULTILAYER, MULTILAYER_OP
+        NONE, FACADE, MODULE, MULTILAYER, MULTILAYER_OP,
+        BY_ORDER = NONE
     }
 
     public enum SplitFacadeType

@@ -1233,7 +1233,7 @@ namespace DorraLor.FpReport.Reports
             }
         }
 
-        protected void AddProfMacExtV(string description, string code, string quantity, double length, bool setAltCol, double angSx, double angDx, string id, int item, int profIndex, string barcode, int headerColNum)
+        protected void AddProfMacExtV(string description, string code, string quantity, double length, bool setAltCol, double angSx, double angDx, string id, int itemNumber, int profIndex, string barcode, int headerColNum)
         {
             try
             {
@@ -1241,10 +1241,10 @@ namespace DorraLor.FpReport.Reports
                 this.Rows[this.Rows.Count - 2].Height = Tween.fix((double)3.5);
                 this.Cells[this.Rows.Count - 2, 0].SpanCols = TOT_COLS;
                 this.Rows[this.Rows.Count - 2].CellStyle.Borders.Top = FppUtility.RepStyle.GridLineDashedStyle;
-                // IsBevelledAngle overwrites the angle through its out argument. Bevelled angles
+                // IsBevelledAngle overwrites the angle through its ref argument. Bevelled angles
                 // get a "! " prefix, for example "! 45-90".
-                bool bevelAngleSx = FppUtility.IsBevelledAngle(angSx, out angSx);
-                bool bevelAngleDx = FppUtility.IsBevelledAngle(angDx, out angDx);
+                bool bevelAngleSx = FppUtility.IsBevelledAngle(angSx, ref angSx);
+                bool bevelAngleDx = FppUtility.IsBevelledAngle(angDx, ref angDx);
                 string angleSx = bevelAngleSx ? $"! {angSx}" : angSx.ToString();
                 string angleDx = bevelAngleDx ? $"! {angDx}" : angDx.ToString();
 
@@ -1408,15 +1408,15 @@ namespace DorraLor.FpReport.Reports
             }
         }
 
-        private void AddProfMacExtH(string description, string code, string quantity, double length, bool setAltCol, double angSx, double angDx, string id, int item, int profIndex, string barcode, int headerColNum)
+        private void AddProfMacExtH(string description, string code, string quantity, double length, bool setAltCol, double angSx, double angDx, string id, int itemNumber, int profIndex, string barcode, int headerColNum)
         {
             try
             {
                 this.Rows.Insert(this.Rows.Count - 1);
                 this.Cells[this.Rows.Count - 2, 0].SpanCols = TOT_COLS;
                 this.Rows[this.Rows.Count - 2].CellStyle.Borders.Top = FppUtility.RepStyle.GridLineDashedStyle;
-                bool bevelAngleSx = FppUtility.IsBevelledAngle(angSx, out angSx);
-                bool bevelAngleDx = FppUtility.IsBevelledAngle(angDx, out angDx);
+                bool bevelAngleSx = FppUtility.IsBevelledAngle(angSx, ref angSx);
+                bool bevelAngleDx = FppUtility.IsBevelledAngle(angDx, ref angDx);
                 string angleSx = bevelAngleSx ? $"! {angSx}" : angSx.ToString();
                 string angleDx = bevelAngleDx ? $"! {angDx}" : angDx.ToString();
                 int rowIndex = 0;

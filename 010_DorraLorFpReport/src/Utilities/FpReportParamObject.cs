@@ -54,7 +54,8 @@ namespace DorraLor.FpReport.Utilities
         public enum DocClientType
         {
             Offerta = 0,
-            ConfermaOrdine = 1
+            ConfermaOrdine = 1,
+            Preventivo = Offerta
         }
         
         public enum FpReportMode

@@ -1,0 +1,278 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using C1.C1Preview;
+using DorraLor.Core.FPPro;
+using DorraLor.FpReport;
+using DorraLor.FpReport.Config;
+using DorraLor.FpReport.Reports;
+using DorraLor.FpReport.Utilities;
+using MySqlConnector;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The report program's classes that take no WPF type, under Mono: fpreport.cfg read, saved and
+    /// merged (ConfigRead), the font and line settings lists (ConfigurationSettings), the .frpx
+    /// template filling the page headers, the items list generated into the C1 stand-in.
+    /// Each test works in a temp folder holding FP_PRO.INI, the language file, the program's
+    /// fpreport/ folder (its START_PATH) and the per-user folder (XDG_CONFIG_HOME), with its own
+    /// rows in the MariaDB of DalTests.
+    /// </summary>
+    public class FpReportTests : IDisposable
+    {
+        private const string Db = "Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;";
+        private static readonly string Bin = Path.GetDirectoryName(typeof(FpReportTests).Assembly.Location);
+        private readonly string _dir, _oldDir, _oldConfig;
+        private readonly string _job = "R" + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+        public FpReportTests()
+        {
+            _dir = Path.Combine(Path.GetTempPath(), "rep" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(_dir, "user/DorraLor/FP_PRO"));
+            string sql = Path.GetFullPath(Path.Combine(Bin, "../../../../005_DorraLorFpProDalm/sql")) + "/";
+            File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"),
+                "[SYSTEM]\nCONN_STR_FP_PRO=1\nSQL_PATH=" + sql + "\nSTART_PATH=" + _dir + "\nJOB_PATH=" + _dir +
+                "\nTMP_PATH=" + _dir + "/tmp\nLOG_PATH=" + _dir + "\nDXF_PATH=" + _dir + "/dxf\n[GENERAL]\nSHOW_BARCODE=NO\nMEASUREMENT_UNIT=MM\n" +
+                "[MYSQL]\nDB_SERVER_NAME=127.0.0.1\nDB_PORT=3306\nDB_NAME=fppro\nDB_USER=fpp\nDB_PASSWORD=fpp\n");
+            File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=" + Db + "\n");
+            File.WriteAllText(Path.Combine(_dir, "FPDB.INI"), "[ORDER]\nSHOW_ORDER_PRICE=YES\n");
+            File.WriteAllText(Path.Combine(_dir, "fp_pro.msg"), "COMMESSA\tJob:\n");
+            CopyDir(Path.Combine(Bin, "fpreport"), Path.Combine(_dir, "fpreport"));
+            _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "user"));
+            _oldDir = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = _dir;
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = _oldDir;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
+        }
+
+        private static void CopyDir(string from, string to)
+        {
+            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string dest = Path.Combine(to, f.Substring(from.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(dest));
+                File.Copy(f, dest);
+            }
+        }
+
+        private static int Sql(string sql, params object[] values)
+        {
+            using (var cn = new MySqlConnection(Db))
+            {
+                cn.Open();
+                var cmd = new MySqlCommand(sql, cn);
+                for (int i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                cmd.ExecuteNonQuery();
+                return (int)cmd.LastInsertedId;
+            }
+        }
+
+        // Dal_m asks DbProviderFactories for "MySql.Data.MySqlClient"; the runner's config is in
+        // force, so the tests' App.config entry is put in the provider table (as DalTests does).
+        private static void RegisterProvider()
+        {
+            DbProviderFactories.GetFactoryClasses();
+            var table = (DataTable)typeof(DbProviderFactories).GetField("_providerTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            if (table.Rows.Find("MySql.Data.MySqlClient") == null)
+                table.Rows.Add("MySqlConnector", "MySqlConnector", "MySql.Data.MySqlClient", "MySqlConnector.MySqlConnectorFactory, MySqlConnector");
+        }
+
+        /// <summary>A job with its customer and site, and the firm's data, as the page headers show them.</summary>
+        private void NewJob()
+        {
+            RegisterProvider();
+            Sql("INSERT INTO FirmInfo (RagSoc, Indirizzo, Descr1, AltreInfo) VALUES (@p0, 'Via Roma 1', 'Serramenti', '')", "Ditta " + _job);
+            int cli = Sql("INSERT INTO Clienti (RagSoc, Codice) VALUES ('Rossi Srl', 'C01')");
+            int site = Sql("INSERT INTO Fp_codtabindirizzi (RagSoc, Citta) VALUES ('Cantiere Nord', 'Milano')");
+            int sc = Sql("INSERT INTO StatoCommesse (NomeCommessa, NomeCommOrdine, Utente, Ordine) VALUES (@p0, @p0, 'anna', 1)", _job);
+            Sql("INSERT INTO CommesseInOrdine (IDStatoCommesse, IDCliente, IDCantiere, DataConsegna) VALUES (@p0, @p1, @p2, '2024-05-17')", sc, cli, site);
+            CurrentJob.JobName = _job;
+            CurrentJob.Description = "Finestre";
+        }
+
+        private static string Property(XDocument cfg, string page, string section, string name)
+        {
+            return cfg.Descendants("PAGE").Single(p => (string)p.Attribute("Name") == page).Elements("SECTION")
+                      .Single(x => (string)x.Attribute("Name") == section).Descendants("PROPERTY")
+                      .Single(x => (string)x.Attribute("Name") == name).Attribute("Value").Value;
+        }
+
+        [Fact]
+        public void FirstStartCopiesTheDefaultSettingsWhichAreReadAndSaved()
+        {
+            ConfigRead.CheckConfigFileCompatibility();
+            Assert.True(File.Exists(Path.Combine(_dir, "fpreport.cfg")));
+            Assert.True(File.Exists(Path.Combine(_dir, "user/DorraLor/FP_PRO/ver23")));
+
+            Assert.Equal(1, ConfigRead.GetLogLevel());
+            Assert.False(ConfigRead.GetIsAutoPreview());
+            Assert.Equal(8, ConfigRead.ReadPageDrawOpt("RENDERFITTINGSLIST", "PAGEOPTIONS").pageFontSize);
+            Assert.Equal(new[] { "PEZZO", "NUMERO_3", "MISURA", "QT", "ANGOLO", "VOCE_2", "PESO", "ID_CODICE_MAGAZZINO" },
+                         ConfigRead.ReadColDataCUTL("RENDEROPTCUTTINGLIST", "CUTLISTTABLE").Select(c => c.title));
+            Assert.True(ConfigRead.GetIsCheckItems("RENDERDBFORNITORE", "CheckDBORDINEFORNITORE"));
+
+            ConfigRead.SetIsAutoPreview(true);
+            ConfigRead.SetCheckedPage("RENDERGLASSLIST", true);
+            ConfigRead.SetRMTableType(2);
+            ConfigRead.SetIsCheckItems("RENDERDBFORNITORE", "CheckDBORDINEFORNITORE", false);
+            Assert.True(ConfigRead.GetIsAutoPreview());
+            Assert.True(ConfigRead.GetCheckedPage("RENDERGLASSLIST"));
+            Assert.False(ConfigRead.GetCheckedPage("RENDERPANNLIST"));
+            Assert.Equal(2, ConfigRead.GetRMTableType());
+            XDocument saved = XDocument.Load(Path.Combine(_dir, "fpreport.cfg"));
+            Assert.Equal("false", Property(saved, "RENDERDBFORNITORE", "PAGECHECKS", "CheckDBORDINEFORNITORE"));
+
+            // Once the marker of this settings version exists, the user's file is left alone.
+            File.WriteAllText(Path.Combine(_dir, "fpreport.cfg"), "<CONFIG><GENERAL><PROPERTY Name=\"LogLevel\" Value=\"3\" /></GENERAL></CONFIG>");
+            ConfigRead.CheckConfigFileCompatibility();
+            Assert.Equal(3, ConfigRead.GetLogLevel());
+        }
+
+        [Fact]
+        public void AnOlderSettingsFileIsMergedWithTheDefaultAndUpgraded()
+        {
+            XDocument old = XDocument.Load(Path.Combine(_dir, "fpreport/fpreport.cfg"));
+            old.Descendants("PROPERTY").Single(p => (string)p.Attribute("Name") == "FileConfigVersion").SetAttributeValue("Value", "21");
+            old.Descendants("PAGE").Single(p => (string)p.Attribute("Name") == "RENDERDBFORNITORE").Remove();
+            old.Descendants("PAGE").Single(p => (string)p.Attribute("Name") == "RENDERFASI").SetAttributeValue("ReportMode", null);
+            XElement opts = old.Descendants("PAGE").Single(p => (string)p.Attribute("Name") == "RENDERFITTINGSLIST").Element("SECTION").Element("TABLE");
+            opts.Elements().Single(p => (string)p.Attribute("Name") == "PageFontSize").SetAttributeValue("Value", "10");
+            opts.Elements().Single(p => (string)p.Attribute("Name") == "IgnoreItemLabel").Remove();
+            old.Save(Path.Combine(_dir, "fpreport.cfg"));
+            // config.ver: the changes of each settings version; the file's version is 21, so 22 and 23 apply.
+            File.WriteAllText(Path.Combine(_dir, "user/DorraLor/FP_PRO/config.ver"),
+                "begin_version|21\n/CONFIG/GENERAL/PROPERTY[@Name='LogLevel']|2\nend_version\n" +
+                "begin_version|22\n/CONFIG/GENERAL/PROPERTY[@Name='AutoPreview']|true\nend_version\n" +
+                File.ReadAllText(Path.Combine(_dir, "fpreport/config.ver")));
+
+            ConfigRead.CheckConfigFileCompatibility();
+
+            XDocument merged = XDocument.Load(Path.Combine(_dir, "fpreport.cfg"));
+            Assert.Equal("23", merged.Descendants("PROPERTY").Single(p => (string)p.Attribute("Name") == "FileConfigVersion").Attribute("Value").Value);
+            Assert.Equal(1, ConfigRead.GetLogLevel());
+            Assert.True(ConfigRead.GetIsAutoPreview());
+            Assert.Equal("10", Property(merged, "RENDERFITTINGSLIST", "PAGEOPTIONS", "PageFontSize"));
+            Assert.Equal("false", Property(merged, "RENDERFITTINGSLIST", "PAGEOPTIONS", "IgnoreItemLabel"));
+            Assert.True(ConfigRead.GetIsCheckItems("RENDERDBFORNITORE", "CheckDBORDINEFORNITORE"));
+            Assert.Equal("FP_EXPORT_DLKIT", (string)merged.Descendants("PAGE").Single(p => (string)p.Attribute("Name") == "RENDERFASI").Attribute("ReportMode"));
+            Assert.Single(merged.Descendants("PAGE").Where(p => (string)p.Attribute("Name") == "RENDERDBFORNITORE"));
+        }
+
+        [Fact]
+        public void TheVisualSettingsListsWriteTheirSections()
+        {
+            var fonts = new DorraLor.FpReport.Wpf.Views.ReportsFontSettingsList();
+            Assert.Equal(3, fonts.Count);
+            Assert.Equal(new[] { 7, 8 }, fonts[0].AllowedFontSizes);
+            int before = ConfigurationSettings.ItemsCompactListSettings.DefaultFontSize;
+            Assert.Equal(before, fonts[0].FontSize);
+            fonts[0].FontSize = before == 7 ? 8 : 7;
+            Assert.Equal(fonts[0].FontSize, ConfigurationSettings.ItemsCompactListSettings.DefaultFontSize);
+            fonts[0].FontSize = before;
+
+            var lines = new DorraLor.FpReport.Wpf.Views.ReportsDrawSettingsList();
+            int width = ConfigurationSettings.DrawLineWidthSettings.DefaultLineWidth;
+            lines[0].LineWidth = 6;
+            Assert.Equal(6, ConfigurationSettings.DrawLineWidthSettings.DefaultLineWidth);
+            lines[0].LineWidth = width;
+        }
+
+        [Fact]
+        public void TheTemplateFillsThePageHeadersWithTheJob()
+        {
+            ConfigRead.CheckConfigFileCompatibility();
+            NewJob();
+            var doc = new C1PrintDocument();
+            Template template = Template.Default(doc);
+            template.RenderFirstPage();
+            template.RenderDefaultPage();
+
+            var first = (RenderTable)doc.PageLayouts.FirstPage.PageHeader;
+            Assert.Equal("Ditta " + _job + " - Serramenti", first.Cells[0, 0].Text);
+            Assert.Equal("Via Roma 1", first.Cells[1, 0].Text);
+            // The labels of the template are translated (the language file is read once per process).
+            Assert.Equal(new[] { FppTranslator.FppTranslatorMsg.GetValue("COMMESSA", ""), _job, FppTranslator.FppTranslatorMsg.GetValue("CLIENTE_CANTIERE", ""), "Rossi Srl/Cantiere Nord" },
+                         Enumerable.Range(0, 4).Select(c => first.Cells[2, c].Text));
+            Assert.Equal("Finestre", first.Cells[3, 1].Text);
+            Assert.Equal("anna", first.Cells[4, 1].Text);
+            Assert.Equal(_job, ((RenderTable)doc.PageLayouts.Default.PageHeader).Cells[0, 1].Text);
+            Assert.Equal(297 - (30 + 5 + 6 + 8 + 8), template.BodyHeightFirstPage);
+
+            // A mode whose folder holds no template cannot print.
+            File.Delete(Path.Combine(_dir, "fpreport/Data/ReportTT/report.frpx"));
+            Assert.Throws<FileNotFoundException>(() => Template.Default(new C1PrintDocument(), FpReportParamObject.FpReportMode.TT));
+        }
+
+        [Fact]
+        public void TheItemsListIsGeneratedIntoTheDocument()
+        {
+            ConfigRead.CheckConfigFileCompatibility();
+            XDocument cfg = XDocument.Load("fpreport.cfg");
+            cfg.Descendants("PROPERTY").Single(p => (string)p.Attribute("Name") == "ImageTypeLV").SetAttributeValue("Value", (int)ImageType.NESSUNA);
+            cfg.Save("fpreport.cfg");
+            Directory.CreateDirectory("dxf");
+            File.WriteAllText("dxf/P100.dxf", "0\nSECTION\nDENS:1.5\n0\nEOF\n");
+            FppUtilities.FontCache.FontList = new List<FppUtilities.FontCache.Modelfont>();
+            var ral = new FPProTreatmentData { name = "RAL", color = "9010", description = "" };
+            var profile = new FPProItemData { item = 1, code = "P100", dxfFile = "P100.dxf", length = 1200, quantity = 2, externalTreatment = ral, internalTreatment = ral };
+            CurrentJob.LSTItems = new List<FPProItemData> { profile };
+            CurrentJob.LSAItems = new List<FPProItemData>();
+            CurrentJob.OPTItems = new List<FPProItemData>();
+            var items = new List<DorraLor.FpReport.DataSources.JobItemInfo>
+            {
+                new DorraLor.FpReport.DataSources.JobItemInfo { item = 1, label = "F1", NameStr = "Finestra 2 ante", length = 1200, height = 1400, quantity = 2 },
+                new DorraLor.FpReport.DataSources.JobItemInfo { item = 2, label = "P1", NameStr = "Porta", length = 900, height = 2100, quantity = 1 }
+            };
+            items[0].LSTList.Add(profile);
+
+            var doc = new C1PrintDocument();
+            int pages;
+            var list = new RenderCompactedItemsList(doc, items, out pages, false, false);
+            doc.Body.Children.Add(list);
+            doc.Generate();
+
+            Assert.True(doc.Pages.Count >= 1);
+            var texts = Texts(list).ToList();
+            Assert.Contains("F1", texts);
+            Assert.Contains("Finestra 2 ante", texts);
+            Assert.Contains("Porta", texts);
+            Assert.Contains(FppUtilities.MeasurementUnits.FormatMass(3.6, true, 1, 1), texts);
+            Assert.Equal("3", texts.Last());
+            Assert.Equal("LISTA_VOCI_3-3 PEZZI_2", list.TitleMessage);
+        }
+
+        /// <summary>The texts a render object holds, its children and table cells included.</summary>
+        private static IEnumerable<string> Texts(RenderObject o)
+        {
+            if (o is RenderText text)
+                yield return text.Text;
+            if (o is RenderTable table)
+                for (int r = 0; r < table.Rows.Count; r++)
+                    for (int c = 0; c < table.Cols.Count; c++)
+                    {
+                        TableCell cell = table.Cells[r, c];
+                        if (cell.Text != null)
+                            yield return cell.Text;
+                        if (cell.RenderObject != null)
+                            foreach (string t in Texts(cell.RenderObject))
+                                yield return t;
+                    }
+            foreach (RenderObject child in o.Children)
+                foreach (string t in Texts(child))
+                    yield return t;
+        }
+    }
+}
