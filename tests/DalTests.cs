@@ -146,6 +146,29 @@ namespace Tests
         }
 
         [Fact]
+        public void FirmInfoAndGlassContacts()
+        {
+            Sql("DELETE FROM FirmInfo");
+            Sql("INSERT INTO FirmInfo (RagSoc, Citta, PartIva) VALUES ('Serramenti Srl', 'Bra', '0123')");
+            FirmInfoObj firm = QueryHandler.GetFirmInfo();
+            Assert.Equal("Serramenti Srl", firm.RagioneSociale);
+            Assert.Equal("Bra", firm.Citta);
+            Assert.Equal("0123", firm.PartIva);
+
+            int type = new Random().Next(1000, 100000);
+            Assert.Equal(1, QueryHandler.InsContactGP(new QueryHandler.ContattiGP { SerieProf = _job, SpessoreVetro = 24, Dx = 1.5, Dy = 2, TipoContatto = type }));
+            QueryHandler.InsContactGP(new QueryHandler.ContattiGP { SerieProf = "A" + _job, SpessoreVetro = 28, Dx = 3, Dy = 4, TipoContatto = type });
+            Assert.Equal(1, QueryHandler.UpdContactGP(new QueryHandler.ContattiGP { SerieProf = _job, SpessoreVetro = 24, Dx = 7, Dy = 8, TipoContatto = type }));
+            // No row for that thickness: the update reports -1 and the caller inserts instead.
+            Assert.Equal(-1, QueryHandler.UpdContactGP(new QueryHandler.ContattiGP { SerieProf = _job, SpessoreVetro = 30, Dx = 7, Dy = 8, TipoContatto = type }));
+            QueryHandler.ContattiGP c = QueryHandler.GetContactGP(_job, type);
+            Assert.Equal(new[] { 24d, 7, 8 }, new[] { c.SpessoreVetro, c.Dx, c.Dy });
+            Assert.Equal(new[] { "A" + _job, _job }, QueryHandler.GetContactGPAll(type).Select(x => x.SerieProf));
+            Assert.Equal(2, QueryHandler.DelContactGPForType(type));
+            Assert.Equal(string.Empty, QueryHandler.GetContactGP(_job, type).SerieProf);
+        }
+
+        [Fact]
         public void ProfileDescriptionStockCodeAndComponents()
         {
             string serie = _job;
