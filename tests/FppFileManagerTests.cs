@@ -197,6 +197,8 @@ namespace Tests
         public void LoadsJobFolderWithAndWithoutLabelFilter()
         {
             WriteJob();
+            File.WriteAllBytes(Path.Combine(_jobs, _job, _job + ".VAR"), Raw(new FPProVarItemData { jobName = _job, label = "Voce_1", VarName = "H", VarValue = 1500, USED = 2 })
+                .Concat(Raw(new FPProVarItemData { jobName = _job, label = "Voce_2", VarName = "L", VarValue = 800, USED = 1 })).ToArray());
             var mgr = Load();
 
             var lst = mgr.FpProDataList.Where(x => x.readerType == FPReaderType.LST_READER).ToList();
@@ -219,13 +221,15 @@ namespace Tests
             Assert.Equal(5, mgr.OPAHeaderData.FrontWaste);
             Assert.Equal(new[] { 1, 1, 0 }, mgr.JobItemsList.Select(x => x.Computed));
             Assert.Equal("Job " + _job, mgr.JobItemsList[0].jobDescription);
-            Assert.Empty(mgr.VarItemsList);
+            Assert.Equal(new[] { "H", "L" }, mgr.VarItemsList.Select(x => x.varName));
+            Assert.Equal(1500, mgr.VarItemsList[0].varValue);
             Assert.Empty(mgr.FpProDataListSelected);
 
             mgr = Load("1\v3");
             Assert.All(mgr.FpProDataListSelected, x => Assert.Equal(1, x.item));
             Assert.Equal(11, mgr.FpProDataListSelected.Count);
             Assert.Equal(new[] { 1, 3 }, mgr.JobItemsListSelected.Select(x => x.item));
+            Assert.Equal("Voce_1", mgr.VarItemsListSelected.Single().label);
         }
 
         [Fact]

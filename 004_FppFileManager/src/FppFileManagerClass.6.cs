@@ -90,7 +90,7 @@ namespace FppFileManager
         /// <summary>
         /// One job item per item of the job's .dlj file (label, description, size), computed when
         /// its pieces were loaded from the LST/LSA files; the job description comes from the loaded
-        /// records. A job without .dlj file gets no items (logged).
+        /// records. A job without .dlj file gets no items (logged). Then the job's variables.
         /// </summary>
         private void ReadJobItemsData()
         {
@@ -109,6 +109,17 @@ namespace FppFileManager
                     jobItem.height = jidItem.yMax;
                     jobItem.Computed = JobComputedList.Contains(jidItem.id) ? 1 : 0;
                     JobItemsList.Add(jobItem);
+                }
+
+                // The job's variables (.VAR), read as the design program's reader gives them.
+                FPProVarItemData var = new FPProVarItemData();
+                int ret = FPProFileReader.GetVarInfoFirst(_jobName, ref var);
+                while (var.jobName.Length > 0)
+                {
+                    VarItemsList.Add(new VarItemData { jobName = var.jobName, jobDescription = var.jobDescription, item = var.item, label = var.label,
+                        varName = var.VarName, varValue = var.VarValue, varUsed = var.USED, varDescription = var.description });
+                    if (ret == 0) break;
+                    ret = FPProFileReader.GetVarInfoNext(ret, ref var);
                 }
             }
             catch (Exception ex)
