@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Odbc;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using DorraLor.Core.FPPro;
 using DorraLor.DLKData;
 using DorraLor.FPQuality.Components;
 using DorraLor.FPQuality.Enumerations;
@@ -16,12 +19,17 @@ namespace Tests
 {
     /// <summary>
     /// FPQuality under Xvfb: the start stops at the hardware key; behind it, MainForm is created as
-    /// Main would create it, on a DLKit database (SQLite) and DLKIT.INI made in a temp folder.
+    /// Main would create it, on a DLKit database (SQLite) and DLKIT.INI made in a temp folder; the
+    /// design-program jobs come from the job folder and the MariaDB of 005's start-mariadb.sh.
     /// </summary>
     public class FPQualityTests : IDisposable
     {
+        private const string Db = "Driver={MariaDB Unicode};Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;";
         private static readonly Assembly Fpq = typeof(MainForm).Assembly;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "fpq" + Guid.NewGuid().ToString("N"));
+        private readonly string _job = "F" + Guid.NewGuid().ToString("N").Substring(0, 6);
+        private readonly string _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private bool _designRows;
         private readonly string _oldDir = Environment.CurrentDirectory;
         private readonly List<string> _messages = new List<string>();
         private MainForm _form;
@@ -31,8 +39,11 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(_dir, "quality"));
             File.WriteAllText(Path.Combine(_dir, "DLKIT.INI"),
                 "[DLKITDATASOURCE]\nDATAMANAGER=MSADB\nQUALITY=" + Path.Combine(_dir, "quality") + "\n" +
+                "IMAGE=" + _dir + "/img\nSECTION=" + _dir + "/sect\nDOCUMENT=" + _dir + "/docs\nDXF=" + _dir + "\n" +
                 "[MSADBDATAMANAGER]\nCONNECTION=Data Source=[PATH]/[MDB]\nPATH=" + _dir + "\nMDB=DLKIT.MDB\n" +
-                "[DLKITDRIVER]\nQUALITYENABLED=TRUE\nIMPORTLEVEL=FULL\nSTARTPATH=" + _dir + "\n");
+                "[DLKITDRIVER]\nQUALITYENABLED=TRUE\nIMPORTLEVEL=FULL\nSTARTPATH=" + Path.GetDirectoryName(typeof(DLKDRV.Program).Assembly.Location) + "\n");
+            File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"), "[SYSTEM]\nCONN_STR_FP_PRO=1\nSTART_PATH=" + _dir + "\nJOB_PATH=" + _dir + "/jobs/\n");
+            File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=" + Db + "\n");
             Sql(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Fpq.Location), "sql", "dlkit.sql")));
             Environment.CurrentDirectory = _dir;
         }
@@ -49,10 +60,43 @@ namespace Tests
             }
         }
 
+        // Each statement with as many job-name parameters as it has ? marks.
+        private void Design(params string[] statements)
+        {
+            using (OdbcConnection connection = new OdbcConnection(Db))
+            {
+                connection.Open();
+                foreach (string sql in statements)
+                    using (OdbcCommand command = new OdbcCommand(sql, connection))
+                    {
+                        foreach (char c in sql.Where(c => c == '?'))
+                            command.Parameters.AddWithValue("@p" + command.Parameters.Count, _job);
+                        command.ExecuteNonQuery();
+                    }
+            }
+        }
+
+        private static void Records<T>(string file, T record)
+        {
+            byte[] bytes = new byte[Marshal.SizeOf(typeof(T))];
+            GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+            Marshal.StructureToPtr(record, handle.AddrOfPinnedObject(), false);
+            handle.Free();
+            File.WriteAllBytes(file, bytes);
+        }
+
         public void Dispose()
         {
             if (_form != null)
                 _form.Dispose();
+            // The program has one window; its screens meet on a static event hub, which each test's
+            // window leaves again.
+            object hub = Fpq.GetType("DorraLor.FPQuality.Events.EventsProxy").GetField("_manager", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            foreach (FieldInfo handlers in hub.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                handlers.SetValue(hub, null);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
+            if (_designRows)
+                Design("DELETE FROM clienti WHERE RagSoc = ?", "DELETE FROM statocommesse WHERE NomeCommessa = ?");
             Environment.CurrentDirectory = _oldDir;
             Directory.Delete(_dir, true);
         }
@@ -66,8 +110,15 @@ namespace Tests
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += delegate
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToArray())
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
                 {
+                    // A check's property form: its type, the check's name, status and nonconformity.
+                    if (box.GetType().Name != "MessageBoxForm")
+                    {
+                        _messages.Add(box.GetType().Name + ": " + string.Join(", ", new[] { "tbxName", "tbxStatus", "tbxNonconformity" }.Select(n => Find<TextBox>(box, n).Text)));
+                        box.Close();
+                        continue;
+                    }
                     _messages.Add(box.Text + ": " + box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
                     Button answer = box.Controls.OfType<Button>().FirstOrDefault(b => b.Text == button);
                     if (answer != null) answer.PerformClick(); else box.Close();
@@ -118,6 +169,11 @@ namespace Tests
         private static string[] Cells(DataGridView grid, int column)
         {
             return grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[column].FormattedValue)).ToArray();
+        }
+
+        private static string[] Names(DataGridView grid)
+        {
+            return Cells(grid, grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Name").Index);
         }
 
         [Fact]
@@ -204,14 +260,57 @@ namespace Tests
             string[] Listed(string entry)
             {
                 Answering("OK", () => Item(_form, entry).PerformClick());
-                DataGridView grid = All(Selected(tabs)).OfType<DataGridView>().Single();
-                return Cells(grid, grid.Columns.Cast<DataGridViewColumn>().Single(c => c.DataPropertyName == "Name").Index);
+                return Names(All(Selected(tabs)).OfType<DataGridView>().Single());
             }
 
             Assert.Equal(new[] { "Doors", "Windows" }, Listed("tsmiJobAll"));
             Assert.Equal(new[] { "Doors" }, Listed("tsmiJobProduction"));
             Assert.Equal(new[] { "Windows" }, Listed("tsmiJobHistory"));
             Assert.True(_messages.Count == 0, string.Join("\n", _messages));
+        }
+
+        // The design program's job (a .JOB item and a glass giving its code, its order row); DLKDRV
+        // runs in its own folder and finds the settings in the per-user folder (XDG_CONFIG_HOME).
+        [Fact]
+        public void JobIsImportedThroughTheDriverExportedToHistoryAndErased()
+        {
+            _designRows = true;
+            Design("INSERT INTO clienti (RagSoc) VALUES (?)", "INSERT INTO statocommesse (NomeCommessa, NomeCommOrdine, Descrizione, IDCliente, Ordine) VALUES (?, ?, 'x', LAST_INSERT_ID(), 1)");
+            string folder = Path.Combine(_dir, "jobs", _job);
+            Directory.CreateDirectory(folder);
+            Records(Path.Combine(folder, _job + ".JOB"), new FPProJobItemData { jobName = _job, jobDescription = "Doors", item = 1, label = "D1", description = "Door", quantity = 1, length = 900, height = 2100 });
+            Records(Path.Combine(folder, _job + ".GLS"), new FPProGlsItemData { jobName = _job, item = 1, code = "V4", quantity = 1, barCode = "100300010002" });
+            TabStrip tabs = OpenMainForm(false);
+            Answering("OK", () => Item(_form, "tsmiImportJob").PerformClick());
+            Control import = Selected(tabs);
+            DataGridView grid = All(import).OfType<DataGridView>().Single();
+            grid.CurrentCell = grid.Rows[Array.IndexOf(Names(grid), _job)].Cells[0];
+            string config = Path.Combine(_dir, "config", "DorraLor");
+            Directory.CreateDirectory(Path.Combine(config, "DLKIT"));
+            Directory.CreateDirectory(Path.Combine(config, "FP_PRO"));
+            File.Copy("DLKIT.INI", Path.Combine(config, "DLKIT", "DLKIT.INI"));
+            File.Copy("FP_PRO.INI", Path.Combine(config, "FP_PRO", "FP_PRO.INI"));
+            File.Copy("FPPDBCONN.INI", Path.Combine(config, "FP_PRO", "FPPDBCONN.INI"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "config"));
+            Answering("OK", () => Item(import, "bindingNavigatorAddNewItem").PerformClick());
+
+            Item(_form, "tsmiJobProduction").PerformClick();
+            grid = All(Selected(tabs)).OfType<DataGridView>().Single();
+            Assert.Equal(new[] { _job }, Names(grid));
+            grid.CurrentCell = grid.Rows[0].Cells[0];
+            Answering("Yes", () => Item(Selected(tabs), "bindingNavigatorExportItem").PerformClick());
+            // Every job list reloads after the driver has run.
+            Assert.Empty(Names(grid));
+            Item(_form, "tsmiJobHistory").PerformClick();
+            grid = All(Selected(tabs)).OfType<DataGridView>().Single();
+            Assert.Equal(new[] { _job }, Names(grid));
+            grid.CurrentCell = grid.Rows[0].Cells[0];
+            Answering("Yes", () => Item(Selected(tabs), "bindingNavigatorDeleteItem").PerformClick());
+            Assert.Empty(Names(grid));
+            Assert.Equal(new[] { "Export the selected job and remove it from production?", "Erase the selected job and its quality history?" },
+                _messages.Select(m => m.Substring(m.IndexOf(": ") + 2)));
+            using (DLKitDataSource ds = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), FPProVersion.Uno))
+                Assert.Null(ds.GetJobWithCode("100300000000"));
         }
 
         [Fact]
@@ -251,10 +350,101 @@ namespace Tests
             Assert.Equal(new[] { "Diagonals" }, Cells(All(Selected(tabs)).OfType<DataGridView>().Single(), 0));
         }
 
-        [Fact]
-        public void PlanAndHistoryReportsOpenInTheViewer()
+        // A production job with one item, mapped on the default plan (item checks FRAME and GLASS of
+        // ASSEMBLY, job check PACKED of DELIVERY); the item's set records FRAME compliant and GLASS
+        // not compliant, the job's set PACKED compliant.
+        private void MappedJob()
         {
-            Sql("INSERT INTO COMMESSE VALUES('C1', 'Doors', 'C1', 'Front doors', 'Smith', 'Site A', 0, 0, 0, '2024-01-02', '2024-01-09', 1);");
+            Sql("INSERT INTO COMMESSE VALUES('100001000000', '" + _job + "', '100001000000', 'Front doors', 'Smith', 'Site A', 0, 0, 0, '2024-01-02', '2024-01-09', 1);" +
+                "INSERT INTO STRUTTURE VALUES('100001010000', '100001000000', 1, 2, 'W1', 'Window', '100001010000', 2, 1400, 1200, 1.68, '', '', 0, 0, 0, 0, '', '', '', '', '');");
+            using (DLKitDataSource ds = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), FPProVersion.Uno))
+            {
+                IJobQualityProductionPhase assembly = ds.CreateJobQualityPhase(); assembly.Name = "ASSEMBLY"; assembly.Type = JobQualityPhaseType.JobItem; assembly.Position = 1; assembly.Save();
+                IJobQualityProductionPhase delivery = ds.CreateJobQualityPhase(); delivery.Name = "DELIVERY"; delivery.Type = JobQualityPhaseType.Job; delivery.Position = 2; delivery.Save();
+                IJobQualityProductionFeature feature = ds.CreateJobQualityFeature(); feature.Description = "Squareness"; feature.Save();
+                IJobQualityProductionDocument document = ds.CreateJobQualityDocument(); document.Name = "Spec"; document.Save();
+                IJobQualityProductionAcceptance acceptance = ds.CreateJobQualityAcceptance(); acceptance.Description = "1 mm"; acceptance.Save();
+                IJobQualityProductionSampling sampling = ds.CreateJobQualitySampling(); sampling.Description = "All"; sampling.Frequency = 1; sampling.Save();
+                IJobQualityProductionUtensil utensil = ds.CreateJobQualityUtensil(); utensil.Name = "Square"; utensil.Save();
+                IJobQualityProductionPlan plan = ds.CreateJobQualityPlan();
+                plan.Name = "DEFAULT";
+                plan.Option = JobQualityPlanOption.Default;
+                plan.AddCheck(new[] { "FRAME", "GLASS", "PACKED" }.Select(name =>
+                {
+                    IJobQualityProductionCheck check = ds.CreateJobQualityCheck();
+                    check.Name = name;
+                    check.Phase = name == "PACKED" ? delivery : assembly;
+                    check.Feature = feature; check.Document = document; check.Acceptance = acceptance; check.Sampling = sampling; check.Utensil = utensil;
+                    check.Save();
+                    return check;
+                }).ToArray());
+                plan.Save();
+                IJobProduction job = ds.GetJobWithName(_job);
+                ds.ExecuteJobQualityDefaultMapping(new[] { job });
+                foreach (IJobQualityProductionCheckSet set in new[] { ds.CreateJobQualityCheckSet(job.GetItem("100001010000"), assembly), ds.CreateJobQualityCheckSet(job, delivery) })
+                {
+                    foreach (IJobQualityProductionCheckExec check in set.Checks)
+                    {
+                        check.Account = "ROSSI";
+                        check.VerificationDate = new DateTime(2024, 1, 5, 10, 30, 0);
+                        check.Status = ((IJobQualityCheck)check).Name == "GLASS" ? JobQualityCheckStatus.NotCompliant : JobQualityCheckStatus.Compliant;
+                        if (check.Status == JobQualityCheckStatus.NotCompliant)
+                            check.Nonconformity = new JobQualityNonconformity { Name = "SCRATCH", Description = "On the sash" };
+                    }
+                    set.Save();
+                }
+            }
+        }
+
+        // The property form of a check follows where it was made: on the job, or on an item of a job
+        // in production or in history.
+        [Fact]
+        public void CheckHistoryIsFilteredByStatusAndOpensTheFormOfEachCheck()
+        {
+            MappedJob();
+            TabStrip tabs = OpenMainForm(true);
+            Control History(string entry)
+            {
+                Item(_form, entry).PerformClick();
+                DataGridView grid = All(Selected(tabs)).OfType<DataGridView>().Single();
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                Item(Selected(tabs), "bindingNavigatorViewItemCheck").PerformClick();
+                return Selected(tabs);
+            }
+            Control view = History("tsmiJobProduction");
+            ListView checks = All(view).OfType<ListView>().Single();
+            string[] Rows() => checks.Items.Cast<ListViewItem>().Select(i => i.Text + "=" + i.SubItems[2].Text + "=" + i.SubItems[5].Text).ToArray();
+            Assert.Equal(new[] { "FRAME=Compliant=ROSSI", "GLASS=Not compliant=ROSSI", "PACKED=Compliant=ROSSI" }, Rows());
+            Item(view, "tsbShowCompliant").PerformClick();
+            Assert.Equal(new[] { "GLASS=Not compliant=ROSSI" }, Rows());
+            Item(view, "tsbShowNotCompliant").PerformClick();
+            Assert.Empty(Rows());
+            Item(view, "tsbShowCompliant").PerformClick();
+            Item(view, "tsbShowNotCompliant").PerformClick();
+            void Info(string check)
+            {
+                checks.SelectedItems.Clear();
+                checks.Items.Cast<ListViewItem>().First(i => i.Text == check).Selected = true;
+                Answering("OK", () => Item(view, "tsbInfo").PerformClick());
+            }
+            Info("FRAME");
+            Info("PACKED");
+
+            // The job leaves production: its history opens afresh from the history list.
+            Sql("UPDATE COMMESSE SET Stato = 2");
+            tabs.RemoveTab(tabs.SelectedItem);
+            view = History("tsmiJobHistory");
+            checks = All(view).OfType<ListView>().Single();
+            Info("GLASS");
+            Assert.Equal(new[] { "JobItemInfoProductionCheckPropertyForm: FRAME, Compliant, No information", "JobCheckPropertyForm: PACKED, Compliant, No information",
+                "JobItemInfoHistoryCheckPropertyForm: GLASS, Not compliant, SCRATCH: On the sash" }, _messages);
+        }
+
+        // Each report lists its data set by set (the viewer stand-in shows each row's fields).
+        [Fact]
+        public void PlanAndHistoryReportsShowTheMappedAndRecordedChecks()
+        {
+            MappedJob();
             // The report definitions are read beside the program (Application.StartupPath).
             string reports = Path.Combine(Application.StartupPath, "Reports");
             bool copied = !Directory.Exists(reports);
@@ -271,17 +461,24 @@ namespace Tests
                 Control jobs = Selected(tabs);
                 DataGridView grid = All(jobs).OfType<DataGridView>().Single();
                 grid.CurrentCell = grid.Rows[0].Cells[0];
-                foreach (string button in new[] { "bindingNavigatorPrintItemPlan", "tsmiHistoryCheckReport", "tsmiJobHistoryCheckReport", "tsmiJobItemHistoryCheckReport", "bindingNavigatorViewItemCheck" })
+                foreach (string button in new[] { "bindingNavigatorPrintItemPlan", "tsmiHistoryCheckReport", "tsmiJobHistoryCheckReport", "tsmiJobItemHistoryCheckReport" })
                     Answering("OK", () => Item(jobs, button).PerformClick());
 
                 Assert.True(_messages.Count == 0, string.Join("\n", _messages));
-                Assert.Equal(new[] { "Quality plan of Doors", "Check history report of Doors", "Job check report of Doors", "Item check report of Doors", "Check history of Doors" },
+                Assert.Equal(new[] { "Quality plan of " + _job, "Check history report of " + _job, "Job check report of " + _job, "Item check report of " + _job },
                     tabs.Items.Skip(1).Select(t => t.Title).ToArray());
-                ListView plan = All(tabs.Items[1]).OfType<ListView>().Single();
-                string[] rows = plan.Items.Cast<ListViewItem>().Select(i => string.Join("=", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text))).ToArray();
-                Assert.Contains("Header=Quality plan of job Doors", rows);
-                Assert.Contains("JobCustomerName=Smith", rows);
-                Assert.Contains("Phase=PhaseDescription=Name=Description=JobItemInfoDescription=SamplingDescription", rows);
+                string[] Rows(int tab, string group, params int[] columns) => All(tabs.Items[tab]).OfType<ListView>().Single().Items.Cast<ListViewItem>()
+                    .Where(i => i.Group.Name == group).Select(i => string.Join("=", columns.Select(c => i.SubItems[c].Text))).ToArray();
+                Assert.Contains("JobCustomerName=Smith", Rows(1, "Parameters", 0, 1));
+                Assert.Equal(new[] { "Phase=Name=JobItemInfoDescription=SamplingDescription", "ASSEMBLY=FRAME=[W1] Window=All (100.00%)",
+                    "ASSEMBLY=GLASS=[W1] Window=All (100.00%)", "DELIVERY=PACKED=No information=All (100.00%)" }, Rows(1, "Checks", 0, 2, 4, 5));
+                Assert.Equal(new[] { "Id=Phase", "1=ASSEMBLY", "2=DELIVERY" }, Rows(2, "Sets", 0, 2));
+                Assert.Equal(new[] { "Set=Name=StatusDescription=Account", "1=FRAME=Compliant=ROSSI", "1=GLASS=Not compliant=ROSSI", "2=PACKED=Compliant=ROSSI" }, Rows(2, "Checks", 0, 1, 3, 5));
+                // The job report keeps the sets of the job, the item report those of its items.
+                Assert.Equal(new[] { "Phase", "DELIVERY" }, Rows(3, "Sets", 2));
+                Assert.Equal(new[] { "Name", "PACKED" }, Rows(3, "Checks", 1));
+                Assert.Equal(new[] { "Phase", "ASSEMBLY" }, Rows(4, "Sets", 2));
+                Assert.Equal(new[] { "Name", "FRAME", "GLASS" }, Rows(4, "Checks", 1));
             }
             finally
             {

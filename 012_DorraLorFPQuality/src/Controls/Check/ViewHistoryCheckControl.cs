@@ -132,7 +132,8 @@ namespace DorraLor.FPQuality.Controls.Check
                     {
                         //Add group
                         ListViewGroup lvGrpSampling = new ListViewGroup(ch.Description, HorizontalAlignment.Left);
-                        ListView.ListViewItemCollection items = new ListView.ListViewItemCollection(lvChecks);
+                        // Mono's ListViewItemCollection(owner) keeps its own list: the items go to lvChecks.Items.
+                        List<ListViewItem> items = new List<ListViewItem>();
                         // Each argument is a button state negated, so a checked button, which is
                         // the designer default, passes false.
                         foreach (var exec in ch.FilterCheckByStatus(!tsbShowCompliant.Checked, !tsbShowNotCompliant.Checked,
@@ -142,7 +143,7 @@ namespace DorraLor.FPQuality.Controls.Check
                             lvItem.Tag = exec;
                             lvItem.SubItems.AddRange(new string[] { exec.Sampling, exec.StatusDescription,
                                 exec.VerificationDateDescription, exec.Phase, exec.Account });
-                            items.Add(lvItem);
+                            items.Add(lvChecks.Items.Add(lvItem));
                         }
 
                         //Add group with items only
