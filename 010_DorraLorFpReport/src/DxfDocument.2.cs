@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -27,13 +28,14 @@ namespace FppUtilities
         /// 13-argument form). bWelded applies the layers' own coordinate system as the
         /// orientation flag does; visibleLayers lists the layers to draw unless allLayers;
         /// lineWeight is the height of the texts, manLstLineDrawWidth the pen width in pixels;
-        /// colorToGray draws in gray; flipAll mirrors left to right, mirrorY top to bottom;
+        /// colorToGray draws in gray; flipAll mirrors left to right; inchFraction writes the
+        /// decimal inches of the texts (the quotes) as inch fractions;
         /// mustUseAltSight draws the alternative sight file (name_alt.ext) when there is one.
         /// bWpfDrawing and silhouette draw the same way on a GDI+ surface.
         /// </summary>
         public void DrawDXFProfileDirectly(Graphics graphics, int x, int y, int width, int height, string dxfFile, bool bWelded, bool bWpfDrawing, bool silhouette,
                                            double angle, string visibleLayers, double lineWeight, bool colorToGray, int manLstLineDrawWidth, bool allLayers, bool flipAll,
-                                           bool mirrorY, bool mustUseAltSight = false)
+                                           bool inchFraction, bool mustUseAltSight = false)
         {
             double nExtentX = new Unit(width, UnitTypeEnum.Document).ConvertUnit(UnitTypeEnum.Display) * graphics.DpiX;
             double nExtentY = new Unit(height, UnitTypeEnum.Document).ConvertUnit(UnitTypeEnum.Display) * graphics.DpiY;
@@ -42,8 +44,9 @@ namespace FppUtilities
             TentitiesList global = DXFCache.GetDXFObject(file, bWelded, allLayers ? null : visibleLayers);
             if (flipAll)
                 global.Mirror(TEntitiesListMirroring.HMIRROR);
-            if (mirrorY)
-                global.Mirror(TEntitiesListMirroring.VMIRROR);
+            if (inchFraction)
+                foreach (TEntity e in global)
+                    e.Text = DorraLor.FpReport.StringsUtil.parseInchToInchFraction(e.Text);
             if (angle > 0)
                 global.Rotate(angle);
             global.GetLimits();
@@ -62,13 +65,18 @@ namespace FppUtilities
         }
 
         /// <summary>
-        /// The code under which the profile series/code is stocked in the given bar length: a
-        /// line "BARLEN:length=code" of the profile's DXF file (DxfPath\series\code.dxf), as the
-        /// file gives the density in a "DENS:" line; empty when the file or the line is missing.
+        /// The code under which the profile series/code is stocked in the given bar length, from
+        /// the profile's DXF file, found as its density is (DxfPath and the dxfFile of the job's
+        /// bar of that series and code): a line "BARLEN:length=code" beside the "DENS:" line; empty
+        /// when the file or the line is missing. No file of the tree shows this line; its form
+        /// follows the density line's.
         /// </summary>
         public string ReadAlternativeCodeBarLenFromDxf(string length, string series, string code)
         {
-            string path = Path.Combine(DorraLor.Core.FPPro.FPProIni.System.DxfPath, series, code + ".dxf");
+            DorraLor.Core.FPPro.FPProItemData bar = (DorraLor.FpReport.CurrentJob.OPTItems ?? new List<DorraLor.Core.FPPro.FPProItemData>())
+                .Concat(DorraLor.FpReport.CurrentJob.OPAItems ?? new List<DorraLor.Core.FPPro.FPProItemData>())
+                .FirstOrDefault(p => p.series == series && (p.code == code || p.TreatmentCode == code));
+            string path = bar == null ? "" : Path.Combine(DorraLor.Core.FPPro.FPProIni.System.DxfPath, bar.dxfFile);
             if (!File.Exists(path))
                 return string.Empty;
             string prefix = "BARLEN:" + length + "=";

@@ -443,7 +443,7 @@ namespace DorraLor.FpReport
 				Reports.RenderOptResults curRenderOptResult = new Reports.RenderOptResults(doc, _itemsComputed, _mainMenuExp);
 				outTitleMessage = outTitleMessage + "-" + FppTranslatorMsg.GetValue("RESOCONTO_OTTIMIZZAZIONE_BARRE_2", "");
 			}
-			if (CurrentJob.OPTItems.Where(x => x.isarc == 1).Count() >= 1)
+			if (CurrentJob.OPAItems.Count() >= 1)
 			{
 				Template.Default(doc).RenderFirstPage();
 				Template.Default(doc).RenderDefaultPage();

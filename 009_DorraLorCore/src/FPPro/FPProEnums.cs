@@ -7,15 +7,16 @@ namespace DorraLor.Core.FPPro
     {
         OPT_READER, OPA_READER, LST_READER, LSA_READER,
         READER_FP3_PANNELLO, READER_FP3_VETRO,
-        FPREAD_TYPE_GPLIST_GLS, FPREAD_TYPE_GPLIST_PAN, FPREAD_TYPE_GPLIST_DOGHE,
-        LST, LSA, GLS, PAN, GLAS, PANN, CDINN, C01, C02, cte_lx,
+        LST, LSA, GLS, PAN, CDINN, C01, C02, cte_lx,
         rFit_Machine, rDog_Machine,
         // Other names of the same readers, used by the file manager and the reports.
         READ_OPTA = OPT_READER, READ_LOP = OPA_READER, READER_FP3 = LST_READER, FPPRO200 = LST_READER,
         READER_FP3_ARC = LSA_READER, FPPROR = LSA_READER,
         FPS_LIST = LST_READER, rPrf_Machine = LST_READER, FPS_OPT_LIST = OPT_READER, rPrf_Machine_Opt = OPT_READER,
         FPS_OPT_LIST_ARC = OPA_READER, rArc_Machine_Opt = OPA_READER, rArc_Machine = LSA_READER,
-        rPnl_Machine = READER_FP3_PANNELLO, rGls_Machine = READER_FP3_VETRO
+        rPnl_Machine = READER_FP3_PANNELLO, rGls_Machine = READER_FP3_VETRO,
+        FPREAD_TYPE_GPLIST_GLS = READER_FP3_VETRO, GLAS = READER_FP3_VETRO,
+        FPREAD_TYPE_GPLIST_PAN = READER_FP3_PANNELLO, PANN = READER_FP3_PANNELLO, FPREAD_TYPE_GPLIST_DOGHE = rDog_Machine
     }
 
     public enum ItemDataOrderType

@@ -185,7 +185,7 @@ namespace DorraLor.FpReport.Reports
                 }
 
                 var dxfDoc = new DxfDocument();
-                dxfDoc.DrawDXFProfileDirectly(res.Graphics, 10, -10, 10, 10, previewFilePath, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: visibleLayers, lineWeight: 0.3, colorToGray: false, manLstLineDrawWidth: _currentRegularLineWidth / 5, allLayers: false, flipAll: flipAll, mirrorY: false, mustUseAltSight: mustUseAltSight);
+                dxfDoc.DrawDXFProfileDirectly(res.Graphics, 10, -10, 10, 10, previewFilePath, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: visibleLayers, lineWeight: 0.3, colorToGray: false, manLstLineDrawWidth: _currentRegularLineWidth / 5, allLayers: false, flipAll: flipAll, inchFraction: false, mustUseAltSight: mustUseAltSight);
             }
             catch(Exception ex)
             {
@@ -224,7 +224,7 @@ namespace DorraLor.FpReport.Reports
                 if (ModuleList == " ")
                 {
                     var dxfDoc = new DxfDocument();
-                    dxfDoc.DrawDXFProfileDirectly(res.Graphics, 0, 0, 10, 10, previewFilePath, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: visibleLayers, lineWeight: 0.4, colorToGray: false, manLstLineDrawWidth: _currentRegularLineWidth / 5, allLayers: false, flipAll: false, mirrorY: false, mustUseAltSight: mustUseAltSight);
+                    dxfDoc.DrawDXFProfileDirectly(res.Graphics, 0, 0, 10, 10, previewFilePath, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: visibleLayers, lineWeight: 0.4, colorToGray: false, manLstLineDrawWidth: _currentRegularLineWidth / 5, allLayers: false, flipAll: false, inchFraction: false, mustUseAltSight: mustUseAltSight);
                 }
                 else
                 {
@@ -294,7 +294,7 @@ namespace DorraLor.FpReport.Reports
                 var dxfDoc = new DxfDocument();
                 // The main drawing always uses the standard sight. mustUseAltSight affects only
                 // the layer names chosen above.
-                dxfDoc.DrawDXFProfileDirectly(img.Graphics, 10, -10, 10, 10, previewFilePath, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: visibleLayers, lineWeight: 0.3, colorToGray: false, manLstLineDrawWidth: _currentRegularLineWidth / 5, allLayers: false, flipAll: false, mirrorY: false, mustUseAltSight: false);
+                dxfDoc.DrawDXFProfileDirectly(img.Graphics, 10, -10, 10, 10, previewFilePath, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: visibleLayers, lineWeight: 0.3, colorToGray: false, manLstLineDrawWidth: _currentRegularLineWidth / 5, allLayers: false, flipAll: false, inchFraction: false, mustUseAltSight: false);
 
                 res.Cells[0, 0].Style.ImageAlign.KeepAspectRatio = true;
                 res.Cells[0, 0].CellStyle.ImageAlign.KeepAspectRatio = true;
@@ -323,7 +323,7 @@ namespace DorraLor.FpReport.Reports
                             res.Rows[1].Height = Tween.fix(MEAS_SECOND_SEC_DRAW);
                             var width1 = (int)res.Cols[0].Width.Value;
                             var height1 = (int)res.Rows[1].Height.Value;
-                            dxfDoc.DrawDXFProfileDirectly(img1.Graphics, 0, 0, width1, height1, file.FullName, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: "", lineWeight: l_size, colorToGray: flipAll, manLstLineDrawWidth: _currentRegularLineWidth, allLayers: true, flipAll: false, mirrorY: false, mustUseAltSight: false);
+                            dxfDoc.DrawDXFProfileDirectly(img1.Graphics, 0, 0, width1, height1, file.FullName, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: "", lineWeight: l_size, colorToGray: flipAll, manLstLineDrawWidth: _currentRegularLineWidth, allLayers: true, flipAll: false, inchFraction: false, mustUseAltSight: false);
                             res.Cells[1, 0].Style.ImageAlign.BestFit = true;
                             res.Cells[1, 0].Style.ImageAlign.AlignHorz = ImageAlignHorzEnum.Center;
                             res.Cells[1, 0].RenderObject = img1;
@@ -337,7 +337,7 @@ namespace DorraLor.FpReport.Reports
                             C1.C1Preview.RenderGraphics img1 = new C1.C1Preview.RenderGraphics();
                             var width1 = (int)res.Cols[1].Width.Value;
                             var height1 = (int)res.Rows[0].Height.Value;
-                            dxfDoc.DrawDXFProfileDirectly(img1.Graphics, 200, 0, width1, height1, file.FullName, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: "", lineWeight: l_size, colorToGray: flipAll, manLstLineDrawWidth: _currentRegularLineWidth, allLayers: true, flipAll: false, mirrorY: false, mustUseAltSight: false);
+                            dxfDoc.DrawDXFProfileDirectly(img1.Graphics, 200, 0, width1, height1, file.FullName, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: "", lineWeight: l_size, colorToGray: flipAll, manLstLineDrawWidth: _currentRegularLineWidth, allLayers: true, flipAll: false, inchFraction: false, mustUseAltSight: false);
                             res.Cells[0, 1].Style.ImageAlign.BestFit = true;
                             res.Cells[0, 1].Style.ImageAlign.AlignHorz = ImageAlignHorzEnum.Center;
                             res.Cells[0, 1].SpanRows = row;
@@ -408,7 +408,7 @@ namespace DorraLor.FpReport.Reports
                 if (ModuleList == " ")
                 {
                     var dxfDoc = new DxfDocument();
-                    dxfDoc.DrawDXFProfileDirectly(img.Graphics, 0, 0, 10, 10, previewFilePath, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: visibleLayers, lineWeight: 0.4, colorToGray: false, manLstLineDrawWidth: _currentRegularLineWidth / 5, allLayers: false, flipAll: false, mirrorY: false, mustUseAltSight: false);
+                    dxfDoc.DrawDXFProfileDirectly(img.Graphics, 0, 0, 10, 10, previewFilePath, bWelded: false, bWpfDrawing: false, silhouette: false, angle: 0, visibleLayers: visibleLayers, lineWeight: 0.4, colorToGray: false, manLstLineDrawWidth: _currentRegularLineWidth / 5, allLayers: false, flipAll: false, inchFraction: false, mustUseAltSight: false);
                 }
                 else
                 {

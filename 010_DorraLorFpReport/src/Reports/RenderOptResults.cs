@@ -10,10 +10,10 @@ using DorraLor.FpReport.DataSources.Cache;
 namespace DorraLor.FpReport.Reports
 {
     /// <summary>
-    /// Results of the bar optimisation: for each profile code its bars with their length, weight
-    /// and the used / reusable / lost shares (with the usage chart when the page shows it), then
-    /// the weights by class. The arc variants take the arc bars, the by-class variants group the
-    /// codes under their class.
+    /// Results of the bar optimisation: for each profile code its bars by length with their total
+    /// length, weight and the used / reusable / lost shares (with the usage chart when the page
+    /// shows it), then the weights by class. The arc variants take the arc bars (OPA), the by-class
+    /// variants group the codes under their class.
     /// </summary>
     public class RenderOptResults : RenderOptTableBase
     {
@@ -33,43 +33,51 @@ namespace DorraLor.FpReport.Reports
             _bodyHDefaultPage = Template.Default(doc).BodyHeightDefaultPage;
             Width = FppUtilities.FppUtility.RepWidth;
 
-            var groupedByCode = CurrentJob.OPTItems.Where(x => x.isarc == _isArc && x.ExcludeFromDriverExport == 0 && CheckIfClassIsPrintable(x.classType))
+            var groupedByCode = (_isArc == 1 ? CurrentJob.OPAItems : CurrentJob.OPTItems).Where(x => x.ExcludeFromDriverExport == 0 && CheckIfClassIsPrintable(x.classType))
                                                     .GroupBy(x => x.code);
             var byClassByCode = new Dictionary<string, Dictionary<string, List<FPProItemData>>>();
             GroupByProfClass(byClassByCode, groupedByCode);
 
             int totClasses = 0;
-            foreach (KeyValuePair<string, Dictionary<string, List<FPProItemData>>> cls in byClassByCode.OrderBy(c => c.Key))
+            // By class each class's codes follow its header; otherwise all the codes in order.
+            foreach (KeyValuePair<string, Dictionary<string, List<FPProItemData>>> cls in byClassByCode.OrderBy(c => c.Key).Where(c => _printClass))
             {
-                if (_printClass)
-                {
-                    bool pgBroken = false;
-                    int curRowTotPiece, totPieces;
-                    RenderTable header = RenderByClassInfo(ref pgBroken, ref totClasses, cls.Key, out curRowTotPiece, out totPieces);
-                    if (pgBroken)
-                        header.BreakBefore = BreakEnum.Page;
-                    Rows.Count += 1;
-                    _currRows++;
-                    Cells[_currRows, 0].RenderObject = header;
-                    Cells[_currRows, 0].SpanCols = Cols.Count;
-                }
+                bool pgBroken = false;
+                int curRowTotPiece, totPieces;
+                RenderTable header = RenderByClassInfo(ref pgBroken, ref totClasses, cls.Key, out curRowTotPiece, out totPieces);
+                if (pgBroken)
+                    header.BreakBefore = BreakEnum.Page;
+                Rows.Count += 1;
+                _currRows++;
+                Cells[_currRows, 0].RenderObject = header;
+                Cells[_currRows, 0].SpanCols = Cols.Count;
                 foreach (KeyValuePair<string, List<FPProItemData>> code in cls.Value.OrderBy(c => c.Key))
                     DrawCode(code.Value);
             }
+            if (!_printClass)
+                foreach (KeyValuePair<string, List<FPProItemData>> code in byClassByCode.SelectMany(c => c.Value).OrderBy(c => c.Key))
+                    DrawCode(code.Value);
             RenderResocontoTable(byClassByCode);
             UpdateReportTitle(0);
             doc.Body.Children.Add(this);
         }
 
-        /// <summary>One profile block: the code's bars counted once per bar id.</summary>
+        /// <summary>
+        /// The code's profile blocks, one per bar length and treatment: its bars (one piece per bar
+        /// id stands for the bar, its quantity the bar's count), their total length and weight.
+        /// </summary>
         private void DrawCode(List<FPProItemData> pieces)
         {
-            List<FPProItemData> bars = pieces.GroupBy(p => p.BarId).Select(b => b.First()).ToList();
-            _profCount = bars.Sum(b => b.quantity);
-            _totLength = bars.Sum(b => b.length * b.quantity);
-            double density = ProfileCache.GetDensity(bars[0].code);
-            _totWeight = density > 0 ? System.Math.Round(density * _totLength / 1000, 3) : 0;
-            DrawProfileTable(bars[0], _isArc == 1);
+            foreach (var block in pieces.GroupBy(p => p.BarId).Select(b => b.First())
+                                        .GroupBy(b => new { b.length, Ext = b.externalTreatment.name, Int = b.internalTreatment.name }).OrderBy(b => b.Key.length))
+            {
+                List<FPProItemData> bars = block.ToList();
+                _profCount = bars.Sum(b => b.quantity);
+                _totLength = bars.Sum(b => b.length * b.quantity);
+                double density = ProfileCache.GetDensity(bars[0].code);
+                _totWeight = density > 0 ? System.Math.Round(density * _totLength / 1000, 3) : 0;
+                DrawProfileTable(bars[0], _isArc == 1);
+            }
         }
     }
 

@@ -637,7 +637,7 @@ namespace DorraLor.FpReport.Reports
             // Totals weights per class for items of the current kind (bar or arc). Every class
             // gets an entry, but classes that are not printable or are excluded from driver export
             // keep a weight of zero and stay out of the overall total.
-            foreach (var classOpt in CurrentJob.OPTItems.Where(x => x.isarc == this._isArc).GroupBy(opt => new{ opt.classType}))
+            foreach (var classOpt in (this._isArc == 1 ? CurrentJob.OPAItems : CurrentJob.OPTItems).Where(x => x.isarc == this._isArc).GroupBy(opt => new{ opt.classType}))
             {
                 double classTotWeight = 0;
                 double barTotLengthInDestinationUnit = 0;

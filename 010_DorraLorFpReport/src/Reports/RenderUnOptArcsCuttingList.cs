@@ -11,31 +11,46 @@ using FppUtilities;
 namespace DorraLor.FpReport.Reports
 {
     /// <summary>
-    /// Cutting list of the arc pieces (LSA) as the design program lists them: code, quantity,
-    /// length and the two cut angles of each piece, the pieces of one code and size added up;
-    /// with voceEnable the item of each piece is shown.
+    /// Cutting list of the arc pieces (LSA) as the design program lists them: code, description,
+    /// quantity, length and the two cut angles (shown as supplements, as the arc cutting lists do)
+    /// of each piece; equal pieces (same code, length and angles, and item with voceEnable) are
+    /// added up. The arcs list settings group the rows by use or by code (or not at all, "L") and
+    /// order them by length, ascending or descending.
     /// </summary>
     public class RenderUnOptArcsCuttingList : RenderListTableBase
     {
         public RenderUnOptArcsCuttingList(C1PrintDocument doc, List<JobItemInfo> jobItems, MainMenuExp mainMenuExp, bool voceEnable)
-            : base("RENDERUNOPTCUTTINGLIST", mainMenuExp, "CODICE", "DESCRIZIONE", "QT", "MISURA", "ANGOLO_SX", "ANGOLO_DX", "VOCE_2")
+            : base("RENDERUNOPTCUTTINGLIST", mainMenuExp, "CODICE", "DESCRIZIONE", "QT", "MISURA", "ANGOLO", voceEnable ? "VOCE_2" : "")
         {
-            MainMenuExp.ValuesIdxType arc = MainMenuExp.ValuesIdxType.CuttingListArc;
+            const MainMenuExp.ValuesIdxType arc = MainMenuExp.ValuesIdxType.CuttingListArc;
             var rows = jobItems.SelectMany(i => i.LSAList).Where(p => CheckIfClassIsPrintable(p.classType))
-                .Select(p => new
+                .GroupBy(p => new
                 {
-                    p.code, p.Description, p.quantity,
-                    Item = voceEnable ? p.item.ToString() : "",
-                    Length = Math.Round(p.Values[mainMenuExp.GetValuesIdx_Lunghezza(arc)], 2),
-                    Sx = Math.Round(p.Values[mainMenuExp.GetValuesIdx_AngoloSxArc(arc, p.ProfileMirroring)], 2),
-                    Dx = Math.Round(p.Values[mainMenuExp.GetValuesIdx_AngoloDxArc(arc, p.ProfileMirroring)], 2)
-                })
-                .GroupBy(p => new { p.code, p.Length, p.Sx, p.Dx, p.Item })
-                .OrderBy(g => g.Key.code).ThenBy(g => g.Key.Length);
-            foreach (var g in rows)
-                AddRow(g.Key.code, g.First().Description, g.Sum(p => p.quantity).ToString(), MeasurementUnits.FormatDistance(g.Key.Length),
-                       g.Key.Sx.ToString(), g.Key.Dx.ToString(), g.Key.Item);
-            TitleMessage = FppTranslatorMsg.GetValue("DISTINTA_TAGLIO_NON_OTTIMIZZATA", "") + " " + FppTranslatorMsg.GetValue("ARCHI", "");
+                    p.series, Code = string.IsNullOrEmpty(p.TreatmentCode) ? p.code : p.TreatmentCode, p.usage,
+                    Item = voceEnable ? p.item : 0,
+                    Length = Math.Round(p.Values[_mainMenuExp.GetValuesIdx_Lunghezza(arc)], 2),
+                    Sx = 180 - Math.Round(p.Values[_mainMenuExp.GetValuesIdx_AngoloSxArc(arc, p.ProfileMirroring)], 2),
+                    Dx = 180 - Math.Round(p.Values[_mainMenuExp.GetValuesIdx_AngoloDxArc(arc, p.ProfileMirroring)], 2)
+                }).ToList();
+
+            CuttingListPiecesSorting groupedBy = ConfigurationSettings.ArcsListSettings.GroupedBy;
+            bool descending = ConfigurationSettings.ArcsListSettings.Order == CuttingListSortLength.Descending;
+            int totPieces = 0;
+            foreach (var group in rows.GroupBy(r => groupedBy == CuttingListPiecesSorting.ByUse ? r.First().ElementTypeDescription
+                                                  : groupedBy == CuttingListPiecesSorting.ByCode ? r.Key.series + " " + r.Key.Code : "")
+                                      .OrderBy(g => g.Key))
+            {
+                if (group.Key.Length > 0)
+                    AddGroupRow(group.Key);
+                foreach (var r in descending ? group.OrderByDescending(r => r.Key.Length) : group.OrderBy(r => r.Key.Length))
+                {
+                    int quantity = r.Sum(p => p.quantity);
+                    totPieces += quantity;
+                    AddRow(r.Key.Code, r.First().Description, quantity.ToString(), MeasurementUnits.FormatDistance(r.Key.Length, true, false, 1, 3),
+                           Angles(r.Key.Sx, r.Key.Dx), voceEnable ? r.Key.Item.ToString() : "");
+                }
+            }
+            TitleMessage = FppTranslatorMsg.GetValue("LISTA_ARCHI", "") + " - " + FppTranslatorMsg.GetValue("NUMERO_PEZZI", "") + " " + totPieces;
             doc.Body.Children.Add(this);
         }
     }

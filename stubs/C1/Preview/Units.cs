@@ -19,20 +19,25 @@ namespace C1.C1Preview
     /// <summary>A length: a value in a unit ("Document" is the document's DefaultUnit), a percentage or Auto.</summary>
     public struct Unit
     {
-        private readonly int _kind; // 0 absolute, 1 auto, 2 percent
+        private readonly int _kind; // 0 absolute, 1 auto, 2 percent, 3 expression
         public double Value { get; }
         public UnitTypeEnum Units { get; }
 
         public Unit(double value) : this(value, UnitTypeEnum.Document) { }
         public Unit(double value, UnitTypeEnum units) { Value = value; Units = units; _kind = 0; }
 
-        /// <summary>Parses "auto", "20%", "2mm", "1.5cm", "1in", "1pt", "3pix" or a plain number (document units).</summary>
+        /// <summary>
+        /// Parses "auto", "20%", "2mm", "1.5cm", "1in", "1pt", "3pix", a plain number (document
+        /// units) or a position expression on other objects ("prev.right", "parent.width-2mm"),
+        /// which, like Auto, leaves the place to the layout.
+        /// </summary>
         public Unit(string text)
         {
             string s = (text ?? "").Trim().ToLowerInvariant();
             _kind = 0; Units = UnitTypeEnum.Document;
             double mult = 1;
             if (s == "auto") { _kind = 1; Value = 0; return; }
+            if (System.Text.RegularExpressions.Regex.IsMatch(s, @"\b(prev|next|parent|self|page)\.[a-z]")) { _kind = 3; Value = 0; return; }
             int end = s.Length;
             while (end > 0 && !char.IsDigit(s[end - 1]) && s[end - 1] != '.') end--;
             switch (s.Substring(end).Trim())
@@ -59,7 +64,7 @@ namespace C1.C1Preview
         /// <summary>Millimetres, with plain document units read in docUnit; null for Auto and for a percentage with no base.</summary>
         internal double? ToMm(UnitTypeEnum docUnit, double percentBase = double.NaN)
         {
-            if (_kind == 1) return null;
+            if (_kind == 1 || _kind == 3) return null;
             if (_kind == 2) return double.IsNaN(percentBase) ? (double?)null : percentBase * Value / 100;
             return Value * MmPer(Units == UnitTypeEnum.Document ? docUnit : Units);
         }

@@ -4,70 +4,82 @@ using System.Windows;
 using System.Windows.Controls;
 using DorraLor.Core.FPPro;
 using DorraLor.FpReport.Config;
+using DorraLor.FpReport.Reports;
 using FppTranslator;
 
 namespace DorraLor.FpReport.Wpf.CC
 {
     /// <summary>
     /// Menu of the STANDARD reports: one check box per report page, with its options under it.
-    /// The checked pages are kept in fpreport.cfg (PAGE/@Checked), the "ignore item" choices in
-    /// the pages' IgnoreItemLabel; the cutting and machining list options start from FP_PRO.INI.
-    /// The index methods give the slots of FPProItemData.Values (as FppFileManager reads them) that
-    /// the lists print for the chosen options.
+    /// As the other menus, it keeps its check boxes in fpreport.cfg: the pages' Checked flag, the
+    /// "ignore item" choices in the pages' IgnoreItemLabel and the material-item page's checks in
+    /// its PAGECHECKS; the cutting and machining list options start from FP_PRO.INI (the FP_WORKSHOP
+    /// export, whose menu is never shown, sets them again through RendererCutList.InitINIValue).
+    /// The GetValuesIdx methods give the slots of FPProItemData.Values (ValuesSlots) that the lists
+    /// print for the chosen mode and measure reference.
     /// </summary>
     public partial class MainMenuExp : UserControl
     {
         public enum ValuesIdxType { CuttingList, CuttingListArc, MachiningsList }
 
-        /// <summary>Slot of the length of a straight profile piece and of an arc piece.</summary>
-        private const int IDX_LENGTH = 12;
-        private const int IDX_LENGTH_ARC = 6;
+        private static readonly Dictionary<int, string> ReferenceNames = new Dictionary<int, string>
+        {
+            { 1, "CAMERA_ESTERNA" }, { 2, "ALETTA_ESTERNA" }, { 3, "CAMERA_INTERNA" }, { 4, "ALETTA_INTERNA" }, { 5, "INGOMBRO_MASSIMO" }
+        };
 
-        private readonly Dictionary<CheckBox, string> _pages = new Dictionary<CheckBox, string>();
-        private readonly Dictionary<CheckBox, string> _ignoreItem = new Dictionary<CheckBox, string>();
         private readonly SortedSet<string> _listedClasses = new SortedSet<string>();
 
         public MainMenuExp()
         {
             InitializeComponent();
             Translate(this);
-            _pages.Add(chkLstVoci, PrintPage.RENDERCOMPACTEDITEMSLIST);
-            _pages.Add(chkStyleSections, PrintPage.RENDERSTYLESECTIONS);
-            _pages.Add(chkSectionLst, PrintPage.RENDERSECTIONS);
-            _pages.Add(chkAssemblyList, PrintPage.RENDERASSEMBLYDIAGRAMA);
-            _pages.Add(chkManufacturingLst, PrintPage.RENDERMANUFACTURINGLIST);
-            _pages.Add(chkForItem, PrintPage.RENDERMATERIALITEM);
-            _pages.Add(chkUnOptCuttingList, PrintPage.RENDERUNOPTCUTTINGLIST);
-            _pages.Add(chkOptCuttingList, PrintPage.RENDEROPTCUTTINGLIST);
-            _pages.Add(chkGlassLst, PrintPage.RENDERGLASSLIST);
-            _pages.Add(chkPanLst, PrintPage.RENDERPANNLIST);
-            _pages.Add(chkMenuReportDoghe, PrintPage.RENDERREPORTDOGHE);
-            _pages.Add(chkFittingsLst, PrintPage.RENDERFITTINGSLIST);
-            _pages.Add(chkMachiningsLst, PrintPage.RENDERMACHININGLIST);
-            _pages.Add(chkOptRes, PrintPage.RENDEROPTRESULTS);
-            _pages.Add(chkMenuCheckListInstallazione, PrintPage.RENDERCHECKINSTALLAZIONE);
-            _pages.Add(chkMenuReportFinestreMisure, PrintPage.RENDERREPORTFINESTREMISURE);
-            _ignoreItem.Add(chkIgnoreItem_uno, PrintPage.RENDERUNOPTCUTTINGLIST);
-            _ignoreItem.Add(chkIgnoreItem_opt, PrintPage.RENDEROPTCUTTINGLIST);
-            _ignoreItem.Add(chkIgnoreItem_gls, PrintPage.RENDERGLASSLIST);
-            _ignoreItem.Add(chkIgnoreItem_pan, PrintPage.RENDERPANNLIST);
-            _ignoreItem.Add(chkIgnoreItem_fit, PrintPage.RENDERFITTINGSLIST);
-
-            foreach (KeyValuePair<CheckBox, string> page in _pages)
-            {
-                page.Key.IsChecked = ConfigRead.GetCheckedPage(page.Value);
-                string name = page.Value;
-                page.Key.Click += (s, e) => ConfigRead.SetCheckedPage(name, ((CheckBox)s).IsChecked == true);
-            }
-            foreach (KeyValuePair<CheckBox, string> page in _ignoreItem)
-            {
-                string name = page.Value;
-                page.Key.Click += (s, e) => ConfigRead.SetIgnoreItemLabel(name, ((CheckBox)s).IsChecked == true);
-            }
+            Keep(chkLstVoci, PrintPage.RENDERCOMPACTEDITEMSLIST);
+            Keep(chkStyleSections, PrintPage.RENDERSTYLESECTIONS);
+            Keep(chkSectionLst, PrintPage.RENDERSECTIONS);
+            Keep(chkAssemblyList, PrintPage.RENDERASSEMBLYDIAGRAMA);
+            Keep(chkManufacturingLst, PrintPage.RENDERMANUFACTURINGLIST);
+            Keep(chkForItem, PrintPage.RENDERMATERIALITEM);
+            Keep(chkUnOptCuttingList, PrintPage.RENDERUNOPTCUTTINGLIST);
+            Keep(chkOptCuttingList, PrintPage.RENDEROPTCUTTINGLIST);
+            Keep(chkGlassLst, PrintPage.RENDERGLASSLIST);
+            Keep(chkPanLst, PrintPage.RENDERPANNLIST);
+            Keep(chkMenuReportDoghe, PrintPage.RENDERREPORTDOGHE);
+            Keep(chkFittingsLst, PrintPage.RENDERFITTINGSLIST);
+            Keep(chkMachiningsLst, PrintPage.RENDERMACHININGLIST);
+            Keep(chkOptRes, PrintPage.RENDEROPTRESULTS);
+            Keep(chkMenuCheckListInstallazione, PrintPage.RENDERCHECKINSTALLAZIONE);
+            Keep(chkMenuReportFinestreMisure, PrintPage.RENDERREPORTFINESTREMISURE);
+            KeepIgnoreItem(chkIgnoreItem_uno, PrintPage.RENDERUNOPTCUTTINGLIST);
+            KeepIgnoreItem(chkIgnoreItem_opt, PrintPage.RENDEROPTCUTTINGLIST);
+            KeepIgnoreItem(chkIgnoreItem_gls, PrintPage.RENDERGLASSLIST);
+            KeepIgnoreItem(chkIgnoreItem_pan, PrintPage.RENDERPANNLIST);
+            KeepIgnoreItem(chkIgnoreItem_fit, PrintPage.RENDERFITTINGSLIST);
+            KeepCheck(chkSeparateFromItemStyleSec, RenderMaterialItems_Checks.CHECK_STYLESEC);
+            KeepCheck(chkSeparateFromItemSections, RenderMaterialItems_Checks.CHECK_SECTIONS);
+            KeepCheck(chkSeparateFromItemAssembly, RenderMaterialItems_Checks.CHECK_ASSEMBLY);
+            KeepCheck(chkSeparateFromItemGeorgianBars, RenderMaterialItems_Checks.CHECK_GEORGBAR);
             InitIniValues();
         }
 
-        /// <summary>The options of the cutting lists as FP_PRO.INI sets them.</summary>
+        private static void Keep(CheckBox chk, string page)
+        {
+            chk.IsChecked = ConfigRead.GetCheckedPage(page);
+            chk.Click += (s, e) => ConfigRead.SetCheckedPage(page, chk.IsChecked == true);
+        }
+
+        private static void KeepIgnoreItem(CheckBox chk, string page)
+        {
+            chk.IsChecked = ConfigRead.ReadPageDrawOpt(page, "PAGEOPTIONS").ignoreItemLabel;
+            chk.Click += (s, e) => ConfigRead.SetIgnoreItemLabel(page, chk.IsChecked == true);
+        }
+
+        private static void KeepCheck(CheckBox chk, string check)
+        {
+            chk.IsChecked = ConfigRead.GetIsCheckItems(PrintPage.RENDERMATERIALITEM, check);
+            chk.Click += (s, e) => ConfigRead.SetIsCheckItems(PrintPage.RENDERMATERIALITEM, check, chk.IsChecked == true);
+        }
+
+        /// <summary>The options of the cutting and machining lists as FP_PRO.INI sets them.</summary>
         private void InitIniValues()
         {
             rdbPuntAlta.IsChecked = FPProIni.General.CuttingListMode == CuttingListMode.PuntaAlta;
@@ -81,9 +93,31 @@ namespace DorraLor.FpReport.Wpf.CC
             rdbSortOptSerieCode.IsChecked = !rdbSortByUilization.IsChecked.Value;
             rdbSortAscendingOpt.IsChecked = rdbSortAscending.IsChecked;
             rdbSortDescendingOpt.IsChecked = !rdbSortAscending.IsChecked.Value;
-            chkPrintProfilesByClassOpt.IsChecked = FPProIni.General.PrintProfilesByClass;
+            chkPrintProfilesByClassOpt.IsChecked = FPProIni.General.PrintOptProfilesByClass;
+            chkPrintProfilesByClass.IsChecked = FPProIni.General.PrintProfilesByClass;
+            chkManualMachine.IsChecked = FPProIni.General.ManualMachine;
+            chkNoArcs.IsChecked = FPProIni.General.ArcList;
+
+            foreach (RadioButton rdb in new[] { rdbPuntAltaMac, rdbPuntaBassaMac, rdbFresatriceMac })
+                rdb.IsChecked = rdb.Tag.Equals(FPProIni.General.MacListMode);
+            foreach (RadioButton rdb in new[] { rdbAlettaEsternaMac, rdbCameraEsternaMac, rdbCameraInternaMac, rdbAlettaInternaMac, rdbIngombroMassimoMac })
+                rdb.IsChecked = rdb.Tag.Equals(FPProIni.General.MacListReference);
+            rdbSortByUilizationMac.IsChecked = FPProIni.General.MacListPiecesSorting == MacListPiecesSorting.ByUse;
+            rdbSortByCodeMac.IsChecked = !rdbSortByUilizationMac.IsChecked.Value;
+            rdbSortAscendingMac.IsChecked = FPProIni.General.MacListOrder == MacListSortLength.Ascending;
+            rdbSortDecsendingMac.IsChecked = !rdbSortAscendingMac.IsChecked.Value;
+            chkSeparateFromItemMac.IsChecked = FPProIni.General.ShowMacLstForItems;
+            chkPrintProfilesByClassMac.IsChecked = FPProIni.General.PrintProfilesByClassMac;
+
+            // Separate pages only go with printing by class, the totals by class only without it.
             chkPrintInSeparetePage.IsEnabled = chkPrintProfilesByClass.IsChecked == true;
-            chkPrintProfilesByClass.Click += (s, e) => chkPrintInSeparetePage.IsEnabled = chkPrintProfilesByClass.IsChecked == true;
+            chkAccountByClass.IsEnabled = chkPrintProfilesByClass.IsChecked != true;
+            chkPrintInSeparetePageMac.IsEnabled = chkPrintProfilesByClassMac.IsChecked == true;
+            chkPrintProfilesByClass.Click += (s, e) =>
+            {
+                chkPrintInSeparetePage.IsEnabled = chkPrintProfilesByClass.IsChecked == true;
+                chkAccountByClass.IsEnabled = chkPrintProfilesByClass.IsChecked != true;
+            };
             chkPrintProfilesByClassMac.Click += (s, e) => chkPrintInSeparetePageMac.IsEnabled = chkPrintProfilesByClassMac.IsChecked == true;
             TxTQtaForPage.Text = "1";
             txtLinearToleranceFittingsLst.Text = FPProIni.General.LinearFittingsCorrection.ToString();
@@ -101,38 +135,68 @@ namespace DorraLor.FpReport.Wpf.CC
             }
         }
 
+        /// <summary>The cutting lists' pieces lie as in high drilling unless low drilling is chosen.</summary>
+        public bool PuntaAlta
+        {
+            get { return rdbPuntaBassa.IsChecked != true; }
+        }
+
         /// <summary>The cutting list's mode, measure reference and sorting, as the lists print it.</summary>
         public string CurrentUnoptCuttingListConfig
         {
             get
             {
                 RadioButton mode = new[] { rdbPuntAlta, rdbPuntaBassa, rdbFresatrice }.FirstOrDefault(r => r.IsChecked == true);
+                string reference;
+                ReferenceNames.TryGetValue((int)FPProIni.General.CuttingListReference, out reference);
                 string sort = (string)(rdbSortByUilization.IsChecked == true ? rdbSortByUilization.Content : rdbSortByCode.Content);
                 string order = (string)(rdbSortAscending.IsChecked == true ? rdbSortAscending.Content : rdbSortDescending.Content);
-                return string.Join(" , ", new[] { (string)mode?.Content, FppTranslatorMsg.GetValue(FPProIni.General.CuttingListReference.ToString().ToUpper(), ""), sort, order }.Where(s => !string.IsNullOrEmpty(s)));
+                return string.Join(" , ", new[] { (string)mode?.Content, reference == null ? null : FppTranslatorMsg.GetValue(reference, ""), sort, order }
+                                              .Where(s => !string.IsNullOrEmpty(s)));
             }
+        }
+
+        /// <summary>The mode (CuttingListMode / MacListMode number) of the list; 0 with none chosen.</summary>
+        private int Mode(ValuesIdxType type)
+        {
+            if (type == ValuesIdxType.MachiningsList)
+            {
+                RadioButton rdb = new[] { rdbPuntAltaMac, rdbPuntaBassaMac, rdbFresatriceMac }.FirstOrDefault(r => r.IsChecked == true);
+                return rdb == null ? 0 : (int)(MacListMode)rdb.Tag;
+            }
+            return rdbPuntaBassa.IsChecked == true ? (int)CuttingListMode.PuntaBassa : rdbFresatrice.IsChecked == true ? (int)CuttingListMode.Fresatrice
+                 : rdbPuntAlta.IsChecked == true ? (int)CuttingListMode.PuntaAlta : 0;
+        }
+
+        /// <summary>The measure reference of the list: the chosen radio button for the machinings, FP_PRO.INI for the cutting lists.</summary>
+        private int Reference(ValuesIdxType type)
+        {
+            if (type == ValuesIdxType.MachiningsList)
+            {
+                RadioButton rdb = new[] { rdbAlettaEsternaMac, rdbCameraEsternaMac, rdbCameraInternaMac, rdbAlettaInternaMac, rdbIngombroMassimoMac }.FirstOrDefault(r => r.IsChecked == true);
+                return rdb == null ? 0 : (int)(MacListMeasureReference)rdb.Tag;
+            }
+            return (int)FPProIni.General.CuttingListReference;
         }
 
         public int GetValuesIdx_Lunghezza(ValuesIdxType type)
         {
-            return type == ValuesIdxType.CuttingListArc ? IDX_LENGTH_ARC : IDX_LENGTH;
+            return ValuesSlots.Length(type == ValuesIdxType.CuttingListArc, Reference(type));
         }
 
-        /// <summary>The cut-off saw position follows the two angles.</summary>
         public int GetValuesIdx_QuotaTroncatrice(ValuesIdxType type)
         {
-            return GetValuesIdx_Lunghezza(type) + 3;
+            return ValuesSlots.QuotaTroncatrice(type == ValuesIdxType.CuttingListArc);
         }
 
-        /// <summary>The left angle follows the length; on a mirrored piece the two angles swap.</summary>
         public int GetValuesIdx_AngoloSx(ValuesIdxType type, int mirroring)
         {
-            return GetValuesIdx_Lunghezza(type) + (mirroring == 1 ? 2 : 1);
+            return ValuesSlots.Angle(type == ValuesIdxType.CuttingListArc, Reference(type), true, ValuesSlots.Turned(Mode(type), mirroring));
         }
 
         public int GetValuesIdx_AngoloDx(ValuesIdxType type, int mirroring)
         {
-            return GetValuesIdx_Lunghezza(type) + (mirroring == 1 ? 1 : 2);
+            return ValuesSlots.Angle(type == ValuesIdxType.CuttingListArc, Reference(type), false, ValuesSlots.Turned(Mode(type), mirroring));
         }
 
         public int GetValuesIdx_AngoloSxArc(ValuesIdxType type, int mirroring)
@@ -146,25 +210,28 @@ namespace DorraLor.FpReport.Wpf.CC
         }
 
         /// <summary>
-        /// High drilling and milling measure the machining at Quote1, milling on a mirrored piece
-        /// and low drilling at Quote2; 0 with no mode chosen.
+        /// High drilling measures the machining at Quote1, low drilling at Quote2 (the piece turned
+        /// end for end), milling at Quote1 or, on a mirrored piece, Quote2; 0 with no mode chosen.
         /// </summary>
         public double GetMacQuota(App_Mac_Record mac, int profileMirroring)
         {
-            if (rdbPuntAltaMac.IsChecked == true)
-                return mac.Quote1;
-            if (rdbFresatriceMac.IsChecked == true)
-                return profileMirroring == 1 ? mac.Quote2 : mac.Quote1;
-            if (rdbPuntaBassaMac.IsChecked == true)
-                return mac.Quote2;
-            return 0;
+            int mode = Mode(ValuesIdxType.MachiningsList);
+            if (mode == 0)
+                return 0;
+            return ValuesSlots.Turned(mode, profileMirroring) ? mac.Quote2 : mac.Quote1;
         }
 
-        /// <summary>Notes a class met while printing; the classes' button lists them in its tooltip.</summary>
+        /// <summary>
+        /// Notes a class met while printing: the classes' button shows up and lists them, so the
+        /// print groups of the settings can be checked against the job.
+        /// </summary>
         public void ListPrintableClasses(string className)
         {
-            if (_listedClasses.Add(className))
+            if (_listedClasses.Add(className ?? ""))
+            {
                 btnNotPrintableClasses.ToolTip = string.Join("\n", _listedClasses);
+                btnNotPrintableClasses.Visibility = Visibility.Visible;
+            }
         }
     }
 }

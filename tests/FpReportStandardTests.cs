@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
+using C1.C1Preview;
+using DorraLor.Core.FPPro;
+using DorraLor.FpPro.Dal_m;
+using DorraLor.FpReport;
+using DorraLor.FpReport.Config;
+using DorraLor.FpReport.DataSources;
+using DorraLor.FpReport.Reports;
+using DorraLor.FpReport.Wpf.CC;
+using FppFileManager;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The STANDARD reports' logic that loads no WPF type under Mono: the slots of the pieces'
+    /// values the menu points the lists to (ValuesSlots), the cutting list's ordering on them through
+    /// FppFileManager, the assembly page. The menu itself (a WPF control) and the reports and
+    /// workshop PDFs that read it cannot be built here. Each test works in a temp folder holding
+    /// FP_PRO.INI, the language file, the program's fpreport/ folder and a job folder.
+    /// </summary>
+    public class FpReportStandardTests : IDisposable
+    {
+        private static readonly string Bin = Path.GetDirectoryName(typeof(FpReportStandardTests).Assembly.Location);
+        private readonly string _dir, _oldDir, _oldConfig;
+        private readonly string _job = "S" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+        public FpReportStandardTests()
+        {
+            _dir = Path.Combine(Path.GetTempPath(), "std" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(_dir, "user/DorraLor/FP_PRO"));
+            Directory.CreateDirectory(Path.Combine(_dir, "tmp/bmp"));
+            Directory.CreateDirectory(Path.Combine(_dir, _job, "support"));
+            string sql = Path.GetFullPath(Path.Combine(Bin, "../../../../005_DorraLorFpProDalm/sql")) + "/";
+            File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"), "[SYSTEM]\nCONN_STR_FP_PRO=1\nSQL_PATH=" + sql + "\nSTART_PATH=" + _dir + "\nJOB_PATH=" + _dir +
+                "\nTMP_PATH=" + _dir + "/tmp\nLOG_PATH=" + _dir + "\nDXF_PATH=" + _dir + "\n[GENERAL]\nSHOW_BARCODE=NO\nMEASUREMENT_UNIT=MM\nCUTTING_LIST_REFERENCE=2\n" +
+                "[MYSQL]\nDB_SERVER_NAME=127.0.0.1\nDB_PORT=3306\nDB_NAME=fppro\nDB_USER=fpp\nDB_PASSWORD=fpp\n");
+            File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;\n");
+            File.WriteAllText(Path.Combine(_dir, "fp_pro.msg"), "COMMESSA\tJob:\n");
+            foreach (string f in Directory.GetFiles(Path.Combine(Bin, "fpreport"), "*", SearchOption.AllDirectories))
+            {
+                string dest = Path.Combine(_dir, "fpreport", f.Substring(Path.Combine(Bin, "fpreport").Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(dest));
+                File.Copy(f, dest);
+            }
+            _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "user"));
+            _oldDir = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = _dir;
+            CurrentJob.JobName = _job;
+            CurrentJob.JobState = 0;
+            // MySqlConnector registered as the tests' App.config does (DalTests); the design-program database.
+            typeof(DalTests).GetMethod("RegisterProviders", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { true });
+            QueryHandler.InitQueryHandler(FPPDbConnIni.FPProMySql.ConnectionString, FPProIni.System.MdbPath, FPProIni.System.DbType, FPProIni.System.SQLPath);
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = _oldDir;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
+        }
+
+        [Fact]
+        public void TheValuesSlotsFollowTheMeasureReferenceAndHowThePieceLies()
+        {
+            Assert.Equal(3, ValuesSlots.Length(false, (int)CuttingListMeasureReference.AlettaEsterna));
+            Assert.Equal(12, ValuesSlots.Length(false, (int)MacListMeasureReference.IngombroMassimo));
+            Assert.Equal(12, ValuesSlots.Length(false, (int)CuttingListMeasureReference.Icon));
+            Assert.Equal(6, ValuesSlots.Length(true, 2));
+            Assert.Equal(15, ValuesSlots.QuotaTroncatrice(false));
+            Assert.Equal(9, ValuesSlots.QuotaTroncatrice(true));
+
+            // Left angle: as stored in high drilling and in milling of a piece not mirrored; the
+            // right one's slot in low drilling and in milling of a mirrored piece.
+            int mirrored = 1;
+            Assert.Equal(4, ValuesSlots.Angle(false, 2, true, ValuesSlots.Turned((int)CuttingListMode.PuntaAlta, mirrored)));
+            Assert.Equal(4, ValuesSlots.Angle(false, 2, true, ValuesSlots.Turned((int)CuttingListMode.Fresatrice, 0)));
+            Assert.Equal(5, ValuesSlots.Angle(false, 2, true, ValuesSlots.Turned((int)CuttingListMode.Fresatrice, mirrored)));
+            Assert.Equal(5, ValuesSlots.Angle(false, 2, true, ValuesSlots.Turned((int)MacListMode.PuntaBassa, 0)));
+            Assert.Equal(4, ValuesSlots.Angle(false, 2, false, ValuesSlots.Turned((int)MacListMode.PuntaBassa, 0)));
+            Assert.Equal(8, ValuesSlots.Angle(true, 2, false, false));
+        }
+
+        private static byte[] Raw<T>(T rec)
+        {
+            byte[] b = new byte[Marshal.SizeOf(typeof(T))];
+            GCHandle h = GCHandle.Alloc(b, GCHandleType.Pinned);
+            Marshal.StructureToPtr(rec, h.AddrOfPinnedObject(), false);
+            h.Free();
+            return b;
+        }
+
+        [Fact]
+        public void TheCuttingListOrdersThePiecesByTheLengthAtItsMeasureReference()
+        {
+            var ral = new FPProTreatmentData { name = "RAL", color = "9010", description = "" };
+            // Lengths at the outer wing (slot 3) in one order, overall lengths (slot 12) in the other.
+            var pieces = new[] { ("A", 1000.0, 1100.0), ("B", 800.0, 1300.0), ("C", 900.0, 1200.0) };
+            using (var w = new BinaryWriter(File.Create(Path.Combine(_job, _job + ".LST"))))
+            {
+                w.Write(Encoding.ASCII.GetBytes("FILE_VERSION 0002"));
+                foreach (var p in pieces)
+                {
+                    w.Write(Raw(new LST_RECORD { JobName = _job, ItemNumber = 1, ItemLabel = "Voce 1", Class = "K", Serie = "S1", Code = "P100", ID = p.Item1,
+                                                 ElementType = 2, Multiply = 1, ValuesNumber = 16, ExternalColor = ral, InternalColor = ral }));
+                    for (int i = 0; i < 16; i++)
+                        w.Write(i == 3 ? p.Item2 : i == 12 ? p.Item3 : 90.0);
+                }
+            }
+            bool ok;
+            var mgr = new FppFileManagerClass(_dir, _job, _dir + "/tmp/bmp", out ok, FppFileManagerClass.FFMLoadMode.FFMLOADMODE_NET, "");
+            Assert.True(ok);
+
+            // As RenderCuttingList orders the unoptimised list: the slot of the list's reference (FP_PRO.INI, 2).
+            int slot = ValuesSlots.Length(false, (int)FPProIni.General.CuttingListReference);
+            mgr.OrderLSTAPieceItems(ItemDataOrderType.PROFILE_NAME, ItemDataOrderType.PROFILE_USAGE, ItemDataOrderType.LENGTH_INCREASING, slot, FPReaderType.FPS_LIST);
+            Assert.Equal(new[] { "B", "C", "A" }, mgr.DictByCodeLSTA.Values.Single().Select(x => x.id));
+            // The overall length (IngombroMassimo), the one FppFileManager reads, orders them the other way.
+            mgr.OrderLSTAPieceItems(ItemDataOrderType.PROFILE_NAME, ItemDataOrderType.PROFILE_USAGE, ItemDataOrderType.LENGTH_INCREASING,
+                                    ValuesSlots.Length(false, (int)CuttingListMeasureReference.IngombroMassimo), FPReaderType.FPS_LIST);
+            Assert.Equal(new[] { "A", "C", "B" }, mgr.DictByCodeLSTA.Values.Single().Select(x => x.id));
+            Assert.Equal(new[] { 1100.0, 1200.0, 1300.0 }, mgr.DictByCodeLSTA.Values.Single().Select(x => x.length));
+        }
+
+        [Fact]
+        public void TheAssemblyPageListsTheItemsPiecesUnderItsDrawing()
+        {
+            ConfigRead.CheckConfigFileCompatibility();
+            FppUtilities.FontCache.FontList = new List<FppUtilities.FontCache.Modelfont>();
+            FppUtilities.DXFCache.DXFList = new List<FppUtilities.DXFCache.ModelDXF>();
+            File.WriteAllText(Path.Combine(_job, "support", "_001.PRN"), string.Join("\n", "0", "SECTION", "2", "ENTITIES",
+                "0", "LINE", "8", "_MODEL", "10", "0", "20", "0", "11", "1200", "21", "0", "0", "TEXT", "8", "LABEL", "10", "600", "20", "10", "1", "1", "0", "ENDSEC", "0", "EOF") + "\n");
+            var item = new JobItemInfo { item = 1, label = "F1", description = "Finestra", length = 1200, height = 1400, quantity = 2 };
+            foreach (var p in new[] { ("P100", 1200.0, "TELAIO|X"), ("P100", 1200.0, "TELAIO|X"), ("P200", 1400.0, "ANTA") })
+                item.LSTList.Add(new FPProItemData { item = 1, code = p.Item1, Description = "Profilo " + p.Item1, length = p.Item2, quantity = 2, classType = p.Item3 });
+            item.LSAList.Add(new FPProItemData { item = 1, code = "A300", Description = "Arco", length = 900, quantity = 1, classType = "ANTA" });
+
+            CurrentJob.VARItems = new List<VarItemData>();
+            var doc = new C1PrintDocument();
+            var page = new RenderAssembly(doc, item, 1, 1, false);
+            doc.Body.Children.Add(page);
+            doc.Generate();
+
+            Assert.Equal(FppTranslator.FppTranslatorMsg.GetValue("DISTINTA_MONTAGGIO", ""), page.TitleMessage);
+            var pieces = (RenderTable)page.Cells[4, 0].RenderObject;
+            Assert.Equal(new[] { "A300", "P200", "P100" }, Enumerable.Range(1, 3).Select(r => pieces.Cells[r, 0].Text));
+            Assert.Equal(new[] { "1", "2", "4" }, Enumerable.Range(1, 3).Select(r => pieces.Cells[r, 3].Text));
+            Assert.Equal("TELAIO", pieces.Cells[3, 4].Text);
+            Assert.IsType<RenderGraphics>(page.Cells[3, 0].RenderObject);
+            Assert.True(doc.Pages.Count >= 1);
+        }
+    }
+}
