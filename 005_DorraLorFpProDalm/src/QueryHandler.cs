@@ -48,7 +48,7 @@ namespace DorraLor.FpPro.Dal_m
                 connectionStringDLKit = connectionStringDLKit.Replace("[PASSWORD]", DLKitIni.MSADBDataManager.Password);
 
                 
-                m_dbProviderDLKit = DbProviderFactories.GetFactory("System.Data.OleDb");
+                m_dbProviderDLKit = System.Data.OleDb.OleDbFactory.Instance;
 
                 return true;
             }
@@ -82,7 +82,7 @@ namespace DorraLor.FpPro.Dal_m
                 }
 
 
-                m_dbProvider = DbProviderFactories.GetFactory("System.Data.OleDb");
+                m_dbProvider = System.Data.OleDb.OleDbFactory.Instance;
             }
             else if (m_dbType == 1)
             {

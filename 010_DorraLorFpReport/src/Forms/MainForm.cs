@@ -24,7 +24,7 @@ namespace DorraLor.FpReport.Forms
     /// preview, inch fractions), on the left the WPF menu of the report mode in an ElementHost, on
     /// the right the preview of the generated documents. Each mode has its menu and its renderer:
     /// STANDARD, EXPORT_GEST and FP_WORKSHOP the cutting lists (RendererCutList), FP_EXPORT_DLKIT
-    /// the phase checklists, TT, JX, DBCLIENTE and DBFORNITORE their documents. FP_WORKSHOP is
+    /// the phase checklists, DOC_CE the CE documents, TT, JX, DBCLIENTE and DBFORNITORE their documents. FP_WORKSHOP is
     /// never shown: the constructor writes its PDF files. EXPORT_GEST is shown invisible: it
     /// generates once shown and closes.
     /// </summary>
@@ -138,8 +138,7 @@ namespace DorraLor.FpReport.Forms
                         break;
                     case FpReportParamObject.FpReportMode.DOC_CE:
                     case FpReportParamObject.FpReportMode.MATRICOLA_CE:
-                        // The CE documents have no renderer in the tree: nothing to generate.
-                        ok = false;
+                        RendererDocCE.InitializeRenderDocCE(_doc, (MainMenuDocCE)_menu, out ok, _fpo, _labelList);
                         break;
                     default:
                         RendererCutList.InitializeRender(_doc, (MainMenuExp)_menu, out ok, _fpo, _labelList, _ribBtnSightInt);
@@ -178,6 +177,10 @@ namespace DorraLor.FpReport.Forms
                         break;
                     case FpReportParamObject.FpReportMode.DBFORNITORE:
                         RendererDBFornitore.GenerateReport(_fpo);
+                        break;
+                    case FpReportParamObject.FpReportMode.DOC_CE:
+                    case FpReportParamObject.FpReportMode.MATRICOLA_CE:
+                        RendererDocCE.GenerateReport(_fpo);
                         break;
                     default:
                         RendererCutList.GenerateReport();

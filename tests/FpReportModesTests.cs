@@ -1,0 +1,403 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml;
+using System.Xml.Linq;
+using C1.C1Preview;
+using DorraLor.Core.FPPro;
+using DorraLor.FpPro.Dal_m;
+using DorraLor.FpReport;
+using DorraLor.FpReport.Config;
+using DorraLor.FpReport.Reports;
+using DorraLor.FpReport.Utilities;
+using FppTranslator;
+using MySqlConnector;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The report program's other modes at the level Mono can load (no WPF menu type): the CE
+    /// labels and declaration of performance on MariaDB rows, the DLKit phases read through the
+    /// OleDb stand-in with no provider registered, the TT and JX print files, the customer offer's
+    /// costs and the supplier order pages. Each test works in a temp folder holding the settings
+    /// files, the language file and the program's fpreport/ folder, with its own rows.
+    /// </summary>
+    public class FpReportModesTests : IDisposable
+    {
+        private const string Db = "Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;";
+        private static readonly string Bin = Path.GetDirectoryName(typeof(FpReportModesTests).Assembly.Location);
+        private static readonly Assembly FpReport = typeof(RendererBaseDB).Assembly;
+        private readonly string _dir, _oldDir, _oldConfig;
+        private readonly string _job = "M" + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+        public FpReportModesTests()
+        {
+            _dir = Path.Combine(Path.GetTempPath(), "modes" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(_dir, "user/DorraLor/FP_PRO"));
+            string sql = Path.GetFullPath(Path.Combine(Bin, "../../../../005_DorraLorFpProDalm/sql")) + "/";
+            File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"),
+                "[SYSTEM]\nCONN_STR_FP_PRO=1\nSQL_PATH=" + sql + "\nSTART_PATH=" + _dir + "\nJOB_PATH=" + _dir + "\nTMP_PATH=" + _dir +
+                "/tmp\nLOG_PATH=" + _dir + "\nDOCCE_PATH=" + _dir + "/fpreport/DocCE/\n[GENERAL]\nMEASUREMENT_UNIT=MM\nTT_NUMCIFRE=2\n" +
+                "[MYSQL]\nDB_SERVER_NAME=127.0.0.1\nDB_PORT=3306\nDB_NAME=fppro\nDB_USER=fpp\nDB_PASSWORD=fpp\n");
+            File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=" + Db + "\n");
+            File.WriteAllText(Path.Combine(_dir, "FPDB.INI"), "[GENERAL]\nLOGO_PERSONAL=NO\n[CERTIFICATI_CE]\nCHOOSE_CE_LANG=NO\n");
+            File.WriteAllText(Path.Combine(_dir, "fp_pro.msg"), "COMMESSA\tJob:\n");
+            foreach (string f in Directory.GetFiles(Path.Combine(Bin, "fpreport"), "*", SearchOption.AllDirectories))
+            {
+                string dest = Path.Combine(_dir, "fpreport", f.Substring(Path.Combine(Bin, "fpreport").Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(dest));
+                File.Copy(f, dest);
+            }
+            _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "user"));
+            _oldDir = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = _dir;
+            if (FppUtilities.FontCache.FontList == null)   // as MainForm does
+                FppUtilities.FontCache.FontList = new List<FppUtilities.FontCache.Modelfont>();
+        }
+
+        public void Dispose()
+        {
+            Environment.CurrentDirectory = _oldDir;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
+        }
+
+        private static int Sql(string sql, params object[] values)
+        {
+            using (var cn = new MySqlConnection(Db))
+            {
+                cn.Open();
+                var cmd = new MySqlCommand(sql, cn);
+                for (int i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                cmd.ExecuteNonQuery();
+                return (int)cmd.LastInsertedId;
+            }
+        }
+
+        // As RendererBase does: the design database in MySQL mode ("MySql.Data.MySqlClient" is put
+        // in the provider table, the runner's config being the one in force).
+        private static void OpenDatabase()
+        {
+            DbProviderFactories.GetFactoryClasses();
+            var table = (DataTable)typeof(DbProviderFactories).GetField("_providerTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            if (table.Rows.Find("MySql.Data.MySqlClient") == null)
+                table.Rows.Add("MySqlConnector", "MySqlConnector", "MySql.Data.MySqlClient", "MySqlConnector.MySqlConnectorFactory, MySqlConnector");
+            QueryHandler.InitQueryHandler(FPPDbConnIni.FPProMySql.ConnectionString, "", FPProIni.System.DbType, FPProIni.System.SQLPath);
+        }
+
+        /// <summary>The texts a render object holds, its children and table cells included.</summary>
+        private static IEnumerable<string> Texts(RenderObject o)
+        {
+            if (o is RenderText text)
+                yield return text.Text;
+            if (o is RenderRichText rtf)
+                yield return rtf.Rtf;
+            if (o is RenderTable table)
+                for (int r = 0; r < table.Rows.Count; r++)
+                    for (int c = 0; c < table.Cols.Count; c++)
+                    {
+                        TableCell cell = table.Cells[r, c];
+                        if (!string.IsNullOrEmpty(cell.Text))
+                            yield return cell.Text;
+                        if (cell.RenderObject != null)
+                            foreach (string t in Texts(cell.RenderObject))
+                                yield return t;
+                    }
+            foreach (RenderObject child in o.Children)
+                foreach (string t in Texts(child))
+                    yield return t;
+        }
+
+        private static IEnumerable<string> Texts(C1PrintDocument doc)
+        {
+            return doc.Body.Children.Cast<RenderObject>().SelectMany(Texts);
+        }
+
+        private static string Picture()
+        {
+            using (var bmp = new Bitmap(3, 2))
+            using (var ms = new MemoryStream())
+            {
+                bmp.Save(ms, ImageFormat.Bmp);
+                return Convert.ToBase64String(ms.ToArray());
+            }
+        }
+
+        [Fact]
+        public void CeLabelsAndDeclarationOfPerformance()
+        {
+            ConfigRead.CheckConfigFileCompatibility();
+            OpenDatabase();
+            string cert = "C" + _job;
+            Sql("DELETE FROM FirmInfo");
+            Sql("INSERT INTO FirmInfo (RagSoc, Indirizzo, CAP, Citta, Prov, PartIva) VALUES ('Serramenti Srl', 'Via Po 2', '12042', 'Bra', 'CN', '0123')");
+            int cli = Sql("INSERT INTO Clienti (RagSoc) VALUES ('Rossi Srl')");
+            int sc = Sql("INSERT INTO StatoCommesse (NomeCommessa, NomeCommOrdine, Descrizione, Ordine) VALUES (@p0, @p0, 'Finestre', 1)", _job);
+            Sql("INSERT INTO CommesseInOrdine (IDStatoCommesse, IDCliente, DataConsegna) VALUES (@p0, @p1, '2024-05-17')", sc, cli);
+            int str = Sql("INSERT INTO Stato_Commesse_Strutture (stato_commesse_id, label, NumCertificato, Laboratorio, SerieProfili) " +
+                "VALUES (@p0, 'A1', @p1, 'ISTEDIL Roma', 'S70')", sc, cert);
+            int certId = Sql("INSERT INTO CertificatiCe (NumCertificato, Laboratorio, TipoApertura, Marca, Serie, DescrUso, DirettivaRiferimento, AoC1) " +
+                "VALUES (@p0, 'ISTEDIL Roma', 'Anta ribalta', 'Alu', 'S70', 'Finestra esterna', 'EN 14351-1', '3')", cert);
+            Sql("INSERT INTO NormeMarcaturaCe (Norma, Aoc, ModelloDichiarazioneDop) VALUES ('EN 14351-1', '3', 'DichiarazionePrestazione.rtf')");
+            // Two tests of the item (codes are their ids); the air permeability also stands in the certificate.
+            foreach (string[] test in new[] { new[] { "ID_TRASM_TERMICA", "1.456" }, new[] { "ID_PERMEAB_ARIA", "Classe 4" } })
+            {
+                int prova = Sql("INSERT INTO ProvaItt (IdDescr) VALUES (@p0)", test[0]);
+                Sql("UPDATE ProvaItt SET Codice = @p0 WHERE PkId = @p0", prova);
+                Sql("INSERT INTO Stato_Commesse_Strutture_ValCe (StatoCommesseStrutture, IdProvaItt, Valore) VALUES (@p0, @p1, @p2)", str, prova, test[1]);
+            }
+            Sql("INSERT INTO CertificatiCe_Prestazioni (CertificatiCeId, Descrizione, Valore, DirettivaRiferimento) VALUES (@p0, 'ID_PERMEAB_ARIA', 'Classe 4', 'EN 14351-1')", certId);
+            Sql("INSERT INTO MatricoleCe (StatoCommesseStruttureId, Matricola) VALUES (@p0, 'S-1'), (@p0, 'S-2')", str);
+            var fpo = new FpReportParamObject { fpReportMode = FpReportParamObject.FpReportMode.DOC_CE, DocCEReference = "Rif. 7" };
+            fpo.DictJobItemsLabelAltDescr.Add("A1", "");
+            DocumentCePageCfg dcpf = ConfigRead.ReadDocCePageCfg();
+
+            // The minimal CE label: the mark, the firm, the norm; the reference at the foot of the page.
+            var doc = new C1PrintDocument();
+            var labels = (RenderTable)Activator.CreateInstance(FpReport.GetType("DorraLor.FpReport.Reports.RenderCompactItemsDocCE"), doc, _job, fpo, dcpf);
+            var label = (RenderTable)labels.Cells[0, 1].RenderObject;
+            Assert.NotNull(label.Cells[0, 0].RenderObject);
+            Assert.Equal("Serramenti Srl", label.Cells[0, 1].Text);
+            Assert.Equal("EN 14351-1", label.Cells[1, 1].Text);
+            Assert.Equal("Rif. 7", ((RenderTable)doc.PageLayouts.Default.PageFooter).Cells[0, 0].Text);
+
+            // The declaration: the template's tags filled, then the table of the item's tests.
+            object dop = Activator.CreateInstance(FpReport.GetType("DorraLor.FpReport.Reports.RenderPerfAttestationDocCE"), _job, fpo, dcpf);
+            var pages = (List<C1PrintDocument>)dop.GetType().GetProperty("PrintDocList").GetValue(dop);
+            Assert.Equal(2, pages.Count);
+            string rtf = Texts(pages[0]).Single(t => t.StartsWith("{\\rtf1"));
+            string number = QueryHandler.GetAndUpdateJobNameDOP(_job);
+            Assert.EndsWith("-CPR-" + DateTime.Now.ToString("yyyy-MM-dd"), number);
+            Assert.Contains("N. " + number, rtf);
+            Assert.Contains("Alu S70 ", rtf);
+            Assert.Contains("Numeri di serie: S-1,S-2", rtf);
+            Assert.Contains("Serramenti Srl, Via Po 2, 12042 Bra CN, 0123", rtf);
+            Assert.Contains("Uso previsto: Finestra esterna", rtf);
+            Assert.Contains("ISTEDIL Roma (N.B. 0529)", rtf);
+            Assert.Contains(FppTranslatorMsg.GetValue("ID_SISTEMA", "") + " 3", rtf);
+            Assert.Contains("Cliente: Rossi Srl", rtf);
+            Assert.Contains("Consegna: 17/05/2024", rtf);
+            Assert.DoesNotContain("[", rtf.Replace("{\\fonttbl", ""));
+            List<string> table = Texts(pages[1]).ToList();
+            int tt = table.IndexOf(FppTranslatorMsg.GetValue("ID_TRASM_TERMICA", ""));
+            Assert.Equal(new[] { "1.46", cert, "ISTEDIL Roma" }, table.Skip(tt + 1).Take(3));
+            Assert.Contains("Classe 4", table);
+            Assert.Contains(number, table);
+        }
+
+        [Fact]
+        public void DlkitPhasesAreReadWithNoOleDbProviderRegistered()
+        {
+            using (DbConnection cn = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
+            {
+                cn.ConnectionString = "Data Source=" + Path.Combine(_dir, "DLKIT.MDB");
+                cn.Open();
+                DbCommand cmd = cn.CreateCommand();
+                cmd.CommandText = File.ReadAllText(Path.Combine(Bin, "sql", "dlkit.sql")) +
+                    "INSERT INTO COMMESSE (Codice, Nome, Cliente) VALUES ('K00007', @job, 'Rossi');" +
+                    "INSERT INTO STRUTTURE (Codice, Commessa, Etichetta) VALUES ('K0000701', 'K00007', 'F1');" +
+                    "INSERT INTO CONTROLLIQUALITA (Commessa, Controllo, Nome, Descrizione, DescrizioneFase, Campionamento, FrequenzaCampionamento, PosizioneFase) " +
+                    "VALUES ('K00007', 1, 'Taglio', 'Lunghezze', 'Taglio', 'A campione', 0.25, 1), ('K00007', 2, 'Squadra', 'Diagonali', 'Assemblaggio', 'Ogni pezzo', 0, 2);" +
+                    "INSERT INTO CONTROLLIQUALITAMAPPATI (Commessa, Controllo, Codice, Struttura) VALUES ('K00007', 2, 'K0000701', 'K0000701');";
+                DbParameter job = cmd.CreateParameter();
+                job.ParameterName = "@job";
+                job.Value = _job;
+                cmd.Parameters.Add(job);
+                cmd.ExecuteNonQuery();
+            }
+            File.WriteAllText("DLKIT.INI", "[MSADBDATAMANAGER]\nCONNECTION=Provider=Microsoft.Jet.OLEDB.4.0;Data Source=[PATH]/[MDB];" +
+                "Jet OLEDB:Database Password=[PASSWORD]\nPATH=" + _dir + "\nMDB=DLKIT.MDB\nPASSWORD=\n");
+            // The report program has no registration of "System.Data.OleDb" (Mono refuses one).
+            DbProviderFactories.GetFactoryClasses();
+            var providers = (DataTable)typeof(DbProviderFactories).GetField("_providerTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            DataRow oleDb = providers.Rows.Find("System.Data.OleDb");
+            object[] saved = oleDb?.ItemArray;
+            oleDb?.Delete();
+            providers.AcceptChanges();
+            try
+            {
+                // What RendererDLKIT gives the phases document: the job's code, its checks by phase
+                // and the checks of each structure (item number in characters 6-7 of its code).
+                string commessa = QueryHandler.GetCommessaFasi(_job).IdCommessa;
+                Assert.Equal("K00007", commessa);
+                List<FasiControlliCommessa> checks = QueryHandler.GetFasiControlliCommessa(commessa);
+                Assert.Equal(new[] { "Taglio", "Assemblaggio" }, checks.Select(c => c.Fase));
+                Assert.Equal(0.25, checks[0].FrequenzaCampionamento);
+                FasiControlliStruttura item = Assert.Single(QueryHandler.GetFasiControlliStruttura(commessa));
+                Assert.Equal("F1", item.Etichetta);
+                Assert.Equal("01", item.Struttura.Substring(6, 2));
+            }
+            finally
+            {
+                if (saved != null)
+                    providers.Rows.Add(saved);
+            }
+        }
+
+        [Fact]
+        public void TtItemsHeaderAndCalculationSheet()
+        {
+            string xml = Path.Combine(_dir, "TMPPRINT.XML");
+            new XDocument(new XElement("FP_PRINT",
+                new XElement("FP_HEADER", new XAttribute("JobName", _job), new XAttribute("ItemsNum", 1), new XAttribute("SightInt", 0),
+                    new XAttribute("PrintFontSize", 9), new XAttribute("UwAverage", "1.30")),
+                new XElement("FP_ITEM", new XAttribute("JobItem", 3), new XAttribute("JobLabel", "F1"), new XAttribute("Multiply", 2),
+                    new XElement("FP_PROFILES", new XAttribute("ItemsNum", 2), new XElement("FP_PROFILES_ITEM", new XAttribute("Name", "S70")),
+                        new XElement("FP_PROFILES_ITEM", new XAttribute("Name", "S90"))),
+                    new XElement("FP_EXTERNAL_COLOR", new XElement("FP_COLOR_ITEM", new XAttribute("Name", "RAL 9010"))),
+                    new XElement("FP_INTERNAL_COLOR", new XElement("FP_COLOR_ITEM", new XAttribute("Name", "Noce"))),
+                    new XElement("FP_GLASSES", new XElement("FP_GLASSES_ITEM", new XAttribute("Name", "4-16-4"))),
+                    new XElement("FP_THERMALTRANSMITTANCE", new XAttribute("Uw", "1.3"), new XAttribute("Ag", "1.2"), new XAttribute("Af", "0.4"),
+                        new XAttribute("Lg", "5"), new XAttribute("UgM", "1.1"), new XAttribute("UfM", "1.8"), new XAttribute("PSIgM", "0.06"),
+                        new XAttribute("UgCustom", "1.0"), new XAttribute("Variant", "<EMPTY>"),
+                        new XElement("FP_TTPROFILESLIST", new XElement("FP_TTPROFCOMB", new XAttribute("Uf", "1.8"), new XAttribute("BStdSerie", "1"),
+                            new XElement("SERIE", "S70"), new XElement("CODE", "P100")))),
+                    new XElement("FP_PICTURE", Picture())))).Save(xml);
+            var reader = new TTXmlRead();
+
+            Assert.Equal(9, reader.readFpHeaderTT(xml).PrintFontSize);
+            FPItemTT item = Assert.Single(reader.readFpItemTT(xml));
+            Assert.Equal("F1", item.JobLabel);
+            Assert.Equal("", item.TT_Variant);
+            TTProfComb comb = Assert.Single(item.ATTProfComb);
+            Assert.Equal(new[] { "S70", "P100", "1.8" }, new[] { comb.ASerie.Single(), comb.ACode.Single(), comb.Uf.ToString(System.Globalization.CultureInfo.InvariantCulture) });
+            Assert.True(comb.BStandardSerie);
+            Assert.Equal(Path.Combine(_dir, "tmp", "bmp", "00000003.BMP"), item.imageItem);
+            using (Image image = Image.FromFile(item.imageItem))
+                Assert.Equal(new Size(3, 2), image.Size);
+
+            // Seen from inside (SightInt 0) the colours swap; lists are joined with " - ".
+            string serie, interno, esterno, vetri, pannelli;
+            reader.valorizzaHeaderStandard(item, 0, out serie, out interno, out esterno, out vetri, out pannelli);
+            Assert.Equal(new[] { "S70 - S90", "RAL 9010", "Noce", "4-16-4", "" }, new[] { serie, interno, esterno, vetri, pannelli });
+            string final, unit;
+            bool onlyDeltaR;
+            Assert.False(reader.valorizzaHeaderStandardValoreFinale(item, out final, out unit, out onlyDeltaR));
+
+            // The window sheet (Uwm 0, no facade): the custom Ug wins when the glass has an area.
+            string rtf = File.ReadAllText(Path.Combine(_dir, "fpreport/TT/Termotrasmittanza.rtf"));
+            reader.ReplaceTagsRtfFile(ref rtf, new FpHeaderTT(), item);
+            Assert.Contains("Ug = 1.0 W", rtf);
+            Assert.Contains("Uf = 1.8 W", rtf);
+            Assert.Contains("Uw = 1.3 W", rtf);
+            Assert.DoesNotContain("[", rtf.Replace("{\\fonttbl", ""));
+
+            // An empty print file: the XML reader's error, which the TT report passes on.
+            File.WriteAllText(xml, "");
+            Assert.Throws<XmlException>(() => reader.readFpHeaderTT(xml));
+            Assert.StartsWith("TTUtils.cs - readFpItemTT", Assert.Throws<Exception>(() => reader.readFpItemTT(xml)).Message);
+        }
+
+        [Fact]
+        public void JxItemsWithStaticCalculationsAndJobRecordPicture()
+        {
+            Directory.CreateDirectory(Path.Combine(_dir, "tmp"));
+            new XDocument(new XElement("FP_PRINT",
+                new XElement("FP_HEADER", new XAttribute("JobName", _job), new XAttribute("ItemsNum", 2), new XAttribute("SightInt", 1),
+                    new XAttribute("DxfJx", Path.Combine(_dir, "P100.dxf"))),
+                new XElement("FP_ITEM", new XAttribute("JobItem", 3), new XAttribute("JobLabel", "F1"),
+                    new XElement("FP_PROFILES", new XElement("FP_PROFILES_ITEM", new XAttribute("Name", "S70"))),
+                    new XElement("FP_STATICMNT", new XAttribute("Jx", "12.5"), new XAttribute("Q", "80"), new XAttribute("H", "2400")),
+                    new XElement("FP_STATICVENTO", new XAttribute("Zona", "1"), new XAttribute("Provincia", "_EMPTY_"), new XAttribute("QRef", "390"))),
+                new XElement("FP_ITEM", new XAttribute("JobItem", 4), new XAttribute("JobLabel", "F2")))).Save(Path.Combine(_dir, "tmp", "TJXPPRINT.XML"));
+            Directory.CreateDirectory(Path.Combine(_dir, _job));
+            new XDocument(new XElement("FP_JOBRECORD", new XElement("picture", Picture())))
+                .Save(Path.Combine(_dir, _job, _job + "_jobrecord_03.XML"));
+            var reader = new JXXmlRead();
+            string file = Path.Combine(FPProIni.System.TmpPath, "TJXPPRINT.XML");
+
+            FpHeaderJX header = reader.readFpHeaderJX(file);
+            Assert.Equal(FppTranslatorMsg.GetValue("STAMPA_INTERA_COMMESSA", ""), header.titoloStampa);
+            Assert.Equal("P100", Path.GetFileNameWithoutExtension(header.DxfJx));
+            List<FPItemJX> items = reader.readFpItemJX(file);
+            Assert.Equal(new[] { "F1", "F2" }, items.Select(i => i.JobLabel));
+            Assert.True(items[0].DoMntStaticCalc && items[0].DoVentoStaticCalc);
+            Assert.False(items[1].DoMntStaticCalc || items[1].DoTrvStaticCalc);
+            Assert.Equal(new[] { "12.5", "80", "2400", "390", "_EMPTY_" },
+                new[] { items[0].JX_Jx, items[0].JX_Q, items[0].JX_H, items[0].VENTO_QRef, items[0].VENTO_Provincia });
+            // The item picture comes from the job record of the item (none for item 4).
+            Assert.Equal(Path.Combine(_dir, "tmp", "bmp", "00000003.BMP"), items[0].imageItem);
+            Assert.True(File.Exists(items[0].imageItem));
+            Assert.True(string.IsNullOrEmpty(items[1].imageItem));
+        }
+
+        /// <summary>The supplier-order pages the order and detail reports are made of (RendererBaseDB).</summary>
+        private class OrderPages : RendererBaseDB
+        {
+            public void Print(C1PrintDocument doc, Ordine order)
+            {
+                StampaDatiFornitore(doc, order);
+                StampaDatiOrdineConsegna(doc, order, true, "Euro");
+                StampaItemDettaglio(doc, new RenderTable(), order.ListaDettaglioAccessoriPezzo);
+            }
+        }
+
+        [Fact]
+        public void SupplierOrderPagesAndAMissingOrder()
+        {
+            OpenDatabase();
+            Sql("DELETE FROM Valute");
+            Sql("INSERT INTO Valute (descr, valuta, simbolo, cifredec, euro2val, isvalbase) VALUES ('Euro', 1, 'E', 2, 1, 1)");
+            int sc = Sql("INSERT INTO StatoCommesse (NomeCommessa, NomeCommOrdine) VALUES (@p0, @p0)", _job);
+            int forn = Sql("INSERT INTO Fornitori (nome, indirizzo, citta, partiva) VALUES ('Ferramenta Nord', 'Via Dora 3', 'Torino', '0456')");
+            int idordine = new Random().Next(100000, 2000000000);
+            Sql("INSERT INTO OrdiniFornitore (idordine, IdCommessa, fornitoreid, pagamento, dataconsegna, descr) VALUES (@p0, @p1, @p2, '30 gg', '2024-06-03', 'Maniglie')",
+                idordine, sc, forn);
+            Sql("INSERT INTO DettaglioOrdini (idordine, tipo, marca, codice, l, qtaordinata, qtaconsegnata) VALUES (@p0, @p1, 'Hoppe', 'M1', 1200, 10, 4)",
+                idordine, (int)DataBaseEnum.TipoElementoOrd.KIT_ACC_PZ);
+
+            var orders = new DBOrdineFornitore((int)DBOrdineFornitore.OrdFornType.ListaOrdini, "", new List<int> { idordine });
+            var doc = new C1PrintDocument();
+            new OrderPages().Print(doc, Assert.Single(orders.ListaOrdini));
+            List<string> texts = Texts(doc).ToList();
+            Assert.Contains("Ferramenta Nord", texts);
+            Assert.Contains("0456", texts);
+            Assert.Equal(idordine.ToString(), texts[texts.IndexOf(FppTranslatorMsg.GetValue("ID_Numero_Ordine", "") + ":") + 1]);
+            Assert.Contains("30 gg", texts);
+            Assert.Contains("03/06/2024", texts);
+            Assert.Contains(_job, texts);
+            // Detail row: brand, code, size, ordered 10, still missing 6, delivered 4.
+            List<string> row = texts.SkipWhile(t => t != "Hoppe").ToList();
+            Assert.Equal(new[] { "Hoppe", "M1", FppUtilities.MeasurementUnits.FormatDistance(1200), "10", "6", "4" }, row);
+
+            // An order that is not there: no order to print, the reports keep only their headings.
+            Assert.Empty(new DBOrdineFornitore((int)DBOrdineFornitore.OrdFornType.ListaOrdini, "", new List<int> { idordine + 1 }).ListaOrdini);
+        }
+
+        [Fact]
+        public void CustomerOfferCostsOfAnItem()
+        {
+            OpenDatabase();
+            Sql("DELETE FROM Valute");
+            Sql("INSERT INTO Valute (descr, valuta, simbolo, cifredec, euro2val, isvalbase) VALUES ('Euro', 1, 'E', 2, 1, 1)");
+            Sql("INSERT INTO StatoCommesse (NomeCommessa, NomeCommOrdine) VALUES (@p0, @p0)", _job);
+            Sql("INSERT INTO TestataCommessa (nomecommessa, idversionecommessa, nomeversione, datadicalcolo, datavalidita) VALUES (@p0, 1, 'V1', '2024-01-10', '2024-02-10')", _job);
+            Sql("INSERT INTO VociCommessa (nome, idversionecommessa, voce, label, CostoIndustriale) VALUES (@p0, 1, 1, 'A', 1000)", _job);
+            Sql("INSERT INTO SpeseVarie (nomecommessa, idversionecommessa, voce, descrspesa, percvoce, isaddtot) VALUES (@p0, 1, 1, 'Trasporto', 0.1, 1)", _job);
+            Sql("INSERT INTO SpeseVarie (nomecommessa, idversionecommessa, voce, descrspesa, prezzofisso, isaddtot) VALUES (@p0, 1, 1, 'Bolli', 15, 0)", _job);
+
+            VociCommessa item = Assert.Single(new DBOffertaCliente(_job, 1).InfoVociCommessa);
+            var table = new RenderTable();
+            int row = 0;
+            new RenderDBConfermaOffertaCliente().RenderSpeseVarie(table, ref row, item);
+
+            // The costs included in the item's price (10% of 1000), then those outside it, each
+            // group under its total.
+            Assert.Equal(new[] { 100m, 15m }, new[] { item.SpeseVarieVoceTotalIncluse, item.SpeseVarieVoceTotalEscluse });
+            Assert.Equal(4, row);
+            string tot = FppTranslatorMsg.GetValue("ID_Totale", ""), incl = FppTranslatorMsg.GetValue("ID_Incluso", ""), escl = FppTranslatorMsg.GetValue("ID_Escluso", "");
+            Assert.Equal(tot + "(" + incl + ")" + item.SpeseVarieVoceTotalIncluse, table.Cells[0, 0].Text);
+            Assert.StartsWith("  Trasporto(" + incl + ")", table.Cells[1, 0].Text);
+            Assert.Equal(tot + "(" + escl + ")" + item.SpeseVarieVoceTotalEscluse, table.Cells[2, 0].Text);
+            Assert.StartsWith("  Bolli(" + escl + ")", table.Cells[3, 0].Text);
+        }
+    }
+}
