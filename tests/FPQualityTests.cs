@@ -314,7 +314,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CheckIsAddedAndListedUnderItsPhase()
+        public void CheckIsAddedListedUnderItsPhaseAndDeleted()
         {
             using (DLKitDataSource ds = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), FPProVersion.Uno))
             {
@@ -347,7 +347,15 @@ namespace Tests
             Item(Selected(tabs), "bindingNavigatorViewChecksItem").PerformClick();
             Assert.Equal(TabStripItemType.ViewCheckByPhase, ((TabStripItem)tabs.SelectedItem).Type);
             Assert.Equal("Checks of Assembly", tabs.SelectedItem.Title);
-            Assert.Equal(new[] { "Diagonals" }, Cells(All(Selected(tabs)).OfType<DataGridView>().Single(), 0));
+            DataGridView checks = All(Selected(tabs)).OfType<DataGridView>().Single();
+            Assert.Equal(new[] { "Diagonals" }, Cells(checks, 0));
+
+            checks.CurrentCell = checks.Rows[0].Cells[0];
+            Answering("Yes", () => Item(Selected(tabs), "bindingNavigatorDeleteItem").PerformClick());
+            Assert.Equal(new[] { "FPQuality: Delete the selected check?" }, _messages);
+            Assert.Empty(Cells(checks, 0));
+            using (DLKitDataSource ds = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), FPProVersion.Uno))
+                Assert.Empty(ds.GetJobQualityCheck());
         }
 
         // A production job with one item, mapped on the default plan (item checks FRAME and GLASS of

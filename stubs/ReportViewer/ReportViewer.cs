@@ -13,7 +13,7 @@ using System.Xml.Linq;
 
 namespace Microsoft.Reporting.WinForms
 {
-    public enum ZoomMode { FullPage, PageWidth, Percent }
+    public enum ZoomMode { PageWidth }
 
     public class ReportParameter
     {
@@ -23,7 +23,7 @@ namespace Microsoft.Reporting.WinForms
             Values = new List<string> { value };
         }
 
-        public string Name { get; set; }
+        public string Name { get; private set; }
         public List<string> Values { get; private set; }
     }
 
@@ -35,8 +35,8 @@ namespace Microsoft.Reporting.WinForms
             Value = value;
         }
 
-        public string Name { get; set; }
-        public object Value { get; set; }
+        public string Name { get; private set; }
+        public object Value { get; private set; }
     }
 
     public class ReportDataSourceCollection : List<ReportDataSource>
@@ -55,7 +55,7 @@ namespace Microsoft.Reporting.WinForms
             get { return _dataSources; }
         }
 
-        public IList<ReportParameter> Parameters
+        internal IList<ReportParameter> Parameters
         {
             get { return _parameters; }
         }
