@@ -3,6 +3,7 @@ using System.Data.Common;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.Remoting;
 using System.Windows.Forms;
 using DorraLor.Core.Device.AladdinHardLock;
 using FPProDBReader = DorraLor.Core.FPPro.FPProDBReader;
@@ -287,6 +288,26 @@ namespace Tests
                 Assert.Equal(2.5, stored.GetFittings()[0].QuantityUnloaded);
                 Assert.Equal(1, stored.StockQuantityUnloaded);
             }
+        }
+
+        // DLKIT.INI holds no data-server settings (never enabled). One enabled by the caller makes
+        // Create register a secure TCP client channel (DLKitBaseServer.EnsureChannelSecurity): Mono refuses it.
+        [Fact]
+        public void AnEnabledDataServerIsRefusedUnderMono()
+        {
+            DLKitDataConfiguration configuration = DLKitDataConfiguration.Read(JobDataManagerType.Unknown);
+            Assert.False(configuration.DataSource.DataServer.Enabled);
+            configuration.DataSource.DataServer = new DataServer();
+            Assert.Throws<RemotingException>(() => DLKitDataSource.Create(configuration, false, FPProVersion.None));
+        }
+
+        private class DataServer : IDLKitDataServerConfiguration
+        {
+            public bool Enabled { get { return true; } set { } }
+            public string Host { get; set; } = "127.0.0.1";
+            public int Port { get; set; } = 9000;
+            public IDLKitDataServerConfiguration Clone() { return this; }
+            public void Save() { }
         }
     }
 }

@@ -372,20 +372,6 @@ namespace DorraLor.DLKData
             return jobItemInfo == null ? null : jobItemInfo.GetItem();
         }
 
-        public override string[] GetJobItemFittingCategoryWithType(JobFittingCategoryType type)
-        {
-            using (MSADBDataManagerSession session = OpenSession())
-            {
-                var categories = new List<string>();
-                foreach (JobFittingCategory category in SelectJobFittingCategory(session))
-                {
-                    if (category.Type == type)
-                        categories.Add(category.Name);
-                }
-                return categories.ToArray();
-            }
-        }
-
         #endregion
 
         #region Job items

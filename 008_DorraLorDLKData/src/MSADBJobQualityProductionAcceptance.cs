@@ -8,12 +8,6 @@ namespace DorraLor.DLKData
     /// </summary>
     internal class MSADBJobQualityProductionAcceptance : JobQualityAcceptance, IJobQualityProductionAcceptance
 	{
-        #region Constants
-
-        internal const int New = 0;
-
-        #endregion
-
 		#region Private fields informations
 
 		private MSADBDataManager _dataSource;
@@ -42,16 +36,6 @@ namespace DorraLor.DLKData
 
         #endregion
         
-        #region Internal property
-
-        internal MSADBDataManager DataSource
-        {
-            get { return _dataSource; }
-            set { _dataSource = value; }
-        }
-
-        #endregion
-
 		#region Public property
 
 		/// <summary>
@@ -79,14 +63,6 @@ namespace DorraLor.DLKData
         #endregion
 
         #region Constructor
-
-        public MSADBJobQualityProductionAcceptance() : this(null, null)
-        {
-        }
-
-        internal MSADBJobQualityProductionAcceptance(OleDbDataReader reader) : this(null, reader)
-        {
-        }
 
         internal MSADBJobQualityProductionAcceptance(MSADBDataManager dataSource) : this(dataSource, null)
         {

@@ -39,12 +39,6 @@ namespace DorraLor.DLKData
             }
         }
 
-        internal MSADBDataManager DataSource
-        {
-            get { return _dataSource; }
-            set { _dataSource = value; }
-        }
-
         public int PK
         {
             get { return _pk; }

@@ -9,12 +9,6 @@ namespace DorraLor.DLKData
     /// </summary>
     internal class MSADBJobQualityProductionUtensil : JobQualityUtensil, IJobQualityProductionUtensil
 	{
-        #region Constants
-
-        internal const int New = 0;
-
-        #endregion
-
 		#region Private fields informations
 		
 		private MSADBDataManager _dataSource;
@@ -43,16 +37,6 @@ namespace DorraLor.DLKData
 
         #endregion
         
-        #region Internal property
-
-        internal MSADBDataManager DataSource
-        {
-            get { return _dataSource; }
-            set { _dataSource = value; }
-        } 
-
-        #endregion
-
 		#region Public property
 
 		/// <summary>
@@ -80,14 +64,6 @@ namespace DorraLor.DLKData
         #endregion
 		
         #region Constructor
-
-        public MSADBJobQualityProductionUtensil() : this(null, null)
-        {
-        }
-
-        internal MSADBJobQualityProductionUtensil(OleDbDataReader reader) : this(null, reader)
-        {
-        }
 
         internal MSADBJobQualityProductionUtensil(MSADBDataManager dataSource) : this(dataSource, null)
         {

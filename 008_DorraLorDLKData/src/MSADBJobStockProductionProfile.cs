@@ -7,14 +7,7 @@ namespace DorraLor.DLKData
     /// </summary>
     internal class MSADBJobStockProductionProfile : JobStockProductionProfile
     {
-        MSADBDataManager _dataSource;
         int _id;
-
-        internal MSADBDataManager DataSource
-        {
-            get { return _dataSource; }
-            set { _dataSource = value; }
-        }
 
         internal int ID
         {
@@ -24,7 +17,6 @@ namespace DorraLor.DLKData
 
         internal MSADBJobStockProductionProfile(MSADBDataManager dataSource, IJobProduction job, OleDbDataReader reader)
         {
-            _dataSource = dataSource;
             Parent = job;
             if (reader != null)
             {

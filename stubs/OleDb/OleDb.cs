@@ -77,8 +77,7 @@ namespace System.Data.OleDb
             return new OleDbTransaction(this, isolationLevel == IsolationLevel.Unspecified ? Inner.BeginTransaction() : Inner.BeginTransaction(isolationLevel));
         }
         public override void ChangeDatabase(string databaseName) { throw new NotSupportedException(); }
-        public new OleDbCommand CreateCommand() { return new OleDbCommand(null, this); }
-        protected override DbCommand CreateDbCommand() { return CreateCommand(); }
+        protected override DbCommand CreateDbCommand() { return new OleDbCommand(null, this); }
 
         protected override void Dispose(bool disposing)
         {
@@ -94,7 +93,6 @@ namespace System.Data.OleDb
 
         internal OleDbTransaction(OleDbConnection connection, SqliteTransaction inner) { _connection = connection; Inner = inner; }
 
-        public new OleDbConnection Connection { get { return _connection; } }
         protected override DbConnection DbConnection { get { return _connection; } }
         public override IsolationLevel IsolationLevel { get { return Inner.IsolationLevel; } }
         public override void Commit() { Inner.Commit(); }
@@ -163,7 +161,6 @@ namespace System.Data.OleDb
         private readonly OleDbParameterCollection _parameters = new OleDbParameterCollection();
 
         public OleDbCommand() { }
-        public OleDbCommand(string cmdText) { CommandText = cmdText; }
         public OleDbCommand(string cmdText, OleDbConnection connection) { CommandText = cmdText; Connection = connection; }
         public OleDbCommand(string cmdText, OleDbConnection connection, OleDbTransaction transaction) : this(cmdText, connection) { Transaction = transaction; }
 
