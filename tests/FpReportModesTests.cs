@@ -26,8 +26,8 @@ namespace Tests
     /// The report program's other modes at the level Mono can load (no WPF menu type): the CE
     /// labels and declaration of performance on MariaDB rows, the DLKit phases read through the
     /// OleDb stand-in with no provider registered, the TT and JX print files, the customer offer's
-    /// costs and the supplier order pages. Each test works in a temp folder holding the settings
-    /// files, the language file and the program's fpreport/ folder, with its own rows.
+    /// costs and totals and the supplier order pages. Each test works in a temp folder holding the
+    /// settings files, the language file and the program's fpreport/ folder, with its own rows.
     /// </summary>
     public class FpReportModesTests : IDisposable
     {
@@ -373,18 +373,20 @@ namespace Tests
         }
 
         [Fact]
-        public void CustomerOfferCostsOfAnItem()
+        public void CustomerOfferCostsAndTotals()
         {
             OpenDatabase();
             Sql("DELETE FROM Valute");
             Sql("INSERT INTO Valute (descr, valuta, simbolo, cifredec, euro2val, isvalbase) VALUES ('Euro', 1, 'E', 2, 1, 1)");
             Sql("INSERT INTO StatoCommesse (NomeCommessa, NomeCommOrdine) VALUES (@p0, @p0)", _job);
             Sql("INSERT INTO TestataCommessa (nomecommessa, idversionecommessa, nomeversione, datadicalcolo, datavalidita) VALUES (@p0, 1, 'V1', '2024-01-10', '2024-02-10')", _job);
-            Sql("INSERT INTO VociCommessa (nome, idversionecommessa, voce, label, CostoIndustriale) VALUES (@p0, 1, 1, 'A', 1000)", _job);
+            Sql("INSERT INTO VociCommessa (nome, idversionecommessa, voce, label, CostoIndustriale, iva) VALUES (@p0, 1, 1, 'A', 1000, 0.22)", _job);
+            Sql("INSERT INTO VociCommessa (nome, idversionecommessa, voce, ImponibileImposto, sconto, iva, ImponibileIvato) VALUES (@p0, 1, 0, 1000, 100, 0.22, 1098)", _job);
             Sql("INSERT INTO SpeseVarie (nomecommessa, idversionecommessa, voce, descrspesa, percvoce, isaddtot) VALUES (@p0, 1, 1, 'Trasporto', 0.1, 1)", _job);
             Sql("INSERT INTO SpeseVarie (nomecommessa, idversionecommessa, voce, descrspesa, prezzofisso, isaddtot) VALUES (@p0, 1, 1, 'Bolli', 15, 0)", _job);
 
-            VociCommessa item = Assert.Single(new DBOffertaCliente(_job, 1).InfoVociCommessa);
+            var offer = new DBOffertaCliente(_job, 1);
+            VociCommessa item = Assert.Single(offer.InfoVociCommessa);
             var table = new RenderTable();
             int row = 0;
             new RenderDBConfermaOffertaCliente().RenderSpeseVarie(table, ref row, item);
@@ -398,6 +400,16 @@ namespace Tests
             Assert.StartsWith("  Trasporto(" + incl + ")", table.Cells[1, 0].Text);
             Assert.Equal(tot + "(" + escl + ")" + item.SpeseVarieVoceTotalEscluse, table.Cells[2, 0].Text);
             Assert.StartsWith("  Bolli(" + escl + ")", table.Cells[3, 0].Text);
+
+            // The offer's totals (item 0, in the base currency the menu starts on): taxable, discount,
+            // net, VAT on the taxable amount, total with VAT.
+            offer.valutaCorrente = offer.valutaBase;
+            var doc = new C1PrintDocument();
+            typeof(RenderDBConfermaOffertaCliente).GetMethod("RenderTableValoriTotali", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new RenderDBConfermaOffertaCliente(), new object[] { doc, offer });
+            var totals = (RenderTable)doc.Body.Children.Single();
+            Assert.Equal(new[] { 1000m, 100m, 900m, 220m, 1098m }.Select(v => v.ToString("N")),
+                         new[] { 0, 1, 2, 3, 5 }.Select(r => totals.Cells[r, 2].Text));
         }
     }
 }

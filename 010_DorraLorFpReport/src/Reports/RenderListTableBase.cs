@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using C1.C1Preview;
 using DorraLor.FpReport.Wpf.CC;
-using DorraLor.Core.FPPro;
 using DorraLor.FpPro.Dal_m;
 using DorraLor.FpPro.Dal_m.BL;
 using DorraLor.FpReport.Config;
@@ -65,12 +64,6 @@ namespace DorraLor.FpReport.Reports
             _mainMenuExp.ListPrintableClasses(name);
             GruppiStampaInfo info = _lstPrintableClass.Find(g => g.ClassName == name);
             return info == null || info.IsPrintable;
-        }
-
-        protected static string Treatments(FPProItemData data)
-        {
-            return data.externalTreatment.name == data.internalTreatment.name ? data.externalTreatment.name
-                : data.externalTreatment.name + " / " + data.internalTreatment.name;
         }
 
         /// <summary>"left - right" angles as the cutting lists print them.</summary>

@@ -1,5 +1,5 @@
 // Stand-in for ComponentOne C1.C1Preview render objects (RenderObject and its text, image,
-// graphics, area, line and rich-text kinds): they hold what the 010 reports put in them, clone
+// graphics, area and rich-text kinds): they hold what the 010 reports put in them, clone
 // deeply and measure themselves through the simple layout of Layout.cs.
 using System.Collections.Generic;
 using System.Drawing;
@@ -89,14 +89,6 @@ namespace C1.C1Preview
         public Graphics Graphics => _graphics ?? (_graphics = Graphics.FromImage(_bitmap ?? (_bitmap = new Bitmap(500, 500))));
         public bool GraphicsSizeEqualToObjectSize { get; set; }
         protected override void CloneParts() { _bitmap = (Bitmap)_bitmap?.Clone(); _graphics = null; }
-    }
-
-    public class RenderLine : RenderObject
-    {
-        public RenderLine(Unit x1, Unit y1, Unit x2, Unit y2, LineDef line) { X = x1; Y = y1; X2 = x2; Y2 = y2; Line = line; }
-        internal Unit X2 { get; }
-        internal Unit Y2 { get; }
-        internal LineDef Line { get; }
     }
 
     public class RenderRichText : RenderObject

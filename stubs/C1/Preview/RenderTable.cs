@@ -17,16 +17,12 @@ namespace C1.C1Preview
         public RenderObject RenderObject { get; set; }
         public object Tag { get; set; }
         public Rectangle Bounds { get; set; }
-        private RenderArea _area;
-        /// <summary>An area for drawn content (lines) over the cell, created on first use.</summary>
-        public RenderArea Area => _area ?? (_area = new RenderArea());
 
         internal TableCell Clone()
         {
             var c = (TableCell)MemberwiseClone();
             c.Style = Style.Clone(); c.CellStyle = CellStyle.Clone();
             c.RenderObject = RenderObject?.Clone();
-            c._area = (RenderArea)_area?.Clone();
             return c;
         }
     }

@@ -55,8 +55,7 @@ namespace C1.C1Preview
         }
 
         public static Unit Auto => new Unit("auto");
-        public bool IsAuto => _kind == 1;
-        public bool IsPercent => _kind == 2;
+        internal bool IsAuto => _kind == 1;
 
         /// <summary>The value in another unit ("Document" counts as millimetres).</summary>
         public double ConvertUnit(UnitTypeEnum units) => Value * MmPer(Units) / MmPer(units);

@@ -12,10 +12,10 @@ namespace C1.Win.C1Chart
     public enum AttachMethodEnum { DataIndex }
     public enum BorderStyleEnum { None, Solid, DashDot }
     public enum Chart2DTypeEnum { Bar, Pie }
-    public enum CompassEnum { North, East, South, West }
+    public enum CompassEnum { North, East }
     public enum FillTypeEnum { Solid, Hatch }
     public enum HatchStyleEnum { None, BackwardDiagonal, DiagonalCross, LightDownwardDiagonal }
-    public enum LabelCompassEnum { North, East, South, West }
+    public enum LabelCompassEnum { North, East }
 
     public class ChartBorder
     {

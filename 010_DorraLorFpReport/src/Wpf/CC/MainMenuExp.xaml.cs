@@ -135,12 +135,6 @@ namespace DorraLor.FpReport.Wpf.CC
             }
         }
 
-        /// <summary>The cutting lists' pieces lie as in high drilling unless low drilling is chosen.</summary>
-        public bool PuntaAlta
-        {
-            get { return rdbPuntaBassa.IsChecked != true; }
-        }
-
         /// <summary>The cutting list's mode, measure reference and sorting, as the lists print it.</summary>
         public string CurrentUnoptCuttingListConfig
         {
