@@ -340,6 +340,8 @@ namespace Tests
             Assert.Equal(1, test.VieneDaCe);
             Assert.Equal("3", Assert.Single(QueryHandler.GetCertifCeDataPerfAtt(id)).AOC1);
             Assert.Equal("", Assert.Single(QueryHandler.GetJobCe("0")).NumCertificato);   // no row: one empty entry
+            Sql("INSERT INTO NormeMarcaturaCe (ModelloDichiarazione, Aoc, Norma) VALUES ('DoP-F', '3', @p0)", cert);
+            Assert.Equal("DoP-F", QueryHandler.GetNormeMarcaturaCeObj(cert, "3").ModelloDichiarazione);
 
             // The DoP number is the year's counter (five digits) plus today's date; the counter moves on.
             string year = DateTime.Now.ToString("yyyy"), today = DateTime.Now.ToString("yyyy-MM-dd");
@@ -431,6 +433,9 @@ namespace Tests
             Sql("INSERT INTO Profili (SerieId, Codice, Descr, Separa) VALUES (@p0, 'P1', 'Telaio', 1)", ser);
             int sv = Sql("INSERT INTO Serie_Vetri (Serie) VALUES (@p0)", serie);
             Sql("INSERT INTO Vetri (SerieId, Codice, Descr) VALUES (@p0, 'V4', 'Vetrocamera 4-16-4')", sv);
+            int brand = Sql("INSERT INTO Marca_Accessori (Marca) VALUES (@p0)", serie);
+            int sa = Sql("INSERT INTO Serie_Accessori (MarcaID, Serie) VALUES (@p0, @p1)", brand, serie);
+            Sql("INSERT INTO Accessori (SerieID, Codice, Descr) VALUES (@p0, 'F1', 'Maniglia')", sa);
             int cli = Sql("INSERT INTO Clienti (RagSoc) VALUES ('Verdi Spa')");
             int site = Sql("INSERT INTO Fp_codtabindirizzi (RagSoc) VALUES ('Cantiere Est')");
             int sc = Sql("INSERT INTO StatoCommesse (NomeCommessa, NomeCommOrdine, Ordine, IDCliente, IDCantiere, IdUnivoco) " +
@@ -444,6 +449,8 @@ namespace Tests
                 Assert.Equal("Telaio", FPProDBReader.SelectJobProfileDescription(serie, "P1"));
                 Assert.True(FPProDBReader.SelectIsJobProfileSplitted(serie, "P1"));
                 Assert.Equal("Vetrocamera 4-16-4", FPProDBReader.SelectJobItemGlassDescription(serie, "V4"));
+                Assert.Equal("Maniglia", FPProDBReader.SelectJobFittingDescription(serie, serie, "F1"));
+                Assert.Equal("", FPProDBReader.SelectJobFittingDescription(serie, serie, "F9"));
                 Assert.Equal("Verdi Spa/Cantiere Est", FPProDBReader.SelectJobCustomer(_job));
                 DateTime ordered;
                 Assert.True(FPProDBReader.SelectJobOrderDate(_job, out ordered));

@@ -259,12 +259,12 @@ namespace DorraLor.FpPro.Dal_m
             if (!mustUseAltSight)
             {
                 FileMacro = System.IO.Path.Combine(this.FullTempPathBitmap
-                    , String.Format("{0:D8}{1}", voce, ".bmp"));
+                    , String.Format("{0:D8}{1}", voce, ".BMP"));
             }
             else
             {
                 FileMacro = System.IO.Path.Combine(this.FullTempPathBitmap, 
-                    String.Format("{0:D8}{1}{2}",voce, "_alt", ".bmp"));
+                    String.Format("{0:D8}{1}{2}",voce, "_alt_sight", ".BMP"));
             }
             
 

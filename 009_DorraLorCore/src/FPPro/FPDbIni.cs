@@ -26,7 +26,6 @@ namespace DorraLor.Core.FPPro
             public string ConnectionString
             {
                 get { return _ini.GetString(_name, "CONNECTION_STRING"); }
-                set { _ini.SetString(_name, "CONNECTION_STRING", value); }
             }
         }
 

@@ -32,7 +32,6 @@ namespace DorraLor.Core.FPPro
         private static List<FPProJobItemData> _job = new List<FPProJobItemData>();
         private static List<FPProLstItemData> _lst = new List<FPProLstItemData>();
         private static List<FPProLsaItemData> _lsa = new List<FPProLsaItemData>();
-        private static List<FPProLstMacItemData> _mac = new List<FPProLstMacItemData>();
         private static List<FPProGlsItemData> _gls = new List<FPProGlsItemData>();
         private static List<FPProPanItemData> _pan = new List<FPProPanItemData>();
         private static List<FPProFitItemData> _fit = new List<FPProFitItemData>();
@@ -370,25 +369,6 @@ namespace DorraLor.Core.FPPro
             return Next(_lsa, cursor, ref data, new FPProLsaItemData { jobName = string.Empty });
         }
 
-        /// <summary>
-        /// The .LST pieces that carry machinings.
-        /// </summary>
-        public static int GetMacFirst(string jobName, ref FPProLstMacItemData data)
-        {
-            _mac = ReadPieces(jobName, ".LST").FindAll(p => p.AppliedMachinings > 0).ConvertAll(p => new FPProLstMacItemData
-            {
-                jobName = p.JobName, item = p.ItemNumber, series = p.Serie, code = p.Code, dxfFile = p.DXFFile,
-                ElementTypeDescription = p.ElementTypeDescription, usage = p.ElementType, ProfileMirroring = p.ProfileMirroring,
-                externalTreatment = p.ExternalColor
-            });
-            return GetMacNext(0, ref data);
-        }
-
-        public static int GetMacNext(int cursor, ref FPProLstMacItemData data)
-        {
-            return Next(_mac, cursor, ref data, new FPProLstMacItemData { jobName = string.Empty });
-        }
-
         public static int GetGlsFirst(string jobName, ref FPProGlsItemData data)
         {
             _gls = ReadRecords<FPProGlsItemData>(jobName, ".GLS");
@@ -437,32 +417,6 @@ namespace DorraLor.Core.FPPro
         public static int GetOptNext(int cursor, ref FPProOptItemData data)
         {
             return Next(_opt, cursor, ref data, new FPProOptItemData { jobName = string.Empty });
-        }
-
-        public static int GetOptPar(string jobName, ref FPProHeadOptItemData data)
-        {
-            int cutCycles;
-            return ReadOpt(jobName, ".OPT", ref data, out cutCycles).Count;
-        }
-
-        public static int GetOpaPar(string jobName, ref FPProHeadOpaItemData data)
-        {
-            FPProHeadOptItemData head = new FPProHeadOptItemData();
-            int cutCycles;
-            int count = ReadOpt(jobName, ".OPA", ref head, out cutCycles).Count;
-            data.FrontWaste = head.FrontWaste;
-            data.EndWaste = head.EndWaste;
-            data.PositioningWaste = head.PositioningWaste;
-            data.BladeWaste = head.BladeWaste;
-            return count;
-        }
-
-        public static int GetCutCyclesOpt(string jobName)
-        {
-            FPProHeadOptItemData head = new FPProHeadOptItemData();
-            int cutCycles;
-            ReadOpt(jobName, ".OPT", ref head, out cutCycles);
-            return cutCycles;
         }
 
         #endregion

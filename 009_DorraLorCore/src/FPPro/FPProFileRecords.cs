@@ -98,22 +98,6 @@ namespace DorraLor.Core.FPPro
     }
 
     /// <summary>
-    /// A piece of the .LST list that carries machinings.
-    /// </summary>
-    public struct FPProLstMacItemData
-    {
-        public string jobName;
-        public int item;
-        public string series;
-        public string code;
-        public string dxfFile;
-        public string ElementTypeDescription;
-        public int usage;
-        public short ProfileMirroring;
-        public FPProTreatmentData externalTreatment;
-    }
-
-    /// <summary>
     /// A glass of the job. The &lt;job&gt;.GLS file is the sequence of these records as declared;
     /// same shape as FPProPanItemData.
     /// </summary>
@@ -171,17 +155,6 @@ namespace DorraLor.Core.FPPro
     /// Waste parameters of the optimisation header (.OPT).
     /// </summary>
     public struct FPProHeadOptItemData
-    {
-        public double FrontWaste;
-        public double EndWaste;
-        public double PositioningWaste;
-        public double BladeWaste;
-    }
-
-    /// <summary>
-    /// Waste parameters of the arc optimisation header (.OPA).
-    /// </summary>
-    public struct FPProHeadOpaItemData
     {
         public double FrontWaste;
         public double EndWaste;

@@ -84,13 +84,13 @@ namespace DorraLor.Core.FPPro
         public string series = string.Empty, code = string.Empty, AltCode = string.Empty, TreatmentCode = string.Empty, stock_code = string.Empty;
         public string classe = string.Empty, classType = string.Empty, category = string.Empty, brand = string.Empty;
         public string Description = string.Empty, ElementTypeDescription = string.Empty, dxfFile = string.Empty;
-        public string MachineName = string.Empty, MachineNameLav = string.Empty, LayerRef = string.Empty, NumCode = string.Empty;
+        public string MachineName = string.Empty, LayerRef = string.Empty, NumCode = string.Empty;
         public FPProTreatmentData externalTreatment, internalTreatment, treatment;
-        public FPReaderType readerType, machineCODE;
+        public FPReaderType readerType;
         public FPItemType itemType;
         public int indexValue;
         public int ElementType, usage, isarc, ous, vertix, Separa;
-        public short Direction, ProfileMirroring, ProfileMirroringLav, ExcludeFromDriverExport;
+        public short Direction, ProfileMirroring, ExcludeFromDriverExport;
         public short AppliedMachinings, AddCheckSum, SingleCorrections, NeedColor;
         public short Type, ValuesNumber, MultiBar, BarNum, BarsNumber, SemiFinished;
         public ushort multiply;
