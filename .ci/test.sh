@@ -8,7 +8,8 @@ dotnet build DorraLor.slnx -c Release 2>&1 | grep -E "error|Build succeeded|Warn
 [ "${PIPESTATUS[0]}" = 0 ] || { echo "0 passed, 1 failed (build)"; exit 1; }
 # The design-program database (MariaDB on 127.0.0.1:3306) that the Dal_m, FppFileManager and DLKData tests read.
 bash 005_DorraLorFpProDalm/sql/start-mariadb.sh >/dev/null 2>&1 || echo "MariaDB did not start"
-runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+pkgs=$(dotnet nuget locals global-packages -l | sed "s/^[^:]*: *//")
+runner="${pkgs%/}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 out=$(mono "$runner" tests/bin/Release/net48/Tests.dll -noappdomain "$@" 2>&1); rc=$?
 echo "$out" | grep -vE "^\s*$" | tail -60
 line=$(echo "$out" | grep -E "Total: [0-9]+" | tail -1)
