@@ -327,15 +327,17 @@ namespace Tests
             int sc = NewJob();
             Sql("INSERT INTO Stato_Commesse_Strutture (stato_commesse_id, label, NumCertificato, Laboratorio) VALUES (@p0, 'A1', @p1, 'LAB')", sc, cert);
             Sql("INSERT INTO CertificatiCe (NumCertificato, Laboratorio, TipoApertura, DescrUso, AoC1) VALUES (@p0, 'LAB', 'Anta', 'Finestra', '3')", cert);
-            int prova = Sql("INSERT INTO ProvaItt (IdDescr, Codice) VALUES ('Trasmittanza', @p0)", "UW" + _job);
+            Sql("INSERT INTO ProvaItt (IdDescr, Codice) VALUES ('Trasmittanza', @p0)", "UW" + _job);
             string id = QueryHandler.GetIdStruct(_job, "A1");
-            Sql("INSERT INTO Stato_Commesse_Strutture_ValCe (StatoCommesseStrutture, IdProvaItt, Valore, VieneDaCe) VALUES (@p0, @p1, '1.3', 1)", id, prova);
+            // A structure's test value names its test by the test's code.
+            Sql("INSERT INTO Stato_Commesse_Strutture_ValCe (StatoCommesseStrutture, IdProvaItt, Valore, VieneDaCe) VALUES (@p0, @p1, '1.3', 1)", id, "UW" + _job);
 
             GetJobCeObj jobCe = Assert.Single(QueryHandler.GetJobCe(id));
             Assert.Equal(cert, jobCe.NumCertificato);
             Assert.Equal("Anta", QueryHandler.GetCertifValueCe(cert).TipoApertura);
             TestsInfoObj test = Assert.Single(QueryHandler.GetTestsInfo(id));
             Assert.Equal("Trasmittanza", test.IdDescr);
+            Assert.Equal("UW" + _job, test.IdProvaItt);
             Assert.Equal("1.3", test.Valore);
             Assert.Equal(1, test.VieneDaCe);
             Assert.Equal("3", Assert.Single(QueryHandler.GetCertifCeDataPerfAtt(id)).AOC1);

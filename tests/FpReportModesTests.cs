@@ -147,12 +147,11 @@ namespace Tests
             int certId = Sql("INSERT INTO CertificatiCe (NumCertificato, Laboratorio, TipoApertura, Marca, Serie, DescrUso, DirettivaRiferimento, AoC1) " +
                 "VALUES (@p0, 'ISTEDIL Roma', 'Anta ribalta', 'Alu', 'S70', 'Finestra esterna', 'EN 14351-1', '3')", cert);
             Sql("INSERT INTO NormeMarcaturaCe (Norma, Aoc, ModelloDichiarazioneDop) VALUES ('EN 14351-1', '3', 'DichiarazionePrestazione.rtf')");
-            // Two tests of the item (codes are their ids); the air permeability also stands in the certificate.
-            foreach (string[] test in new[] { new[] { "ID_TRASM_TERMICA", "1.456" }, new[] { "ID_PERMEAB_ARIA", "Classe 4" } })
+            // Two tests of the item, named by their codes; the air permeability also stands in the certificate.
+            foreach (string[] test in new[] { new[] { "ID_TRASM_TERMICA", "1.456", "UW" }, new[] { "ID_PERMEAB_ARIA", "Classe 4", "AR" } })
             {
-                int prova = Sql("INSERT INTO ProvaItt (IdDescr) VALUES (@p0)", test[0]);
-                Sql("UPDATE ProvaItt SET Codice = @p0 WHERE PkId = @p0", prova);
-                Sql("INSERT INTO Stato_Commesse_Strutture_ValCe (StatoCommesseStrutture, IdProvaItt, Valore) VALUES (@p0, @p1, @p2)", str, prova, test[1]);
+                Sql("INSERT INTO ProvaItt (IdDescr, Codice) VALUES (@p0, @p1)", test[0], test[2] + _job);
+                Sql("INSERT INTO Stato_Commesse_Strutture_ValCe (StatoCommesseStrutture, IdProvaItt, Valore) VALUES (@p0, @p1, @p2)", str, test[2] + _job, test[1]);
             }
             Sql("INSERT INTO CertificatiCe_Prestazioni (CertificatiCeId, Descrizione, Valore, DirettivaRiferimento) VALUES (@p0, 'ID_PERMEAB_ARIA', 'Classe 4', 'EN 14351-1')", certId);
             Sql("INSERT INTO MatricoleCe (StatoCommesseStruttureId, Matricola) VALUES (@p0, 'S-1'), (@p0, 'S-2')", str);
