@@ -57,7 +57,7 @@ namespace Tests
         // The xunit runner runs here without app domains, so the runner's own config is the one in
         // force: the DbProviderFactories entries of the tests' App.config are added to the provider
         // table as the config would add them (or removed, to see the code without the connector).
-        private static void RegisterProviders(bool add)
+        internal static void RegisterProviders(bool add)
         {
             DbProviderFactories.GetFactoryClasses();
             var table = (DataTable)typeof(DbProviderFactories).GetField("_providerTable",

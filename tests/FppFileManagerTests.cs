@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
@@ -38,7 +37,7 @@ namespace Tests
             Environment.CurrentDirectory = _dir;
             FPProJidReader.SetJobPath(_jobs);
             // MySqlConnector registered as the tests' App.config does (DalTests).
-            typeof(DalTests).GetMethod("RegisterProviders", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { true });
+            DalTests.RegisterProviders(true);
             Sql("INSERT INTO serie_profili (Serie) VALUES (@s); INSERT INTO profili (SerieId, Codice, Descr) VALUES (LAST_INSERT_ID(), 'P100', 'Profile 100')");
         }
 

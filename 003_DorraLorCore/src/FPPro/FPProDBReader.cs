@@ -938,15 +938,35 @@ namespace DorraLor.Core.FPPro
         }
 
         /// <summary>
+        /// Runs query on the open connection, or, when none is open (the item classes call outside
+        /// any open/close pair), on one opened for this call only; errors come back as "name - ...".
+        /// </summary>
+        private static T OnConnection<T>(string name, Func<T> query)
+        {
+            bool own = _connection == null;
+            if (own) OpenConnection();
+            try
+            {
+                return query();
+            }
+            catch (Exception ex)
+            {
+                var newEx = new Exception(name + " - " + ex.Message);
+                throw newEx;
+            }
+            finally
+            {
+                if (own) CloseConnection();
+            }
+        }
+
+        /// <summary>
         /// Recupera il riferimento al tipo di materiale di tutte le serie di profili
         /// </summary>
         /// <returns>Dizionario di serie e riferimento alla tabella di associazione ai tipi di materiale</returns>
         public static Dictionary<string, string> SelectAllSeriesDescriptionMaterial()
         {
-            // Called from the item classes outside any open/close pair: open for this call only.
-            bool own = _connection == null;
-            if (own) OpenConnection();
-            try
+            return OnConnection("SelectAllSeriesDescriptionMaterial", () =>
             {
                 var series = new Dictionary<string, string>();
                 using (var sqlCmd = CreateCommand("SELECT SERIE,IDMATERIALE FROM SERIE_PROFILI"))
@@ -958,16 +978,7 @@ namespace DorraLor.Core.FPPro
                             series.Add(serie, sqlReader[1].ToString());
                     }
                 return series;
-            }
-            catch (Exception ex)
-            {
-                var newEx = new Exception("SelectAllSeriesDescriptionMaterial - " + ex.Message);
-                throw newEx;
-            }
-            finally
-            {
-                if (own) CloseConnection();
-            }
+            });
         }
 
         /// <summary>
@@ -978,26 +989,14 @@ namespace DorraLor.Core.FPPro
         /// <returns>La serie dell'elemento in caso di successo altrimenti una stringa vuota</returns>
         public static string SelectJobItemSerie(string jobName, string itemLabel)
         {
-            // Called from the item classes outside any open/close pair: open for this call only.
-            bool own = _connection == null;
-            if (own) OpenConnection();
-            try
+            return OnConnection("SelectJobItemSerie", () =>
             {
                 using (var sqlCmd = CreateCommand("SELECT SerieProfili FROM VociCommessa WHERE Nome = ? AND Label = ?", jobName, itemLabel))
                 {
                     var serie = sqlCmd.ExecuteScalar() as string;
                     return (serie == null ? String.Empty : serie);
                 }
-            }
-            catch (Exception ex)
-            {
-                var newEx = new Exception("SelectJobItemSerie - " + ex.Message);
-                throw newEx;
-            }
-            finally
-            {
-                if (own) CloseConnection();
-            }
+            });
         }
 
         /// <summary>
@@ -1007,10 +1006,7 @@ namespace DorraLor.Core.FPPro
         /// <returns>Le serie distinte, vuote escluse</returns>
         public static List<string> SelectJobSerie(string jobName)
         {
-            // Called from the item classes outside any open/close pair: open for this call only.
-            bool own = _connection == null;
-            if (own) OpenConnection();
-            try
+            return OnConnection("SelectJobSerie", () =>
             {
                 var series = new List<string>();
                 using (var sqlCmd = CreateCommand("SELECT DISTINCT SerieProfili FROM VociCommessa WHERE Nome = ?", jobName))
@@ -1022,16 +1018,7 @@ namespace DorraLor.Core.FPPro
                             series.Add(serie);
                     }
                 return series;
-            }
-            catch (Exception ex)
-            {
-                var newEx = new Exception("SelectJobSerie - " + ex.Message);
-                throw newEx;
-            }
-            finally
-            {
-                if (own) CloseConnection();
-            }
+            });
         }
     }
 }

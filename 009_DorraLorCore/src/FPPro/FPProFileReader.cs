@@ -160,22 +160,17 @@ namespace DorraLor.Core.FPPro
         }
 
         /// <summary>
-        /// OPT_HEADER_LD, then PROFILE_HEADER_LD { BAR_HEADER_LD { pieces } } groups. One record per
-        /// piece, with its bar; cutCycles adds piece multiply times bar multiply.
+        /// OPT_HEADER_LD (skipped), then PROFILE_HEADER_LD { BAR_HEADER_LD { pieces } } groups. One
+        /// record per piece, with its bar.
         /// </summary>
-        private static List<FPProOptItemData> ReadOpt(string jobName, string extension, ref FPProHeadOptItemData head, out int cutCycles)
+        private static List<FPProOptItemData> ReadOpt(string jobName)
         {
             List<FPProOptItemData> records = new List<FPProOptItemData>();
-            cutCycles = 0;
-            string file = JobFile(jobName, extension);
+            string file = JobFile(jobName, ".OPT");
             if (!File.Exists(file)) return records;
             using (BinaryReader reader = new BinaryReader(File.OpenRead(file)))
             {
-                head.FrontWaste = reader.ReadDouble();
-                head.EndWaste = reader.ReadDouble();
-                head.PositioningWaste = reader.ReadDouble();
-                head.BladeWaste = reader.ReadDouble();
-                reader.ReadBytes(3 * 8);                      // PercUsed, PercReusable, PercScrap
+                reader.ReadBytes(7 * 8);                      // wastes, PercUsed, PercReusable, PercScrap
                 int barId = 0;
                 while (reader.BaseStream.Position < reader.BaseStream.Length)
                 {
@@ -195,7 +190,6 @@ namespace DorraLor.Core.FPPro
                         for (int j = 0; j < pieces; j++)
                         {
                             Piece p = ReadPiece(reader, false);
-                            cutCycles += p.Multiply * multiply;
                             FPProOptItemData o = new FPProOptItemData();
                             o.jobName = p.JobName;
                             o.item = p.ItemNumber;
@@ -408,9 +402,7 @@ namespace DorraLor.Core.FPPro
 
         public static int GetOptFirst(string jobName, ref FPProOptItemData data)
         {
-            FPProHeadOptItemData head = new FPProHeadOptItemData();
-            int cutCycles;
-            _opt = ReadOpt(jobName, ".OPT", ref head, out cutCycles);
+            _opt = ReadOpt(jobName);
             return GetOptNext(0, ref data);
         }
 

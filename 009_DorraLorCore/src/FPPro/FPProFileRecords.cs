@@ -150,15 +150,4 @@ namespace DorraLor.Core.FPPro
         public double multiply;
         public FPProTreatmentData treatment;
     }
-
-    /// <summary>
-    /// Waste parameters of the optimisation header (.OPT).
-    /// </summary>
-    public struct FPProHeadOptItemData
-    {
-        public double FrontWaste;
-        public double EndWaste;
-        public double PositioningWaste;
-        public double BladeWaste;
-    }
 }
