@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Common;
 using System.IO;
 using System.Linq;
 using DorraLor.Core.Device.AladdinHardLock;
@@ -29,7 +28,7 @@ namespace Tests
         {
             _dir = Path.Combine(Path.GetTempPath(), "dlq" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(_dir);
-            Sql(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(DLKDataQualityTests).Assembly.Location), "sql", "dlkit.sql")));
+            DLKDataTests.Sql(_dir, DLKDataTests.Schema);
             File.WriteAllText(Path.Combine(_dir, "DLKIT.INI"),
                 "[DLKITDATASOURCE]\nDATAMANAGER=MSADB\nIMAGE=" + _dir + "\nDXF=" + _dir + "\n" +
                 "[MSADBDATAMANAGER]\nCONNECTION=Provider=Microsoft.Jet.OLEDB.4.0;Data Source=[PATH]\\[MDB];Jet OLEDB:Database Password=[PASSWORD];\n" +
@@ -46,20 +45,6 @@ namespace Tests
         {
             _ds.Dispose();
             Environment.CurrentDirectory = _oldDir;
-        }
-
-        private void Sql(string sql)
-        {
-            using (DbConnection connection = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
-            {
-                connection.ConnectionString = "Data Source=" + Path.Combine(_dir, "DLKIT.MDB");
-                connection.Open();
-                using (DbCommand command = connection.CreateCommand())
-                {
-                    command.CommandText = sql;
-                    command.ExecuteNonQuery();
-                }
-            }
         }
 
         // Saves a new item, reads it back, changes and saves it, reads it back, deletes it; text gives
@@ -245,7 +230,7 @@ namespace Tests
                 cmd.Parameters.AddWithValue("@job", _job);
                 cmd.ExecuteNonQuery();
             }
-            Sql("INSERT INTO COMMESSE VALUES('" + Job + "', '" + _job + "', '" + Job + "', 'Windows', 'Rossi', 'Milano', 0, 0, 0, '2024-03-01', '2024-03-20', 1);" +
+            DLKDataTests.Sql(_dir, "INSERT INTO COMMESSE VALUES('" + Job + "', '" + _job + "', '" + Job + "', 'Windows', 'Rossi', 'Milano', 0, 0, 0, '2024-03-01', '2024-03-20', 1);" +
                 "INSERT INTO STRUTTURE VALUES('" + Item + "', '" + Job + "', 1, 2, 'W1', 'Window', '" + Item + "', 2, 1400, 1200, 1.68, '', '', 0, 0, 0, 0, '', '', '', '', '');");
             IJobQualityProductionPhase assembly = Phase("ASSEMBLY", JobQualityPhaseType.JobItem, 1);
             IJobQualityProductionPhase delivery = Phase("DELIVERY", JobQualityPhaseType.Job, 2);

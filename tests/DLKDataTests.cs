@@ -30,7 +30,7 @@ namespace Tests
         {
             _dir = Path.Combine(Path.GetTempPath(), "dlk" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(_dir, "xml"));
-            Sql(File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(DLKDataTests).Assembly.Location), "sql", "dlkit.sql")));
+            Sql(_dir, Schema);
             WriteIni("MSADB");
             File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"), "[SYSTEM]\nCONN_STR_FP_PRO=1\nSTART_PATH=" + _dir + "\nJOB_PATH=" + _dir + "\n");
             File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"),
@@ -53,11 +53,22 @@ namespace Tests
                 "[XMLDATAMANAGER]\nPATH=" + Path.Combine(_dir, "xml") + "\n");
         }
 
+        // The DLKit database script, for Sql to make DLKIT.MDB (the DLKit tests share it).
+        internal static string Schema
+        {
+            get { return File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(DLKDataTests).Assembly.Location), "sql", "dlkit.sql")); }
+        }
+
         private object Sql(string sql)
+        {
+            return Sql(_dir, sql);
+        }
+
+        internal static object Sql(string dir, string sql)
         {
             using (DbConnection connection = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
             {
-                connection.ConnectionString = "Data Source=" + Path.Combine(_dir, "DLKIT.MDB");
+                connection.ConnectionString = "Data Source=" + Path.Combine(dir, "DLKIT.MDB");
                 connection.Open();
                 using (DbCommand command = connection.CreateCommand())
                 {

@@ -292,15 +292,9 @@ namespace DorraLor.DLKData
         {
             using (MSADBDataManagerSession session = OpenSession())
             {
-                using (OleDbCommand command = session.CreateCommand("SELECT * FROM COMMESSE WHERE Nome = @name AND Stato = @status;"))
-                {
-                    command.Parameters.Add(new OleDbParameter("@name", name));
-                    command.Parameters.Add(new OleDbParameter("@status", (int)JobStatus.Production));
-                    using (OleDbDataReader reader = command.ExecuteReader())
-                    {
-                        return reader.Read() ? new MSADBJobProduction(this, reader) : null;
-                    }
-                }
+                IJobProduction job;
+                ExistsJobWithName(session, name, out job);
+                return job;
             }
         }
 
@@ -501,12 +495,12 @@ namespace DorraLor.DLKData
         {
             DeleteJobQualityCheckExecProduction(session, job);
             DeleteJobQualityCheckMappedProduction(session, job);
-            ExecuteForJob(session, "DELETE FROM CONTROLLIQUALITA WHERE Commessa = @job;", job);
+            Execute(session, "DELETE FROM CONTROLLIQUALITA WHERE Commessa = @job;", P("@job", job.Code));
         }
 
         internal void DeleteJobQualityCheckMappedProduction(MSADBDataManagerSession session, MSADBJobProduction job)
         {
-            ExecuteForJob(session, "DELETE FROM CONTROLLIQUALITAMAPPATI WHERE Commessa = @job;", job);
+            Execute(session, "DELETE FROM CONTROLLIQUALITAMAPPATI WHERE Commessa = @job;", P("@job", job.Code));
         }
 
         /// <summary>
@@ -514,18 +508,9 @@ namespace DorraLor.DLKData
         /// </summary>
         internal void DeleteJobQualityCheckExecProduction(MSADBDataManagerSession session, MSADBJobProduction job)
         {
-            ExecuteForJob(session, "DELETE FROM CONTROLLIQUALITAESEGUITI WHERE Commessa = @job;", job);
-            ExecuteForJob(session, "DELETE FROM INSIEMICONTROLLIQUALITAESEGUITI WHERE Commessa = @job;", job);
-            ExecuteForJob(session, "UPDATE CONTROLLIQUALITA SET Eseguiti = 0, Verificati = 0, Conformi = 0 WHERE Commessa = @job;", job);
-        }
-
-        private void ExecuteForJob(MSADBDataManagerSession session, string sql, IJob job)
-        {
-            using (OleDbCommand command = session.CreateCommand(sql))
-            {
-                command.Parameters.Add(new OleDbParameter("@job", job.Code));
-                command.ExecuteNonQuery();
-            }
+            Execute(session, "DELETE FROM CONTROLLIQUALITAESEGUITI WHERE Commessa = @job;", P("@job", job.Code));
+            Execute(session, "DELETE FROM INSIEMICONTROLLIQUALITAESEGUITI WHERE Commessa = @job;", P("@job", job.Code));
+            Execute(session, "UPDATE CONTROLLIQUALITA SET Eseguiti = 0, Verificati = 0, Conformi = 0 WHERE Commessa = @job;", P("@job", job.Code));
         }
 
         private static int Verified(JobQualityCheckStatus status)
@@ -595,16 +580,8 @@ namespace DorraLor.DLKData
                     UpdateJobQualityCheckExecCounter(session, check, -1, -Verified(check.StatusOriginal), -Compliant(check.StatusOriginal));
                 }
             }
-            using (OleDbCommand command = session.CreateCommand("DELETE FROM CONTROLLIQUALITAESEGUITI WHERE Insieme = @set;"))
-            {
-                command.Parameters.Add(new OleDbParameter("@set", set.PK));
-                command.ExecuteNonQuery();
-            }
-            using (OleDbCommand command = session.CreateCommand("DELETE FROM INSIEMICONTROLLIQUALITAESEGUITI WHERE Insieme = @set;"))
-            {
-                command.Parameters.Add(new OleDbParameter("@set", set.PK));
-                command.ExecuteNonQuery();
-            }
+            Execute(session, "DELETE FROM CONTROLLIQUALITAESEGUITI WHERE Insieme = @set;", P("@set", set.PK));
+            Execute(session, "DELETE FROM INSIEMICONTROLLIQUALITAESEGUITI WHERE Insieme = @set;", P("@set", set.PK));
         }
 
         #endregion

@@ -33,11 +33,7 @@ namespace DorraLor.DLKData
 
         internal override bool IsJobMappedOnQuality(IDLKitDataSourceSession session, IJobProduction job)
         {
-            using (OleDbCommand command = ((MSADBDataManagerSession)session).CreateCommand("SELECT COUNT(*) FROM CONTROLLIQUALITAMAPPATI WHERE Commessa = @job;"))
-            {
-                command.Parameters.Add(new OleDbParameter("@job", job.Code));
-                return Convert.ToInt32(command.ExecuteScalar()) > 0;
-            }
+            return Count((MSADBDataManagerSession)session, "SELECT COUNT(*) FROM CONTROLLIQUALITAMAPPATI WHERE Commessa = @job;", P("@job", job.Code)) > 0;
         }
 
         /// <summary>
