@@ -17,8 +17,9 @@ using DorraLor.FpReport.Config;
 using DorraLor.FpReport.Reports;
 using DorraLor.FpReport.Utilities;
 using FppTranslator;
-using MySqlConnector;
 using Xunit;
+using static Tests.FpReportTests;
+using static Tests.DalTests;
 
 namespace Tests
 {
@@ -49,12 +50,7 @@ namespace Tests
             File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=" + Db + "\n");
             File.WriteAllText(Path.Combine(_dir, "FPDB.INI"), "[GENERAL]\nLOGO_PERSONAL=NO\n[CERTIFICATI_CE]\nCHOOSE_CE_LANG=NO\n");
             File.WriteAllText(Path.Combine(_dir, "fp_pro.msg"), "COMMESSA\tJob:\n");
-            foreach (string f in Directory.GetFiles(Path.Combine(Bin, "fpreport"), "*", SearchOption.AllDirectories))
-            {
-                string dest = Path.Combine(_dir, "fpreport", f.Substring(Path.Combine(Bin, "fpreport").Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(dest));
-                File.Copy(f, dest);
-            }
+            CopyDir(Path.Combine(Bin, "fpreport"), Path.Combine(_dir, "fpreport"));
             _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "user"));
             _oldDir = Environment.CurrentDirectory;
@@ -69,27 +65,11 @@ namespace Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
         }
 
-        private static int Sql(string sql, params object[] values)
-        {
-            using (var cn = new MySqlConnection(Db))
-            {
-                cn.Open();
-                var cmd = new MySqlCommand(sql, cn);
-                for (int i = 0; i < values.Length; i++)
-                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                cmd.ExecuteNonQuery();
-                return (int)cmd.LastInsertedId;
-            }
-        }
-
         // As RendererBase does: the design database in MySQL mode ("MySql.Data.MySqlClient" is put
         // in the provider table, the runner's config being the one in force).
         private static void OpenDatabase()
         {
-            DbProviderFactories.GetFactoryClasses();
-            var table = (DataTable)typeof(DbProviderFactories).GetField("_providerTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            if (table.Rows.Find("MySql.Data.MySqlClient") == null)
-                table.Rows.Add("MySqlConnector", "MySqlConnector", "MySql.Data.MySqlClient", "MySqlConnector.MySqlConnectorFactory, MySqlConnector");
+            RegisterProvider();
             QueryHandler.InitQueryHandler(FPPDbConnIni.FPProMySql.ConnectionString, "", FPProIni.System.DbType, FPProIni.System.SQLPath);
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using C1.C1Preview;
@@ -43,20 +42,15 @@ namespace Tests
                 "[MYSQL]\nDB_SERVER_NAME=127.0.0.1\nDB_PORT=3306\nDB_NAME=fppro\nDB_USER=fpp\nDB_PASSWORD=fpp\n");
             File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;\n");
             File.WriteAllText(Path.Combine(_dir, "fp_pro.msg"), "COMMESSA\tJob:\n");
-            foreach (string f in Directory.GetFiles(Path.Combine(Bin, "fpreport"), "*", SearchOption.AllDirectories))
-            {
-                string dest = Path.Combine(_dir, "fpreport", f.Substring(Path.Combine(Bin, "fpreport").Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(dest));
-                File.Copy(f, dest);
-            }
+            FpReportTests.CopyDir(Path.Combine(Bin, "fpreport"), Path.Combine(_dir, "fpreport"));
             _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "user"));
             _oldDir = Environment.CurrentDirectory;
             Environment.CurrentDirectory = _dir;
             CurrentJob.JobName = _job;
             CurrentJob.JobState = 0;
-            // MySqlConnector registered as the tests' App.config does (DalTests); the design-program database.
-            typeof(DalTests).GetMethod("RegisterProviders", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { true });
+            // MySqlConnector registered as the tests' App.config does; the design-program database.
+            FpReportTests.RegisterProvider();
             QueryHandler.InitQueryHandler(FPPDbConnIni.FPProMySql.ConnectionString, FPProIni.System.MdbPath, FPProIni.System.DbType, FPProIni.System.SQLPath);
         }
 

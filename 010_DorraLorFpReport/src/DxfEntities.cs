@@ -160,10 +160,7 @@ namespace FppUtilities
         /// <summary>Whether (x, y) lies on the segment (x1,y1)-(x2,y2) within the tolerance.</summary>
         public static bool isOnSegment(double x1, double y1, double x2, double y2, double x, double y, double tolerance)
         {
-            double len = Math.Sqrt((x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1));
-            double d1 = Math.Sqrt((x - x1) * (x - x1) + (y - y1) * (y - y1));
-            double d2 = Math.Sqrt((x - x2) * (x - x2) + (y - y2) * (y - y2));
-            return Math.Abs(d1 + d2 - len) <= tolerance;
+            return Math.Abs(DistanceIndouble(x1, y1, x, y, 0) + DistanceIndouble(x2, y2, x, y, 0) - DistanceIndouble(x1, y1, x2, y2, 0)) <= tolerance;
         }
     }
 

@@ -48,14 +48,7 @@ namespace DorraLor.FpReport
         /// </summary>
         public static string parseInchToInchFraction(string text)
         {
-            return Regex.Replace(text, @"\d+\.\d+", m =>
-            {
-                int sixteenths = (int)Math.Round(double.Parse(m.Value, CultureInfo.InvariantCulture) * 16);
-                int whole = sixteenths / 16, num = sixteenths % 16, den = 16;
-                while (num > 0 && num % 2 == 0) { num /= 2; den /= 2; }
-                if (num == 0) return whole.ToString();
-                return (whole > 0 ? whole + " " : "") + num + "/" + den;
-            });
+            return Regex.Replace(text, @"\d+\.\d+", m => MeasurementUnits.ConvertMMtoInchFract(decimal.Parse(m.Value, CultureInfo.InvariantCulture), false, 0.0625m));
         }
     }
 }

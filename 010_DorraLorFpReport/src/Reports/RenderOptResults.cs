@@ -40,23 +40,28 @@ namespace DorraLor.FpReport.Reports
 
             int totClasses = 0;
             // By class each class's codes follow its header; otherwise all the codes in order.
-            foreach (KeyValuePair<string, Dictionary<string, List<FPProItemData>>> cls in byClassByCode.OrderBy(c => c.Key).Where(c => _printClass))
+            if (_printClass)
             {
-                bool pgBroken = false;
-                int curRowTotPiece, totPieces;
-                RenderTable header = RenderByClassInfo(ref pgBroken, ref totClasses, cls.Key, out curRowTotPiece, out totPieces);
-                if (pgBroken)
-                    header.BreakBefore = BreakEnum.Page;
-                Rows.Count += 1;
-                _currRows++;
-                Cells[_currRows, 0].RenderObject = header;
-                Cells[_currRows, 0].SpanCols = Cols.Count;
-                foreach (KeyValuePair<string, List<FPProItemData>> code in cls.Value.OrderBy(c => c.Key))
-                    DrawCode(code.Value);
+                foreach (KeyValuePair<string, Dictionary<string, List<FPProItemData>>> cls in byClassByCode.OrderBy(c => c.Key))
+                {
+                    bool pgBroken = false;
+                    int curRowTotPiece, totPieces;
+                    RenderTable header = RenderByClassInfo(ref pgBroken, ref totClasses, cls.Key, out curRowTotPiece, out totPieces);
+                    if (pgBroken)
+                        header.BreakBefore = BreakEnum.Page;
+                    Rows.Count += 1;
+                    _currRows++;
+                    Cells[_currRows, 0].RenderObject = header;
+                    Cells[_currRows, 0].SpanCols = Cols.Count;
+                    foreach (KeyValuePair<string, List<FPProItemData>> code in cls.Value.OrderBy(c => c.Key))
+                        DrawCode(code.Value);
+                }
             }
-            if (!_printClass)
+            else
+            {
                 foreach (KeyValuePair<string, List<FPProItemData>> code in byClassByCode.SelectMany(c => c.Value).OrderBy(c => c.Key))
                     DrawCode(code.Value);
+            }
             RenderResocontoTable(byClassByCode);
             UpdateReportTitle(0);
             doc.Body.Children.Add(this);
