@@ -74,7 +74,7 @@ namespace Tests
         }
 
         // Inserts one row with @p0, @p1 ... bound to the values; returns the new auto-increment key.
-        private static int Sql(string sql, params object[] values)
+        internal static int Sql(string sql, params object[] values)
         {
             using (var cn = new MySqlConnection(Db))
             {

@@ -12,8 +12,8 @@ using DorraLor.FpReport;
 using DorraLor.FpReport.Config;
 using DorraLor.FpReport.Reports;
 using DorraLor.FpReport.Utilities;
-using MySqlConnector;
 using Xunit;
+using static Tests.DalTests;
 
 namespace Tests
 {
@@ -57,7 +57,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
         }
 
-        private static void CopyDir(string from, string to)
+        internal static void CopyDir(string from, string to)
         {
             foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
             {
@@ -67,22 +67,9 @@ namespace Tests
             }
         }
 
-        private static int Sql(string sql, params object[] values)
-        {
-            using (var cn = new MySqlConnection(Db))
-            {
-                cn.Open();
-                var cmd = new MySqlCommand(sql, cn);
-                for (int i = 0; i < values.Length; i++)
-                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
-                cmd.ExecuteNonQuery();
-                return (int)cmd.LastInsertedId;
-            }
-        }
-
         // Dal_m asks DbProviderFactories for "MySql.Data.MySqlClient"; the runner's config is in
         // force, so the tests' App.config entry is put in the provider table (as DalTests does).
-        private static void RegisterProvider()
+        internal static void RegisterProvider()
         {
             DbProviderFactories.GetFactoryClasses();
             var table = (DataTable)typeof(DbProviderFactories).GetField("_providerTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
