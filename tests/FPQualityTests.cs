@@ -204,25 +204,18 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("tsmiAccount", "tbName", "Operator 1", true)]
-        [InlineData("tsmiFeature", "tbDescription", "Flatness", false)]
-        [InlineData("tsmiReference", "tbName", "Drawing A", false)]
-        [InlineData("tsmiAcceptance", "tbDescription", "Within 1 mm", true)]
-        [InlineData("tsmiSampling", "tbDescription", "Every piece", false)]
-        [InlineData("tsmiUtensil", "tbName", "Caliper", false)]
-        [InlineData("tsmiPhase", "tbName", "Cutting", false)]
-        [InlineData("tsmiPlan", "tbName", "Plan A", false)]
-        [InlineData("tsmiNonconformity", "tbName", "Scratch", true)]
-        [InlineData("tsmiNonconformitySolution", "tbName", "Polish", false)]
-        public void MasterDataIsAddedSeenAndDeleted(string entry, string field, string value, bool existing)
+        [InlineData("tsmiAccount", "tbName", "Operator 1")]
+        [InlineData("tsmiFeature", "tbDescription", "Flatness")]
+        [InlineData("tsmiReference", "tbName", "Drawing A")]
+        [InlineData("tsmiAcceptance", "tbDescription", "Within 1 mm")]
+        [InlineData("tsmiSampling", "tbDescription", "Every piece")]
+        [InlineData("tsmiUtensil", "tbName", "Caliper")]
+        [InlineData("tsmiPhase", "tbName", "Cutting")]
+        [InlineData("tsmiPlan", "tbName", "Plan A")]
+        [InlineData("tsmiNonconformity", "tbName", "Scratch")]
+        [InlineData("tsmiNonconformitySolution", "tbName", "Polish")]
+        public void MasterDataIsAddedSeenAndDeleted(string entry, string field, string value)
         {
-            // These three views bind the data layer's collection itself; Mono's grid shows its
-            // rows only when the list is typed by a record it already holds.
-            if (existing)
-                using (DLKitDataSource ds = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), FPProVersion.Uno))
-                    if (entry == "tsmiAccount") { IJobQualityProductionAccount a = ds.CreateJobQualityAccount(); a.Name = "Existing"; a.Save(); }
-                    else if (entry == "tsmiAcceptance") { IJobQualityProductionAcceptance a = ds.CreateJobQualityAcceptance(); a.Description = "Existing"; a.Save(); }
-                    else { IJobQualityProductionNonconformity n = ds.CreateJobQualityNonconformity(); n.Name = "Existing"; n.Save(); }
             TabStrip tabs = OpenMainForm(true);
             Item(_form, entry).PerformClick();
             Control view = Selected(tabs);

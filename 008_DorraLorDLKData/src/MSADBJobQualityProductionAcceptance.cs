@@ -1,4 +1,5 @@
 using System.Data.OleDb;
+using System.ComponentModel;
 
 namespace DorraLor.DLKData
 {
@@ -38,10 +39,12 @@ namespace DorraLor.DLKData
         
 		#region Public property
 
+		// Binding shows the record's own fields as columns: key, new-flag and child lists stay hidden.
 		/// <summary>
 		/// _id keeps the last positive key, so Equals and GetHashCode still work after Delete
 		/// resets PK to 0.
 		/// </summary>
+		[Browsable(false)]
 		public int PK
 		{
 			get { return _pk; }
@@ -55,6 +58,7 @@ namespace DorraLor.DLKData
 			}
 		}
 
+        [Browsable(false)]
         public bool IsNew
         {
             get { return _pk <= 0; }
@@ -114,6 +118,7 @@ namespace DorraLor.DLKData
 
         #region Check
 
+        [Browsable(false)]
         public JobQualityProductionCheckCollection Checks
         {
             get
@@ -129,6 +134,7 @@ namespace DorraLor.DLKData
             }
         }
 
+        [Browsable(false)]
         public int ChecksCount
         {
             get

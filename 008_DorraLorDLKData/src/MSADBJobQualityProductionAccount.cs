@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
+using System.ComponentModel;
 
 namespace DorraLor.DLKData
 {
@@ -37,6 +38,8 @@ namespace DorraLor.DLKData
             }
         }
 
+        // Binding shows the record's own fields as columns: key, new-flag and child lists stay hidden.
+        [Browsable(false)]
         public int PK
         {
             get { return _pk; }
@@ -50,6 +53,7 @@ namespace DorraLor.DLKData
             }
         }
 
+        [Browsable(false)]
         public bool IsNew
         {
             get { return _pk <= 0; }
@@ -90,6 +94,7 @@ namespace DorraLor.DLKData
         /// <summary>
         /// The stored iButtons followed by those still waiting for Save.
         /// </summary>
+        [Browsable(false)]
         public String[] IButtons
         {
             get
@@ -111,6 +116,7 @@ namespace DorraLor.DLKData
             }
         }
 
+        [Browsable(false)]
         public int IButtonsCount
         {
             get { return IButtons.Length; }

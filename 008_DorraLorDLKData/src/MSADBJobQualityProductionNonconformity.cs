@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data.OleDb;
+using System.ComponentModel;
 
 namespace DorraLor.DLKData
 {
@@ -38,6 +39,8 @@ namespace DorraLor.DLKData
             }
         }
 
+        // Binding shows the record's own fields as columns: key, new-flag and child lists stay hidden.
+        [Browsable(false)]
         public int PK
         {
             get { return _pk; }
@@ -51,6 +54,7 @@ namespace DorraLor.DLKData
             }
         }
 
+        [Browsable(false)]
         public bool IsNew
         {
             get { return _pk <= 0; }
@@ -87,6 +91,7 @@ namespace DorraLor.DLKData
             return _id.GetHashCode();
         }
 
+        [Browsable(false)]
         public JobQualityProductionNonconformitySolutionCollection Solutions
         {
             get
@@ -104,6 +109,7 @@ namespace DorraLor.DLKData
             }
         }
 
+        [Browsable(false)]
         public int SolutionsCount
         {
             get
