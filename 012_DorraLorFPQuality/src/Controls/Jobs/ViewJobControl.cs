@@ -216,6 +216,7 @@ namespace DorraLor.FPQuality.Controls.Jobs
                 {
                     // The list is fetched again from DataSource for _jobSource. Handlers inside
                     // this control pass _fpProVersion.
+                    bsJobs.Position = 0; // a shorter list would leave the old position past its end
                     bsJobs.DataSource = BuildDataSource(DataSource.GetJobs(_jobSource, fpProVersion));
                     dgvJobs.Refresh();
                 }
