@@ -318,11 +318,16 @@ namespace Tests
                 IJobQualityProductionSampling sampling = ds.CreateJobQualitySampling(); sampling.Description = "All"; sampling.Save();
                 IJobQualityProductionUtensil utensil = ds.CreateJobQualityUtensil(); utensil.Name = "Square"; utensil.Save();
             }
-            TabStrip tabs = OpenMainForm(false);
+            TabStrip tabs = OpenMainForm(true);
             Item(_form, "tsmiCheck").PerformClick();
             Control view = Selected(tabs);
             Item(view, "bindingNavigatorAddNewItem").PerformClick();
             Control editor = Selected(tabs);
+            // With full management the editor is taller than the window: its tab scrolls to Accept.
+            Button accept = Find<Button>(editor, "bAccept");
+            ScrollableControl tab = (ScrollableControl)editor.Parent;
+            tab.AutoScrollPosition = new System.Drawing.Point(0, tab.DisplayRectangle.Height);
+            Assert.True(_form.ClientRectangle.Contains(_form.RectangleToClient(accept.RectangleToScreen(accept.ClientRectangle))));
             Find<TextBox>(editor, "tbName").Text = "Diagonals";
             foreach (ComboBox combo in All(editor).OfType<ComboBox>())
             {

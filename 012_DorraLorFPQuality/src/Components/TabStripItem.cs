@@ -16,6 +16,9 @@ namespace DorraLor.FPQuality.Components
             Title = title;
             _type = type;
             _displayControl = displayControl;
+            // A screen taller or wider than the window (the check editor) scrolls to its designed size.
+            AutoScroll = true;
+            AutoScrollMinSize = displayControl.Size;
             displayControl.Dock = DockStyle.Fill;
             Controls.Add(displayControl);
         }
