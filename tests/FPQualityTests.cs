@@ -228,6 +228,9 @@ namespace Tests
             Assert.False(accept.Enabled);
             Find<TextBox>(editor, field).Text = value;
             Assert.True(accept.Enabled);
+            // Each type is listed once (a phase's types, a plan's item types).
+            foreach (ComboBox typology in editor.Controls.Find("cbTypology", true).OfType<ComboBox>())
+                Assert.Equal(typology.Items.Count, typology.Items.Cast<object>().Select(typology.GetItemText).Distinct().Count());
             // A plan also needs the item type it applies to.
             foreach (ComboBox typology in editor.Controls.Find("cbTypology", true).OfType<ComboBox>().Where(c => c.SelectedIndex < 0))
                 typology.SelectedIndex = 0;

@@ -29,9 +29,5 @@ namespace DorraLor.DLKData
         /// The not compliant solved
         /// </summary>
         NotCompliantSolved = 4,
-        // Names the quality screens use for the same states.
-        NotExecuted = Unknown,
-        KO = NotCompliant,
-        ConditionalKO = NotCompliantSolved,
     }
 }

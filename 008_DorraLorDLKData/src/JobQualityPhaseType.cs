@@ -18,10 +18,6 @@ namespace DorraLor.DLKData
         /// </summary>
         JobItem,
         /// <summary>
-        /// Name the quality screens use for the job item phase
-        /// </summary>
-        CuttingGeneration = JobItem,
-        /// <summary>
         /// Not a stored type; left out of the type descriptions
         /// </summary>
         Undefined = -1

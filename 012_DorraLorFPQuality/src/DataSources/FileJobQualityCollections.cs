@@ -35,7 +35,7 @@ namespace DorraLor.FPQuality.DataSources
                 {
                     // When either check is not cutting generation or has invalid job item info,
                     // the ID is ignored.
-                    if (x.PhaseType == JobQualityPhaseType.CuttingGeneration && y.PhaseType == JobQualityPhaseType.CuttingGeneration && x.IsJobItemInfoValid && y.IsJobItemInfoValid)
+                    if (x.PhaseType == JobQualityPhaseType.JobItem && y.PhaseType == JobQualityPhaseType.JobItem && x.IsJobItemInfoValid && y.IsJobItemInfoValid)
                     {
                         if (x.JobItemInfoID < y.JobItemInfoID) return -1;
                         else if (x.JobItemInfoID > y.JobItemInfoID) return 1;

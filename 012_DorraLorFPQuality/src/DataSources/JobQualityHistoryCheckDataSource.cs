@@ -293,9 +293,9 @@ namespace DorraLor.FPQuality.DataSources
         {
             get
             {
-                // Only KO and ConditionalKO count as a nonconformity. Any other status gives false
+                // Only NotCompliant and NotCompliantSolved count as a nonconformity. Any other status gives false
                 // even if Nonconformity is set.
-                return _source.Status == JobQualityCheckStatus.KO || _source.Status == JobQualityCheckStatus.ConditionalKO;
+                return _source.Status == JobQualityCheckStatus.NotCompliant || _source.Status == JobQualityCheckStatus.NotCompliantSolved;
             }
         }
 

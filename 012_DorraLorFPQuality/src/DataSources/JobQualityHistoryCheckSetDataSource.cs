@@ -155,7 +155,7 @@ namespace DorraLor.FPQuality.DataSources
                         case JobQualityCheckStatus.NotVerified:
                             include = !filterNotVerified;
                             break;
-                        case JobQualityCheckStatus.NotExecuted:
+                        case JobQualityCheckStatus.Unknown:
                             include = !filterNotExecuted;
                             break;
                         // A status outside the five listed values is never included, whatever the
