@@ -228,6 +228,9 @@ namespace Tests
             Assert.False(accept.Enabled);
             Find<TextBox>(editor, field).Text = value;
             Assert.True(accept.Enabled);
+            // A sampling's frequency is the fraction the plan report prints as a percentage: 100 is taken as 1.
+            foreach (NumericUpDown frequency in editor.Controls.Find("nudFrequency", true).OfType<NumericUpDown>())
+                frequency.Text = "100";
             // Each type is listed once (a phase's types, a plan's item types).
             foreach (ComboBox typology in editor.Controls.Find("cbTypology", true).OfType<ComboBox>())
                 Assert.Equal(typology.Items.Count, typology.Items.Cast<object>().Select(typology.GetItemText).Distinct().Count());
@@ -240,6 +243,7 @@ namespace Tests
             Assert.Same(view, Selected(tabs));
             int row = Array.IndexOf(Cells(grid, 0), value);
             Assert.True(row >= 0);
+            if (entry == "tsmiSampling") Assert.Equal("1", Cells(grid, 1)[row]);
 
             grid.CurrentCell = grid.Rows[row].Cells[0];
             Answering("Yes", () => Item(view, "bindingNavigatorDeleteItem").PerformClick());

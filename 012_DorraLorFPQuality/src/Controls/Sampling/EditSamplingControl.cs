@@ -79,9 +79,10 @@ namespace DorraLor.FPQuality.Controls.Sampling
             // nudFrequency
             // 
             this.nudFrequency.DecimalPlaces = 2;
+            this.nudFrequency.Increment = 0.01M;
             this.nudFrequency.Location = new System.Drawing.Point(160, 70);
             this.nudFrequency.Maximum = new decimal(new int[] {
-            100000,
+            1,
             0,
             0,
             0});
