@@ -204,25 +204,18 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("tsmiAccount", "tbName", "Operator 1", true)]
-        [InlineData("tsmiFeature", "tbDescription", "Flatness", false)]
-        [InlineData("tsmiReference", "tbName", "Drawing A", false)]
-        [InlineData("tsmiAcceptance", "tbDescription", "Within 1 mm", true)]
-        [InlineData("tsmiSampling", "tbDescription", "Every piece", false)]
-        [InlineData("tsmiUtensil", "tbName", "Caliper", false)]
-        [InlineData("tsmiPhase", "tbName", "Cutting", false)]
-        [InlineData("tsmiPlan", "tbName", "Plan A", false)]
-        [InlineData("tsmiNonconformity", "tbName", "Scratch", true)]
-        [InlineData("tsmiNonconformitySolution", "tbName", "Polish", false)]
-        public void MasterDataIsAddedSeenAndDeleted(string entry, string field, string value, bool existing)
+        [InlineData("tsmiAccount", "tbName", "Operator 1")]
+        [InlineData("tsmiFeature", "tbDescription", "Flatness")]
+        [InlineData("tsmiReference", "tbName", "Drawing A")]
+        [InlineData("tsmiAcceptance", "tbDescription", "Within 1 mm")]
+        [InlineData("tsmiSampling", "tbDescription", "Every piece")]
+        [InlineData("tsmiUtensil", "tbName", "Caliper")]
+        [InlineData("tsmiPhase", "tbName", "Cutting")]
+        [InlineData("tsmiPlan", "tbName", "Plan A")]
+        [InlineData("tsmiNonconformity", "tbName", "Scratch")]
+        [InlineData("tsmiNonconformitySolution", "tbName", "Polish")]
+        public void MasterDataIsAddedSeenAndDeleted(string entry, string field, string value)
         {
-            // These three views bind the data layer's collection itself; Mono's grid shows its
-            // rows only when the list is typed by a record it already holds.
-            if (existing)
-                using (DLKitDataSource ds = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), FPProVersion.Uno))
-                    if (entry == "tsmiAccount") { IJobQualityProductionAccount a = ds.CreateJobQualityAccount(); a.Name = "Existing"; a.Save(); }
-                    else if (entry == "tsmiAcceptance") { IJobQualityProductionAcceptance a = ds.CreateJobQualityAcceptance(); a.Description = "Existing"; a.Save(); }
-                    else { IJobQualityProductionNonconformity n = ds.CreateJobQualityNonconformity(); n.Name = "Existing"; n.Save(); }
             TabStrip tabs = OpenMainForm(true);
             Item(_form, entry).PerformClick();
             Control view = Selected(tabs);
@@ -235,6 +228,12 @@ namespace Tests
             Assert.False(accept.Enabled);
             Find<TextBox>(editor, field).Text = value;
             Assert.True(accept.Enabled);
+            // A sampling's frequency is the fraction the plan report prints as a percentage: 100 is taken as 1.
+            foreach (NumericUpDown frequency in editor.Controls.Find("nudFrequency", true).OfType<NumericUpDown>())
+                frequency.Text = "100";
+            // Each type is listed once (a phase's types, a plan's item types).
+            foreach (ComboBox typology in editor.Controls.Find("cbTypology", true).OfType<ComboBox>())
+                Assert.Equal(typology.Items.Count, typology.Items.Cast<object>().Select(typology.GetItemText).Distinct().Count());
             // A plan also needs the item type it applies to.
             foreach (ComboBox typology in editor.Controls.Find("cbTypology", true).OfType<ComboBox>().Where(c => c.SelectedIndex < 0))
                 typology.SelectedIndex = 0;
@@ -244,6 +243,7 @@ namespace Tests
             Assert.Same(view, Selected(tabs));
             int row = Array.IndexOf(Cells(grid, 0), value);
             Assert.True(row >= 0);
+            if (entry == "tsmiSampling") Assert.Equal("1", Cells(grid, 1)[row]);
 
             grid.CurrentCell = grid.Rows[row].Cells[0];
             Answering("Yes", () => Item(view, "bindingNavigatorDeleteItem").PerformClick());
@@ -325,11 +325,16 @@ namespace Tests
                 IJobQualityProductionSampling sampling = ds.CreateJobQualitySampling(); sampling.Description = "All"; sampling.Save();
                 IJobQualityProductionUtensil utensil = ds.CreateJobQualityUtensil(); utensil.Name = "Square"; utensil.Save();
             }
-            TabStrip tabs = OpenMainForm(false);
+            TabStrip tabs = OpenMainForm(true);
             Item(_form, "tsmiCheck").PerformClick();
             Control view = Selected(tabs);
             Item(view, "bindingNavigatorAddNewItem").PerformClick();
             Control editor = Selected(tabs);
+            // With full management the editor is taller than the window: its tab scrolls to Accept.
+            Button accept = Find<Button>(editor, "bAccept");
+            ScrollableControl tab = (ScrollableControl)editor.Parent;
+            tab.AutoScrollPosition = new System.Drawing.Point(0, tab.DisplayRectangle.Height);
+            Assert.True(_form.ClientRectangle.Contains(_form.RectangleToClient(accept.RectangleToScreen(accept.ClientRectangle))));
             Find<TextBox>(editor, "tbName").Text = "Diagonals";
             foreach (ComboBox combo in All(editor).OfType<ComboBox>())
             {
