@@ -35,7 +35,6 @@ namespace Tests
             File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=Server=127.0.0.1;Port=3306;Database=fppro;user=fpp;Password=fpp;\n");
             _oldDir = Environment.CurrentDirectory;
             Environment.CurrentDirectory = _dir;
-            FPProJidReader.SetJobPath(_jobs);
             // MySqlConnector registered as the tests' App.config does (DalTests).
             DalTests.RegisterProviders(true);
             Sql("INSERT INTO serie_profili (Serie) VALUES (@s); INSERT INTO profili (SerieId, Codice, Descr) VALUES (LAST_INSERT_ID(), 'P100', 'Profile 100')");
@@ -89,13 +88,14 @@ namespace Tests
                 AppliedMachinings = 1, ExternalColor = Ral, InternalColor = Ral };
         }
 
-        // Record, its values (the length in slot 12) and one machining.
-        private static void Piece<T>(BinaryWriter w, T rec, double len, short values = 13)
+        // Record, its values (the length in slot 12) and its machinings.
+        private static void Piece<T>(BinaryWriter w, T rec, double len, short values = 13, int macs = 1)
         {
             w.Write(Raw(rec));
             for (int i = 0; i < values; i++)
                 w.Write(Raw(LD(i == 12 ? len : values < 13 ? len + i : i)));
-            w.Write(Raw(new APP_MAC_RECORD_LD { Name = "FORO", Quote1 = LD(10), Quote2 = LD(20) }));
+            for (int i = 0; i < macs; i++)
+                w.Write(Raw(new APP_MAC_RECORD_LD { Name = "FORO", Quote1 = LD(10), Quote2 = LD(20) }));
         }
 
         private void WriteJob()
@@ -104,7 +104,9 @@ namespace Tests
             {
                 w.Write(Encoding.ASCII.GetBytes("FILE_VERSION 0002"));
                 Piece(w, Rec(1, "A", "P100", "P1", 2, 13), 800);
-                Piece(w, Rec(1, "A", "P100", "P2", 2, 13), 1200);
+                LST_RECORD p2 = Rec(1, "A", "P100", "P2", 2, 13);
+                p2.AppliedMachinings = 0;
+                Piece(w, p2, 1200, 13, 0);
                 Piece(w, Rec(2, "B", "P100", "P3", 3, 13), 1000);
                 Piece(w, Rec(2, "B", "PAN", "G1", 8500, 4), 500, 4);
             }
@@ -118,6 +120,19 @@ namespace Tests
                     w.Write(Raw(new FIT_RECORD { JobName = _job, ItemNumber = 1, ItemLabel = "Voce 1", Class = "CL", Brand = "B", Serie = "S",
                         Code = code, Description = "Hinge " + code, Category = "CAT", Treatment = Ral, Multiply = LD(2.5), Length = LD(12), Height = LD(0) }));
             WriteDlj();
+            // As the design program writes them: item quantities and notes, item pictures, variables, the NC list.
+            File.WriteAllBytes(P(".JOB"), Raw(new FPProJobItemData { jobName = _job, item = 1, quantity = 2, note = "Nota 1" })
+                .Concat(Raw(new FPProJobItemData { jobName = _job, item = 2, quantity = 1 })).ToArray());
+            using (var w = new BinaryWriter(File.Create(P(".MBM"))))
+                foreach (int item in new[] { 1, 2 })
+                {
+                    w.Write(item);
+                    w.Write(3);
+                    w.Write(new byte[] { 66, 77, (byte)item });
+                }
+            File.WriteAllBytes(P(".VAR"), Raw(new FPProVarItemData { jobName = _job, item = 1, label = "Voce_1", VarName = "H", VarValue = 1500, USED = 2 })
+                .Concat(Raw(new FPProVarItemData { jobName = _job, item = 2, label = "Voce_2", VarName = "L", VarValue = 800, USED = 1 })).ToArray());
+            File.WriteAllText(P(".NCL"), "00100000,NEWC,77,P10000,P\n");
         }
 
         // One profile; each bar (Multiply given) holds two pieces of item 1.
@@ -126,7 +141,7 @@ namespace Tests
             using (var w = new BinaryWriter(File.Create(file)))
             {
                 w.Write(Raw(new OPT_HEADER_LD { FrontWaste = LD(5), EndWaste = LD(6), PositioningWaste = LD(7), BladeWaste = LD(4),
-                    PercUsed = LD(0), PercReusable = LD(0), PercScrap = LD(0) }));
+                    PercUsed = LD(88.25), PercReusable = LD(0), PercScrap = LD(0) }));
                 w.Write(Raw(new PROFILE_HEADER_LD { Serie = _serie, Code = "P100", ExternalColor = Ral, InternalColor = Ral, BarLength = LD(6500),
                     BarsNumber = (short)barMultiply.Length, RecordsNumber = (short)barMultiply.Length, MultiBar = 1,
                     PercUsed = LD(90), PercReusable = LD(5), PercScrap = LD(5), ReusableScrap = LD(300) }));
@@ -147,7 +162,8 @@ namespace Tests
             w.Write(b);
         }
 
-        // Items 1 and 2 (no pieces) and item 3, whose two pieces lie on layers 1_2 and 1_3.
+        // Item 1 with one piece of old id code (no layer), item 2 (no pieces) and item 3, whose
+        // two pieces lie on layers 1_2 and 1_3.
         private void WriteDlj()
         {
             using (var w = new BinaryWriter(File.Create(P(".dlj"))))
@@ -157,7 +173,7 @@ namespace Tests
                 w.Write(new byte[253]);
                 for (short id = 1; id <= 3; id++)
                 {
-                    string[] layers = id == 3 ? new[] { "1_2", "1_3" } : new string[0];
+                    string[] layers = id == 3 ? new[] { "1_2", "1_3" } : id == 1 ? new[] { "" } : new string[0];
                     w.Write((uint)(layers.Length * 60));
                     w.Write((byte)0);
                     Str(w, "Window " + id, 100);
@@ -196,8 +212,6 @@ namespace Tests
         public void LoadsJobFolderWithAndWithoutLabelFilter()
         {
             WriteJob();
-            File.WriteAllBytes(Path.Combine(_jobs, _job, _job + ".VAR"), Raw(new FPProVarItemData { jobName = _job, label = "Voce_1", VarName = "H", VarValue = 1500, USED = 2 })
-                .Concat(Raw(new FPProVarItemData { jobName = _job, label = "Voce_2", VarName = "L", VarValue = 800, USED = 1 })).ToArray());
             var mgr = Load();
 
             var lst = mgr.FpProDataList.Where(x => x.readerType == FPReaderType.LST_READER).ToList();
@@ -220,6 +234,12 @@ namespace Tests
             Assert.Equal(5, mgr.OPAHeaderData.FrontWaste);
             Assert.Equal(new[] { 1, 1, 0 }, mgr.JobItemsList.Select(x => x.Computed));
             Assert.Equal("Job " + _job, mgr.JobItemsList[0].jobDescription);
+            // Each item's pieces by list (LST, LSA, FIT, MAC, OPT, OPA, PAN, VAR), its quantity and note, its picture.
+            Assert.Equal(new[] { "2 1 2 2 4 2 0 1", "1 0 0 1 0 0 1 1", "0 0 0 0 0 0 0 0" }, mgr.JobItemsList.Select(x => string.Join(" ",
+                x.LSTList.Count, x.LSAList.Count, x.FITList.Count, x.MACList.Count, x.OPTList.Count, x.OPAList.Count, x.PANList.Count, x.VARList.Count)));
+            Assert.Equal(new[] { 2, 1, 0 }, mgr.JobItemsList.Select(x => x.quantity));
+            Assert.Equal("Nota 1", mgr.JobItemsList[0].note);
+            Assert.Equal(new byte[] { 66, 77, 2 }, File.ReadAllBytes(_dir + "/tmp/bmp/00000002.bmp"));
             Assert.Equal(new[] { "H", "L" }, mgr.VarItemsList.Select(x => x.varName));
             Assert.Equal(1500, mgr.VarItemsList[0].varValue);
             Assert.Empty(mgr.FpProDataListSelected);
@@ -259,6 +279,9 @@ namespace Tests
             Assert.Equal(new[] { "O0b", "O0a" }, bars.First().Value.Select(x => x.id));
             // bar 1: 2 pieces x Multiply 2, bar 2: 2 pieces x 1
             Assert.Equal(6, mgr.GetOptCycleCuts());
+
+            mgr.OrderOPTAPieceItems(ItemDataOrderType.ORDER_ITEM, ItemDataOrderType.ORDER_UTIL, ItemDataOrderType.ORDER_LEN_CRE, 12, FPReaderType.OPT_READER);
+            Assert.Equal(2, mgr.DictByUseOPTA[_serie + "P100" + Ral + Ral].Count);
         }
 
         [Fact]
@@ -279,6 +302,7 @@ namespace Tests
             Assert.Equal(new[] { "P200", "P100", "P100", "P100" }, mgr.FpProDataList.Where(x => x.readerType == FPReaderType.OPT_READER).Select(x => x.code));
             Assert.Equal(new[] { 7.0, 2.5 }, mgr.FpProDataList.Where(x => x.readerType == FPReaderType.rFit_Machine).Select(x => x.FMultiply));
             Assert.Equal(4, mgr.FpProDataList.Count(x => x.readerType == FPReaderType.LST_READER || x.readerType == FPReaderType.READER_FP3_PANNELLO));
+            Assert.Equal(88.25, mgr.OPTHeaderData.PercUsed);
             Assert.True(File.Exists(P(".LSA.bck")) && File.Exists(P(".OPA.bck")));
         }
 
@@ -319,7 +343,7 @@ namespace Tests
             Assert.Empty(mgr.JobItemsList);
 
             WriteJob();
-            Directory.Delete(Path.Combine(_dir, "tmp"));
+            Directory.Delete(Path.Combine(_dir, "tmp"), true);
             bool ok;
             mgr = new FppFileManagerClass(_jobs, _job, "", out ok);
             Assert.False(ok);
@@ -333,7 +357,10 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(_dir, "archive", "2023"));
             Directory.Move(Path.Combine(_jobs, _job), Path.Combine(_dir, "archive", "2023", _job));
             Sql("INSERT INTO statocommesse (NomeCommessa, AnnoArchiviazione) VALUES (@j, 2023)");
-            Assert.Equal(4, Load().FpProDataList.Count(x => x.readerType == FPReaderType.LST_READER || x.readerType == FPReaderType.READER_FP3_PANNELLO));
+            var mgr = Load();
+            Assert.Equal(4, mgr.FpProDataList.Count(x => x.readerType == FPReaderType.LST_READER || x.readerType == FPReaderType.READER_FP3_PANNELLO));
+            Assert.Equal(new[] { 2, 1, 0 }, mgr.JobItemsList.Select(x => x.LSTList.Count));
+            Assert.Equal(2, mgr.VarItemsList.Count);
         }
     }
 }

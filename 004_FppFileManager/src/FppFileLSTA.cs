@@ -39,7 +39,7 @@ namespace FppFileManager
         /// always in range because Values is padded to 50 entries.
         /// </summary>
         private const int INDEX_VALUES_LENGTH = 12;
-        private const int INDEX_VALUES_LENGTH_ARC = 6;
+        private const int INDEX_VALUES_LENGTH_ARC = 4;
 
 
 

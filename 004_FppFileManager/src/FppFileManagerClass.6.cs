@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using DorraLor.Core.FPPro;
 using FppLogManager;
@@ -90,13 +91,25 @@ namespace FppFileManager
         /// <summary>
         /// One job item per item of the job's .dlj file (label, description, size), computed when
         /// its pieces were loaded from the LST/LSA files; the job description comes from the loaded
-        /// records. A job without .dlj file gets no items (logged). Then the job's variables.
+        /// records, quantity, note, area, treatments and times from the item's .JOB record, and its
+        /// pieces by reader type from the loaded records (MAC: the LST/LSA pieces with machinings).
+        /// The .MBM pictures are written into the bitmap folder. A job without .dlj file gets no
+        /// items (logged). Then the job's variables, also given to their items.
         /// </summary>
         private void ReadJobItemsData()
         {
             try
             {
                 string jobDescription = FpProDataList.Select(x => x.JobDescription).FirstOrDefault() ?? string.Empty;
+                List<FPProJobItemData> jobRecords = new List<FPProJobItemData>();
+                FPProJobItemData jobRecord = new FPProJobItemData();
+                for (int next = FPProFileReader.GetJobInfoFirst(_jobName, ref jobRecord); jobRecord.jobName.Length > 0; next = FPProFileReader.GetJobInfoNext(next, ref jobRecord))
+                {
+                    jobRecords.Add(jobRecord);
+                    if (next == 0) break;
+                }
+                Directory.CreateDirectory(_bmpPath);
+                FPProFileReader.OpenMBM(_jobName, _bmpPath);
                 foreach (FPProJidItemData jidItem in FPProJidReader.GetItemsData(_jobName))
                 {
                     JobItemData jobItem = new JobItemData();
@@ -108,6 +121,30 @@ namespace FppFileManager
                     jobItem.length = jidItem.xMax;
                     jobItem.height = jidItem.yMax;
                     jobItem.Computed = JobComputedList.Contains(jidItem.id) ? 1 : 0;
+                    foreach (FPProJobItemData rec in jobRecords.Where(x => x.item == jidItem.id))
+                    {
+                        jobItem.quantity = rec.quantity;
+                        jobItem.note = rec.note;
+                        jobItem.area = rec.area;
+                        jobItem.internalTreatment = rec.internalTreatment;
+                        jobItem.externalTreatment = rec.externalTreatment;
+                        jobItem.fitTreatment = rec.fitTreatment;
+                        jobItem.panelTreatment = rec.panelTreatment;
+                        jobItem.glassTreatment = rec.glassTreatment;
+                        jobItem.cuttingTime = rec.cuttingTime;
+                        jobItem.machiningTime = rec.machiningTime;
+                        jobItem.mountingTime = rec.mountingTime;
+                        jobItem.placingTime = rec.placingTime;
+                    }
+                    List<FPProItemData> pieces = FpProDataList.Where(x => x.item == jidItem.id).ToList();
+                    jobItem.OPTList = pieces.FindAll(x => x.readerType == FPReaderType.OPT_READER);
+                    jobItem.OPAList = pieces.FindAll(x => x.readerType == FPReaderType.OPA_READER);
+                    jobItem.LSTList = pieces.FindAll(x => x.readerType == FPReaderType.LST_READER);
+                    jobItem.LSAList = pieces.FindAll(x => x.readerType == FPReaderType.LSA_READER);
+                    jobItem.GLSList = pieces.FindAll(x => x.readerType == FPReaderType.READER_FP3_VETRO);
+                    jobItem.PANList = pieces.FindAll(x => x.readerType == FPReaderType.READER_FP3_PANNELLO);
+                    jobItem.FITList = pieces.FindAll(x => x.readerType == FPReaderType.rFit_Machine);
+                    jobItem.MACList = pieces.FindAll(x => (x.readerType == FPReaderType.LST_READER || x.readerType == FPReaderType.LSA_READER) && x.AppliedMachinings > 0);
                     JobItemsList.Add(jobItem);
                 }
 
@@ -121,6 +158,7 @@ namespace FppFileManager
                     if (ret == 0) break;
                     ret = FPProFileReader.GetVarInfoNext(ret, ref var);
                 }
+                JobItemsList.ForEach(x => x.VARList = VarItemsList.Where(v => v.item == x.item).ToList());
             }
             catch (Exception ex)
             {
@@ -162,12 +200,14 @@ namespace FppFileManager
 
                 string classKey = null;
                 string profileKey = null;
+                int pieceKey = 0;
                 foreach (FPProItemData piece in fppOPTA.OPTADataList)
                 {
                     piece.itemType = FPItemType.ITEMTYPE_BAR;
                     piece.indexValue = indexValue;
-                    piece.shapeId = piece.BarId;
-                    piece.setId = piece.BarId;
+                    // A bar's pieces share its shape; by use without class each piece has its own.
+                    piece.shapeId = !byClass && secondOrderType == ItemDataOrderType.ORDER_UTIL ? ++pieceKey : piece.BarId;
+                    piece.setId = piece.shapeId;
                     piece.data1 = piece.Values[indexValue];
                     piece.data2 = piece.Values[indexValue];
 

@@ -82,6 +82,7 @@ namespace FppFileManager
                 // The folder is resolved before any file is read. All later paths are built as
                 // folder\jobName\jobName.ext from this value.
                 _jobPath = GetJobDirectory(jobPath, jobName);
+                FPProJidReader.SetJobPath(_jobPath);
                 _jobName = jobName;
                 _bmpPath = bmpPath;
                 _loadMode = loadingMode;

@@ -113,6 +113,9 @@ namespace FppFileManager
                 OptHeader.EndWaste = BitConverter.ToDouble(optHdrLd.EndWaste.value, 0);
                 OptHeader.PositioningWaste = BitConverter.ToDouble(optHdrLd.PositioningWaste.value, 0);
                 OptHeader.BladeWaste = BitConverter.ToDouble(optHdrLd.BladeWaste.value, 0);
+                OptHeader.PercUsed = BitConverter.ToDouble(optHdrLd.PercUsed.value, 0);
+                OptHeader.PercReusable = BitConverter.ToDouble(optHdrLd.PercReusable.value, 0);
+                OptHeader.PercScrap = BitConverter.ToDouble(optHdrLd.PercScrap.value, 0);
 
                 string connDB;
                 connDB = DorraLor.Core.FPPro.FPPDbConnIni.FPPro.ConnectionString;
