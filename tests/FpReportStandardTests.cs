@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Xml.Linq;
 using C1.C1Preview;
 using DorraLor.Core.FPPro;
 using DorraLor.FpPro.Dal_m;
@@ -20,9 +21,10 @@ namespace Tests
     /// <summary>
     /// The STANDARD reports' logic that loads no WPF type under Mono: the slots of the pieces'
     /// values the menu points the lists to (ValuesSlots), the cutting list's ordering on them through
-    /// FppFileManager, the assembly page. The menu itself (a WPF control) and the reports and
-    /// workshop PDFs that read it cannot be built here. Each test works in a temp folder holding
-    /// FP_PRO.INI, the language file, the program's fpreport/ folder and a job folder.
+    /// FppFileManager, the items list and assembly page of a job loaded as RendererBase loads it.
+    /// The menu itself (a WPF control) and the reports and workshop PDFs that read it cannot be
+    /// built here. Each test works in a temp folder holding FP_PRO.INI, the language file, the
+    /// program's fpreport/ folder and a job folder.
     /// </summary>
     public class FpReportStandardTests : IDisposable
     {
@@ -38,7 +40,7 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(_dir, _job, "support"));
             string sql = Path.GetFullPath(Path.Combine(Bin, "../../../../005_DorraLorFpProDalm/sql")) + "/";
             File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"), "[SYSTEM]\nCONN_STR_FP_PRO=1\nSQL_PATH=" + sql + "\nSTART_PATH=" + _dir + "\nJOB_PATH=" + _dir +
-                "\nTMP_PATH=" + _dir + "/tmp\nLOG_PATH=" + _dir + "\nDXF_PATH=" + _dir + "\n[GENERAL]\nSHOW_BARCODE=NO\nMEASUREMENT_UNIT=MM\nCUTTING_LIST_REFERENCE=2\n" +
+                "\nTMP_PATH=" + _dir + "/tmp/\nLOG_PATH=" + _dir + "\nDXF_PATH=" + _dir + "\n[GENERAL]\nSHOW_BARCODE=NO\nMEASUREMENT_UNIT=MM\nCUTTING_LIST_REFERENCE=2\n" +
                 "[MYSQL]\nDB_SERVER_NAME=127.0.0.1\nDB_PORT=3306\nDB_NAME=fppro\nDB_USER=fpp\nDB_PASSWORD=fpp\n");
             File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;\n");
             File.WriteAllText(Path.Combine(_dir, "fp_pro.msg"), "COMMESSA\tJob:\n");
@@ -66,7 +68,7 @@ namespace Tests
             Assert.Equal(3, ValuesSlots.Length(false, (int)CuttingListMeasureReference.AlettaEsterna));
             Assert.Equal(12, ValuesSlots.Length(false, (int)MacListMeasureReference.IngombroMassimo));
             Assert.Equal(12, ValuesSlots.Length(false, (int)CuttingListMeasureReference.Icon));
-            Assert.Equal(6, ValuesSlots.Length(true, 2));
+            Assert.Equal(4, ValuesSlots.Length(true, 2));
             Assert.Equal(15, ValuesSlots.QuotaTroncatrice(false));
             Assert.Equal(9, ValuesSlots.QuotaTroncatrice(true));
 
@@ -122,32 +124,59 @@ namespace Tests
             Assert.Equal(new[] { 1100.0, 1200.0, 1300.0 }, mgr.DictByCodeLSTA.Values.Single().Select(x => x.length));
         }
 
+        /// <summary>The job's items as RendererBase loads them (RendererCutList takes the WPF menu).</summary>
+        private class JobItems : RendererBase
+        {
+            public JobItems(out bool ok) : base(new C1MultiDocument(), out ok) { }
+        }
+
         [Fact]
-        public void TheAssemblyPageListsTheItemsPiecesUnderItsDrawing()
+        public void TheItemsListAndAssemblyPageShowTheJobsItemsAsLoaded()
         {
             ConfigRead.CheckConfigFileCompatibility();
             FppUtilities.FontCache.FontList = new List<FppUtilities.FontCache.Modelfont>();
             FppUtilities.DXFCache.DXFList = new List<FppUtilities.DXFCache.ModelDXF>();
+            DorraLor.FpReport.DataSources.Cache.ProfileCache.DicDensProf.Clear();
+            new FppFileManagerTests(_dir, _job, "S1").WriteJob();
+            File.WriteAllText("P100.dxf", "0\nSECTION\nDENS:1.5\n0\nEOF\n");
             File.WriteAllText(Path.Combine(_job, "support", "_001.PRN"), string.Join("\n", "0", "SECTION", "2", "ENTITIES",
                 "0", "LINE", "8", "_MODEL", "10", "0", "20", "0", "11", "1200", "21", "0", "0", "TEXT", "8", "LABEL", "10", "600", "20", "10", "1", "1", "0", "ENDSEC", "0", "EOF") + "\n");
-            var item = new JobItemInfo { item = 1, label = "F1", description = "Finestra", length = 1200, height = 1400, quantity = 2 };
-            foreach (var p in new[] { ("P100", 1200.0, "TELAIO|X"), ("P100", 1200.0, "TELAIO|X"), ("P200", 1400.0, "ANTA") })
-                item.LSTList.Add(new FPProItemData { item = 1, code = p.Item1, Description = "Profilo " + p.Item1, length = p.Item2, quantity = 2, classType = p.Item3 });
-            item.LSAList.Add(new FPProItemData { item = 1, code = "A300", Description = "Arco", length = 900, quantity = 1, classType = "ANTA" });
 
-            CurrentJob.VARItems = new List<VarItemData>();
+            bool ok;
+            List<JobItemInfo> items = new JobItems(out ok)._itemsComputed;
+            Assert.True(ok);
+            // As RendererCutList: the job's lists the pages read.
+            CurrentJob.LSTItems = RendererBase._fppFileManagerData.FpProDataList.Where(x => x.readerType == FPReaderType.rPrf_Machine).ToList();
+            CurrentJob.LSAItems = RendererBase._fppFileManagerData.FpProDataList.Where(x => x.readerType == FPReaderType.rArc_Machine).ToList();
+            CurrentJob.VARItems = RendererBase._fppFileManagerData.VarItemsList;
+            Assert.Equal(new[] { "2 1 2 2", "1 0 0 1" }, items.Select(x => string.Join(" ", x.LSTList.Count, x.LSAList.Count, x.FITList.Count, x.MACList.Count)));
+            Assert.True(File.Exists(Path.Combine(_dir, "tmp", "bmp", "00000001.bmp")));
+
             var doc = new C1PrintDocument();
-            var page = new RenderAssembly(doc, item, 1, 1, false);
+            int pages;
+            var list = new RenderCompactedItemsList(doc, items, out pages, false, false);
+            doc.Body.Children.Add(list);
+            var page = new RenderAssembly(doc, items[0], 1, 1, false);
             doc.Body.Children.Add(page);
             doc.Generate();
 
+            // The items list with the items' pictures and quantities; the assembly page with the
+            // item's pieces, the arc at the length the arcs list reads.
+            Assert.Equal("LISTA_VOCI_3-3 PEZZI_2", list.TitleMessage);
             Assert.Equal(FppTranslator.FppTranslatorMsg.GetValue("DISTINTA_MONTAGGIO", ""), page.TitleMessage);
+            Assert.NotNull(list.Cells[3, 2].Image);
+            Assert.Contains("Quantita_ABR: 2, MISURE_LXH: 1000x1400", FpReportTests.Texts(list));
             var pieces = (RenderTable)page.Cells[4, 0].RenderObject;
-            Assert.Equal(new[] { "A300", "P200", "P100" }, Enumerable.Range(1, 3).Select(r => pieces.Cells[r, 0].Text));
-            Assert.Equal(new[] { "1", "2", "4" }, Enumerable.Range(1, 3).Select(r => pieces.Cells[r, 3].Text));
-            Assert.Equal("TELAIO", pieces.Cells[3, 4].Text);
+            Assert.Equal(new[] { "1500", "1200", "800" }, Enumerable.Range(1, 3).Select(r => pieces.Cells[r, 2].Text));
+            Assert.Equal(1500, items[0].LSAList[0].Values[ValuesSlots.Length(true, (int)FPProIni.General.CuttingListReference)]);
+            Assert.Equal(new[] { "1", "1" }, Enumerable.Range(2, 2).Select(r => pieces.Cells[r, 3].Text));
             Assert.IsType<RenderGraphics>(page.Cells[3, 0].RenderObject);
-            Assert.True(doc.Pages.Count >= 1);
+
+            // The list as text: the items' profile weights.
+            XDocument cfg = XDocument.Load("fpreport.cfg");
+            cfg.Descendants("PROPERTY").Single(p => (string)p.Attribute("Name") == "ImageTypeLV").SetAttributeValue("Value", (int)ImageType.NESSUNA);
+            cfg.Save("fpreport.cfg");
+            Assert.Contains(FppUtilities.MeasurementUnits.FormatMass(3, true, 1, 1), FpReportTests.Texts(new RenderCompactedItemsList(new C1PrintDocument(), items, out pages, false, false)));
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Tests
     /// <summary>
     /// The report program's classes that take no WPF type, under Mono: fpreport.cfg read, saved and
     /// merged (ConfigRead), the font and line settings lists (ConfigurationSettings), the .frpx
-    /// template filling the page headers, the items list generated into the C1 stand-in.
+    /// template filling the page headers.
     /// Each test works in a temp folder holding FP_PRO.INI, the language file, the program's
     /// fpreport/ folder (its START_PATH) and the per-user folder (XDG_CONFIG_HOME), with its own
     /// rows in the MariaDB of DalTests.
@@ -203,46 +203,8 @@ namespace Tests
             Assert.Throws<FileNotFoundException>(() => Template.Default(new C1PrintDocument(), FpReportParamObject.FpReportMode.TT));
         }
 
-        [Fact]
-        public void TheItemsListIsGeneratedIntoTheDocument()
-        {
-            ConfigRead.CheckConfigFileCompatibility();
-            XDocument cfg = XDocument.Load("fpreport.cfg");
-            cfg.Descendants("PROPERTY").Single(p => (string)p.Attribute("Name") == "ImageTypeLV").SetAttributeValue("Value", (int)ImageType.NESSUNA);
-            cfg.Save("fpreport.cfg");
-            Directory.CreateDirectory("dxf");
-            File.WriteAllText("dxf/P100.dxf", "0\nSECTION\nDENS:1.5\n0\nEOF\n");
-            FppUtilities.FontCache.FontList = new List<FppUtilities.FontCache.Modelfont>();
-            var ral = new FPProTreatmentData { name = "RAL", color = "9010", description = "" };
-            var profile = new FPProItemData { item = 1, code = "P100", dxfFile = "P100.dxf", length = 1200, quantity = 2, externalTreatment = ral, internalTreatment = ral };
-            CurrentJob.LSTItems = new List<FPProItemData> { profile };
-            CurrentJob.LSAItems = new List<FPProItemData>();
-            CurrentJob.OPTItems = new List<FPProItemData>();
-            var items = new List<DorraLor.FpReport.DataSources.JobItemInfo>
-            {
-                new DorraLor.FpReport.DataSources.JobItemInfo { item = 1, label = "F1", NameStr = "Finestra 2 ante", length = 1200, height = 1400, quantity = 2 },
-                new DorraLor.FpReport.DataSources.JobItemInfo { item = 2, label = "P1", NameStr = "Porta", length = 900, height = 2100, quantity = 1 }
-            };
-            items[0].LSTList.Add(profile);
-
-            var doc = new C1PrintDocument();
-            int pages;
-            var list = new RenderCompactedItemsList(doc, items, out pages, false, false);
-            doc.Body.Children.Add(list);
-            doc.Generate();
-
-            Assert.True(doc.Pages.Count >= 1);
-            var texts = Texts(list).ToList();
-            Assert.Contains("F1", texts);
-            Assert.Contains("Finestra 2 ante", texts);
-            Assert.Contains("Porta", texts);
-            Assert.Contains(FppUtilities.MeasurementUnits.FormatMass(3.6, true, 1, 1), texts);
-            Assert.Equal("3", texts.Last());
-            Assert.Equal("LISTA_VOCI_3-3 PEZZI_2", list.TitleMessage);
-        }
-
         /// <summary>The texts a render object holds, its children and table cells included.</summary>
-        private static IEnumerable<string> Texts(RenderObject o)
+        internal static IEnumerable<string> Texts(RenderObject o)
         {
             if (o is RenderText text)
                 yield return text.Text;

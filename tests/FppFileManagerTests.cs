@@ -40,6 +40,14 @@ namespace Tests
             Sql("INSERT INTO serie_profili (Serie) VALUES (@s); INSERT INTO profili (SerieId, Codice, Descr) VALUES (LAST_INSERT_ID(), 'P100', 'Profile 100')");
         }
 
+        // The job's files alone, for the report tests (FpReportStandardTests).
+        internal FppFileManagerTests(string jobs, string job, string serie)
+        {
+            _jobs = jobs;
+            _job = job;
+            _serie = serie;
+        }
+
         public void Dispose()
         {
             Environment.CurrentDirectory = _oldDir;
@@ -84,7 +92,7 @@ namespace Tests
         private LST_RECORD Rec(int item, string cls, string code, string id, int use, short values)
         {
             return new LST_RECORD { JobName = _job, JobDescription = "Job " + _job, ItemNumber = item, ItemLabel = "Voce " + item,
-                Class = cls, Serie = _serie, Code = code, ID = id, ElementType = use, Multiply = 1, ValuesNumber = values,
+                Class = cls, Serie = _serie, Code = code, DXFFile = code + ".dxf", ID = id, ElementType = use, Multiply = 1, ValuesNumber = values,
                 AppliedMachinings = 1, ExternalColor = Ral, InternalColor = Ral };
         }
 
@@ -98,7 +106,7 @@ namespace Tests
                 w.Write(Raw(new APP_MAC_RECORD_LD { Name = "FORO", Quote1 = LD(10), Quote2 = LD(20) }));
         }
 
-        private void WriteJob()
+        internal void WriteJob()
         {
             using (var w = new BinaryWriter(File.Create(P(".LST"))))
             {
@@ -110,9 +118,10 @@ namespace Tests
                 Piece(w, Rec(2, "B", "P100", "P3", 3, 13), 1000);
                 Piece(w, Rec(2, "B", "PAN", "G1", 8500, 4), 500, 4);
             }
+            // An arc of 1500 (slot 4), 1501 high and 1502 wide.
             using (var w = new BinaryWriter(File.Create(P(".LSA"))))
                 Piece(w, new LST_RECORD_OLD { JobName = _job, ItemNumber = 1, ItemLabel = "Voce 1", Class = "A", Serie = _serie,
-                    Code = "P100", ID = "P4", ElementType = 2, Multiply = 1, ValuesNumber = 13, AppliedMachinings = 1 }, 1500);
+                    Code = "P100", ID = "P4", ElementType = 2, Multiply = 1, ValuesNumber = 10, AppliedMachinings = 1 }, 1496, 10);
             WriteOpt(P(".OPT"), 2, 1);
             WriteOpt(P(".OPA"), 1);
             using (var w = new BinaryWriter(File.Create(P(".FIT"))))
@@ -123,12 +132,19 @@ namespace Tests
             // As the design program writes them: item quantities and notes, item pictures, variables, the NC list.
             File.WriteAllBytes(P(".JOB"), Raw(new FPProJobItemData { jobName = _job, item = 1, quantity = 2, note = "Nota 1" })
                 .Concat(Raw(new FPProJobItemData { jobName = _job, item = 2, quantity = 1 })).ToArray());
+            byte[] bmp;
+            using (var b = new System.Drawing.Bitmap(3, 2))
+            using (var ms = new MemoryStream())
+            {
+                b.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
+                bmp = ms.ToArray();
+            }
             using (var w = new BinaryWriter(File.Create(P(".MBM"))))
                 foreach (int item in new[] { 1, 2 })
                 {
                     w.Write(item);
-                    w.Write(3);
-                    w.Write(new byte[] { 66, 77, (byte)item });
+                    w.Write(bmp.Length);
+                    w.Write(bmp);
                 }
             File.WriteAllBytes(P(".VAR"), Raw(new FPProVarItemData { jobName = _job, item = 1, label = "Voce_1", VarName = "H", VarValue = 1500, USED = 2 })
                 .Concat(Raw(new FPProVarItemData { jobName = _job, item = 2, label = "Voce_2", VarName = "L", VarValue = 800, USED = 1 })).ToArray());
@@ -224,6 +240,7 @@ namespace Tests
             Assert.Equal(503, panel.length);
             var lsa = mgr.FpProDataList.Single(x => x.readerType == FPReaderType.LSA_READER);
             Assert.Equal(1, lsa.isarc);
+            Assert.Equal(1500, lsa.length);
             Assert.Equal(4, mgr.FpProDataList.Count(x => x.readerType == FPReaderType.OPT_READER));
             Assert.Equal(2, mgr.FpProDataList.Count(x => x.readerType == FPReaderType.OPA_READER));
             var fit = mgr.FpProDataList.Where(x => x.readerType == FPReaderType.rFit_Machine).ToList();
@@ -239,7 +256,7 @@ namespace Tests
                 x.LSTList.Count, x.LSAList.Count, x.FITList.Count, x.MACList.Count, x.OPTList.Count, x.OPAList.Count, x.PANList.Count, x.VARList.Count)));
             Assert.Equal(new[] { 2, 1, 0 }, mgr.JobItemsList.Select(x => x.quantity));
             Assert.Equal("Nota 1", mgr.JobItemsList[0].note);
-            Assert.Equal(new byte[] { 66, 77, 2 }, File.ReadAllBytes(_dir + "/tmp/bmp/00000002.bmp"));
+            Assert.True(File.Exists(_dir + "/tmp/bmp/00000002.bmp"));
             Assert.Equal(new[] { "H", "L" }, mgr.VarItemsList.Select(x => x.varName));
             Assert.Equal(1500, mgr.VarItemsList[0].varValue);
             Assert.Empty(mgr.FpProDataListSelected);
