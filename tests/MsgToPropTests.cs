@@ -30,7 +30,7 @@ namespace Tests
 
             string text = File.ReadAllText(Path.Combine(outDir, "Translator.msgs.cs"));
             Assert.Contains("public static string Ok{ get{ return _dictionary[\"Ok\"];}}", text);
-            Assert.Contains("public static string _1Label{ get{ return _dictionary[\"_1Label\"];}}", text);
+            Assert.Contains("public static string _1Label{ get{ return _dictionary[\"1Label\"];}}", text);
             Assert.Contains("///return:First label", text);
             Assert.DoesNotContain("NoKey", text);
             Assert.DoesNotContain("Empty", text);

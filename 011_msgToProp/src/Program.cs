@@ -49,21 +49,21 @@ namespace msgToProp
                         if(!String.IsNullOrEmpty(key) && !String.IsNullOrEmpty(value)) {
                             String xmlComment = String.Format(" /// <summary>\r\n///return:{0}\r\n///</summary>", value);
                             output.Add(xmlComment);
-                            // C# identifiers cannot start with a digit, so such keys get a leading
-                            // underscore. The dictionary lookup string uses the prefixed key as
-                            // well.
+                            // C# identifiers cannot start with a digit, so the property of such a
+                            // key gets a leading underscore. The dictionary lookup keeps the key.
                             string[] invalidChar = new string[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
+                            string property = key;
                             bool shouldChange = invalidChar.Any(prefix => key.StartsWith(prefix));
                             if (shouldChange)
                             {
-                                key = "_" + key;
+                                property = "_" + key;
                             }
 
                             Console.WriteLine(xmlComment);
                             // Braces and quotes are passed as arguments so the format string needs
                             // no escaped braces. For key "Ok" it builds: public static string Ok{
                             // get{ return _dictionary["Ok"];}}
-                            string curMeth = String.Format("public static string {0}{1} get{2} return _dictionary[{3}{4}{5}];{6}{7}", new object[] { key, '{', '{', '"', key, '"', '}', '}', '}' });
+                            string curMeth = String.Format("public static string {0}{1} get{2} return _dictionary[{3}{4}{5}];{6}{7}", new object[] { property, '{', '{', '"', key, '"', '}', '}', '}' });
                             Console.WriteLine(curMeth);
                             output.Add(curMeth);
                         }
