@@ -165,6 +165,15 @@ namespace Tests
             Assert.Contains("Cliente: Rossi Srl", rtf);
             Assert.Contains("Consegna: 17/05/2024", rtf);
             Assert.DoesNotContain("[", rtf.Replace("{\\fonttbl", ""));
+            // The page as exported: the declaration's text, tags filled, in the PDF.
+            pages[0].Export(Path.Combine(_dir, "dop.pdf"), new C1.C1Preview.Export.PdfExportProvider(), new OutputRange(), false);
+            using (var pdf = PdfSharp.Pdf.IO.PdfReader.Open(Path.Combine(_dir, "dop.pdf"), PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import))
+            {
+                List<string> lines = PdfSharp.Pdf.Content.ContentReader.ReadContent(pdf.Pages[0]).OfType<PdfSharp.Pdf.Content.Objects.COperator>()
+                    .Where(o => o.OpCode.Name == "Tj").Select(o => ((PdfSharp.Pdf.Content.Objects.CString)o.Operands[0]).Value).ToList();
+                Assert.Contains("DICHIARAZIONE DI PRESTAZIONE N. " + number, lines);
+                Assert.Contains("3. Uso previsto: Finestra esterna", lines);
+            }
             List<string> table = Texts(pages[1]).ToList();
             int tt = table.IndexOf(FppTranslatorMsg.GetValue("ID_TRASM_TERMICA", ""));
             Assert.Equal(new[] { "1.46", cert, "ISTEDIL Roma" }, table.Skip(tt + 1).Take(3));

@@ -98,7 +98,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FirstStartCopiesTheDefaultSettingsWhichAreReadAndSaved()
+        public void FirstStartCopiesTheDefaultSettingsWhichAreReadSavedAndRestored()
         {
             ConfigRead.CheckConfigFileCompatibility();
             Assert.True(File.Exists(Path.Combine(_dir, "fpreport.cfg")));
@@ -121,6 +121,12 @@ namespace Tests
             Assert.Equal(2, ConfigRead.GetRMTableType());
             XDocument saved = XDocument.Load(Path.Combine(_dir, "fpreport.cfg"));
             Assert.Equal("false", Property(saved, "RENDERDBFORNITORE", "PAGECHECKS", "CheckDBORDINEFORNITORE"));
+
+            // "Restore default settings": the backup the build ships, set up in the per-user folder as the README says.
+            File.Copy(Path.Combine(Bin, "fpreport._cfg"), Path.Combine(_dir, "user/DorraLor/FP_PRO/fpreport._cfg"));
+            ConfigRead.RestoreBackupFile();
+            Assert.False(ConfigRead.GetIsAutoPreview());
+            Assert.True(ConfigRead.GetIsCheckItems("RENDERDBFORNITORE", "CheckDBORDINEFORNITORE"));
 
             // Once the marker of this settings version exists, the user's file is left alone.
             File.WriteAllText(Path.Combine(_dir, "fpreport.cfg"), "<CONFIG><GENERAL><PROPERTY Name=\"LogLevel\" Value=\"3\" /></GENERAL></CONFIG>");

@@ -1,6 +1,6 @@
 // Stand-in for the ComponentOne C1.C1Preview layout engine and PDF export: a simple flow layout
-// (texts by estimated character widths, table rows stacked, page breaks, page header and footer
-// on every page) and a PDF of the laid-out texts written with PDFsharp.
+// (texts, rich texts by their plain text, by estimated character widths, table rows stacked, page
+// breaks, page header and footer on every page) and a PDF of the laid-out texts written with PDFsharp.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -152,9 +152,11 @@ namespace C1.C1Preview
                 case RenderText rt:
                     AddText(b, rt.Text, x, w, rt.Style.Size ?? DefaultFontSize, rt.Style.Bold, rt.Style.TextAlignHorz);
                     break;
+                case RenderRichText rr:
+                    AddText(b, new System.Windows.Forms.RichTextBox { Rtf = rr.Rtf ?? "" }.Text, x, w, rr.Style.Size ?? DefaultFontSize, rr.Style.Bold, rr.Style.TextAlignHorz);
+                    break;
                 case RenderImage _:
                 case RenderGraphics _:
-                case RenderRichText _:
                     b.H = ImageHeight;
                     break;
             }
