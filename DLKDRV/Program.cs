@@ -12,7 +12,33 @@ namespace DLKDRV
     /// </summary>
     public static class Program
     {
+        /// <summary>
+        /// Without a hardware key the driver ends with the key error (exit code 1) before it reads
+        /// any setting, as the quality program does.
+        /// </summary>
         public static int Main(string[] args)
+        {
+            FPProVersion version;
+            try
+            {
+                version = HardLock.TestFPPro();
+            }
+            finally
+            {
+                HardLock.Release();
+            }
+            if (version == FPProVersion.None)
+            {
+                Console.Error.WriteLine("No valid hardware key was found.");
+                return 1;
+            }
+            return Run(args, version);
+        }
+
+        /// <summary>
+        /// The driver's work behind the key, for the key version found.
+        /// </summary>
+        public static int Run(string[] args, FPProVersion version)
         {
             if (args.Length < 2 || (args[0] != "-a" && args[0] != "-d" && args[0] != "-DF"))
             {
@@ -23,16 +49,6 @@ namespace DLKDRV
             string name = string.Join(" ", args, 1, args.Length - 1);
             try
             {
-                FPProVersion version;
-                try
-                {
-                    version = HardLock.TestFPPro();
-                }
-                finally
-                {
-                    HardLock.Release();
-                }
-
                 DLKitDataSource.LoadLanguage();
                 DLKitDataSource target = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), true, version);
                 DLKitDataSource fpPro = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.FPPRO), version);

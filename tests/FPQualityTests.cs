@@ -28,7 +28,6 @@ namespace Tests
         private static readonly Assembly Fpq = typeof(MainForm).Assembly;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "fpq" + Guid.NewGuid().ToString("N"));
         private readonly string _job = "F" + Guid.NewGuid().ToString("N").Substring(0, 6);
-        private readonly string _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private bool _designRows;
         private readonly string _oldDir = Environment.CurrentDirectory;
         private readonly List<string> _messages = new List<string>();
@@ -41,7 +40,7 @@ namespace Tests
                 "[DLKITDATASOURCE]\nDATAMANAGER=MSADB\nQUALITY=" + Path.Combine(_dir, "quality") + "\n" +
                 "IMAGE=" + _dir + "/img\nSECTION=" + _dir + "/sect\nDOCUMENT=" + _dir + "/docs\nDXF=" + _dir + "\n" +
                 "[MSADBDATAMANAGER]\nCONNECTION=Data Source=[PATH]/[MDB]\nPATH=" + _dir + "\nMDB=DLKIT.MDB\n" +
-                "[DLKITDRIVER]\nQUALITYENABLED=TRUE\nIMPORTLEVEL=FULL\nSTARTPATH=" + Path.GetDirectoryName(typeof(DLKDRV.Program).Assembly.Location) + "\n");
+                "[DLKITDRIVER]\nQUALITYENABLED=TRUE\nIMPORTLEVEL=FULL\nSTARTPATH=" + Path.Combine(_dir, "drv") + "\n");
             File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"), "[SYSTEM]\nCONN_STR_FP_PRO=1\nSTART_PATH=" + _dir + "\nJOB_PATH=" + _dir + "/jobs/\n");
             File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=" + Db + "\n");
             Sql(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Fpq.Location), "sql", "dlkit.sql")));
@@ -94,7 +93,6 @@ namespace Tests
             object hub = Fpq.GetType("DorraLor.FPQuality.Events.EventsProxy").GetField("_manager", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             foreach (FieldInfo handlers in hub.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
                 handlers.SetValue(hub, null);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
             if (_designRows)
                 Design("DELETE FROM clienti WHERE RagSoc = ?", "DELETE FROM statocommesse WHERE NomeCommessa = ?");
             Environment.CurrentDirectory = _oldDir;
@@ -269,10 +267,11 @@ namespace Tests
             Assert.True(_messages.Count == 0, string.Join("\n", _messages));
         }
 
-        // The design program's job (a .JOB item and a glass giving its code, its order row); DLKDRV
-        // runs in its own folder and finds the settings in the per-user folder (XDG_CONFIG_HOME).
+        // The design program's job (a .JOB item and a glass giving its code, its order row). The
+        // screens start DLKDRV.exe of STARTPATH, here a script noting its folder and arguments (the
+        // driver's own jobs are tried in ImportTests).
         [Fact]
-        public void JobIsImportedThroughTheDriverExportedToHistoryAndErased()
+        public void JobScreensStartTheDriverAndReloadTheirLists()
         {
             _designRows = true;
             Design("INSERT INTO clienti (RagSoc) VALUES (?)", "INSERT INTO statocommesse (NomeCommessa, NomeCommOrdine, Descrizione, IDCliente, Ordine) VALUES (?, ?, 'x', LAST_INSERT_ID(), 1)");
@@ -280,37 +279,36 @@ namespace Tests
             Directory.CreateDirectory(folder);
             Records(Path.Combine(folder, _job + ".JOB"), new FPProJobItemData { jobName = _job, jobDescription = "Doors", item = 1, label = "D1", description = "Door", quantity = 1, length = 900, height = 2100 });
             Records(Path.Combine(folder, _job + ".GLS"), new FPProGlsItemData { jobName = _job, item = 1, code = "V4", quantity = 1, barCode = "100300010002" });
+            string driver = Path.Combine(_dir, "drv");
+            Directory.CreateDirectory(driver);
+            File.WriteAllText(Path.Combine(driver, "DLKDRV.exe"), "#!/bin/sh\necho \"$(pwd) $*\" >> calls\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(driver, "DLKDRV.exe")).WaitForExit();
             TabStrip tabs = OpenMainForm(false);
             Answering("OK", () => Item(_form, "tsmiImportJob").PerformClick());
             Control import = Selected(tabs);
             DataGridView grid = All(import).OfType<DataGridView>().Single();
             grid.CurrentCell = grid.Rows[Array.IndexOf(Names(grid), _job)].Cells[0];
-            string config = Path.Combine(_dir, "config", "DorraLor");
-            Directory.CreateDirectory(Path.Combine(config, "DLKIT"));
-            Directory.CreateDirectory(Path.Combine(config, "FP_PRO"));
-            File.Copy("DLKIT.INI", Path.Combine(config, "DLKIT", "DLKIT.INI"));
-            File.Copy("FP_PRO.INI", Path.Combine(config, "FP_PRO", "FP_PRO.INI"));
-            File.Copy("FPPDBCONN.INI", Path.Combine(config, "FP_PRO", "FPPDBCONN.INI"));
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "config"));
             Answering("OK", () => Item(import, "bindingNavigatorAddNewItem").PerformClick());
 
+            Sql("INSERT INTO COMMESSE VALUES('C1', 'Doors', 'C1', 'Front doors', 'Smith', 'Site A', 0, 0, 0, '2024-01-02', '2024-01-09', 1);");
             Item(_form, "tsmiJobProduction").PerformClick();
             grid = All(Selected(tabs)).OfType<DataGridView>().Single();
-            Assert.Equal(new[] { _job }, Names(grid));
+            Assert.Equal(new[] { "Doors" }, Names(grid));
             grid.CurrentCell = grid.Rows[0].Cells[0];
+            // Every job list reloads after the driver has run: the job moved meanwhile leaves this one.
+            Sql("UPDATE COMMESSE SET Stato = 2");
             Answering("Yes", () => Item(Selected(tabs), "bindingNavigatorExportItem").PerformClick());
-            // Every job list reloads after the driver has run.
             Assert.Empty(Names(grid));
             Item(_form, "tsmiJobHistory").PerformClick();
             grid = All(Selected(tabs)).OfType<DataGridView>().Single();
-            Assert.Equal(new[] { _job }, Names(grid));
+            Assert.Equal(new[] { "Doors" }, Names(grid));
             grid.CurrentCell = grid.Rows[0].Cells[0];
+            Sql("DELETE FROM COMMESSE");
             Answering("Yes", () => Item(Selected(tabs), "bindingNavigatorDeleteItem").PerformClick());
             Assert.Empty(Names(grid));
             Assert.Equal(new[] { "Export the selected job and remove it from production?", "Erase the selected job and its quality history?" },
                 _messages.Select(m => m.Substring(m.IndexOf(": ") + 2)));
-            using (DLKitDataSource ds = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), FPProVersion.Uno))
-                Assert.Null(ds.GetJobWithCode("100300000000"));
+            Assert.Equal(new[] { driver + " -a " + _job, driver + " -d Doors", driver + " -DF C1" }, File.ReadAllLines(Path.Combine(driver, "calls")));
         }
 
         [Fact]
