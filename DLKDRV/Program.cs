@@ -57,7 +57,9 @@ namespace DLKDRV
 
                 if (args[0] == "-a")
                 {
-                    fpPro.SaveJobWithName(target, name, DLKitIni.Driver.ImportLevel, version);
+                    // Full quality management builds on the assembly import: the job with its elements and stock.
+                    JobImportType level = DLKitIni.Driver.ImportLevel == JobImportType.Full ? JobImportType.Assembly : DLKitIni.Driver.ImportLevel;
+                    fpPro.SaveJobWithName(target, name, level, version);
                     // DLKIT.INI [DLKITDRIVER] AUTOMAPPINGQUALITYENABLED maps the new job on the default quality plans.
                     if (DLKitIni.Driver.AutoMappingQualityEnabled)
                         target.ExecuteJobQualityDefaultMapping(new[] { target.GetJobWithName(name) });
