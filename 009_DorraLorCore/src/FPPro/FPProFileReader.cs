@@ -197,7 +197,8 @@ namespace DorraLor.Core.FPPro
                             o.code = p.Code;
                             o.dxfFile = p.DXFFile;
                             o.classType = p.Class;
-                            o.quantity = multiBar * multiply;
+                            // The bar quantity counts once per bar: on its first piece record.
+                            o.quantity = j == 0 ? multiBar * multiply : 0;
                             o.length = (int)Math.Round(barLength);
                             o.isShortBar = shortBar;
                             o.usage = p.ElementType;
