@@ -37,11 +37,22 @@ namespace DorraLor.DLKData
         }
 
         /// <summary>
-        /// Removes the job being replaced.
+        /// Removes the job being replaced; its quality data stays for the new job unless asked.
         /// </summary>
         internal override void DeleteJob(IDLKitDataSourceSession session, IJobProduction job, bool deleteQuality)
         {
+            if (deleteQuality)
+                DeleteJobQuality((MSADBDataManagerSession)session, job);
             DeleteJob((MSADBDataManagerSession)session, job, deleteQuality ? JobDeletionType.Full : JobDeletionType.Replace, false, 0d, 1d);
+        }
+
+        /// <summary>
+        /// The job's quality data, which the COMMESSE row does not take with it.
+        /// </summary>
+        private static void DeleteJobQuality(MSADBDataManagerSession session, IJob job)
+        {
+            foreach (string table in new[] { "CONTROLLIQUALITA", "CONTROLLIQUALITAMAPPATI", "INSIEMICONTROLLIQUALITAESEGUITI" })
+                Execute(session, "DELETE FROM " + table + " WHERE Commessa = @job;", P("@job", job.Code));
         }
 
         internal override void SaveJob(IDLKitDataSourceSession session, IJobProduction job)
@@ -258,7 +269,10 @@ namespace DorraLor.DLKData
             MSADBDataManagerSession session = OpenSession(true);
             try
             {
-                bool deleted = DeleteJob(session, find(session), full ? JobDeletionType.Full : JobDeletionType.Default, true, 0d, 0.9d);
+                IJobProduction job = find(session);
+                if (full)
+                    DeleteJobQuality(session, job);
+                bool deleted = DeleteJob(session, job, full ? JobDeletionType.Full : JobDeletionType.Default, true, 0d, 0.9d);
                 EventManager.OnProcessProgress(this, JobEventProcessType.DeleteJob, 1d, deleted ? JobEventType.DeleteJobCommit : JobEventType.DeleteJobCancelled);
                 session.Close(deleted);
                 EventManager.OnProcessComplete(this, JobEventProcessType.DeleteJob, !deleted);
