@@ -156,12 +156,18 @@ namespace Tests
 
             IJobQualityProductionAccount stored = _ds.GetJobQualityAccountWithName("ROSSI");
             Assert.Equal(new[] { "0A1B", "0C2D" }, stored.IButtons);
+            // As the account editor saves it: the listed iButtons in place of those it had.
+            stored.RemoveIButton();
+            stored.AddIButton(new[] { "0A1B", "0E3F" });
+            stored.Save();
+            Assert.Equal(new[] { "0A1B", "0E3F" }, _ds.GetJobQualityAccountWithName("ROSSI").IButtons);
+            Assert.Equal(JobError.DataNotFound, Assert.Throws<JobException>(() => _ds.GetJobQualityAccountWithIButton("0C2D")).Error);
             stored.DeleteIButton("0A1B");
             Assert.False(stored.HasIButton("0A1B"));
             Assert.Equal(JobError.DataNotFound, Assert.Throws<JobException>(() => _ds.GetJobQualityAccountWithIButton("0A1B")).Error);
 
             stored.Delete();
-            Assert.Equal(JobError.DataNotFound, Assert.Throws<JobException>(() => _ds.GetJobQualityAccountWithIButton("0C2D")).Error);
+            Assert.Equal(JobError.DataNotFound, Assert.Throws<JobException>(() => _ds.GetJobQualityAccountWithIButton("0E3F")).Error);
         }
 
         [Fact]

@@ -5,8 +5,8 @@ using System.Data.OleDb;
 namespace DorraLor.DLKData
 {
     /// <summary>
-    /// Quality account (UTENTI row) in the local database. iButtons added with AddIButton wait in
-    /// memory until Save; SaveIButton and DeleteIButton write at once.
+    /// Quality account (UTENTI row) in the local database. iButtons added with AddIButton or removed
+    /// with RemoveIButton wait in memory until Save; SaveIButton and DeleteIButton write at once.
     /// </summary>
     internal class MSADBJobQualityProductionAccount : JobQualityAccount, IJobQualityProductionAccount
     {
@@ -14,6 +14,7 @@ namespace DorraLor.DLKData
         private int _id;
         private int _pk;
         private readonly List<String> _iButtonCollection = new List<String>();
+        private readonly List<String> _removedIButtons = new List<String>();
 
         internal IEnumerable<String> IButtonCollection
         {
@@ -88,7 +89,7 @@ namespace DorraLor.DLKData
         }
 
         /// <summary>
-        /// The stored iButtons followed by those still waiting for Save.
+        /// The stored iButtons not removed, followed by those still waiting for Save.
         /// </summary>
         public String[] IButtons
         {
@@ -101,6 +102,7 @@ namespace DorraLor.DLKData
                     {
                         list.AddRange(Manager.SelectJobQualityAccountIButton(session, this));
                     }
+                    list.RemoveAll(_removedIButtons.Contains);
                 }
                 foreach (String iButton in _iButtonCollection)
                 {
@@ -119,7 +121,9 @@ namespace DorraLor.DLKData
         public void Save()
         {
             Manager.SaveJobQualityAccount(new IJobQualityProductionAccount[] { this });
+            DeleteIButton(_removedIButtons);
             _iButtonCollection.Clear();
+            _removedIButtons.Clear();
         }
 
         public void Delete()
@@ -183,22 +187,25 @@ namespace DorraLor.DLKData
             {
                 if (!String.IsNullOrEmpty(iButton) && !_iButtonCollection.Contains(iButton))
                     _iButtonCollection.Add(iButton);
+                _removedIButtons.Remove(iButton);
             }
         }
 
         public void RemoveIButton(String iButton)
         {
             _iButtonCollection.Remove(iButton);
+            _removedIButtons.Add(iButton);
         }
 
         public void RemoveIButton(IEnumerable<String> iButtons)
         {
             foreach (String iButton in iButtons)
-                _iButtonCollection.Remove(iButton);
+                RemoveIButton(iButton);
         }
 
         public void RemoveIButton()
         {
+            _removedIButtons.AddRange(IButtons);
             _iButtonCollection.Clear();
         }
 
