@@ -11,6 +11,7 @@ using DorraLor.Core.Globalization;
 using DorraLor.DLKData;
 using DorraLor.FPPro.Dlj;
 using Xunit;
+using static Tests.TestSetup;
 
 namespace Tests
 {
@@ -94,13 +95,6 @@ namespace Tests
 
         // --- .dlj writer (layout read by FPProJidReader: 272-byte header, 255-byte item header,
         // outline, pieces with the v>=5 extended header) ---
-        private static void Str(BinaryWriter w, string s, int size)
-        {
-            byte[] b = new byte[size];
-            Encoding.ASCII.GetBytes(s, 0, s.Length, b, 0);
-            w.Write(b);
-        }
-
         private class Piece
         {
             public ushort Type; public short Id; public string Code, OldId, Layer; public int Node;

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using DorraLor.Core.Device.AladdinHardLock;
 using DorraLor.DLKData;
-using MySqlConnector;
 using Xunit;
 
 namespace Tests
@@ -229,15 +228,9 @@ namespace Tests
         [Fact]
         public void AJobIsMappedByItsSeriesAndItsChecksAreRecorded()
         {
-            using (var cn = new MySqlConnection("Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;"))
-            using (var cmd = new MySqlCommand("INSERT INTO VociCommessa (nome, voce, label, serieprofili) VALUES (@job, 1, 'W1', 'S70')", cn))
-            {
-                cn.Open();
-                cmd.Parameters.AddWithValue("@job", _job);
-                cmd.ExecuteNonQuery();
-            }
-            DLKDataTests.Sql(_dir, "INSERT INTO COMMESSE VALUES('" + Job + "', '" + _job + "', '" + Job + "', 'Windows', 'Rossi', 'Milano', 0, 0, 0, '2024-03-01', '2024-03-20', 1);" +
-                "INSERT INTO STRUTTURE VALUES('" + Item + "', '" + Job + "', 1, 2, 'W1', 'Window', '" + Item + "', 2, 1400, 1200, 1.68, '', '', 0, 0, 0, 0, '', '', '', '', '');");
+            DalTests.Sql("INSERT INTO VociCommessa (nome, voce, label, serieprofili) VALUES (@p0, 1, 'W1', 'S70')", _job);
+            DLKDataTests.Sql(_dir, "INSERT INTO COMMESSE VALUES(@p0, @p1, @p0, 'Windows', 'Rossi', 'Milano', 0, 0, 0, '2024-03-01', '2024-03-20', 1);" +
+                "INSERT INTO STRUTTURE VALUES(@p2, @p0, 1, 2, 'W1', 'Window', @p2, 2, 1400, 1200, 1.68, '', '', 0, 0, 0, 0, '', '', '', '', '');", Job, _job, Item);
             IJobQualityProductionPhase assembly = Phase("ASSEMBLY", JobQualityPhaseType.JobItem, 1);
             IJobQualityProductionPhase delivery = Phase("DELIVERY", JobQualityPhaseType.Job, 2);
             IJobQualityProductionPlan byseries = Saved(_ds.CreateJobQualityPlan(), p =>

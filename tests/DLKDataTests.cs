@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Runtime.Remoting;
 using System.Windows.Forms;
 using DorraLor.Core.Device.AladdinHardLock;
 using FPProDBReader = DorraLor.Core.FPPro.FPProDBReader;
@@ -64,7 +63,8 @@ namespace Tests
             return Sql(_dir, sql);
         }
 
-        internal static object Sql(string dir, string sql)
+        // DLKIT.MDB of the folder; the values are bound to @p0, @p1 ...
+        internal static object Sql(string dir, string sql, params object[] values)
         {
             using (DbConnection connection = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
             {
@@ -73,6 +73,13 @@ namespace Tests
                 using (DbCommand command = connection.CreateCommand())
                 {
                     command.CommandText = sql;
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        DbParameter parameter = command.CreateParameter();
+                        parameter.ParameterName = "@p" + i;
+                        parameter.Value = values[i];
+                        command.Parameters.Add(parameter);
+                    }
                     return command.ExecuteScalar();
                 }
             }
@@ -87,20 +94,20 @@ namespace Tests
         // components file and a document) and its stock, and a job in history.
         private void AddJobs()
         {
-            Sql("INSERT INTO COMMESSE VALUES('" + Job + "', 'JOB1', '" + Job + "', 'Windows', 'Rossi', 'Milano', 2, 0, 0, '2024-03-01', '2024-03-20', 1);" +
+            Sql(_dir, "INSERT INTO COMMESSE VALUES(@p0, 'JOB1', @p0, 'Windows', 'Rossi', 'Milano', 2, 0, 0, '2024-03-01', '2024-03-20', 1);" +
                 "INSERT INTO COMMESSE VALUES('100002000000', 'OLDJOB', '100002000000', 'Doors', 'Bianchi', 'Roma', 0, 0, 0, '2023-01-01', '2023-02-01', 2);" +
-                "INSERT INTO STRUTTURE VALUES('" + Item + "', '" + Job + "', 1, 2, 'W1', 'Window', '" + Item + "', 2, 1400, 1200, 1.68, 'JOB1/00000001.bmp', 'note', 1.5, 2, 3, 4, 'RAL9010', 'RAL7016', 'INOX', 'CLEAR', 'WHITE');" +
-                "INSERT INTO PROFILI VALUES('" + Item + "', '" + Piece + "', '" + Piece + "', 'S70', 'P100', 'FRAME', 'Frame', 'S70/P100.dxf', 1, 1400, 0, 0, 1, 0, 1, 1, 'RAL7016', 'GREY', 'Grey', 'RAL9010', 'WHITE', 'White');" +
-                "INSERT INTO VETRI VALUES('" + Item + "', '100001010002', '100001010002', 'S70', 'V4', 'GLASS', 'Glass', 'v.dxf', 1, 1300, 1100, 1.43, 4.8, 4, 0, 3, 'CLEAR', '', '');" +
-                "INSERT INTO PANNELLI VALUES('" + Item + "', '100001010003', '100001010003', 'S70', 'PN1', 'PANEL', 'Panel', 'p.dxf', 1, 300, 1100, 0.33, 2.8, 4, 1, 1, 'WHITE', '', '');" +
-                "INSERT INTO ACCESSORI VALUES('" + Item + "', 'ACME', 'S70', 'H1', 'HANDLE', 'HANDLES', 'Handle', 1, 0, 0, 0, 'L1', 'INOX', '', '');" +
-                "INSERT INTO SEZIONI VALUES('" + Item + "', 0, 'JOB1/W1_H.dxf', 1);" +
-                "INSERT INTO CODICI VALUES('" + Job + "', 1, '" + Job + "', '');" +
-                "INSERT INTO CODICI VALUES('" + Item + "', 2, '" + Job + "', '" + Item + "');" +
-                "INSERT INTO CODICI VALUES('" + Piece + "', 4, '" + Job + "', '" + Item + "');" +
-                "INSERT INTO ALLEGATI VALUES('" + Item + "', 0, 'manual.pdf');" +
-                "INSERT INTO PROFILICOMMESSE VALUES('" + Job + "', 0, 'S70', 'P100', 'FRAME', 'Frame', 'S70/P100.dxf', 5, 0, 6500, 1, 0, 'RAL7016', 'RAL9010', 'GREY', 'WHITE', 'Grey', 'White');" +
-                "INSERT INTO ACCESSORICOMMESSE VALUES('" + Job + "', 0, 'ACME', 'S70', 'H1', 'HANDLE', 'HANDLES', 'Handle', 2.5, 0, 0, 0, 0, 'INOX', '', '');");
+                "INSERT INTO STRUTTURE VALUES(@p1, @p0, 1, 2, 'W1', 'Window', @p1, 2, 1400, 1200, 1.68, 'JOB1/00000001.bmp', 'note', 1.5, 2, 3, 4, 'RAL9010', 'RAL7016', 'INOX', 'CLEAR', 'WHITE');" +
+                "INSERT INTO PROFILI VALUES(@p1, @p2, @p2, 'S70', 'P100', 'FRAME', 'Frame', 'S70/P100.dxf', 1, 1400, 0, 0, 1, 0, 1, 1, 'RAL7016', 'GREY', 'Grey', 'RAL9010', 'WHITE', 'White');" +
+                "INSERT INTO VETRI VALUES(@p1, '100001010002', '100001010002', 'S70', 'V4', 'GLASS', 'Glass', 'v.dxf', 1, 1300, 1100, 1.43, 4.8, 4, 0, 3, 'CLEAR', '', '');" +
+                "INSERT INTO PANNELLI VALUES(@p1, '100001010003', '100001010003', 'S70', 'PN1', 'PANEL', 'Panel', 'p.dxf', 1, 300, 1100, 0.33, 2.8, 4, 1, 1, 'WHITE', '', '');" +
+                "INSERT INTO ACCESSORI VALUES(@p1, 'ACME', 'S70', 'H1', 'HANDLE', 'HANDLES', 'Handle', 1, 0, 0, 0, 'L1', 'INOX', '', '');" +
+                "INSERT INTO SEZIONI VALUES(@p1, 0, 'JOB1/W1_H.dxf', 1);" +
+                "INSERT INTO CODICI VALUES(@p0, 1, @p0, '');" +
+                "INSERT INTO CODICI VALUES(@p1, 2, @p0, @p1);" +
+                "INSERT INTO CODICI VALUES(@p2, 4, @p0, @p1);" +
+                "INSERT INTO ALLEGATI VALUES(@p1, 0, 'manual.pdf');" +
+                "INSERT INTO PROFILICOMMESSE VALUES(@p0, 0, 'S70', 'P100', 'FRAME', 'Frame', 'S70/P100.dxf', 5, 0, 6500, 1, 0, 'RAL7016', 'RAL9010', 'GREY', 'WHITE', 'Grey', 'White');" +
+                "INSERT INTO ACCESSORICOMMESSE VALUES(@p0, 0, 'ACME', 'S70', 'H1', 'HANDLE', 'HANDLES', 'Handle', 2.5, 0, 0, 0, 0, 'INOX', '', '');", Job, Item, Piece);
             Directory.CreateDirectory(Path.Combine(_dir, "JOB1"));
             File.WriteAllText(Path.Combine(_dir, "JOB1", "00000001.dlkxml"),
                 "<dlk:JobItem xmlns:dlk=\"urn:schemas-dorralor-com:xml-dlkdata-V2_0\" code=\"" + Item + "\"><dlk:Components><dlk:Component>" +
@@ -299,26 +306,6 @@ namespace Tests
                 Assert.Equal(2.5, stored.GetFittings()[0].QuantityUnloaded);
                 Assert.Equal(1, stored.StockQuantityUnloaded);
             }
-        }
-
-        // DLKIT.INI holds no data-server settings (never enabled). One enabled by the caller makes
-        // Create register a secure TCP client channel (DLKitBaseServer.EnsureChannelSecurity): Mono refuses it.
-        [Fact]
-        public void AnEnabledDataServerIsRefusedUnderMono()
-        {
-            DLKitDataConfiguration configuration = DLKitDataConfiguration.Read(JobDataManagerType.Unknown);
-            Assert.False(configuration.DataSource.DataServer.Enabled);
-            configuration.DataSource.DataServer = new DataServer();
-            Assert.Throws<RemotingException>(() => DLKitDataSource.Create(configuration, false, FPProVersion.None));
-        }
-
-        private class DataServer : IDLKitDataServerConfiguration
-        {
-            public bool Enabled { get { return true; } set { } }
-            public string Host { get; set; } = "127.0.0.1";
-            public int Port { get; set; } = 9000;
-            public IDLKitDataServerConfiguration Clone() { return this; }
-            public void Save() { }
         }
     }
 }

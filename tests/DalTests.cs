@@ -87,10 +87,10 @@ namespace Tests
             }
         }
 
-        private int NewJob(string orderFlags = "0")
+        private int NewJob(int orderFlags = 0)
         {
             return Sql("INSERT INTO StatoCommesse (NomeCommessa, NomeCommOrdine, Descrizione, Utente, Ordine, AnnoArchiviazione) " +
-                "VALUES (@p0, @p0, 'Finestre lato nord', 'mario', " + orderFlags + ", 2023)", _job);
+                "VALUES (@p0, @p0, 'Finestre lato nord', 'mario', @p1, 2023)", _job, orderFlags);
         }
 
         [Fact]
@@ -98,7 +98,7 @@ namespace Tests
         {
             int cli = Sql("INSERT INTO Clienti (RagSoc, Codice, Citta, Riferimento) VALUES ('Rossi Srl', 'C01', 'Torino', 'Sig. Bianchi')");
             int site = Sql("INSERT INTO Fp_codtabindirizzi (RagSoc, Citta, ZonaClima) VALUES ('Cantiere Nord', 'Milano', 'E')");
-            int sc = NewJob("1");
+            int sc = NewJob(1);
             Sql("INSERT INTO CommesseInOrdine (IDStatoCommesse, IDCliente, IDCantiere, DataConsegna) VALUES (@p0, @p1, @p2, @p3)",
                 sc, cli, site, new DateTime(2024, 5, 17));
 
@@ -280,7 +280,7 @@ namespace Tests
             Assert.Equal("Spettabile ditta", Assert.Single(QueryHandler.getIntroduzioni(tipo)).testo);
             Assert.Empty(QueryHandler.getConclusioni(tipo));
 
-            int sc = NewJob("1");
+            int sc = NewJob(1);
             Sql("INSERT INTO CommesseInOrdine (IDStatoCommesse) VALUES (@p0)", sc);
             Assert.True(QueryHandler.UpdateIntroOfferta(std.pkidIntroConcl, QueryHandler.GetIdCommessaInOrdineByNomeCommessa(_job)));
             Assert.Equal("Spettabile ditta", QueryHandler.getIntroFromNomeCommessaOrdine(_job).testo);
@@ -386,33 +386,15 @@ namespace Tests
         {
             // The DLKit database (DLKIT.INI [MSADBDATAMANAGER]) through the OleDb stand-in: one SQLite file.
             File.WriteAllText(Path.Combine(_dir, "DLKIT.INI"), "[MSADBDATAMANAGER]\nCONNECTION=Provider=Microsoft.Jet.OLEDB.4.0;" +
-                "Data Source=[PATH]/[MDB];Jet OLEDB:Database Password=[PASSWORD]\nPATH=" + _dir + "\nMDB=dlkit.mdb\nPASSWORD=\n");
-            File.WriteAllBytes(Path.Combine(_dir, "dlkit.mdb"), new byte[0]);
-            using (DbConnection cn = DbProviderFactories.GetFactory("System.Data.OleDb").CreateConnection())
-            {
-                cn.ConnectionString = "Data Source=" + Path.Combine(_dir, "dlkit.mdb");
-                cn.Open();
-                foreach (string sql in new[] {
-                    "CREATE TABLE COMMESSE (Codice TEXT, Nome TEXT, Descrizione TEXT, Cliente TEXT)",
-                    "CREATE TABLE STRUTTURE (Codice TEXT, Etichetta TEXT)",
-                    "CREATE TABLE CONTROLLIQUALITA (Commessa TEXT, Controllo INTEGER, Nome TEXT, Descrizione TEXT, DescrizioneFase TEXT, " +
-                    "Campionamento TEXT, FrequenzaCampionamento DOUBLE, PosizioneFase INTEGER, PosizioneInFase INTEGER)",
-                    "CREATE TABLE CONTROLLIQUALITAMAPPATI (Commessa TEXT, Controllo INTEGER, Codice TEXT, Struttura TEXT)",
-                    "CREATE TABLE NONCONFORMITA (PK INTEGER, Nome TEXT, Descrizione TEXT)",
-                    "CREATE TABLE CONTROLLOHANONCONFORMITA (Controllo INTEGER, NonConformita INTEGER)",
-                    "INSERT INTO COMMESSE VALUES ('C7', '" + _job + "', 'Serramenti', 'Rossi')",
-                    "INSERT INTO STRUTTURE VALUES ('C7.1', 'A1')",
-                    "INSERT INTO CONTROLLIQUALITA VALUES ('C7', 2, 'Squadra', 'Diagonali', 'Assemblaggio', 'Ogni pezzo', 1, 2, 1)",
-                    "INSERT INTO CONTROLLIQUALITA VALUES ('C7', 1, 'Taglio', 'Lunghezze', 'Taglio', 'A campione', 0.1, 1, 1)",
-                    "INSERT INTO CONTROLLIQUALITAMAPPATI VALUES ('C7', 2, 'C7.1', 'C7.1')",
-                    "INSERT INTO NONCONFORMITA VALUES (5, 'Fuori squadra', 'Diagonali diverse')",
-                    "INSERT INTO CONTROLLOHANONCONFORMITA VALUES (2, 5)" })
-                {
-                    DbCommand cmd = cn.CreateCommand();
-                    cmd.CommandText = sql;
-                    cmd.ExecuteNonQuery();
-                }
-            }
+                "Data Source=[PATH]/[MDB];Jet OLEDB:Database Password=[PASSWORD]\nPATH=" + _dir + "\nMDB=DLKIT.MDB\nPASSWORD=\n");
+            DLKDataTests.Sql(_dir, DLKDataTests.Schema +
+                "INSERT INTO COMMESSE (Codice, Nome, Descrizione, Cliente) VALUES ('C7', @p0, 'Serramenti', 'Rossi');" +
+                "INSERT INTO STRUTTURE (Codice, Commessa, Etichetta) VALUES ('C7.1', 'C7', 'A1');" +
+                "INSERT INTO CONTROLLIQUALITA (Commessa, Controllo, Nome, Descrizione, DescrizioneFase, Campionamento, FrequenzaCampionamento, PosizioneFase, PosizioneInFase) " +
+                "VALUES ('C7', 2, 'Squadra', 'Diagonali', 'Assemblaggio', 'Ogni pezzo', 1, 2, 1), ('C7', 1, 'Taglio', 'Lunghezze', 'Taglio', 'A campione', 0.1, 1, 1);" +
+                "INSERT INTO CONTROLLIQUALITAMAPPATI VALUES ('C7', 2, 'C7.1', 'C7.1');" +
+                "INSERT INTO NONCONFORMITA VALUES (5, 'Fuori squadra', 'Diagonali diverse');" +
+                "INSERT INTO CONTROLLOHANONCONFORMITA VALUES (2, 5);", _job);
 
             CommessaFasi job = QueryHandler.GetCommessaFasi(_job);
             Assert.Equal("C7", job.IdCommessa);

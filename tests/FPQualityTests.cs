@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Data.Odbc;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using DorraLor.Core.FPPro;
 using DorraLor.DLKData;
@@ -13,6 +10,7 @@ using DorraLor.FPQuality.Components;
 using DorraLor.FPQuality.Enumerations;
 using DorraLor.FPQuality.Forms;
 using Xunit;
+using static Tests.TestSetup;
 using FPProVersion = DorraLor.Core.Device.AladdinHardLock.FPProVersion;
 
 namespace Tests
@@ -24,7 +22,6 @@ namespace Tests
     /// </summary>
     public class FPQualityTests : IDisposable
     {
-        private const string Db = "Driver={MariaDB Unicode};Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;";
         private static readonly Assembly Fpq = typeof(MainForm).Assembly;
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "fpq" + Guid.NewGuid().ToString("N"));
         private readonly string _job = "F" + Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -42,46 +39,14 @@ namespace Tests
                 "[MSADBDATAMANAGER]\nCONNECTION=Data Source=[PATH]/[MDB]\nPATH=" + _dir + "\nMDB=DLKIT.MDB\n" +
                 "[DLKITDRIVER]\nQUALITYENABLED=TRUE\nIMPORTLEVEL=FULL\nSTARTPATH=" + Path.Combine(_dir, "drv") + "\n");
             File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"), "[SYSTEM]\nCONN_STR_FP_PRO=1\nSTART_PATH=" + _dir + "\nJOB_PATH=" + _dir + "/jobs/\n");
-            File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=" + Db + "\n");
-            Sql(File.ReadAllText(Path.Combine(Path.GetDirectoryName(Fpq.Location), "sql", "dlkit.sql")));
+            File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=" + Odbc + "\n");
+            Sql(DLKDataTests.Schema);
             Environment.CurrentDirectory = _dir;
         }
 
-        private void Sql(string sql)
+        private void Sql(string sql, params object[] values)
         {
-            Type sqlite = Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756");
-            using (IDbConnection connection = (IDbConnection)Activator.CreateInstance(sqlite, "Data Source=" + Path.Combine(_dir, "DLKIT.MDB")))
-            {
-                connection.Open();
-                IDbCommand command = connection.CreateCommand();
-                command.CommandText = sql;
-                command.ExecuteNonQuery();
-            }
-        }
-
-        // Each statement with as many job-name parameters as it has ? marks.
-        private void Design(params string[] statements)
-        {
-            using (OdbcConnection connection = new OdbcConnection(Db))
-            {
-                connection.Open();
-                foreach (string sql in statements)
-                    using (OdbcCommand command = new OdbcCommand(sql, connection))
-                    {
-                        foreach (char c in sql.Where(c => c == '?'))
-                            command.Parameters.AddWithValue("@p" + command.Parameters.Count, _job);
-                        command.ExecuteNonQuery();
-                    }
-            }
-        }
-
-        private static void Records<T>(string file, T record)
-        {
-            byte[] bytes = new byte[Marshal.SizeOf(typeof(T))];
-            GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
-            Marshal.StructureToPtr(record, handle.AddrOfPinnedObject(), false);
-            handle.Free();
-            File.WriteAllBytes(file, bytes);
+            DLKDataTests.Sql(_dir, sql, values);
         }
 
         public void Dispose()
@@ -94,7 +59,7 @@ namespace Tests
             foreach (FieldInfo handlers in hub.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
                 handlers.SetValue(hub, null);
             if (_designRows)
-                Design("DELETE FROM clienti WHERE RagSoc = ?", "DELETE FROM statocommesse WHERE NomeCommessa = ?");
+                Design(_job, "DELETE FROM clienti WHERE RagSoc = ?", "DELETE FROM statocommesse WHERE NomeCommessa = ?");
             Environment.CurrentDirectory = _oldDir;
             Directory.Delete(_dir, true);
         }
@@ -274,7 +239,7 @@ namespace Tests
         public void JobScreensStartTheDriverAndReloadTheirLists()
         {
             _designRows = true;
-            Design("INSERT INTO clienti (RagSoc) VALUES (?)", "INSERT INTO statocommesse (NomeCommessa, NomeCommOrdine, Descrizione, IDCliente, Ordine) VALUES (?, ?, 'x', LAST_INSERT_ID(), 1)");
+            Design(_job, "INSERT INTO clienti (RagSoc) VALUES (?)", "INSERT INTO statocommesse (NomeCommessa, NomeCommOrdine, Descrizione, IDCliente, Ordine) VALUES (?, ?, 'x', LAST_INSERT_ID(), 1)");
             string folder = Path.Combine(_dir, "jobs", _job);
             Directory.CreateDirectory(folder);
             Records(Path.Combine(folder, _job + ".JOB"), new FPProJobItemData { jobName = _job, jobDescription = "Doors", item = 1, label = "D1", description = "Door", quantity = 1, length = 900, height = 2100 });
@@ -366,8 +331,8 @@ namespace Tests
         // not compliant, the job's set PACKED compliant.
         private void MappedJob()
         {
-            Sql("INSERT INTO COMMESSE VALUES('100001000000', '" + _job + "', '100001000000', 'Front doors', 'Smith', 'Site A', 0, 0, 0, '2024-01-02', '2024-01-09', 1);" +
-                "INSERT INTO STRUTTURE VALUES('100001010000', '100001000000', 1, 2, 'W1', 'Window', '100001010000', 2, 1400, 1200, 1.68, '', '', 0, 0, 0, 0, '', '', '', '', '');");
+            Sql("INSERT INTO COMMESSE VALUES('100001000000', @p0, '100001000000', 'Front doors', 'Smith', 'Site A', 0, 0, 0, '2024-01-02', '2024-01-09', 1);" +
+                "INSERT INTO STRUTTURE VALUES('100001010000', '100001000000', 1, 2, 'W1', 'Window', '100001010000', 2, 1400, 1200, 1.68, '', '', 0, 0, 0, 0, '', '', '', '', '');", _job);
             using (DLKitDataSource ds = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), FPProVersion.Uno))
             {
                 IJobQualityProductionPhase assembly = ds.CreateJobQualityPhase(); assembly.Name = "ASSEMBLY"; assembly.Type = JobQualityPhaseType.JobItem; assembly.Position = 1; assembly.Save();

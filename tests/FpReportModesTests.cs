@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Data.Common;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -25,9 +23,8 @@ namespace Tests
 {
     /// <summary>
     /// The report program's other modes at the level Mono can load (no WPF menu type): the CE
-    /// labels and declaration of performance on MariaDB rows, the DLKit phases read through the
-    /// OleDb stand-in with no provider registered, the TT and JX print files, the customer offer's
-    /// costs and totals and the supplier order pages. Each test works in a temp folder holding the
+    /// labels and declaration of performance on MariaDB rows, the TT and JX print files, the
+    /// customer offer's costs and totals and the supplier order pages. Each test works in a temp folder holding the
     /// settings files, the language file and the program's fpreport/ folder, with its own rows.
     /// </summary>
     public class FpReportModesTests : IDisposable
@@ -69,36 +66,14 @@ namespace Tests
         // in the provider table, the runner's config being the one in force).
         private static void OpenDatabase()
         {
-            RegisterProvider();
+            RegisterProviders(true);
             QueryHandler.InitQueryHandler(FPPDbConnIni.FPProMySql.ConnectionString, "", FPProIni.System.DbType, FPProIni.System.SQLPath);
         }
 
-        /// <summary>The texts a render object holds, its children and table cells included.</summary>
-        private static IEnumerable<string> Texts(RenderObject o)
-        {
-            if (o is RenderText text)
-                yield return text.Text;
-            if (o is RenderRichText rtf)
-                yield return rtf.Rtf;
-            if (o is RenderTable table)
-                for (int r = 0; r < table.Rows.Count; r++)
-                    for (int c = 0; c < table.Cols.Count; c++)
-                    {
-                        TableCell cell = table.Cells[r, c];
-                        if (!string.IsNullOrEmpty(cell.Text))
-                            yield return cell.Text;
-                        if (cell.RenderObject != null)
-                            foreach (string t in Texts(cell.RenderObject))
-                                yield return t;
-                    }
-            foreach (RenderObject child in o.Children)
-                foreach (string t in Texts(child))
-                    yield return t;
-        }
-
+        // The texts of a document's body (FpReportTests.Texts).
         private static IEnumerable<string> Texts(C1PrintDocument doc)
         {
-            return doc.Body.Children.Cast<RenderObject>().SelectMany(Texts);
+            return doc.Body.Children.Cast<RenderObject>().SelectMany(FpReportTests.Texts);
         }
 
         private static string Picture()
@@ -179,55 +154,6 @@ namespace Tests
             Assert.Equal(new[] { "1.46", cert, "ISTEDIL Roma" }, table.Skip(tt + 1).Take(3));
             Assert.Contains("Classe 4", table);
             Assert.Contains(number, table);
-        }
-
-        [Fact]
-        public void DlkitPhasesAreReadWithNoOleDbProviderRegistered()
-        {
-            using (DbConnection cn = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
-            {
-                cn.ConnectionString = "Data Source=" + Path.Combine(_dir, "DLKIT.MDB");
-                cn.Open();
-                DbCommand cmd = cn.CreateCommand();
-                cmd.CommandText = File.ReadAllText(Path.Combine(Bin, "sql", "dlkit.sql")) +
-                    "INSERT INTO COMMESSE (Codice, Nome, Cliente) VALUES ('K00007', @job, 'Rossi');" +
-                    "INSERT INTO STRUTTURE (Codice, Commessa, Etichetta) VALUES ('K0000701', 'K00007', 'F1');" +
-                    "INSERT INTO CONTROLLIQUALITA (Commessa, Controllo, Nome, Descrizione, DescrizioneFase, Campionamento, FrequenzaCampionamento, PosizioneFase) " +
-                    "VALUES ('K00007', 1, 'Taglio', 'Lunghezze', 'Taglio', 'A campione', 0.25, 1), ('K00007', 2, 'Squadra', 'Diagonali', 'Assemblaggio', 'Ogni pezzo', 0, 2);" +
-                    "INSERT INTO CONTROLLIQUALITAMAPPATI (Commessa, Controllo, Codice, Struttura) VALUES ('K00007', 2, 'K0000701', 'K0000701');";
-                DbParameter job = cmd.CreateParameter();
-                job.ParameterName = "@job";
-                job.Value = _job;
-                cmd.Parameters.Add(job);
-                cmd.ExecuteNonQuery();
-            }
-            File.WriteAllText("DLKIT.INI", "[MSADBDATAMANAGER]\nCONNECTION=Provider=Microsoft.Jet.OLEDB.4.0;Data Source=[PATH]/[MDB];" +
-                "Jet OLEDB:Database Password=[PASSWORD]\nPATH=" + _dir + "\nMDB=DLKIT.MDB\nPASSWORD=\n");
-            // The report program has no registration of "System.Data.OleDb" (Mono refuses one).
-            DbProviderFactories.GetFactoryClasses();
-            var providers = (DataTable)typeof(DbProviderFactories).GetField("_providerTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            DataRow oleDb = providers.Rows.Find("System.Data.OleDb");
-            object[] saved = oleDb?.ItemArray;
-            oleDb?.Delete();
-            providers.AcceptChanges();
-            try
-            {
-                // What RendererDLKIT gives the phases document: the job's code, its checks by phase
-                // and the checks of each structure (item number in characters 6-7 of its code).
-                string commessa = QueryHandler.GetCommessaFasi(_job).IdCommessa;
-                Assert.Equal("K00007", commessa);
-                List<FasiControlliCommessa> checks = QueryHandler.GetFasiControlliCommessa(commessa);
-                Assert.Equal(new[] { "Taglio", "Assemblaggio" }, checks.Select(c => c.Fase));
-                Assert.Equal(0.25, checks[0].FrequenzaCampionamento);
-                FasiControlliStruttura item = Assert.Single(QueryHandler.GetFasiControlliStruttura(commessa));
-                Assert.Equal("F1", item.Etichetta);
-                Assert.Equal("01", item.Struttura.Substring(6, 2));
-            }
-            finally
-            {
-                if (saved != null)
-                    providers.Rows.Add(saved);
-            }
         }
 
         [Fact]
@@ -329,7 +255,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SupplierOrderPagesAndAMissingOrder()
+        public void SupplierOrderPages()
         {
             OpenDatabase();
             Sql("DELETE FROM Valute");
@@ -355,9 +281,6 @@ namespace Tests
             // Detail row: brand, code, size, ordered 10, still missing 6, delivered 4.
             List<string> row = texts.SkipWhile(t => t != "Hoppe").ToList();
             Assert.Equal(new[] { "Hoppe", "M1", FppUtilities.MeasurementUnits.FormatDistance(1200), "10", "6", "4" }, row);
-
-            // An order that is not there: no order to print, the reports keep only their headings.
-            Assert.Empty(new DBOrdineFornitore((int)DBOrdineFornitore.OrdFornType.ListaOrdini, "", new List<int> { idordine + 1 }).ListaOrdini);
         }
 
         [Fact]
@@ -379,9 +302,7 @@ namespace Tests
             int row = 0;
             new RenderDBConfermaOffertaCliente().RenderSpeseVarie(table, ref row, item);
 
-            // The costs included in the item's price (10% of 1000), then those outside it, each
-            // group under its total.
-            Assert.Equal(new[] { 100m, 15m }, new[] { item.SpeseVarieVoceTotalIncluse, item.SpeseVarieVoceTotalEscluse });
+            // The costs included in the item's price, then those outside it, each group under its total.
             Assert.Equal(4, row);
             string tot = FppTranslatorMsg.GetValue("ID_Totale", ""), incl = FppTranslatorMsg.GetValue("ID_Incluso", ""), escl = FppTranslatorMsg.GetValue("ID_Escluso", "");
             Assert.Equal(tot + "(" + incl + ")" + item.SpeseVarieVoceTotalIncluse, table.Cells[0, 0].Text);

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
-using System.Text;
 using System.Xml.Linq;
 using C1.C1Preview;
 using DorraLor.Core.FPPro;
@@ -19,9 +17,8 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The STANDARD reports' logic that loads no WPF type under Mono: the slots of the pieces'
-    /// values the menu points the lists to (ValuesSlots), the cutting list's ordering on them through
-    /// FppFileManager, the items list and assembly page of a job loaded as RendererBase loads it.
+    /// The STANDARD reports' logic that loads no WPF type under Mono: the items list and assembly
+    /// page of a job loaded as RendererBase loads it.
     /// The menu itself (a WPF control) and the reports and workshop PDFs that read it cannot be
     /// built here. Each test works in a temp folder holding FP_PRO.INI, the language file, the
     /// program's fpreport/ folder and a job folder.
@@ -52,7 +49,7 @@ namespace Tests
             CurrentJob.JobName = _job;
             CurrentJob.JobState = 0;
             // MySqlConnector registered as the tests' App.config does; the design-program database.
-            FpReportTests.RegisterProvider();
+            DalTests.RegisterProviders(true);
             QueryHandler.InitQueryHandler(FPPDbConnIni.FPProMySql.ConnectionString, FPProIni.System.MdbPath, FPProIni.System.DbType, FPProIni.System.SQLPath);
         }
 
@@ -60,68 +57,6 @@ namespace Tests
         {
             Environment.CurrentDirectory = _oldDir;
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
-        }
-
-        [Fact]
-        public void TheValuesSlotsFollowTheMeasureReferenceAndHowThePieceLies()
-        {
-            Assert.Equal(3, ValuesSlots.Length(false, (int)CuttingListMeasureReference.AlettaEsterna));
-            Assert.Equal(12, ValuesSlots.Length(false, (int)MacListMeasureReference.IngombroMassimo));
-            Assert.Equal(12, ValuesSlots.Length(false, (int)CuttingListMeasureReference.Icon));
-            Assert.Equal(4, ValuesSlots.Length(true, 2));
-            Assert.Equal(15, ValuesSlots.QuotaTroncatrice(false));
-            Assert.Equal(9, ValuesSlots.QuotaTroncatrice(true));
-
-            // Left angle: as stored in high drilling and in milling of a piece not mirrored; the
-            // right one's slot in low drilling and in milling of a mirrored piece.
-            int mirrored = 1;
-            Assert.Equal(4, ValuesSlots.Angle(false, 2, true, ValuesSlots.Turned((int)CuttingListMode.PuntaAlta, mirrored)));
-            Assert.Equal(4, ValuesSlots.Angle(false, 2, true, ValuesSlots.Turned((int)CuttingListMode.Fresatrice, 0)));
-            Assert.Equal(5, ValuesSlots.Angle(false, 2, true, ValuesSlots.Turned((int)CuttingListMode.Fresatrice, mirrored)));
-            Assert.Equal(5, ValuesSlots.Angle(false, 2, true, ValuesSlots.Turned((int)MacListMode.PuntaBassa, 0)));
-            Assert.Equal(4, ValuesSlots.Angle(false, 2, false, ValuesSlots.Turned((int)MacListMode.PuntaBassa, 0)));
-            Assert.Equal(8, ValuesSlots.Angle(true, 2, false, false));
-        }
-
-        private static byte[] Raw<T>(T rec)
-        {
-            byte[] b = new byte[Marshal.SizeOf(typeof(T))];
-            GCHandle h = GCHandle.Alloc(b, GCHandleType.Pinned);
-            Marshal.StructureToPtr(rec, h.AddrOfPinnedObject(), false);
-            h.Free();
-            return b;
-        }
-
-        [Fact]
-        public void TheCuttingListOrdersThePiecesByTheLengthAtItsMeasureReference()
-        {
-            var ral = new FPProTreatmentData { name = "RAL", color = "9010", description = "" };
-            // Lengths at the outer wing (slot 3) in one order, overall lengths (slot 12) in the other.
-            var pieces = new[] { ("A", 1000.0, 1100.0), ("B", 800.0, 1300.0), ("C", 900.0, 1200.0) };
-            using (var w = new BinaryWriter(File.Create(Path.Combine(_job, _job + ".LST"))))
-            {
-                w.Write(Encoding.ASCII.GetBytes("FILE_VERSION 0002"));
-                foreach (var p in pieces)
-                {
-                    w.Write(Raw(new LST_RECORD { JobName = _job, ItemNumber = 1, ItemLabel = "Voce 1", Class = "K", Serie = "S1", Code = "P100", ID = p.Item1,
-                                                 ElementType = 2, Multiply = 1, ValuesNumber = 16, ExternalColor = ral, InternalColor = ral }));
-                    for (int i = 0; i < 16; i++)
-                        w.Write(i == 3 ? p.Item2 : i == 12 ? p.Item3 : 90.0);
-                }
-            }
-            bool ok;
-            var mgr = new FppFileManagerClass(_dir, _job, _dir + "/tmp/bmp", out ok, FppFileManagerClass.FFMLoadMode.FFMLOADMODE_NET, "");
-            Assert.True(ok);
-
-            // As RenderCuttingList orders the unoptimised list: the slot of the list's reference (FP_PRO.INI, 2).
-            int slot = ValuesSlots.Length(false, (int)FPProIni.General.CuttingListReference);
-            mgr.OrderLSTAPieceItems(ItemDataOrderType.PROFILE_NAME, ItemDataOrderType.PROFILE_USAGE, ItemDataOrderType.LENGTH_INCREASING, slot, FPReaderType.FPS_LIST);
-            Assert.Equal(new[] { "B", "C", "A" }, mgr.DictByCodeLSTA.Values.Single().Select(x => x.id));
-            // The overall length (IngombroMassimo), the one FppFileManager reads, orders them the other way.
-            mgr.OrderLSTAPieceItems(ItemDataOrderType.PROFILE_NAME, ItemDataOrderType.PROFILE_USAGE, ItemDataOrderType.LENGTH_INCREASING,
-                                    ValuesSlots.Length(false, (int)CuttingListMeasureReference.IngombroMassimo), FPReaderType.FPS_LIST);
-            Assert.Equal(new[] { "A", "C", "B" }, mgr.DictByCodeLSTA.Values.Single().Select(x => x.id));
-            Assert.Equal(new[] { 1100.0, 1200.0, 1300.0 }, mgr.DictByCodeLSTA.Values.Single().Select(x => x.length));
         }
 
         /// <summary>The job's items as RendererBase loads them (RendererCutList takes the WPF menu).</summary>

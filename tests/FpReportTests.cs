@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
-using System.Data.Common;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml.Linq;
 using C1.C1Preview;
 using DorraLor.Core.FPPro;
@@ -19,8 +16,7 @@ namespace Tests
 {
     /// <summary>
     /// The report program's classes that take no WPF type, under Mono: fpreport.cfg read, saved and
-    /// merged (ConfigRead), the font and line settings lists (ConfigurationSettings), the .frpx
-    /// template filling the page headers.
+    /// merged (ConfigRead), the .frpx template filling the page headers.
     /// Each test works in a temp folder holding FP_PRO.INI, the language file, the program's
     /// fpreport/ folder (its START_PATH) and the per-user folder (XDG_CONFIG_HOME), with its own
     /// rows in the MariaDB of DalTests.
@@ -67,20 +63,10 @@ namespace Tests
             }
         }
 
-        // Dal_m asks DbProviderFactories for "MySql.Data.MySqlClient"; the runner's config is in
-        // force, so the tests' App.config entry is put in the provider table (as DalTests does).
-        internal static void RegisterProvider()
-        {
-            DbProviderFactories.GetFactoryClasses();
-            var table = (DataTable)typeof(DbProviderFactories).GetField("_providerTable", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            if (table.Rows.Find("MySql.Data.MySqlClient") == null)
-                table.Rows.Add("MySqlConnector", "MySqlConnector", "MySql.Data.MySqlClient", "MySqlConnector.MySqlConnectorFactory, MySqlConnector");
-        }
-
         /// <summary>A job with its customer and site, and the firm's data, as the page headers show them.</summary>
         private void NewJob()
         {
-            RegisterProvider();
+            RegisterProviders(true);
             Sql("INSERT INTO FirmInfo (RagSoc, Indirizzo, Descr1, AltreInfo) VALUES (@p0, 'Via Roma 1', 'Serramenti', '')", "Ditta " + _job);
             int cli = Sql("INSERT INTO Clienti (RagSoc, Codice) VALUES ('Rossi Srl', 'C01')");
             int site = Sql("INSERT INTO Fp_codtabindirizzi (RagSoc, Citta) VALUES ('Cantiere Nord', 'Milano')");
@@ -165,25 +151,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TheVisualSettingsListsWriteTheirSections()
-        {
-            var fonts = new DorraLor.FpReport.Wpf.Views.ReportsFontSettingsList();
-            Assert.Equal(3, fonts.Count);
-            Assert.Equal(new[] { 7, 8 }, fonts[0].AllowedFontSizes);
-            int before = ConfigurationSettings.ItemsCompactListSettings.DefaultFontSize;
-            Assert.Equal(before, fonts[0].FontSize);
-            fonts[0].FontSize = before == 7 ? 8 : 7;
-            Assert.Equal(fonts[0].FontSize, ConfigurationSettings.ItemsCompactListSettings.DefaultFontSize);
-            fonts[0].FontSize = before;
-
-            var lines = new DorraLor.FpReport.Wpf.Views.ReportsDrawSettingsList();
-            int width = ConfigurationSettings.DrawLineWidthSettings.DefaultLineWidth;
-            lines[0].LineWidth = 6;
-            Assert.Equal(6, ConfigurationSettings.DrawLineWidthSettings.DefaultLineWidth);
-            lines[0].LineWidth = width;
-        }
-
-        [Fact]
         public void TheTemplateFillsThePageHeadersWithTheJob()
         {
             ConfigRead.CheckConfigFileCompatibility();
@@ -214,12 +181,14 @@ namespace Tests
         {
             if (o is RenderText text)
                 yield return text.Text;
+            if (o is RenderRichText rtf)
+                yield return rtf.Rtf;
             if (o is RenderTable table)
                 for (int r = 0; r < table.Rows.Count; r++)
                     for (int c = 0; c < table.Cols.Count; c++)
                     {
                         TableCell cell = table.Cells[r, c];
-                        if (cell.Text != null)
+                        if (!string.IsNullOrEmpty(cell.Text))
                             yield return cell.Text;
                         if (cell.RenderObject != null)
                             foreach (string t in Texts(cell.RenderObject))

@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using DorraLor.Core.FPPro;
 using FppFileManager;
 using FppFileManager.Repository;
-using MySqlConnector;
 using Xunit;
+using static Tests.TestSetup;
 
 namespace Tests
 {
@@ -37,7 +36,7 @@ namespace Tests
             Environment.CurrentDirectory = _dir;
             // MySqlConnector registered as the tests' App.config does (DalTests).
             DalTests.RegisterProviders(true);
-            Sql("INSERT INTO serie_profili (Serie) VALUES (@s); INSERT INTO profili (SerieId, Codice, Descr) VALUES (LAST_INSERT_ID(), 'P100', 'Profile 100')");
+            DalTests.Sql("INSERT INTO serie_profili (Serie) VALUES (@p0); INSERT INTO profili (SerieId, Codice, Descr) VALUES (LAST_INSERT_ID(), 'P100', 'Profile 100')", _serie);
         }
 
         // The job's files alone, for the report tests (FpReportStandardTests).
@@ -53,30 +52,7 @@ namespace Tests
             Environment.CurrentDirectory = _oldDir;
         }
 
-        private void Sql(string text)
-        {
-            using (var conn = new MySqlConnection("Server=127.0.0.1;Port=3306;Database=fppro;Uid=fpp;Pwd=fpp"))
-            {
-                conn.Open();
-                var cmd = new MySqlCommand(text, conn);
-                cmd.Parameters.AddWithValue("@s", _serie);
-                cmd.Parameters.AddWithValue("@j", _job);
-                cmd.ExecuteNonQuery();
-            }
-        }
-
         // --- job files, written with the records FppFileManager reads ---
-        private static byte[] Raw<T>(T rec)
-        {
-            int size = Marshal.SizeOf(typeof(T));
-            IntPtr p = Marshal.AllocHGlobal(size);
-            Marshal.StructureToPtr(rec, p, false);
-            byte[] b = new byte[size];
-            Marshal.Copy(p, b, 0, size);
-            Marshal.FreeHGlobal(p);
-            return b;
-        }
-
         private static long_double LD(double v)
         {
             return new long_double { value = BitConverter.GetBytes(v) };
@@ -169,13 +145,6 @@ namespace Tests
                     Piece(w, Rec(1, "A", "P100", "O" + b + "b", 2, 13), 2000);
                 }
             }
-        }
-
-        private static void Str(BinaryWriter w, string s, int size)
-        {
-            byte[] b = new byte[size];
-            Encoding.ASCII.GetBytes(s, 0, s.Length, b, 0);
-            w.Write(b);
         }
 
         // Item 1 with one piece of old id code (no layer), item 2 (no pieces) and item 3, whose
@@ -373,7 +342,7 @@ namespace Tests
             WriteJob();
             Directory.CreateDirectory(Path.Combine(_dir, "archive", "2023"));
             Directory.Move(Path.Combine(_jobs, _job), Path.Combine(_dir, "archive", "2023", _job));
-            Sql("INSERT INTO statocommesse (NomeCommessa, AnnoArchiviazione) VALUES (@j, 2023)");
+            DalTests.Sql("INSERT INTO statocommesse (NomeCommessa, AnnoArchiviazione) VALUES (@p0, 2023)", _job);
             var mgr = Load();
             Assert.Equal(4, mgr.FpProDataList.Count(x => x.readerType == FPReaderType.LST_READER || x.readerType == FPReaderType.READER_FP3_PANNELLO));
             Assert.Equal(new[] { 2, 1, 0 }, mgr.JobItemsList.Select(x => x.LSTList.Count));
