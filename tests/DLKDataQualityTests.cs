@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using DorraLor.Core.Device.AladdinHardLock;
 using DorraLor.DLKData;
 using Xunit;
 
@@ -37,7 +36,7 @@ namespace Tests
                 "[FPPROMYSQL]\nCONNECTION_STRING=Driver={MariaDB Unicode};Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;\n");
             _oldDir = Environment.CurrentDirectory;
             Environment.CurrentDirectory = _dir;
-            _ds = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), true, FPProVersion.None);
+            _ds = DLKDataTests.Open();
         }
 
         public void Dispose()

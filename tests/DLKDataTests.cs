@@ -85,7 +85,7 @@ namespace Tests
             }
         }
 
-        private static DLKitDataSource Open(bool test = true)
+        internal static DLKitDataSource Open(bool test = true)
         {
             return DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), test, FPProVersion.None);
         }

@@ -24,8 +24,9 @@ namespace Tests
     /// <summary>
     /// The report program's other modes at the level Mono can load (no WPF menu type): the CE
     /// labels and declaration of performance on MariaDB rows, the TT and JX print files, the
-    /// customer offer's costs and totals and the supplier order pages. Each test works in a temp folder holding the
-    /// settings files, the language file and the program's fpreport/ folder, with its own rows.
+    /// customer offer's costs and totals and the supplier order pages. Each test works in a temp
+    /// folder holding the settings files, the language file and the program's fpreport/ folder,
+    /// with its own rows.
     /// </summary>
     public class FpReportModesTests : IDisposable
     {
