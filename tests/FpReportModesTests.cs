@@ -28,39 +28,17 @@ namespace Tests
     /// folder holding the settings files, the language file and the program's fpreport/ folder,
     /// with its own rows.
     /// </summary>
-    public class FpReportModesTests : IDisposable
+    public class FpReportModesTests : FpReportStartPath
     {
-        private const string Db = "Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;";
-        private static readonly string Bin = Path.GetDirectoryName(typeof(FpReportModesTests).Assembly.Location);
         private static readonly Assembly FpReport = typeof(RendererBaseDB).Assembly;
-        private readonly string _dir, _oldDir, _oldConfig;
         private readonly string _job = "M" + Guid.NewGuid().ToString("N").Substring(0, 10);
 
         public FpReportModesTests()
+            : base("modes", "TMP_PATH=~/tmp\nDOCCE_PATH=~/fpreport/DocCE/\n", "TT_NUMCIFRE=2\n",
+                "[GENERAL]\nLOGO_PERSONAL=NO\n[CERTIFICATI_CE]\nCHOOSE_CE_LANG=NO\n")
         {
-            _dir = Path.Combine(Path.GetTempPath(), "modes" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(_dir, "user/DorraLor/FP_PRO"));
-            string sql = Path.GetFullPath(Path.Combine(Bin, "../../../../005_DorraLorFpProDalm/sql")) + "/";
-            File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"),
-                "[SYSTEM]\nCONN_STR_FP_PRO=1\nSQL_PATH=" + sql + "\nSTART_PATH=" + _dir + "\nJOB_PATH=" + _dir + "\nTMP_PATH=" + _dir +
-                "/tmp\nLOG_PATH=" + _dir + "\nDOCCE_PATH=" + _dir + "/fpreport/DocCE/\n[GENERAL]\nMEASUREMENT_UNIT=MM\nTT_NUMCIFRE=2\n" +
-                "[MYSQL]\nDB_SERVER_NAME=127.0.0.1\nDB_PORT=3306\nDB_NAME=fppro\nDB_USER=fpp\nDB_PASSWORD=fpp\n");
-            File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=" + Db + "\n");
-            File.WriteAllText(Path.Combine(_dir, "FPDB.INI"), "[GENERAL]\nLOGO_PERSONAL=NO\n[CERTIFICATI_CE]\nCHOOSE_CE_LANG=NO\n");
-            File.WriteAllText(Path.Combine(_dir, "fp_pro.msg"), "COMMESSA\tJob:\n");
-            CopyDir(Path.Combine(Bin, "fpreport"), Path.Combine(_dir, "fpreport"));
-            _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "user"));
-            _oldDir = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = _dir;
             if (FppUtilities.FontCache.FontList == null)   // as MainForm does
                 FppUtilities.FontCache.FontList = new List<FppUtilities.FontCache.Modelfont>();
-        }
-
-        public void Dispose()
-        {
-            Environment.CurrentDirectory = _oldDir;
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
         }
 
         // As RendererBase does: the design database in MySQL mode ("MySql.Data.MySqlClient" is put

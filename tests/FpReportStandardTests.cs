@@ -23,40 +23,20 @@ namespace Tests
     /// built here. Each test works in a temp folder holding FP_PRO.INI, the language file, the
     /// program's fpreport/ folder and a job folder.
     /// </summary>
-    public class FpReportStandardTests : IDisposable
+    public class FpReportStandardTests : FpReportStartPath
     {
-        private static readonly string Bin = Path.GetDirectoryName(typeof(FpReportStandardTests).Assembly.Location);
-        private readonly string _dir, _oldDir, _oldConfig;
         private readonly string _job = "S" + Guid.NewGuid().ToString("N").Substring(0, 8);
 
         public FpReportStandardTests()
+            : base("std", "TMP_PATH=~/tmp/\nDXF_PATH=~\n", "SHOW_BARCODE=NO\nCUTTING_LIST_REFERENCE=2\n", null)
         {
-            _dir = Path.Combine(Path.GetTempPath(), "std" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(_dir, "user/DorraLor/FP_PRO"));
             Directory.CreateDirectory(Path.Combine(_dir, "tmp/bmp"));
             Directory.CreateDirectory(Path.Combine(_dir, _job, "support"));
-            string sql = Path.GetFullPath(Path.Combine(Bin, "../../../../005_DorraLorFpProDalm/sql")) + "/";
-            File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"), "[SYSTEM]\nCONN_STR_FP_PRO=1\nSQL_PATH=" + sql + "\nSTART_PATH=" + _dir + "\nJOB_PATH=" + _dir +
-                "\nTMP_PATH=" + _dir + "/tmp/\nLOG_PATH=" + _dir + "\nDXF_PATH=" + _dir + "\n[GENERAL]\nSHOW_BARCODE=NO\nMEASUREMENT_UNIT=MM\nCUTTING_LIST_REFERENCE=2\n" +
-                "[MYSQL]\nDB_SERVER_NAME=127.0.0.1\nDB_PORT=3306\nDB_NAME=fppro\nDB_USER=fpp\nDB_PASSWORD=fpp\n");
-            File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;\n");
-            File.WriteAllText(Path.Combine(_dir, "fp_pro.msg"), "COMMESSA\tJob:\n");
-            FpReportTests.CopyDir(Path.Combine(Bin, "fpreport"), Path.Combine(_dir, "fpreport"));
-            _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "user"));
-            _oldDir = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = _dir;
             CurrentJob.JobName = _job;
             CurrentJob.JobState = 0;
             // MySqlConnector registered as the tests' App.config does; the design-program database.
             DalTests.RegisterProviders(true);
             QueryHandler.InitQueryHandler(FPPDbConnIni.FPProMySql.ConnectionString, FPProIni.System.MdbPath, FPProIni.System.DbType, FPProIni.System.SQLPath);
-        }
-
-        public void Dispose()
-        {
-            Environment.CurrentDirectory = _oldDir;
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
         }
 
         /// <summary>The job's items as RendererBase loads them (RendererCutList takes the WPF menu).</summary>

@@ -21,46 +21,13 @@ namespace Tests
     /// fpreport/ folder (its START_PATH) and the per-user folder (XDG_CONFIG_HOME), with its own
     /// rows in the MariaDB of DalTests.
     /// </summary>
-    public class FpReportTests : IDisposable
+    public class FpReportTests : FpReportStartPath
     {
-        private const string Db = "Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;";
-        private static readonly string Bin = Path.GetDirectoryName(typeof(FpReportTests).Assembly.Location);
-        private readonly string _dir, _oldDir, _oldConfig;
         private readonly string _job = "R" + Guid.NewGuid().ToString("N").Substring(0, 10);
 
         public FpReportTests()
+            : base("rep", "TMP_PATH=~/tmp\nDXF_PATH=~/dxf\n", "SHOW_BARCODE=NO\n", "[ORDER]\nSHOW_ORDER_PRICE=YES\n")
         {
-            _dir = Path.Combine(Path.GetTempPath(), "rep" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(_dir, "user/DorraLor/FP_PRO"));
-            string sql = Path.GetFullPath(Path.Combine(Bin, "../../../../005_DorraLorFpProDalm/sql")) + "/";
-            File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"),
-                "[SYSTEM]\nCONN_STR_FP_PRO=1\nSQL_PATH=" + sql + "\nSTART_PATH=" + _dir + "\nJOB_PATH=" + _dir +
-                "\nTMP_PATH=" + _dir + "/tmp\nLOG_PATH=" + _dir + "\nDXF_PATH=" + _dir + "/dxf\n[GENERAL]\nSHOW_BARCODE=NO\nMEASUREMENT_UNIT=MM\n" +
-                "[MYSQL]\nDB_SERVER_NAME=127.0.0.1\nDB_PORT=3306\nDB_NAME=fppro\nDB_USER=fpp\nDB_PASSWORD=fpp\n");
-            File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=" + Db + "\n");
-            File.WriteAllText(Path.Combine(_dir, "FPDB.INI"), "[ORDER]\nSHOW_ORDER_PRICE=YES\n");
-            File.WriteAllText(Path.Combine(_dir, "fp_pro.msg"), "COMMESSA\tJob:\n");
-            CopyDir(Path.Combine(Bin, "fpreport"), Path.Combine(_dir, "fpreport"));
-            _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "user"));
-            _oldDir = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = _dir;
-        }
-
-        public void Dispose()
-        {
-            Environment.CurrentDirectory = _oldDir;
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
-        }
-
-        internal static void CopyDir(string from, string to)
-        {
-            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-            {
-                string dest = Path.Combine(to, f.Substring(from.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(dest));
-                File.Copy(f, dest);
-            }
         }
 
         /// <summary>A job with its customer and site, and the firm's data, as the page headers show them.</summary>
