@@ -255,15 +255,16 @@ namespace Tests
             grid.CurrentCell = grid.Rows[Array.IndexOf(Names(grid), _job)].Cells[0];
             Answering("OK", () => Item(import, "bindingNavigatorAddNewItem").PerformClick());
 
-            Sql("INSERT INTO COMMESSE VALUES('C1', 'Doors', 'C1', 'Front doors', 'Smith', 'Site A', 0, 0, 0, '2024-01-02', '2024-01-09', 1);");
+            Sql("INSERT INTO COMMESSE VALUES('C1', 'Doors', 'C1', 'Front doors', 'Smith', 'Site A', 0, 0, 0, '2024-01-02', '2024-01-09', 1);" +
+                "INSERT INTO COMMESSE VALUES('C0', 'Annex', 'C0', 'Annex', 'Smith', 'Site A', 0, 0, 0, '2024-01-02', '2024-01-09', 1);");
             Item(_form, "tsmiJobProduction").PerformClick();
             grid = All(Selected(tabs)).OfType<DataGridView>().Single();
-            Assert.Equal(new[] { "Doors" }, Names(grid));
-            grid.CurrentCell = grid.Rows[0].Cells[0];
-            // Every job list reloads after the driver has run: the job moved meanwhile leaves this one.
-            Sql("UPDATE COMMESSE SET Stato = 2");
+            Assert.Equal(new[] { "Annex", "Doors" }, Names(grid));
+            grid.CurrentCell = grid.Rows[1].Cells[0];
+            // Every job list reloads after the driver has run: the job moved meanwhile, the last row, leaves this one.
+            Sql("UPDATE COMMESSE SET Stato = 2 WHERE Codice = 'C1'");
             Answering("Yes", () => Item(Selected(tabs), "bindingNavigatorExportItem").PerformClick());
-            Assert.Empty(Names(grid));
+            Assert.Equal(new[] { "Annex" }, Names(grid));
             Item(_form, "tsmiJobHistory").PerformClick();
             grid = All(Selected(tabs)).OfType<DataGridView>().Single();
             Assert.Equal(new[] { "Doors" }, Names(grid));
