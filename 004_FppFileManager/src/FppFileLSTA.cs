@@ -222,8 +222,6 @@ namespace FppFileManager
 
                             itemData.quantity = itemData.multiply;
                             itemData.treatment = itemData.externalTreatment;
-
-                            SetMeasure(itemData);
                         }
                         //item vetro
                         else if (rec.ElementType == (int)CM_VETRO)
@@ -232,8 +230,6 @@ namespace FppFileManager
                             itemData.barCode = itemData.id;
                             itemData.quantity = itemData.multiply;
                             itemData.treatment = itemData.externalTreatment;
-
-                            SetMeasure(itemData);
                         }
                         else
                         {
@@ -299,6 +295,10 @@ namespace FppFileManager
                             {
                                 SetMeasureLSA(itemData);
                             }
+                        }
+                        else
+                        {
+                            SetMeasure(itemData);
                         }//lunghezza
 
 
@@ -763,7 +763,7 @@ namespace FppFileManager
 
                 // The data goes to a temporary file first, so the real file changes only when the
                 // swap at the end succeeds.
-                FileStream _fs = new FileStream(FileName_tmp, FileMode.OpenOrCreate);
+                FileStream _fs = new FileStream(FileName_tmp, FileMode.Create);
 
                 bool writeText = true;
 
