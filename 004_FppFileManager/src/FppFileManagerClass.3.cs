@@ -184,15 +184,20 @@ namespace FppFileManager
                                     {
                                         Dictionary<string, List<FPProItemData>> codeBarDictionary = new Dictionary<string, List<FPProItemData>>();
                                         barCheck = itemBar.BarId;
+                                        HashSet<string> setsDone = new HashSet<string>();
                                         foreach (var itemSet in FpProDataList.Where(o => o.readerType == readerType && o.indexValue == indexValue && o.itemType == DorraLor.Core.FPPro.FPItemType.ITEMTYPE_BAR && o.series == itemBar.series && o.code == itemBar.code && o.externalTreatment == itemBar.externalTreatment && o.internalTreatment == itemBar.internalTreatment && o.shapeId == itemBar.shapeId))
                                         {
+                                            if (!setsDone.Add(Convert.ToString(itemSet.setId)))
+                                            {
+                                                continue;
+                                            }
                                             string tempString2 = string.Empty;
                                             List<FPProItemData> itemBarList = new List<FPProItemData>();
-                                            foreach (var itemBar2 in FpProDataList.Where(o => o.readerType == readerType && o.indexValue == indexValue && o.itemType == DorraLor.Core.FPPro.FPItemType.ITEMTYPE_BAR && o.series == itemBar.series && o.code == itemBar.code && o.externalTreatment == itemBar.externalTreatment && o.internalTreatment == itemBar.internalTreatment && o.shapeId == itemBar.shapeId && o.setId == itemBar.setId))
+                                            foreach (var itemBar2 in FpProDataList.Where(o => o.readerType == readerType && o.indexValue == indexValue && o.itemType == DorraLor.Core.FPPro.FPItemType.ITEMTYPE_BAR && o.series == itemBar.series && o.code == itemBar.code && o.externalTreatment == itemBar.externalTreatment && o.internalTreatment == itemBar.internalTreatment && o.shapeId == itemBar.shapeId && o.setId == itemSet.setId))
                                             {
-                                                if (tempString2 != itemBar.usage.ToString())
+                                                if (tempString2 != itemBar2.usage.ToString())
                                                 {
-                                                    tempString2 = itemBar.usage.ToString();
+                                                    tempString2 = itemBar2.usage.ToString();
                                                     itemBarList.Add(itemBar2);
                                                 }
                                             }
@@ -318,9 +323,8 @@ namespace FppFileManager
             catch (Exception ex)
             {
                 LogManager.WriteLogException("WriteItems EXCEPTION - " + ex.Message);
-                // This rethrow happens on the worker thread, where nothing catches it. In .NET an
-                // unhandled exception on a thread ends the process.
-                throw ex;
+                // The exception is only logged here, since nothing on the worker thread would
+                // catch it and an unhandled exception on a thread ends the process.
             }
         }
     }
