@@ -482,7 +482,7 @@ namespace FppFileManager
             {
                 // Writing goes to a temporary file first, so the original stays intact until the
                 // replace step.
-                FileStream fs = new FileStream(FileName_tmp, FileMode.OpenOrCreate);
+                FileStream fs = new FileStream(FileName_tmp, FileMode.Create);
 
                 LogManager.WriteLogDebug("SaveFile - Init OPT HEADER");
 
