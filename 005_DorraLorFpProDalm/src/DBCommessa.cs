@@ -306,21 +306,22 @@ namespace DorraLor.FpPro.Dal_m
                         // il criterio standard.
                         // Il costo industriale è poi valorizzato come la sua derivazione
 
+                        decimal prezzoSpesa = itemSpeseLavorazione.prezzo;
                         if (itemSpeseLavorazione.prezzoh != System.Decimal.Zero)
                         {
                             // Aggiunta del costo x tempo preso da costoh
-                            itemSpeseLavorazione.prezzo = itemSpeseLavorazione.prezzo + itemSpeseLavorazione.prezzoh * Convert.ToDecimal(itemSpeseLavorazione.tempo);
+                            prezzoSpesa = prezzoSpesa + itemSpeseLavorazione.prezzoh * Convert.ToDecimal(itemSpeseLavorazione.tempo);
                         }
                         else if (itemSpeseLavorazione.prezzomq != System.Decimal.Zero)
                         {
                             // Aggiunta del costo x mq preso da costomq
                             // N.B.: itemVociCommessa.area è sempre espressa in mq boss
                             // le voci commessa hanno la superficie memorizzata in mq boss
-                            itemSpeseLavorazione.prezzo = itemSpeseLavorazione.prezzo + itemSpeseLavorazione.prezzomq *
+                            prezzoSpesa = prezzoSpesa + itemSpeseLavorazione.prezzomq *
                                 Convert.ToDecimal(itemVociCommessa.area / 1000000.0)
                                 * Convert.ToDecimal(itemSpeseLavorazione.numerostrutture);
                         }
-                        Prezzo += itemSpeseLavorazione.prezzo;
+                        Prezzo += prezzoSpesa;
                     }
                 }
             }
