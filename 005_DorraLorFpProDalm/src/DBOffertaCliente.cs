@@ -110,6 +110,7 @@ namespace DorraLor.FpPro.Dal_m
 
 			// Costs stored under item 0 belong to the job as a whole, not to a single item.
 			RiepilogoVociCommessa.SpeseVarieVoce = speseVarie.Where(x => x.voce == 0).ToList();
+			RiepilogoVociCommessa.SpeseLavorazioneVoce = speseLavorazione.Where(x => x.voce == 0).ToList();
             
 			#endregion Tabelle di XML
                                                                    
