@@ -52,7 +52,7 @@ namespace DorraLor.FpPro.Dal_m
                         }
                     }
                 }
-                else if (!gCommessa.Equals(String.Empty) && OrdineType == (int)OrdFornType.Commessa)
+                else if (OrdineType == (int)OrdFornType.Commessa && !gCommessa.Equals(String.Empty))
                 {
                     ListaOrdini = QueryHandler.getOrdiniFornitoreByCommessa(gCommessa);
                 }
