@@ -386,9 +386,7 @@ namespace DorraLor.FpPro.Dal_m
         /// <summary>
         /// Returns the job's existing declaration-of-performance code if it has one; otherwise
         /// takes the next yearly progressive, advances the stored counter and writes the new code
-        /// onto the job. Unlike the other methods, a failure here is not rethrown: the wrapped
-        /// exception is built and dropped, so the caller gets whatever ret held at that point,
-        /// possibly empty or a bare progressive.
+        /// onto the job. As in the other methods, a failure here is wrapped and rethrown.
         /// </summary>
         public static string GetAndUpdateJobNameDOP(string nomecommessa)
         {
@@ -436,6 +434,7 @@ namespace DorraLor.FpPro.Dal_m
             catch (Exception excp)
             {
                 Exception e = new Exception("GetAndUpdateJobNameDOP - " + excp.Message);
+                throw e;
             }
             return ret;
         }
