@@ -112,7 +112,7 @@ namespace DorraLor.FpPro.Dal_m
 
                 // The name has no "@" prefix, unlike the other parameters; the bool overload sends
                 // it as DbType.Boolean.
-                DbParameter param = DataAccessHelper.CreateParameter(_dbCommand, "isPrintable", true);
+                DbParameter param = DataAccessHelper.CreateParameter(_dbCommand, "isPrintable", false);
 
                 _dbCommand.Parameters.Add(param);
 
