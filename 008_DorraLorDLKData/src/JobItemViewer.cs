@@ -236,11 +236,15 @@ namespace DorraLor.DLKData
                         }
                         else
                         {
-                            // A polygon needs at least three points; shorter outlines add no
-                            // figure.
+                            // A polygon needs at least three points; shorter outlines add an
+                            // open figure so the component keeps its own marker.
                             if (temp.Length > 2)
                             {
                                 _path.AddPolygon(temp);
+                            }
+                            else if (temp.Length > 0)
+                            {
+                                _path.AddLines(temp);
                             }
                         }
                     }
