@@ -53,7 +53,7 @@ namespace DorraLor.DLKData
 
         public override int GetHashCode()
         {
-            return string.Format("{0}, {1}", _name, _color).GetHashCode();
+            return System.StringComparer.CurrentCultureIgnoreCase.GetHashCode(string.Format("{0}, {1}", _name, _color));
         }
     }
 }
