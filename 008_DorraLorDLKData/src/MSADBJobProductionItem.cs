@@ -59,8 +59,8 @@ namespace DorraLor.DLKData
         internal MSADBJobProductionItem(MSADBDataManager dataSource, IJobProduction job, OleDbDataReader reader)
         {
             this._dataSource = dataSource;
-            // The parent is set even without a reader, and the series lookup below reads job.Name,
-            // so a null job throws.
+            // The parent is set even without a reader; the series lookup below reads job.Name,
+            // so it runs only when a job is given.
             base.Parent = job;
             if (reader != null)
             {
@@ -90,7 +90,8 @@ namespace DorraLor.DLKData
             }
             // fprodata
             FPProDataManager fprodataManager = new FPProDataManager();
-            base.Serie = fprodataManager.GetFPProSerieStruttura(job.Name, base.Label);
+            if (job != null)
+                base.Serie = fprodataManager.GetFPProSerieStruttura(job.Name, base.Label);
         }
         #endregion
 
