@@ -56,6 +56,7 @@ namespace DorraLor.DLKData
         /// OnCountersChanged filters by job code and PKCheck.
         /// </summary>
         private static event EventHandler CountersChanged;
+        private readonly EventHandler _countersChangedHandler;
 
         /// <summary>
         /// Chiave del controllo qualità nel piano del lavoro
@@ -213,12 +214,13 @@ namespace DorraLor.DLKData
                 throw new JobException(JobError.UndefinedProvider);
             _dataSource = dataSource;
             // la registrazione del metodo OnContersChanged nella chiamata dell'evento non è automatica poiché è definito come static
-            CountersChanged += OnCountersChanged;
+            _countersChangedHandler = CreateCountersChangedHandler(this);
+            CountersChanged += _countersChangedHandler;
         }
         ~MSADBJobQualityExecCheck()
         {
             // la de-registrazione del metodo OnContersChanged nella chiamata dell'evento non è automatica poiché è definito come static
-            CountersChanged -= OnCountersChanged;
+            CountersChanged -= _countersChangedHandler;
         }
         /// <summary>
         /// Metodo per la creazione dell'oggetto
@@ -439,6 +441,16 @@ namespace DorraLor.DLKData
         }
 
         #region Private methods
+
+        private static EventHandler CreateCountersChangedHandler(MSADBJobQualityExecCheck check)
+        {
+            WeakReference<MSADBJobQualityExecCheck> weak = new WeakReference<MSADBJobQualityExecCheck>(check);
+            return (sender, e) =>
+            {
+                if (weak.TryGetTarget(out MSADBJobQualityExecCheck target))
+                    target.OnCountersChanged(sender, e);
+            };
+        }
 
         private void OnCountersChanged(object sender, EventArgs e)
         {
