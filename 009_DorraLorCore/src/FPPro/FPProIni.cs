@@ -210,9 +210,10 @@ namespace DorraLor.Core.FPPro {
 		double IFPProIniGeneralSection.GasketsCorrection{
 			get {
 				try {
-					// AllowDecimalPoint permits a point but no sign or thousands separator. "1.25"
-					// reads as 1.25, while "-0.5" or "1,25" throws and the getter returns 0.
-					return double.Parse(GetString(GENERAL_SECT,"GASKETS_CORRECTION","0.0"),NumberStyles.AllowDecimalPoint,NumberFormatInfo.InvariantInfo);
+					// AllowDecimalPoint and AllowLeadingSign permit a point and a leading sign but no
+					// thousands separator. "1.25" reads as 1.25 and "-0.5" as -0.5, while "1,25"
+					// throws and the getter returns 0.
+					return double.Parse(GetString(GENERAL_SECT,"GASKETS_CORRECTION","0.0"),NumberStyles.AllowDecimalPoint|NumberStyles.AllowLeadingSign,NumberFormatInfo.InvariantInfo);
 				} catch {
 					return 0;
 				}
@@ -226,7 +227,7 @@ namespace DorraLor.Core.FPPro {
 				try {
 					// This follows the same parsing rules as GasketsCorrection. Text that cannot
 					// be parsed gives 0 rather than an error.
-					return double.Parse(GetString(GENERAL_SECT,"LINEAR_FITTINGS_CORRECTION","0.0"),NumberStyles.AllowDecimalPoint,NumberFormatInfo.InvariantInfo);
+					return double.Parse(GetString(GENERAL_SECT,"LINEAR_FITTINGS_CORRECTION","0.0"),NumberStyles.AllowDecimalPoint|NumberStyles.AllowLeadingSign,NumberFormatInfo.InvariantInfo);
 				} catch {
 					return 0;
 				}
