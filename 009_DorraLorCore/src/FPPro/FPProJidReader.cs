@@ -298,8 +298,12 @@ namespace DorraLor.Core.FPPro
             Double maxX, maxY;
             maxX = maxY = -1e+15;
             FPProJidPieceData[] ListPiece = FPProJidReader.GetItemPieces(Name, ID);
-            // A missing job file makes GetItemPieces return null and this loop throws
-            // NullReferenceException.
+            // A missing job file makes GetItemPieces return null and this method then returns
+            // null.
+            if (ListPiece == null)
+            {
+                return null;
+            }
             foreach (FPProJidPieceData dev in ListPiece)
             {
                 foreach (FPProItemData itemList in ListItemData)
@@ -671,6 +675,10 @@ namespace DorraLor.Core.FPPro
             Double maxX, maxY;
             maxX = maxY = -1e+15;
             FPProJidPieceData[] ListPiece = FPProJidReader.GetItemPieces(Name, ID);
+            if (ListPiece == null)
+            {
+                return null;
+            }
             foreach (FPProJidPieceData dev in ListPiece)
             {
                 foreach (FPProItemData itemList in ListItemData)
