@@ -41,7 +41,6 @@ namespace DorraLor.Core.FPPro.Jid
         private static List<NcList> CreateInstanceNc(string job)
         {
             List<NcList> result = new List<NcList>();
-            JobName = job;
 
             // For example, job "J1" reads <jobPath>\J1\J1.NCL.
             string ncList = Path.Combine(Path.Combine(_jobPath, job), job + ".NCL");
@@ -84,6 +83,7 @@ namespace DorraLor.Core.FPPro.Jid
                     }
                 }
             }
+            JobName = job;
             return result;
         }
         public static List<NcList> GetNcList(string job)
@@ -147,10 +147,6 @@ namespace DorraLor.Core.FPPro.Jid
                 List<NcList> ncl = new List<NcList>();
                 if (NcList == null || JobName != job)
                 {
-                    // Clear empties the same list object that earlier callers got from GetNcList,
-                    // not just the cached reference.
-                    if (NcList != null)
-                        NcList.Clear();
                     NcList = CreateInstanceNc(job);
                 }
 
