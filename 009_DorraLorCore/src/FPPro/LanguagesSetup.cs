@@ -68,7 +68,7 @@ namespace DorraLor.Core.FPPro
 			// These values stay when the setting matches no case below, including null or a
 			// lower-case code such as "ita".
 			LanguagesSetup._currentLanguage = LanguageSetup.ITALIANO;
-			LanguagesSetup._currentLanguageWindowsCodePage = 1250;
+			LanguagesSetup._currentLanguageWindowsCodePage = 1252;
 			string languageSetup = FPProIni.General.LanguageSetup;
 			// Each case sets the language and the Windows code page for its text together, so
 			// adding a language needs both.
@@ -120,7 +120,7 @@ namespace DorraLor.Core.FPPro
 					break;
 				case BULGARIAN:
 					LanguagesSetup._currentLanguage = LanguageSetup.BULGARIAN;
-					LanguagesSetup._currentLanguageWindowsCodePage = 1252;
+					LanguagesSetup._currentLanguageWindowsCodePage = 1251;
 					break;
 				case TURKISH:
 					LanguagesSetup._currentLanguage = LanguageSetup.TURKISH;
