@@ -58,9 +58,9 @@ namespace DorraLor.Core.Forms
             {
                 // The key filter does not cover pasted text or Text set in code. Empty or
                 // malformed text throws FormatException. A group separator, as in "1,000" under a
-                // culture that groups with commas, also throws, because int.Parse does not allow
-                // separators by default.
-                return int.Parse(this.Text);
+                // culture that groups with commas, is accepted, because thousands separators are
+                // allowed here.
+                return int.Parse(this.Text, NumberStyles.Integer | NumberStyles.AllowThousands);
             }
         }
 
