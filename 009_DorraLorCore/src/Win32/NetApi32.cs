@@ -43,9 +43,9 @@ namespace DorraLor.Core.Win32
                 if (res != NERR_Success)
                     throw new Win32Exception(res);
 
-                for (int element = 0; element < totalEntries; element++)
+                for (int element = 0; element < entriesRead; element++)
                 {
-                    SERVER_INFO_100 server = (SERVER_INFO_100)Marshal.PtrToStructure(new IntPtr(bufPtr.ToInt32() + element * structSize), typeof(SERVER_INFO_100));
+                    SERVER_INFO_100 server = (SERVER_INFO_100)Marshal.PtrToStructure(new IntPtr(bufPtr.ToInt64() + (long)element * structSize), typeof(SERVER_INFO_100));
                     retVal.Add(server);
                 }
 
