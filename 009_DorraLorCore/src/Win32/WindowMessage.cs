@@ -26,7 +26,7 @@ namespace DorraLor.Core.Win32
 
         public static WindowMessage WMI_BCM_SETSHIELD
         {
-            get { return new WindowMessage(BCM_SETSHIELD, 0, 1); }
+            get { return new WindowMessage(BCM_SETSHIELD, 1, 0); }
         }
         #endregion
 
