@@ -571,13 +571,14 @@ namespace DorraLor.FpReport.Config
         {
             try
             {
-                if (File.Exists(CfgPath))
+                string cfgPath = CfgPath;
+                if (File.Exists(cfgPath))
                 {
-                    File.Delete(CfgPath);
+                    File.Delete(cfgPath);
                 }
                 // File.Copy does not overwrite, so the current file has to be deleted first. If
                 // the copy then fails, no settings file is left.
-                File.Copy(CfgPathBackup, CfgPath);
+                File.Copy(CfgPathBackup, cfgPath);
             }
             catch (Exception e)
             {
