@@ -66,13 +66,12 @@ namespace DorraLor.FpReport.Config
         }
 
         /// <summary>
-        /// The hash comes from the element's text value while equality comes from names and
-        /// ancestry. Elements that are equal must also share the same text value, or hash-based
-        /// lookups will treat them as different.
+        /// The hash comes from the element's Name attribute, which equality also requires to
+        /// match, so elements that are equal always share the same hash.
         /// </summary>
         public int GetHashCode(XElement x)
         {
-            return x.Value.GetHashCode();
+            return x.Attribute("Name") != null ? x.Attribute("Name").Value.GetHashCode() : 0;
         }
     }
 }
