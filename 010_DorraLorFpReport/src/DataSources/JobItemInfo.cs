@@ -295,9 +295,8 @@ namespace DorraLor.FpReport.DataSources
 
             try
             {
-                // The image is a new Bitmap made from the file, so it is saved in the format the
-                // bitmap reports.
-                image.Save(imageStream, image.RawFormat);
+                // The image is a new in-memory Bitmap made from the file, so it is saved as PNG.
+                image.Save(imageStream, System.Drawing.Imaging.ImageFormat.Png);
             }
             finally
             {
