@@ -240,6 +240,7 @@ namespace FppUtilities
             if (dxfFile == "" || dxfFile == null)
             {
                 global.Draw(ref graphics, x, y, width, height, altezzaFont);
+                return;
             }
 
             if (leftRight)
@@ -428,6 +429,9 @@ namespace FppUtilities
                                     lnName = "";
                                     colour = 0;
                                     c = l = 0;
+                                    a1 = 0;
+                                    ha = 0;
+                                    va = 0;
                                     continue;
                                 }
                                 // Lines that belong to no recognised entity are skipped, so the
@@ -458,11 +462,11 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        // Parsing uses the invariant culture with only a sign and
-                                        // a decimal point allowed. An exponent, or a thousands
-                                        // separator, throws a FormatException that is not caught
+                                        // Parsing uses the invariant culture with a sign, a
+                                        // decimal point and an exponent allowed. A thousands
+                                        // separator throws a FormatException that is not caught
                                         // here.
-                                        x1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        x1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
