@@ -46,11 +46,16 @@ namespace DorraLor.FpReport
             catch (Exception ex)
             {
                 // Only errors whose message contains ReadItemPieces are logged and shown to the
-                // user; any other exception ends the call with no message.
+                // user; any other exception is logged and passed on to the caller.
                 if (ex.Message.Contains("ReadItemPieces"))
                 {
                     LogUtils.WriteLogException(ex.Message);
                     MessageBox.Show(FppTranslator.FppTranslatorMsg.GetValue("RICALCOLARE_LA_COMMESSA","") + " (" + JobName + ")", FppTranslator.FppTranslatorMsg.GetValue("STAMPA",""));
+                }
+                else
+                {
+                    LogUtils.WriteLogException(ex.Message);
+                    throw;
                 }
             } 
         }
