@@ -297,6 +297,10 @@ namespace DorraLor.FpReport.Forms
             bool isOk = true;
 
             FPProItemData lsa = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().SingleOrDefault(elt => elt.id == "20.0006.00.TEL.A");
+            if (lsa == null)
+            {
+                return;
+            }
             string s = string.IsNullOrEmpty(lsa.id) ? "" : "ok";
 
             gr.Clear(Color.LightCyan);
@@ -633,8 +637,8 @@ namespace DorraLor.FpReport.Forms
                 PointF pt1 = new PointF((float)lsa.Values[12], (float)lsa.Values[13]);
                 PointF pt2 = new PointF((float)lsa.Values[15], (float)lsa.Values[16]);
                 PointF pt3 = new PointF((float)lsa.Values[18], (float)lsa.Values[19]);
-                sagittaArc1 = Math.Abs((float)lsa.Values[14]);
-                sagittaArc3 = Math.Abs((float)lsa.Values[17]);
+                sagittaArc2 = Math.Abs((float)lsa.Values[14]);
+                float sagittaArc4 = Math.Abs((float)lsa.Values[17]);
                 float maxHeigth = MathUtility.MaxValue(ptArc1Ref.Y, ptArc2Ref.Y, ptArc3Ref.Y, pt1.Y, pt2.Y, pt3.Y);
                 float minHeigth = MathUtility.MinValue(ptArc1Ref.Y, ptArc2Ref.Y, ptArc3Ref.Y, pt1.Y, pt2.Y, pt3.Y);
                 // m mirrors Y across half of maxHeigth: y' = maxHeigth − y, so with maxHeigth 300
@@ -647,14 +651,14 @@ namespace DorraLor.FpReport.Forms
                 PointF gr2 = new PointF();
                 gr.ResetTransform();
                 GraphicsPath gr4 = new GraphicsPath();
-                Draw48Case2Edge(gr, ref pt1, ref pt2, (float)sagittaArc1, FppUtilities.EdgeSideEnum.isCenterList, boxView, ref gr2, ref gr1);
+                Draw48Case2Edge(gr, ref pt1, ref pt2, (float)sagittaArc2, FppUtilities.EdgeSideEnum.isCenterList, boxView, ref gr2, ref gr1);
                 gr4.AddLine(gr1, gr2);
                 gr4.Transform(m);
                 System.Threading.Thread.Sleep(200);
                 gr.DrawPath(Pens.Goldenrod, gr4);
                 gr4 = null;
                 gr4 = new GraphicsPath();
-                Draw48Case2Edge(gr, ref pt2, ref pt3, (float)sagittaArc3, FppUtilities.EdgeSideEnum.isCenterList, boxView, ref gr2, ref gr1);
+                Draw48Case2Edge(gr, ref pt2, ref pt3, (float)sagittaArc4, FppUtilities.EdgeSideEnum.isCenterList, boxView, ref gr2, ref gr1);
                 gr4.AddLine(gr1, gr2);
                 System.Threading.Thread.Sleep(200);
 
