@@ -153,9 +153,9 @@ namespace FppUtilities
         /// <returns></returns>
         public static PointF PointWithMaxXValue(params PointF[] points)
         {
-            // The search starts from (0,0), so when every X is zero or negative the result is
-            // (0,0) and not one of the given points. The same holds for Y in the next method.
-            PointF point = new PointF();
+            // The search starts from the first given point, so only an empty list returns
+            // (0,0). The same holds for Y in the next method.
+            PointF point = points.Length > 0 ? points[0] : new PointF();
             foreach (PointF p in points)
             {
                 if (point.X < p.X)
@@ -172,7 +172,7 @@ namespace FppUtilities
         /// <returns></returns>
         public static PointF PointWithMaxYValue(params PointF[] points)
         {
-            PointF point = new PointF();
+            PointF point = points.Length > 0 ? points[0] : new PointF();
             foreach (PointF p in points)
             {
                 if (point.Y < p.Y)
