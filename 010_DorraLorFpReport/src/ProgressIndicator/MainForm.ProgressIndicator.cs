@@ -25,6 +25,7 @@ namespace ProgressIndicator
 		#region "show methods"
 
         static ProgressForm splashForm = null;
+        static readonly ManualResetEvent formReady = new ManualResetEvent(false);
 
         /// <summary>
         /// Same pattern as the wait screen: a separate STA thread and message loop keep the WPF
@@ -32,6 +33,7 @@ namespace ProgressIndicator
         /// </summary>
         public static void ShowSplashScreen()
         {
+            formReady.Reset();
             Thread thread = new Thread(new ThreadStart(ShowForm));
 
             thread.IsBackground = true;
@@ -43,13 +45,15 @@ namespace ProgressIndicator
         {
             splashForm = new ProgressForm();
             splashForm.StartPosition = FormStartPosition.CenterScreen;
+            splashForm.HandleCreated += (s, e) => formReady.Set();
             Application.Run(splashForm);
         }
 
         public static void CloseForm()
         {
-            // Call only after ShowSplashScreen's thread has created the form, because splashForm
-            // is not checked here and Invoke needs the form's handle.
+            // Call after ShowSplashScreen; waits until its thread has created the form and its
+            // handle, because Invoke needs the form's handle.
+            formReady.WaitOne();
             splashForm.Invoke(new CloseDelegate(CloseFormInternal));
         }
 
