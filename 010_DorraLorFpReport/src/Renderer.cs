@@ -39,8 +39,8 @@ namespace DorraLor.FpReport
 
 
         /// <summary>
-        /// The item list is read here, once, so every later InitializeRender call attaches its job
-        /// rows to these same JobItemInfo objects.
+        /// The item list is read here on creation. Every later InitializeRender call reads it again
+        /// before attaching its job rows.
         /// </summary>
         private Renderer(C1PrintDocument  doc, MainMenuExp mainMenuExp)
         {
@@ -234,7 +234,7 @@ namespace DorraLor.FpReport
 					double divisore = (currentH + currentV) / conta;
 					
 					int quanteVolte = 0;
-					if (divisore % 2 == 0 && divisore >= 1)
+					if (divisore % 1 == 0 && divisore >= 1)
 					{
 						quanteVolte = (int) divisore;
 					}
@@ -710,6 +710,10 @@ namespace DorraLor.FpReport
             if (_renderer == null)
             {
                 _renderer = new Renderer(doc, mainMenuExp);
+            }
+            else
+            {
+                _renderer._items = CurrentJob.Details.GetJobItems();
             }
 			
 			// RESETTA DATI JOB CORRENTE
