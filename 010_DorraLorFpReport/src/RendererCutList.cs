@@ -57,7 +57,7 @@ namespace DorraLor.FpReport
 
 			public int GetHashCode(XElement x)
 			{
-				return (x.Value).GetHashCode();
+				return (x.Element("code").Value).GetHashCode();
 			}
 		}
 		/// <summary>
@@ -216,7 +216,7 @@ namespace DorraLor.FpReport
 					break;
 				}
 			}
-			if (!_isPossibleSightAlt)
+			if (!_isPossibleSightAlt && _ribBtnSightInt != null)
 			{
 				_ribBtnSightInt.Text = FppTranslatorMsg.GetValue("VISTA", string.Empty).Replace(":", string.Empty);
 				_ribBtnSightInt.Enabled = false;
@@ -1260,7 +1260,7 @@ namespace DorraLor.FpReport
 																tmpNewOpening.Add(new XElement(query3a.Element("yinsert")));
 																int moltValue = Convert.ToInt16(insertModVal.Element("fp_multiply").Value.ToString());
 																insertModVal.Element("fp_multiply").SetValue(moltValue + 1);
-																if (insertModVal.Element("modcode") != null)
+																if (insertModVal.Element("modcode") != null && query3a.Element("modcode") != null)
 																{
 																	String tmpVal = insertModVal.Element("fp_module").Value.ToString();
 																	String tmpVal1 = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(query3a.Element("modcode").Value.ToString()));
