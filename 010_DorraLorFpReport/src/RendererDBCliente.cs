@@ -63,9 +63,9 @@ namespace DorraLor.FpReport
             {
                 _countPagesNum = 0; // Reset number of pages in the buffer every new processing
 
-                // This tests the stored _fpParams, while the mode below is read from the fpParams
-                // argument; the two can differ.
-                if (_fpParams == null)
+                // This tests the fpParams argument, which also gives the mode and the section
+                // parameters below.
+                if (fpParams == null)
                 {
                     LogUtils.WriteLogException("Generate - ERROR: NULL parameters for DataBase Report!");
                 }
@@ -81,7 +81,7 @@ namespace DorraLor.FpReport
                         string title = FppTranslatorMsg.GetValue("ID_DATIORDINECLIENTE", "");
 
                         //Generate the Report
-                        RenderDBConfermaOffertaCliente rDetail = new RenderDBConfermaOffertaCliente(cSingle, _fpParams, _mainMenuDBOffertaCliente, _DBCommessa);
+                        RenderDBConfermaOffertaCliente rDetail = new RenderDBConfermaOffertaCliente(cSingle, fpParams, _mainMenuDBOffertaCliente, _DBCommessa);
                         cSingle.Body.Children.Add(rDetail);
 
                         // SingleDocumentGenerate has to run on each section before it is added, so
@@ -96,7 +96,7 @@ namespace DorraLor.FpReport
                         string title = FppTranslatorMsg.GetValue("ID_OFFERTA", "");
 
                         //// Generate the Report 
-                        RenderDBConfermaOffertaCliente rDetail = new RenderDBConfermaOffertaCliente(cSingle, _fpParams, _mainMenuDBOffertaCliente, _DBCommessa);
+                        RenderDBConfermaOffertaCliente rDetail = new RenderDBConfermaOffertaCliente(cSingle, fpParams, _mainMenuDBOffertaCliente, _DBCommessa);
                         cSingle.Body.Children.Add(rDetail);
 
                         SingleDocumentGenerate(cSingle, title);
