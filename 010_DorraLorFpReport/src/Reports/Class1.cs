@@ -380,10 +380,9 @@ namespace DorraLor.FpReport.Reports
                         {
                             if (!horComplete)
                             {
-                                // Horizontal sections fill upward from the last reserved row; with
-                                // 4 rows and 2 allowed, the first goes to row 2 and the second to
-                                // row 1.
-                                var rowIndex = tabSettings.tabRowCount - tabSettings.tabHSectionsNum - numHSections;
+                                // Horizontal sections fill upward from the last row; with 4 rows
+                                // and 2 allowed, the first goes to row 3 and the second to row 2.
+                                var rowIndex = tabSettings.tabRowCount - 1 - numHSections;
                                 var renderGraph = new RenderGraphics();
                                 var sectDrawWidth = (int)(STYLESECTIONSPICTURE.Cols[0].Width.Value * colSpan);
                                 int sectDrawHeight = (int)(STYLESECTIONSPICTURE.Rows[rowIndex].Height.Value);
