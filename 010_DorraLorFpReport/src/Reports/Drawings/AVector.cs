@@ -172,11 +172,11 @@ namespace DorraLor.FpReport.Reports.Drawings
 
             if (GE(cy, 0) == 1)
             {
-                AngRad = System.Math.Cos(cx);
+                AngRad = System.Math.Acos(cx);
             }
             else
             {
-                AngRad = 6.28 - System.Math.Cos(cx);
+                AngRad = 6.28 - System.Math.Acos(cx);
             }
             return DEG(AngRad);
         }
@@ -191,11 +191,11 @@ namespace DorraLor.FpReport.Reports.Drawings
 
             if (GE(cy, 0) == 1)
             {
-                AngRad = System.Math.Cos(cx);
+                AngRad = System.Math.Acos(cx);
             }
             else
             {
-                AngRad = 6.28 - System.Math.Cos(cx);
+                AngRad = 6.28 - System.Math.Acos(cx);
             }
 
             cx = System.Math.Cos(AngRad + RAD(angle));
