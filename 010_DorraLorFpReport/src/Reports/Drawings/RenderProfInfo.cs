@@ -721,11 +721,11 @@ namespace DorraLor.FpReport.Reports.Drawings
             }
             else if (Renderer.CurrentMainMenuConfig.rdbFresatrice.IsChecked == true)
             {
-                // In this layout the milling view always passes the mirroring flag as true and
-                // ignores prof.ProfileMirroring.
+                // In this layout the milling view passes the mirroring flag as true only when
+                // prof.ProfileMirroring equals 1.
                 RenderGraphics rg = new RenderGraphics();
                 DxfDocument dxf = new DxfDocument();
-                dxf.DrawDXFProfileDirectly(rg.Graphics, 0, 0, 200, 200, Path.Combine(FPProIni.System.DxfPath, prof.dxfFile), true, true, true);
+                dxf.DrawDXFProfileDirectly(rg.Graphics, 0, 0, 200, 200, Path.Combine(FPProIni.System.DxfPath, prof.dxfFile), true, prof.ProfileMirroring == 1, true);
                 Cells[1, 0].RenderObject = rg;
             }
 
