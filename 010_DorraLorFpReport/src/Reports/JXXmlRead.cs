@@ -133,15 +133,15 @@ namespace DorraLor.FpReport.Reports
                 List<FPItemJX> lFPItemJX = new List<Reports.FPItemJX>();
 
                 reader = new XmlTextReader(fileXML);
-                while (reader.Read())
+                while ((reader.NodeType == XmlNodeType.Element && reader.Name.Equals("FP_ITEM")) || reader.Read())
                 {
                     if (reader.NodeType == XmlNodeType.Element)
                     {
                         if (reader.Name.Equals("FP_ITEM"))
                         {
                             // Copies the subtree read by XNode.ReadFrom, which also moves the
-                            // reader past the end of FP_ITEM. The next Read() then goes on to the
-                            // following sibling item, so nested FP_ITEM elements would not be
+                            // reader past the end of FP_ITEM. The loop condition then takes a
+                            // following sibling item without another Read(), so nested FP_ITEM elements would not be
                             // visited as separate items.
                             XElement currentItem = new XElement(XNode.ReadFrom(reader) as XElement);
 
