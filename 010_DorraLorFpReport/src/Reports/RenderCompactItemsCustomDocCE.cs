@@ -617,8 +617,8 @@ namespace DorraLor.FpReport.Reports
 
         private RenderTable AddMatricole(RenderTable rndTableCfg, string matricola)
         {
-            // Without a MATRICOLA_CE cell, this returns an empty table instead of the input label.
-            RenderTable result = new RenderTable();
+            // Without a MATRICOLA_CE cell, this returns a copy of the input label.
+            RenderTable result = (RenderTable)rndTableCfg.Clone();
             try
             {
                 if (_coord.ContainsKey("MATRICOLA_CE"))
