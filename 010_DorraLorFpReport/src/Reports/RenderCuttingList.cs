@@ -481,9 +481,9 @@ namespace DorraLor.FpReport.Reports
                 }
 
                 // Only pieces not excluded from driver export are kept. They are split by series,
-                // code and both treatments, and only the first such profile group (ElementAt(0))
-                // is then split by bar. An empty sequence here makes ElementAt throw.
-                foreach (var item1 in groupedBarData.Where(x => x.ExcludeFromDriverExport == 0).GroupBy(it => it.series + it.code + it.externalTreatment.name + it.externalTreatment.color + it.internalTreatment.name + it.internalTreatment.color).ElementAt(0).GroupBy(x => x.BarId))
+                // code and both treatments, and only the first such profile group (Take(1))
+                // is then split by bar. An empty sequence here yields no bars.
+                foreach (var item1 in groupedBarData.Where(x => x.ExcludeFromDriverExport == 0).GroupBy(it => it.series + it.code + it.externalTreatment.name + it.externalTreatment.color + it.internalTreatment.name + it.internalTreatment.color).Take(1).SelectMany(g => g).GroupBy(x => x.BarId))
                 {
                     // The key is the bar id as text, so each bar appears once in the dictionary.
                     tmpDictBarData.Add(item1.ElementAt(0).BarId.ToString(), item1.ToList());
@@ -1333,12 +1333,14 @@ namespace DorraLor.FpReport.Reports
                         {
                             if (density > 0)
                             {
-                                // The weight shown is per job unit: the row weight divided by the
-                                // first job item's quantity.
+                                // As the quantity and the job total, in the per-unit mode of a
+                                // single-item report the row weight is divided by the first job
+                                // item's quantity.
+                                double rowW = _mainMenuExp.rdbMPIRs.IsChecked.Value && !_header ? totW / _jobItems[0].quantity : totW;
                                 if (ch.isBold)
-                                    RepStyle.SetBoldCellStyle(Cells[currRows, ch.col], MeasurementUnits.FormatMass(totW / _jobItems[0].quantity, false, -1, -1), true, AlignHorzEnum.Left, currentRegularFontSize, setBackColor);
+                                    RepStyle.SetBoldCellStyle(Cells[currRows, ch.col], MeasurementUnits.FormatMass(rowW, false, -1, -1), true, AlignHorzEnum.Left, currentRegularFontSize, setBackColor);
                                 else
-                                    RepStyle.SetCellStyle(Cells[currRows, ch.col], MeasurementUnits.FormatMass(totW / _jobItems[0].quantity, false, -1, -1), true, setBackColor, currentRegularFontSize);
+                                    RepStyle.SetCellStyle(Cells[currRows, ch.col], MeasurementUnits.FormatMass(rowW, false, -1, -1), true, setBackColor, currentRegularFontSize);
                             }
                             else
                             {
@@ -1923,11 +1925,13 @@ namespace DorraLor.FpReport.Reports
 
                                                 RenderProfile drw = null;
 
-                                                profileData.Singola = _jobItems[0].quantity;
+                                                bool perUnit = _mainMenuExp.chkSeparateFromItemLstOne.IsChecked.Value && !_header;
+                                                if (perUnit)
+                                                    profileData.Singola = _jobItems[0].quantity;
                                                 drw = new RenderProfile(profileData, _sp_printPage, "RENDERPROFILE", null, partialTotPieces);
-                                                // This branch always divides by the job quantity,
-                                                // whatever the separate-item option says.
-                                                jobWeightSum = jobWeightSum + (itemTotWeight / _jobItems[0].quantity);
+                                                // For a separated single-item report, the class
+                                                // weight counts per job unit.
+                                                jobWeightSum = jobWeightSum + (perUnit ? itemTotWeight / _jobItems[0].quantity : itemTotWeight);
 
                                                 Cells[currRowsBar, 0].RenderObject = drw;
                                                 Cells[currRowsBar, 0].SpanCols = Cols.Count;
