@@ -380,7 +380,7 @@ namespace DorraLor.FpReport.Reports
 
                 if (item.SpeseLavorazioneVoceTotal != 0)
                 {
-                    sRenderText = FppTranslatorMsg.GetValue("COSTO", "") + " " + FppTranslatorMsg.GetValue("LAVORAZIONE", "") + ": " + item.SpeseLavorazioneVoceTotal;
+                    sRenderText = FppTranslatorMsg.GetValue("COSTO", "") + " " + FppTranslatorMsg.GetValue("LAVORAZIONE", "") + ": " + Math.Round(item.SpeseLavorazioneVoceTotal * _lnCambio, _lnRound);
                     FppUtility.RepStyle.SetCellStyle(
                         rndSubTableCfg.Cells[rigaCorrente, 0], sRenderText, false, false, _printFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
                     rigaCorrente++;
@@ -398,7 +398,7 @@ namespace DorraLor.FpReport.Reports
                 // converted. For example, 1500 / 3 = 500, and with a factor of 1.25 this prints
                 // 625.000 before "N" formatting.
                 FppUtility.RepStyle.SetCellStyle(
-                        rndTableLabel.Cells[0, 1], Math.Round((item.ImponibileImposto / item.numerostrutture ) * _lnCambio, _lnRound).ToString("N", _numbInfo), false, false, _printFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
+                        rndTableLabel.Cells[0, 1], Math.Round((item.numerostrutture != 0 ? item.ImponibileImposto / item.numerostrutture : 0) * _lnCambio, _lnRound).ToString("N", _numbInfo), false, false, _printFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
                 FppUtility.RepStyle.SetCellStyle(
                         rndTableLabel.Cells[0, 2], item.numerostrutture.ToString(), false, false, _printFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
                 // The line total is converted from the whole amount, not taken as unit price times
@@ -482,7 +482,7 @@ namespace DorraLor.FpReport.Reports
                 // example, 300 / 4 = 75, and with a factor of 1 this prints as 75.00. Prices go on
                 // the same row index as the description, which is 0.
                 FppUtility.RepStyle.SetCellStyle(
-                     rndTableLabel.Cells[rigaCorrente, 1], Math.Round((itemTipLib.costonetto / Convert.ToDecimal(itemTipLib.qta)) * _lnCambio, _lnRound).ToString("N", _numbInfo), false, false, _printFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
+                     rndTableLabel.Cells[rigaCorrente, 1], Math.Round((itemTipLib.qta != 0 ? itemTipLib.costonetto / Convert.ToDecimal(itemTipLib.qta) : 0) * _lnCambio, _lnRound).ToString("N", _numbInfo), false, false, _printFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
                 FppUtility.RepStyle.SetCellStyle(
                         rndTableLabel.Cells[rigaCorrente, 2], itemTipLib.qta.ToString(), false, false, _printFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
                 FppUtility.RepStyle.SetCellStyle(
@@ -712,7 +712,7 @@ namespace DorraLor.FpReport.Reports
                 FppUtility.RepStyle.SetCellStyle(
                                                     tblDettaglio.Cells[rigaCorrente, 0], "  " +
                                                     sv.descrspesa + "(" + FppTranslatorMsg.GetValue("ID_Incluso", "") + ")" + 
-                                                    " PosizCalc: "  + sv.PosizCalc + " " + sv.prezzo, false, false, _printFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
+                                                    " PosizCalc: "  + sv.PosizCalc + " " + sv.prezzo * _lnCambio, false, false, _printFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
                 rigaCorrente++;
             }
             if (item.SpeseVarieVoceEscluse.Count() > 0)
@@ -726,7 +726,7 @@ namespace DorraLor.FpReport.Reports
                 FppUtility.RepStyle.SetCellStyle(
                                                     tblDettaglio.Cells[rigaCorrente, 0], "  " +
                                                     sv.descrspesa + "(" + FppTranslatorMsg.GetValue("ID_Escluso", "") + ")" +
-                                                    " PosizCalc: " + sv.PosizCalc + " " + sv.prezzo, false, false, _printFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
+                                                    " PosizCalc: " + sv.PosizCalc + " " + sv.prezzo * _lnCambio, false, false, _printFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
                 rigaCorrente++;
             }
 
