@@ -308,8 +308,8 @@ namespace DorraLor.FpReport.Reports
                         FPProItemData itemToRmv = new FPProItemData();
 
                         // Gasket lengths (type 4) merge on brand, code, treatment name and colour
-                        // regardless of length, and their lengths are summed. All other types also
-                        // need the same length and height to merge.
+                        // regardless of length, and their lengths times multiplier are summed. All
+                        // other types also need the same length and height to merge.
                         if (fitItem.Type == 4)//metraggio guarnizioni
                         {
                             itemToRmv = lstAppoggioAccessori.Find(x => x.brand == fitItem.brand && x.code == fitItem.code
@@ -328,6 +328,11 @@ namespace DorraLor.FpReport.Reports
                         if (itemToRmv == null)
                         {
                             FPProItemData tempItem = fitItem;
+                            if (fitItem.Type == 4)
+                            {
+                                tempItem = new FPProItemData(fitItem);
+                                tempItem.length = fitItem.length * fitItem.FMultiply;
+                            }
                             lstAppoggioAccessori.Add(tempItem);
                         }
                         else
@@ -343,7 +348,7 @@ namespace DorraLor.FpReport.Reports
                             itemToRmvCopy.FMultiply += fitItem.FMultiply;
                             if (fitItem.Type == 4)
                             {
-                                itemToRmvCopy.length += fitItem.length;
+                                itemToRmvCopy.length += fitItem.length * fitItem.FMultiply;
                             }
 
                             if (fitItem.Type == 1)
@@ -858,9 +863,9 @@ namespace DorraLor.FpReport.Reports
 
                                 double len = 0;
 
-                                // In ignore-item mode, the gasket length was already summed during
-                                // merging, so it is not multiplied again. Otherwise, for example,
-                                // 2000 × 3 = 6000, and with a 5% tolerance that becomes 6300.
+                                // In ignore-item mode, the gasket length was already multiplied and
+                                // summed during merging, so it is not multiplied again. Otherwise, for
+                                // example, 2000 × 3 = 6000, and with a 5% tolerance that becomes 6300.
                                 if (_ignoraVoce)
                                 {
                                     len = fitItem.length;
