@@ -507,13 +507,13 @@ namespace DorraLor.FpReport.Reports
                                 if (gDens > 0)
                                 {
 
-                                    // With labels suppressed, the weight is for a single piece.
-                                    // Otherwise it covers the whole quantity. Either way, the
+                                    // With labels suppressed or not, the weight covers the whole
+                                    // quantity. Either way, the
                                     // slash-separated output below divides by quantity to give a
                                     // per-piece value and a total.
                                     if (this._sp_PrintNotLabel)
                                     {
-                                        weight = Math.Round(dens * (double)GPItemPrint.area / 1000, 3); //peso di un pezzo per articolo
+                                        weight = Math.Round(dens * ((double)GPItemPrint.area * GPItemPrint.quantity) / 1000, 3);
 
                                     }
                                     else
