@@ -160,6 +160,7 @@ namespace DorraLor.FpReport.Reports
             {
                 switch (i)
                 {
+                    case 0:
                     case 2:
                         continue;
                     case 7: 
