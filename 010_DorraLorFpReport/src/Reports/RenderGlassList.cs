@@ -345,7 +345,7 @@ namespace DorraLor.FpReport.Reports
                     totDensity = Cache.ProfileCache.GetGlassDensity(FPProGlsItemData.code);
 
                     if (totDensity > 0d)
-                        totWeigth += Math.Round(totDensity * (FPProGlsItemData.area * FPProGlsItemData.quantity) / 1000d, 3);
+                        totWeigth += Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
                 }
 
                 var bFirstRowGlsItems = false;
@@ -478,7 +478,7 @@ namespace DorraLor.FpReport.Reports
                             var currWeigth = 0.0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * (FPProGlsItemData.area * FPProGlsItemData.quantity) / 1000d, 3);
+                                currWeigth = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
 
                             Utility.RepStyle.SetCellStyle(glassInfo.Cells[1, 4], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize);
 
@@ -504,7 +504,7 @@ namespace DorraLor.FpReport.Reports
                             var currWeigth = 0.0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * (FPProGlsItemData.area * FPProGlsItemData.quantity) / 1000d, 3);
+                                currWeigth = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
 
                             Utility.RepStyle.SetCellStyle(glassInfo.Cells[1, 6], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize);
 
@@ -624,7 +624,7 @@ namespace DorraLor.FpReport.Reports
                             var currWeigth = 0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * (currentFpProGlsItemData.area * currentFpProGlsItemData.quantity) / 1000d, 3);
+                                currWeigth = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
 
                             Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[4, 1], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
@@ -658,7 +658,7 @@ namespace DorraLor.FpReport.Reports
                             var currWeigth = 0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * (currentFpProGlsItemData.area * currentFpProGlsItemData.quantity) / 1000d, 3);
+                                currWeigth = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
 
                             Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[6, 1], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
