@@ -582,14 +582,15 @@ namespace DorraLor.FpReport.Reports
                             }
                         }
                         FPProItemData extraFile = new FPProItemData();
-                        // extraFile is one object reused for every extra slat. Each pass
-                        // overwrites its measures.
+                        // Each extra slat starts as a new copy of the first entry and then takes
+                        // its own measures.
                         extraFile = addedFpItem[0];
                         int accumulator = 0;
                         // Reads as many extra lines as the file count exceeds the entries already
                         // present. extraCodeList must hold at least that many lines.
                         for (int i = addedFpItem.Count; i < itemROMCounter[internalCount]; i++)
                         {
+                            extraFile = new FPProItemData(addedFpItem[0]);
                             extraFile.NumCode = extraCodeList[accumulator];
                             extraFile.area = extraAreaList[accumulator];
                             extraFile.perimeter = extraPerimList[accumulator];
@@ -985,10 +986,10 @@ namespace DorraLor.FpReport.Reports
                     {
                         var temp = new FPProItemData(searchable);
                         targetGlass.Remove(searchable);
-                        // Unlike the unsplit list, a match here adds up area and perimeter as well
-                        // as quantity.
-                        temp.area = temp.area + lSrc.area;
-                        temp.perimeter = temp.perimeter + lSrc.perimeter;
+                        // As in the unsplit list, a match keeps the per-piece area and perimeter
+                        // and adds up only the quantity.
+                        temp.area = lSrc.area;
+                        temp.perimeter = lSrc.perimeter;
                         //questa è invece la quantità usata dal calcolo del quadrato circa /n x area = ... 
                         temp.quantity += lSrc.quantity;
                         targetGlass.Add(temp);
