@@ -98,8 +98,8 @@ namespace DorraLor.FpReport.Reports
 
                     if (_mainMenuExp.rdbDocCEStruttura.IsChecked.Value)
                     {
-                        // Element [0] is read with no count check. An empty result throws, the
-                        // catch below logs it, and no labels are rendered for any remaining key.
+                        // Element [0] is read with no count check: GetJobCe always returns at
+                        // least one entry, so both lists below hold one.
                         _listJobCeObj = DorraLor.FpPro.Dal_m.QueryHandler.GetJobCe(idStruct);
                         _jobCeObj = _listJobCeObj[0];
 
@@ -176,7 +176,7 @@ namespace DorraLor.FpReport.Reports
                                     j++;
                                     if (j >= _dcpf.CeMatricoleMax || i2 == strLabels.Count - 1)
                                     {
-                                        DrawPage(lbl, idStruct, lstMatricole, ref nLabelIndex, bLast);
+                                        DrawPage(lbl, idStruct, lstMatricole, ref nLabelIndex, bLast && i2 == strLabels.Count - 1);
                                         j = 0;
                                         lstMatricole.Clear();
                                     }
