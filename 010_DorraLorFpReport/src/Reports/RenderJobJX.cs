@@ -586,12 +586,12 @@ namespace DorraLor.FpReport.Reports
 
                         
                         string sSuFTrv;
-                        if (Convert.ToDouble(rowFpItemJX.TRV_FY) != 0)
+                        if (Convert.ToDouble(rowFpItemJX.TRV_FY, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) != 0)
                         {
                             // Admissible deflection for the transom under vertical load is LUP/FY,
                             // rounded to 2 decimals. For example, LUP=120 and FY=300 gives 0.4. A
                             // zero FY prints "0.00".
-                            sSuFTrv = Math.Round((Convert.ToDouble(rowFpItemJX.TRV_LUP) / Convert.ToDouble(rowFpItemJX.TRV_FY)), 2).ToString().Replace(',', '.');
+                            sSuFTrv = Math.Round((Convert.ToDouble(rowFpItemJX.TRV_LUP, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) / Convert.ToDouble(rowFpItemJX.TRV_FY, System.Globalization.CultureInfo.InvariantCulture.NumberFormat)), 2).ToString().Replace(',', '.');
                         }
                         else
                         {
