@@ -1545,6 +1545,10 @@ namespace DorraLor.FpReport.Reports
                             FppUtility.RepStyle.SetCellStyle(details.Cells[0, rowIndex], itemValue, true, setAltCol, _currentRegularFontSize);
                             details.Cols[rowIndex].Width = Tween.fix(item.colWidth);
                             rowIndex++;
+                        }
+                        else
+                        {
+                            rowIndex++;
                         }                        
                     }
                 }
