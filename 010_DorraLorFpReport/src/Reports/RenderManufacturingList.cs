@@ -169,9 +169,8 @@ namespace DorraLor.FpReport.Reports
                 // The static _currentProf must be set before FindIndex, because the predicate
                 // FindProfByCodeAndDescr compares against it.
                 _currentProf = new ProfileManLstview(profileLstItemData.Description, profileLstItemData.code, profileLstItemData.length, profileLstItemData.quantity, profileLstItemData.classType);
-                // At j == 0 the lookup is skipped. For the second list this means its first entry
-                // is always appended, even if a profile with the same Code and Descr is already in
-                // the list from the first list.
+                // At j == 0 the lookup is skipped. The second list does the lookup whenever the
+                // merged list already holds entries, so its first entry can merge too.
                 if (j > 0)
                 {
                     int profIndex = profsList.FindIndex(FindProfByCodeAndDescr);
@@ -198,7 +197,7 @@ namespace DorraLor.FpReport.Reports
             {
                 var profileLsaItemData = _jobItemInfo.ListLsaItemData[j];
                 _currentProf = new ProfileManLstview(profileLsaItemData.Description, profileLsaItemData.code, profileLsaItemData.length, profileLsaItemData.quantity, profileLsaItemData.classType);
-                if (j > 0)
+                if (profsList.Count > 0)
                 {
                     int profIndex = profsList.FindIndex(FindProfByCodeAndDescr);
                     if (profIndex > -1)
