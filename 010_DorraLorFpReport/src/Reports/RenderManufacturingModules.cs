@@ -791,12 +791,12 @@ namespace DorraLor.FpReport.Reports
                             }
                             else if (item.Type == 3)
                             {
-                                double GasketLen = Convert.ToDouble(Fit.Item1.Element("width").Value.ToString());
+                                double GasketLen = Convert.ToDouble(Fit.Item1.Element("width").Value.ToString(), System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                                 double GasketLen_W = GasketLen + (GasketLen * Convert.ToDouble(DorraLor.Core.FPPro.FPProIni.General.LinearFittingsCorrection, System.Globalization.CultureInfo.InvariantCulture.NumberFormat)) / 100;
 
                                 string gasketPrintLen = FppUtilities.MeasurementUnits.FormatDistance(GasketLen_W, true, false, -1, -1, false, false);
 
-                                double GasketLen_H = Convert.ToDouble(Fit.Item1.Element("height").Value.ToString());
+                                double GasketLen_H = Convert.ToDouble(Fit.Item1.Element("height").Value.ToString(), System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                                 GasketLen_H = GasketLen_H + (GasketLen_H * Convert.ToDouble(DorraLor.Core.FPPro.FPProIni.General.LinearFittingsCorrection, System.Globalization.CultureInfo.InvariantCulture.NumberFormat)) / 100;
                                 string gasketPrintLen2 = FppUtilities.MeasurementUnits.FormatDistance(GasketLen_H, true, false, -1, -1, false, false);
 
