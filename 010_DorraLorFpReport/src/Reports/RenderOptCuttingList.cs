@@ -93,12 +93,13 @@ namespace DorraLor.FpReport.Reports
             double totWeight = 0;
             int totLength = 0;
             int profCount = 0;
+            string lastClassTypeName = null;
 
             #region RenderCutListBody
 
             // Profiles are keyed by code plus external and internal treatment, so one code with
             // different treatments prints as separate sections.
-            foreach (var item in CurrentJob.OptItems.GroupBy(opt => new { code = opt.code, external = opt.externalTreatment, interanl = opt.internalTreatment }))
+            foreach (var item in CurrentJob.OptItems.GroupBy(opt => new { code = opt.code, external = opt.externalTreatment, interanl = opt.internalTreatment }).OrderBy(g => mainMenuExp.chkPrintProfilesByClassOpt.IsChecked == true ? g.First().classType : null))
             {
             
 
@@ -109,9 +110,10 @@ namespace DorraLor.FpReport.Reports
                     continue;
                 var classTypeName = lst.classType;
 
-                if ((mainMenuExp.chkPrintProfilesByClassOpt.IsChecked == true))
+                if ((mainMenuExp.chkPrintProfilesByClassOpt.IsChecked == true) && classTypeName != lastClassTypeName)
                 {
                     RenderByClassInfo(ref totPageHeight, ref totPgs, ref flag, lstCellsPgHeaderRowIndex, ref currRows, ref totClasses, classTypeName, out curRowTotPiece, out totPieces);
+                    lastClassTypeName = classTypeName;
                 }
 
                 // Each row is inserted first and the page check runs afterwards. A page break
@@ -672,7 +674,7 @@ namespace DorraLor.FpReport.Reports
                 foreach (var a in key.Value)
                 {
                     double num2 = 0.0;
-                    foreach (var FPProOptItemData in a.Value)
+                    foreach (var FPProOptItemData in a.Value.GroupBy(x => x.BarId).Select(g => g.First()))
                     {
                         num2 += (double)FPProOptItemData.length * (double)FPProOptItemData.quantity;
                     }
@@ -807,10 +809,8 @@ namespace DorraLor.FpReport.Reports
                 if (dcLstGroupedByClassByCode.TryGetValue(grouping.ToList<FPProOptItemData>()[0].classType, out dictionary1))
                 {
                     List<FPProOptItemData> list;
-                    // Lookup uses the trimmed upper-case code, but new entries are stored under
-                    // the raw key. A code differing only in case or spacing therefore becomes its
-                    // own entry.
-                    if (dictionary1.TryGetValue(grouping.Key.Trim().ToUpper(), out list))
+                    // Lookup and new entries both use the raw code key.
+                    if (dictionary1.TryGetValue(grouping.Key, out list))
                     {
                         list.AddRange((IEnumerable<FPProOptItemData>)grouping);
                     }
