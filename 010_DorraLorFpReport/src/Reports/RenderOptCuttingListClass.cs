@@ -55,9 +55,8 @@ namespace DorraLor.FpReport.Reports
             bool repeat = false;
             int mNumClassRendered = 0;
             var groupedJobsByClass = new Dictionary<string, Dictionary<string, List<FPProOptItemData>>>();
-            // The class dictionary is filled only when printing by class is checked. With it
-            // unchecked, groupedJobsByClass stays empty, and neither the straight nor the arc
-            // sections render anything.
+            // The class dictionary is always filled. Printing by class only decides whether the
+            // class header rows are rendered.
             foreach (JobItemInfo item in _jobItems)
             {
                 //le press_fit vengono raggruppati per classe profilo->codice profilo
@@ -66,10 +65,7 @@ namespace DorraLor.FpReport.Reports
 
                 // Items from several job entries are merged into one class dictionary, so the same
                 // code from two items ends up in one list.
-                if (mainMenuExp.chkPrintProfilesByClassOpt.IsChecked.Value)
-                {
-                    GroupByProfClass(groupedJobsByClass, groupedJobsByCode);
-                }
+                GroupByProfClass(groupedJobsByClass, groupedJobsByCode);
 
             }
 
@@ -106,8 +102,8 @@ namespace DorraLor.FpReport.Reports
 
             //INIZIO: per ogni pezzo nel job
             int currRows = 0;
-            // beginCurrQuantity is never reset between sections, so each header shows the running
-            // sum of first-item quantities up to that section, not only its own.
+            // beginCurrQuantity is set anew for each section, so each header shows only its own
+            // first-item quantity.
             int beginCurrCycleCounter = 0;
             double beginCurrCycleSurplus = 0;
             int beginCurrQuantity = 0;
@@ -171,7 +167,7 @@ namespace DorraLor.FpReport.Reports
                                 beginCurrCycleCounter = lastRowIndex;
 
                                 //imposta la variabile delle quantità prese dall'ordine certo e dinamico
-                                beginCurrQuantity += l.quantity;
+                                beginCurrQuantity = l.quantity;
 
                                 //imposta la variabile sezione del comando su cui ci troviamo
                                 beginCurrCycleSurplus = 0;
@@ -576,7 +572,7 @@ namespace DorraLor.FpReport.Reports
                                     beginCurrCycleCounter = lastRowIndex;
 
                                     //imposta la variabile delle quantità prese dall'ordine certo e dinamico
-                                    beginCurrQuantity += l.quantity;
+                                    beginCurrQuantity = l.quantity;
 
                                     //imposta la variabile sezione del comando su cui ci troviamo
                                     beginCurrCycleSurplus = 0;
@@ -998,10 +994,9 @@ namespace DorraLor.FpReport.Reports
                 if (dcLstGroupedByClassByCode.TryGetValue(code.ToList()[0].classType, out tmpDicWithCBB))
                 {
                     List<FPProOptItemData> tmpDicCode;
-                    // The lookup uses the trimmed upper-case code, but the insert uses the raw
-                    // key. Codes differing only in case or spaces can still create separate
-                    // entries.
-                    if (tmpDicWithCBB.TryGetValue(code.Key.Trim().ToUpper(),out tmpDicCode))
+                    // The lookup and the insert both use the raw key. Codes differing only in
+                    // case or spaces can still create separate entries.
+                    if (tmpDicWithCBB.TryGetValue(code.Key,out tmpDicCode))
                     {
                         tmpDicCode.AddRange((code.ToList()));
                     }
