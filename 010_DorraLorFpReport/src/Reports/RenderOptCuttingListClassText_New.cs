@@ -42,10 +42,9 @@ namespace DorraLor.FpReport.Reports
             foreach (JobItemInfo job in jobItems)
             {
                 IEnumerable<IGrouping<String, FPProOptItemData>> GroupedByProfCode = job.ListOptItemData.GroupBy(lst => lst.code);
-                // Classes are grouped only when class ordering is checked. With it unchecked the
-                // dictionary stays empty and neither cut section renders any profile.
-                if (_mainMenuExp.chkPrintProfilesByClassOpt.IsChecked.Value) //if ordered by class grouby classtype
-                    GroupByProfClass(_dctLstGroupedByClassTypeByCode, GroupedByProfCode);
+                // Profiles are always grouped by class; the class heading is rendered only when
+                // class ordering is checked.
+                GroupByProfClass(_dctLstGroupedByClassTypeByCode, GroupedByProfCode);
             }
             //Setting Table Properties
             Style.GridLines.All = Utility.RepStyle.GridWhiteLineSep;
@@ -130,9 +129,9 @@ namespace DorraLor.FpReport.Reports
                                 _currTotRepPrintedHeight += 20;
                                 Cells[currRows, 0].SpanCols = 9 - 0;
                                 profInfoIndex = currRows;
-                                // totProfPieces is never reset between profiles, so the value
-                                // shown is a running total across the whole report.
-                                totProfPieces = totProfPieces + lst.quantity;
+                                // totProfPieces is reset for each profile, so the value shown
+                                // belongs to this profile only.
+                                totProfPieces = lst.quantity;
                                 totLength = 0;
                                 totWeight = 0;
 
@@ -469,7 +468,7 @@ namespace DorraLor.FpReport.Reports
                             FPProOptItemData lst = pranz.First();
                             IEnumerable<FPProOptItemData> optOrder = pranz.Where(x => x.isarc == 1);
 
-                            if (optOrder.Count() >= 1)
+                            if (optOrder.Count() >= 1 && lst.BProfiloDaSaltare == 0)
                             {
                                 string profileClassName = item.Key;
                                 if (firstArcProfile)
@@ -486,7 +485,7 @@ namespace DorraLor.FpReport.Reports
                                 _currTotRepPrintedHeight += 20;
                                 Cells[currRows, 0].SpanCols = 9 - 0;
                                 profInfoIndex = currRows;
-                                totProfPieces = totProfPieces + lst.quantity;
+                                totProfPieces = lst.quantity;
                                 totLength = 0;
                                 totWeight = 0;
 
@@ -909,10 +908,9 @@ namespace DorraLor.FpReport.Reports
                 if (dcLstGroupedByClassByCode.TryGetValue(prof.ToList<FPProOptItemData>()[0].classType, out profByClass))
                 {
                     lstByClass = new List<FPProOptItemData>();
-                    // The lookup uses the trimmed, upper-cased code, but new entries are added
-                    // under the raw key. Codes that differ only by case or spacing therefore get
-                    // separate entries, and a lookup can find one entry while another exists.
-                    if (profByClass.TryGetValue(prof.Key.Trim().ToUpper(), out lstByClass))
+                    // The lookup and the new entries both use the raw code as key, so codes that
+                    // differ only by case or spacing get separate entries.
+                    if (profByClass.TryGetValue(prof.Key, out lstByClass))
                     {
                         lstByClass.AddRange(prof);
                     }
