@@ -219,10 +219,9 @@ namespace DorraLor.FpReport.Reports
                         _currTotRepPrintedHeight += 20;
                         Cells[currRows, 0].SpanCols = 9;
                         profInfoIndex = currRows;
-                        // totQt is never reset between profiles. Each profile header therefore
-                        // shows a running total that includes all earlier sections, and the arc
-                        // sections keep adding to it.
-                        totQt += lst.quantity;
+                        // totQt is set for each profile, so each profile header shows its own
+                        // quantity. The arc sections do the same.
+                        totQt = lst.quantity;
                         totlung = 0;
                         totalKg = 0;
                         var listItemData = item.ToList();
@@ -604,7 +603,7 @@ namespace DorraLor.FpReport.Reports
                             var listItemDataRep = archItm.ToList();
 
                             var barIdFoundRep = listItemDataRep.GroupBy(FPProOptItemData => FPProOptItemData.BarId);
-                            totQt += lstRep.quantity;
+                            totQt = lstRep.quantity;
                             foreach (var grp in barIdFoundRep)
                             {
                                 FPProOptItemData firstItem = grp.First();
@@ -909,9 +908,9 @@ namespace DorraLor.FpReport.Reports
                 foreach (var item2 in item.Value)
                 {
                     double totProfWeight = 0;
-                    foreach (var item3 in item2.Value)
+                    foreach (var item3 in item2.Value.GroupBy(x => x.BarId))
                     {
-                        totProfWeight += item3.length * item3.quantity;
+                        totProfWeight += item3.First().length * item3.First().quantity;
                     }
                     // Each code's weight is its total length times density divided by 1000,
                     // rounded to three decimals, and then summed per class. Example: lengths 3000
@@ -1092,7 +1091,7 @@ namespace DorraLor.FpReport.Reports
                 if (dcLstGroupedByClassByCode.TryGetValue(grp.ToList()[0].classType, out dctLstGroupedByCode))
                 {
                     List<FPProOptItemData> listFpProgOptItemData = new List<FPProOptItemData>();
-                    if (dctLstGroupedByCode.TryGetValue(grp.Key.Trim().ToUpper(), out listFpProgOptItemData))
+                    if (dctLstGroupedByCode.TryGetValue(grp.Key, out listFpProgOptItemData))
                     {
                         // A code already present under this class has its items appended to the
                         // existing list, so repeated job items accumulate.
