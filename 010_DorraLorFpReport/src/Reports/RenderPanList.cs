@@ -347,7 +347,7 @@ namespace DorraLor.FpReport.Reports
             // GroupBy keeps the order in which keys first appear, and the element order within
             // each group. The ous ordering therefore survives only to the extent that the merge
             // kept it.
-            var lstPanItemsGrouped = lstPanItems.GroupBy(FPProPanItemData => new { FPProPanItemData.code, FPProPanItemData.treatment.name });
+            var lstPanItemsGrouped = lstPanItems.GroupBy(FPProPanItemData => new { FPProPanItemData.code, FPProPanItemData.treatment.name, classType = _mainMenuExp.chkPrintPanByClass.IsChecked.Value ? FPProPanItemData.classType : null });
             isAlterRow = false;
 
             // The height limit depends on the page being rendered. The first page has its own body
