@@ -225,8 +225,9 @@ namespace DorraLor.FpReport.Reports
                 _fileName = FPProIni.System.DocCePath + this._dictCertifCe[dKey].RtfFile;
             
                 // The neutral template is backed up, overwritten with the language file and
-                // restored after loading. If an exception hits in between, the catch leaves the
-                // language copy in place and the backup file on disk.
+                // restored after loading, also when an exception hits in between.
+                try
+                {
                 if (FPDbIni.CertificatiCE.ChooseCeLang)
                 {
 
@@ -255,7 +256,9 @@ namespace DorraLor.FpReport.Reports
                 string tmp = rndRichTxt.Rtf;
                 ReplaceTagsRtfFile(ref tmp, dKey);
                 rndRichTxt.Rtf = tmp;
-
+                }
+                finally
+                {
 
                 if (FPDbIni.CertificatiCE.ChooseCeLang)
                 {
@@ -268,6 +271,7 @@ namespace DorraLor.FpReport.Reports
                     }
 
 
+                }
                 }
                 tmpPrintDoc.Body.Children.Add(rndTable);
                 tmpPrintDoc.Body.Children.Add(rndRichTxt);
@@ -374,8 +378,8 @@ namespace DorraLor.FpReport.Reports
 
                     // Orders tests alphabetically by translated text. This relies on Dictionary
                     // enumerating in insertion order when nothing has been removed, and it
-                    // replaces the stored values with the translated text.
-                    tmpDict = tmpDict.OrderBy(x => x.Value).ToDictionary(x => x.Key, x => x.Value);
+                    // keeps the stored values untranslated.
+                    tmpDict = tmpDict.OrderBy(x => x.Value).ToDictionary(x => x.Key, x => _dictCertifCe[dKey].TestDict[x.Key]);
                     _dictCertifCe[dKey].TestDict.Clear();
                     _dictCertifCe[dKey].TestDict = _dictCertifCe[dKey].TestDict.Concat(tmpDict).ToDictionary(x => x.Key, x => x.Value);
 
@@ -385,7 +389,7 @@ namespace DorraLor.FpReport.Reports
                         {
                             // oldRow is the header row of the current page, so header cells line
                             // up with the value columns filled in the same pass.
-                            rndTable.Cells[oldRow, innerCol].Text = _dictCertifCe[dKey].TestDict[key];
+                            rndTable.Cells[oldRow, innerCol].Text = FppTranslatorMsg.GetValue(_dictCertifCe[dKey].TestDict[key], "");
                             rndTable.Cells[oldRow, innerCol].Style.TextAngle = 90f;
                             rndTable.Cells[oldRow, innerCol].CellStyle.Borders.All = LineDef.Default;
                             rndTable.Cells[oldRow, innerCol].Style.TextAlignHorz = AlignHorzEnum.Center;
@@ -454,9 +458,10 @@ namespace DorraLor.FpReport.Reports
 
                     actualElementForPage++;
 
-                    // Closes the page after MaxItemForPage item rows. The norm column is added
-                    // only once, at the first break, and every later page reuses lastColIndex.
-                    if (actualElementForPage >= _cfgPage.MaxItemForPage)
+                    // Closes the page after MaxItemForPage item rows when more items follow. The
+                    // norm column is added only once, at the first break, and every later page
+                    // reuses lastColIndex.
+                    if (actualElementForPage >= _cfgPage.MaxItemForPage && itemKey != _dictCertifCe[dKey].ListItemsLabels.Last())
                     {
                         bGotoNewPage = true;
 
@@ -588,9 +593,8 @@ namespace DorraLor.FpReport.Reports
 
                     string tmpItemNumber = QueryHandler.GetIdStruct(_jobName, itemKey);
                     List<TestsInfoObj> testsList = QueryHandler.GetTestsInfo(tmpItemNumber);                    
-                    // [0] throws when the item has no certificate data. The catch then drops the
-                    // whole table document for this key.
-                    GetCertifCeDataPerfAttObj tmpReport = QueryHandler.GetCertifCeDataPerfAtt(tmpItemNumber)[0];
+                    // Takes the item's certificate for this key's directive and system.
+                    GetCertifCeDataPerfAttObj tmpReport = QueryHandler.GetCertifCeDataPerfAtt(tmpItemNumber).Find(x => x.DirettivaRiferimento + '|' + x.AOC1 == dKey);
 
                     rndTable.Cells[row, 0].Text = FppTranslatorMsg.GetValue("ID_NCERT_CE", "");
                     rndTable.Cells[row, 1].Text = FppTranslatorMsg.GetValue("ID_ETICHETTA", "");
@@ -628,6 +632,7 @@ namespace DorraLor.FpReport.Reports
                     row++;
 
                     int testsCounter = 1;
+                    int itemTestsCount = _dictCertifCe[dKey].TestDict.Keys.Count(k => testsList.Exists(t => t.IdProvaItt == k));
 
                     Dictionary<string, string> tmpDict = new Dictionary<string, string>();
                     foreach (string key in _dictCertifCe[dKey].TestDict.Keys)
@@ -635,7 +640,7 @@ namespace DorraLor.FpReport.Reports
                         tmpDict.Add(key, FppTranslatorMsg.GetValue(_dictCertifCe[dKey].TestDict[key], ""));
                     }
 
-                    tmpDict = tmpDict.OrderBy(x => x.Value).ToDictionary(x => x.Key, x => x.Value);
+                    tmpDict = tmpDict.OrderBy(x => x.Value).ToDictionary(x => x.Key, x => _dictCertifCe[dKey].TestDict[x.Key]);
                     _dictCertifCe[dKey].TestDict.Clear();
                     _dictCertifCe[dKey].TestDict = _dictCertifCe[dKey].TestDict.Concat(tmpDict).ToDictionary(x => x.Key, x => x.Value);
 
@@ -644,7 +649,7 @@ namespace DorraLor.FpReport.Reports
                         rndTable.Rows[row].CellStyle.Borders.All = LineDef.Default;
                         // Only the last test row keeps a bottom border, so the rows form a single
                         // box.
-                        if (testsCounter < _dictCertifCe[dKey].TestDict.Keys.Count)
+                        if (testsCounter < itemTestsCount)
                         {
                             rndTable.Rows[row].CellStyle.Borders.Bottom = LineDef.Empty;
                         }
@@ -710,6 +715,11 @@ namespace DorraLor.FpReport.Reports
                             row++;
 
                             testsCounter++;
+                        }
+                        else
+                        {
+                            rndTable.Cells[row, 0].Text = string.Empty;
+                            rndTable.Rows[row].CellStyle.Borders.All = LineDef.Empty;
                         }
                     }
 
