@@ -239,7 +239,7 @@ namespace DorraLor.FpReport.Reports
             // the height estimate.
             for (int i = 0; i < 9; i++) tabTitle.Rows[i].Height = 5;
             tabTitle.Cells[0, 0].SpanRows = 9;
-            for (int i = 0; i < 9; i++) tabTitle.Cells[i, 2].SpanCols = 6;//unisci le celle orizzontalmente
+            for (int i = 0; i < 9; i++) tabTitle.Cells[i, 2].SpanCols = i < 7 ? 6 : 5;//unisci le celle orizzontalmente
             FppUtility.RepStyle.SetBoldCellStyle(tabTitle.Cells[1, 1], FppTranslatorMsg.GetValue("DESCRIZIONE",""), true, _currentRegularFontSize, 0.5);
             FppUtility.RepStyle.SetCellStyle(tabTitle.Cells[1, 2], _jobItemInfo.description,true,false, _currentRegularFontSize);
             FppUtility.RepStyle.SetBoldCellStyle(tabTitle.Cells[2, 1], FppTranslatorMsg.GetValue("PEZZO", ":"), true, _currentRegularFontSize, 0.5);
