@@ -33,12 +33,12 @@ namespace DorraLor.FpReport.Reports
         /// </summary>
         private int _currentFitInd = 0;
         /// <summary>
-        /// Builds the item header: the image on the left spanning eight rows, labels in column 1,
+        /// Builds the item header: the image on the left spanning nine rows, labels in column 1,
         /// values across columns 2 to 7, and a barcode and notes on the last row.
         /// </summary>
         private RenderTable TablePageHeader()
         {
-            var table = new RenderTable(9, 8);
+            var table = new RenderTable(10, 8);
             // Column widths total 45 + 6 × 20 + 30 = 195.
             table.Cols[0].Width = 45;
             table.Cols[7].Width = 30;
@@ -51,16 +51,16 @@ namespace DorraLor.FpReport.Reports
             }
 
             // Row 1 is left without a fixed height so the description can grow to fit its text.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < 9; i++)
             {
                 if (i != 1)
                     table.Rows[i].Height = 3.7;
             }
-            // The image spans rows 0 to 7, so the barcode in row 8 appears below it.
-            table.Cells[0, 0].SpanRows = 8;
-            // In rows 1 to 7 the value spans columns 2 to 7. Row 0 instead uses separate cells for
+            // The image spans rows 0 to 8, so the barcode in row 9 appears below it.
+            table.Cells[0, 0].SpanRows = 9;
+            // In rows 1 to 8 the value spans columns 2 to 7. Row 0 instead uses separate cells for
             // ID, type, dimensions and area.
-            for (int i = 1; i < 8; i++)
+            for (int i = 1; i < 9; i++)
             {
                 table.Cells[i, 2].SpanCols = 6;
             }
@@ -113,20 +113,20 @@ namespace DorraLor.FpReport.Reports
             Utility.RepStyle.SetCellStyle(table.Cells[7, 2], _jobItemInfo.GetFilteredPanelsSeries(), true, false,
                 _currentRegularFontSize);
 
-            Utility.RepStyle.SetBoldCellStyle(table.Cells[7, 1], Translator.GetValue("VARIABILI", ":"), true,
+            Utility.RepStyle.SetBoldCellStyle(table.Cells[8, 1], Translator.GetValue("VARIABILI", ":"), true,
                 _currentRegularFontSize);
-            Utility.RepStyle.SetCellStyle(table.Cells[7, 2], _jobItemInfo.GetFilteredVars(), true, false,
+            Utility.RepStyle.SetCellStyle(table.Cells[8, 2], _jobItemInfo.GetFilteredVars(), true, false,
                 _currentRegularFontSize);
 
-            Utility.RepStyle.SetCellBarCode(table.Cells[8, 0], _jobItemInfo.BarCode, _jobItemInfo.ID);
-            table.Cells[8, 0].Style.TextAlignVert = AlignVertEnum.Center;
-            table.Cells[8, 0].Style.TextAlignHorz = AlignHorzEnum.Center;
-            table.Cells[8, 2].SpanCols = 10;
-            Utility.RepStyle.SetBoldCellStyle(table.Cells[8, 1], Translator.GetValue("NOTE"), false, _currentRegularFontSize);
+            Utility.RepStyle.SetCellBarCode(table.Cells[9, 0], _jobItemInfo.BarCode, _jobItemInfo.ID);
+            table.Cells[9, 0].Style.TextAlignVert = AlignVertEnum.Center;
+            table.Cells[9, 0].Style.TextAlignHorz = AlignHorzEnum.Center;
+            table.Cells[9, 2].SpanCols = 10;
+            Utility.RepStyle.SetBoldCellStyle(table.Cells[9, 1], Translator.GetValue("NOTE"), false, _currentRegularFontSize);
             
-            Utility.RepStyle.SetCellStyle(table.Cells[8, 2], _jobItemInfo.Note, underline: false, backColor : false,
+            Utility.RepStyle.SetCellStyle(table.Cells[9, 2], _jobItemInfo.Note, underline: false, backColor : false,
                 indexOfStylesheet : _currentRegularFontSize);
-            table.Cells[8, 5].SpanCols = 4;
+            table.Cells[9, 5].SpanCols = 4;
 
             return table;
         }
@@ -195,7 +195,7 @@ namespace DorraLor.FpReport.Reports
                 var lsaItemData = _jobItemInfo.ListLsaItemData[i];
                 _currentProf = new ProfileManLstviewStyleNew(lsaItemData.Description, lsaItemData.code, lsaItemData.length,
                     lsaItemData.quantity, lsaItemData.classType);
-                if (i > 0)
+                if (ProfileNewList.Count > 0)
                 {
                     // The same merge runs against the list built from the first source, so
                     // matching profiles from both sources collapse into one row.
@@ -338,10 +338,10 @@ namespace DorraLor.FpReport.Reports
                 backcolor = !backcolor;
                 // Adds a row when the next item would fall past the existing rows. The index is
                 // then incremented, so the item lands on the row after the one checked.
-                if (_currentFitInd > this.Rows.Count - 2)
+                if (_currentFitInd + 1 > this.Rows.Count - 2)
                 {
                     this.Rows.Insert(this.Rows.Count - 1);
-                    this.Rows[_currentFitInd].Height = 4;
+                    this.Rows[_currentFitInd + 1].Height = 4;
                 }
                     
 
