@@ -153,11 +153,13 @@ namespace DorraLor.FpReport.Reports
             int dwRows = this.Rows.Count - 2;
             this.Rows.Insert(++dwRows);
 
-            // Panes are grouped by glass code and treatment name. Each group prints one totals
-            // block, taking its description from the group's first entry.
+            // Panes are grouped by glass code and treatment name, and by class when class printing
+            // is on. Each group prints one totals block, taking its description from the group's
+            // first entry.
             var glsGroup = lstGlsUniqueFiltered.GroupBy(FPProGlsItemData => new {
                 FPProGlsItemData.code,
-                trt = FPProGlsItemData.treatment.name
+                trt = FPProGlsItemData.treatment.name,
+                cls = _mainMenuExp.chkPrintGlsByClass.IsChecked == true ? FPProGlsItemData.classType : null
             });
 
             int defaultBodyHeight = Template.Default(this.Renderer.C1PrintDocument).BodyHeightDefaultPage;
@@ -222,10 +224,10 @@ namespace DorraLor.FpReport.Reports
                     glsDensity = ProfileCache.GetGlassDensity(glsProf.code);
                     if (glsDensity > 0)
                     {
-                        // The weight is density × area × quantity / 1000, rounded to 3 places. For
-                        // example, density 2.5, area 2 and quantity 3 give 0.015. The totals block
+                        // The weight is density × total area / 1000, rounded to 3 places. For
+                        // example, density 2.5 and total area 6 give 0.015. The totals block
                         // is then given this value divided by 1000 again.
-                        glsWeight = glsWeight + Math.Round(glsDensity * (glsProf.area * glsProf.quantity) / 1000, 3);
+                        glsWeight = glsWeight + Math.Round(glsDensity * glsProf.area / 1000, 3);
                     }
                     
                 }
@@ -262,8 +264,8 @@ namespace DorraLor.FpReport.Reports
                 this.Cells[dwRows, 0].SpanCols = TOT_COLS;
 
                 // The column heading is only printed when the group's first pane is rectangular.
-                // The job list is sorted by ous, but the groups are keyed only on code and
-                // treatment.
+                // The job list is sorted by ous, but the groups are keyed only on code, treatment
+                // and class.
                 if (item.ous == 0)
                 {
                     Utility.RepStyle.SetBoldCellStyle(this.Cells[dwRows, 0], Translator.GetValue("ID_ELENCO_VETRI_RETTANGOLARI", ""), false, AlignVertEnum.Center, AlignHorzEnum.Center, _currentRegularFontSize, false);
@@ -294,7 +296,7 @@ namespace DorraLor.FpReport.Reports
                 // own line.
                 foreach (var glsGrp in CurrentJob.GlsItems)
                 {
-                    if (glsGrp.code == item.code && glsGrp.series == item.series && glsGrp.item == item.item && glsGrp.treatment.name == item.treatment.name && glsGrp.treatment.color == item.treatment.color && glsGrp.treatment.description == item.treatment.description && glsGrp.ous == 0)
+                    if (glsGrp.code == item.code && glsGrp.series == item.series && glsGrp.item == item.item && glsGrp.treatment.name == item.treatment.name && glsGrp.treatment.color == item.treatment.color && glsGrp.treatment.description == item.treatment.description && glsGrp.ous == 0 && !IsClassHidden(glsGrp.classType) && (_mainMenuExp.chkPrintGlsByClass.IsChecked != true || glsGrp.classType == item.classType))
                     {
                         CheckSpace(ref defaultBodyHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref dwRows, 5, doc);
                         this.Rows.Insert(++dwRows);
@@ -355,7 +357,7 @@ namespace DorraLor.FpReport.Reports
                 {
                     if (glsIrrItem.code == item.code && glsIrrItem.series == item.series && glsIrrItem.item == item.item && glsIrrItem.item == item.item && glsIrrItem.treatment.name == item.treatment.name && glsIrrItem.treatment.color == item.treatment.color && glsIrrItem.treatment.description == item.treatment.description)
                     {
-                        if (glsIrrItem.ous != 0)
+                        if (glsIrrItem.ous != 0 && !IsClassHidden(glsIrrItem.classType) && (_mainMenuExp.chkPrintGlsByClass.IsChecked != true || glsIrrItem.classType == item.classType))
                         {
                             glsIrr.Add(glsIrrItem);
 
@@ -635,6 +637,12 @@ namespace DorraLor.FpReport.Reports
 
             _mainMenuExp.btnUnOptCuttingLst.Visibility = Visibility.Visible;
             return false;
+        }
+
+        private bool IsClassHidden(string profileClassName)
+        {
+            var grp = _lstPrintableClass.Find(grpStmpInfo => grpStmpInfo.ClassName == profileClassName);
+            return grp != null && grp.IsPrintable != true;
         }
 
         /// <summary>
