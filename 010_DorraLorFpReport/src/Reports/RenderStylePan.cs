@@ -135,20 +135,19 @@ namespace DorraLor.FpReport.Reports
                 this.Rows.Insert(++currRows);
 
 
-                // Grouping is by code only. Entries with the same code but different series or
-                // class share one summary block, and that block takes its series and class from
-                // the first entry.
-                var GroupByCodes = lstSeparate.GroupBy(FPProPanItemData => FPProPanItemData.code) as IEnumerable<IGrouping<string, DorraLor.Core.FPPro.FPProPanItemData>>;
+                // Grouping is by code, and also by class when panels are printed by class. Entries
+                // with the same code but different series share one summary block, and that block
+                // takes its series and class from the first entry.
+                var GroupByCodes = lstSeparate.GroupBy(FPProPanItemData => _mainMenuExp.chkPrintPanByClass.IsChecked == true ? FPProPanItemData.code + "|" + FPProPanItemData.classType : FPProPanItemData.code) as IEnumerable<IGrouping<string, DorraLor.Core.FPPro.FPProPanItemData>>;
 
+                // The available body height is read once, and the printed height starts at one
+                // section header. Space is therefore counted across the whole table.
+                int defaultTempHeight = Template.Default(Renderer.C1PrintDocument).BodyHeightDefaultPage;
+                _currTotRepPrintedHeight =  Utility.RepStyle.SectionHeaderHeight;
 
                 foreach (IGrouping<string, DorraLor.Core.FPPro.FPProPanItemData> FPProPanItemData in GroupByCodes)
                 {
 
-                    // The available body height is read again for each group, and the printed
-                    // height restarts at one section header. Space is therefore counted per code
-                    // group, not across the whole table.
-                    int defaultTempHeight = Template.Default(Renderer.C1PrintDocument).BodyHeightDefaultPage;
-                    _currTotRepPrintedHeight =  Utility.RepStyle.SectionHeaderHeight;
 
                     DorraLor.Core.FPPro.FPProPanItemData datas = FPProPanItemData.First();
                     // The 50-unit threshold starts a new page header when less than that remains.
@@ -195,16 +194,16 @@ namespace DorraLor.FpReport.Reports
                     int quantityTot = 0;
                     foreach (DorraLor.Core.FPPro.FPProPanItemData item in FPProPanItemData)
                     {
-                        // Each entry's area already includes its quantity, but mass multiplies
-                        // area by quantity again. For example, density 2.5 with an area total of
-                        // 1.5 and quantity 3 adds Round(2.5*4.5/1000, 3) = 0.011.
+                        // Each entry's area already includes its quantity, so mass multiplies
+                        // density by that area. For example, density 2.5 with an area total of
+                        // 1.5 adds Round(2.5*1.5/1000, 3) = 0.004.
                         quantityTot += item.quantity;
                         areaTot += item.area;
                         perimeterTot += item.perimeter;
                         double density = DataSources.Cache.ProfileCache.GetPannDensity(item.code);
                         if (density > 0)
                         {
-                            massTot += Math.Round(density * (item.area * item.quantity) / 1000.0, 3);
+                            massTot += Math.Round(density * item.area / 1000.0, 3);
                         }
                     }
                     totalPezzi = totalPezzi + quantityTot;
@@ -257,9 +256,10 @@ namespace DorraLor.FpReport.Reports
                     // original panel gets its own line with its own quantity, size and area.
                     foreach (DorraLor.Core.FPPro.FPProPanItemData item in CurrentJob.PanItems)
                     {
-                        // Matching here uses code, series and item but not class, so panels of
-                        // other classes with the same code also appear under this group.
-                        if (item.code == datas.code && item.series == datas.series && item.item == datas.item && item.ous == 0)
+                        // Matching here uses code, series and item, plus class when panels are
+                        // printed by class; otherwise panels of other classes with the same code
+                        // also appear under this group.
+                        if (item.code == datas.code && item.series == datas.series && item.item == datas.item && item.ous == 0 && (_mainMenuExp.chkPrintPanByClass.IsChecked != true || item.classType == datas.classType))
                         {
                             CheckSpace(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 5, doc);
                             _currTotRepPrintedHeight += 5;
@@ -306,7 +306,7 @@ namespace DorraLor.FpReport.Reports
                     List<DorraLor.Core.FPPro.FPProPanItemData> lstFueriSquadro = new List<DorraLor.Core.FPPro.FPProPanItemData>();
                     foreach (DorraLor.Core.FPPro.FPProPanItemData item in CurrentJob.PanItems)
                     {
-                        if (item.code == datas.code && item.series == datas.series && item.item == datas.item && item.ous != 0)
+                        if (item.code == datas.code && item.series == datas.series && item.item == datas.item && item.ous != 0 && (_mainMenuExp.chkPrintPanByClass.IsChecked != true || item.classType == datas.classType))
                         {
                             lstFueriSquadro.Add(item);
                         }
