@@ -260,7 +260,7 @@ namespace DorraLor.FpReport.Reports
 
         private RenderTable TablePageHeader()
         {
-            RenderTable renderTable = new RenderTable(9, 8);
+            RenderTable renderTable = new RenderTable(10, 8);
 
             renderTable.Cols[0].Width = 45;
             renderTable.Cols[7].Width = 30;
@@ -274,14 +274,14 @@ namespace DorraLor.FpReport.Reports
                 renderTable.Cols[i].Width = 20;
             }
 
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < 9; i++)
             {
                 renderTable.Rows[i].Height = 3.7;
             }
 
-            renderTable.Cells[0, 0].SpanRows = 8;
+            renderTable.Cells[0, 0].SpanRows = 9;
 
-            for (int i = 1; i < 8; i++)
+            for (int i = 1; i < 9; i++)
             {
                 renderTable.Cells[i, 2].SpanCols = 6;
             }
@@ -329,19 +329,19 @@ namespace DorraLor.FpReport.Reports
             DorraLor.FpReport.Utility.RepStyle.SetBoldCellStyle(renderTable.Cells[7, 1], Translator.GetValue("PANNELLO_2", ""), true, _currentRegularFontSize);
             DorraLor.FpReport.Utility.RepStyle.SetCellStyle(renderTable.Cells[7, 2], _jobItems[0].GetFilteredPanelsCode(), true, false, _currentRegularFontSize);
 
-            DorraLor.FpReport.Utility.RepStyle.SetBoldCellStyle(renderTable.Cells[7, 1], Translator.GetValue("VARIABILI", ""), true, _currentRegularFontSize);
-            DorraLor.FpReport.Utility.RepStyle.SetCellStyle(renderTable.Cells[7, 2], _jobItems[0].GetFilteredVars(), true, false, _currentRegularFontSize);
+            DorraLor.FpReport.Utility.RepStyle.SetBoldCellStyle(renderTable.Cells[8, 1], Translator.GetValue("VARIABILI", ""), true, _currentRegularFontSize);
+            DorraLor.FpReport.Utility.RepStyle.SetCellStyle(renderTable.Cells[8, 2], _jobItems[0].GetFilteredVars(), true, false, _currentRegularFontSize);
 
             //cell for info job...
-            DorraLor.FpReport.Utility.RepStyle.SetCellBarCode(renderTable.Cells[8, 0], _jobItems[0].BarCode, _jobItems[0].ID);
-            renderTable.Cells[8, 0].Style.TextAlignVert = C1.C1Preview.AlignVertEnum.Center;
-            renderTable.Cells[8, 0].Style.TextAlignHorz = C1.C1Preview.AlignHorzEnum.Center;
-            renderTable.Cells[8, 2].SpanCols = 10;
+            DorraLor.FpReport.Utility.RepStyle.SetCellBarCode(renderTable.Cells[9, 0], _jobItems[0].BarCode, _jobItems[0].ID);
+            renderTable.Cells[9, 0].Style.TextAlignVert = C1.C1Preview.AlignVertEnum.Center;
+            renderTable.Cells[9, 0].Style.TextAlignHorz = C1.C1Preview.AlignHorzEnum.Center;
+            renderTable.Cells[9, 2].SpanCols = 10;
 
-            DorraLor.FpReport.Utility.RepStyle.SetBoldCellStyle(renderTable.Cells[8, 1], Translator.GetValue("NOTE", ""), false, _currentRegularFontSize);
-            DorraLor.FpReport.Utility.RepStyle.SetCellStyle(renderTable.Cells[8, 2], _jobItems[0].Note, false, false, _currentRegularFontSize);
+            DorraLor.FpReport.Utility.RepStyle.SetBoldCellStyle(renderTable.Cells[9, 1], Translator.GetValue("NOTE", ""), false, _currentRegularFontSize);
+            DorraLor.FpReport.Utility.RepStyle.SetCellStyle(renderTable.Cells[9, 2], _jobItems[0].Note, false, false, _currentRegularFontSize);
 
-            renderTable.Cells[8, 4].SpanCols = 4;
+            renderTable.Cells[9, 4].SpanCols = 4;
 
             return renderTable;
         }
@@ -567,15 +567,15 @@ namespace DorraLor.FpReport.Reports
                     RenderByProfInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, out brotherIndex);
 
                     bool setBackColor = false;
+                    int currRowTotPiece = 0;
+                    double totWeight = 0;
+                    int totLength = 0;
 
                     foreach (FPProLstItemData item in ignoreItemDataList)
                     {
                         string profClassName = item.Values.GetValue(0).ToString();
                         if (CheckIfClassIsPrintable(profClassName))
                         {
-                            int currRowTotPiece = 0;
-                            double totWeight = 0;
-                            int totLength = 0;
 
                             RenderCutInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows,
                                 ref setBackColor, ref totWeight, ref totLength, item, ref totPieces);
@@ -748,11 +748,10 @@ namespace DorraLor.FpReport.Reports
                                 {
                                     foreach (FPProLstItemData lst in groupedTypeItem.Value)
                                     {
-                                        // Inside a class, pieces merge on value slots 3, 4 and 5
-                                        // alone. The lookup covers every printable class, so equal
-                                        // pieces from different classes and codes fold into one
-                                        // entry.
-                                        FPProLstItemData tmpFprpLst = ignoreItemDataList.Find(x => (double)x.Values.GetValue(3) == lst.Values[3] && (double)x.Values.GetValue(4) == lst.Values[4] && (double)x.Values.GetValue(5) == lst.Values[5]);
+                                        // Inside a class, pieces merge on the code and value slots
+                                        // 3, 4 and 5. The lookup covers every printable class, but
+                                        // pieces from different codes stay in separate entries.
+                                        FPProLstItemData tmpFprpLst = ignoreItemDataList.Find(x => x.code == lst.code && (double)x.Values.GetValue(3) == lst.Values[3] && (double)x.Values.GetValue(4) == lst.Values[4] && (double)x.Values.GetValue(5) == lst.Values[5]);
                                         if (tmpFprpLst.series == null && tmpFprpLst.code == null)
                                         {
                                             ignoreItemDataList.Add(lst);
@@ -912,11 +911,11 @@ namespace DorraLor.FpReport.Reports
                                             foreach (FPProLstItemData lst in groupedTypeItem.Value)
                                             {
 
-                                                // Pieces merge across every printable class and use
-                                                // on value slots 3, 4 and 5 alone. Each merged entry
-                                                // keeps the code, usage and class of the first piece
-                                                // that created it.
-                                                FPProLstItemData tmpFprpLst = ignoreItemDataList.Find(x => (double)x.Values.GetValue(3) == lst.Values[3] && (double)x.Values.GetValue(4) == lst.Values[4] && (double)x.Values.GetValue(5) == lst.Values[5]);
+                                                // Pieces merge only within one use and code, on
+                                                // value slots 3, 4 and 5. Each merged entry keeps
+                                                // the usage and class of the first piece that
+                                                // created it.
+                                                FPProLstItemData tmpFprpLst = ignoreItemDataList.Find(x => x.code == lst.code && x.ElementType == lst.ElementType && (double)x.Values.GetValue(3) == lst.Values[3] && (double)x.Values.GetValue(4) == lst.Values[4] && (double)x.Values.GetValue(5) == lst.Values[5]);
                                                 if (tmpFprpLst.series == null && tmpFprpLst.code == null)
                                                 {
                                                     ignoreItemDataList.Add(lst);
@@ -967,9 +966,9 @@ namespace DorraLor.FpReport.Reports
 
                                         foreach (FPProLstItemData item in ignoreItemDataList)
                                         {
-                                            // Merged pieces are matched to a use group through the
-                                            // usage of the group's first piece.
-                                            if (profByUseEItem.Value[0].usage == item.usage)
+                                            // Merged pieces are matched to a use group through
+                                            // their use and code.
+                                            if (item.ElementType == profByUseClassType.Key && item.code == profByUseEItem.Key)
                                             {
                                                 //appendo i dati al report
                                                 RenderCutInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows,
