@@ -93,7 +93,7 @@ namespace DorraLor.FpReport.Reports
                 FPItemTT currentItem    = new FPItemTT();
                 List<FPItemTT> itemsInf = new List<FPItemTT>();
                 reader = new XmlTextReader(fileXML);
-                while (reader.Read())
+                while (((reader.NodeType == XmlNodeType.Element) && reader.Name.Equals("FP_ITEM")) || reader.Read())
                 {
                     if ((reader.NodeType == XmlNodeType.Element) && (reader.Name.Equals("FP_ITEM")))
                     {
@@ -750,6 +750,7 @@ namespace DorraLor.FpReport.Reports
                                 coloreEsterno = coloreEsterno + " - ";
                             }
                         }
+                        break;
                     }
                 }
 
@@ -782,6 +783,7 @@ namespace DorraLor.FpReport.Reports
                                 coloreInterno = coloreInterno + " - ";
                             }
                         }
+                        break;
                     }
                 }
 
