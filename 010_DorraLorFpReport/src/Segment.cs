@@ -128,8 +128,11 @@ namespace DorraLor.FpReport
                     a = x1;
                     x1 = x2;
                     x2 = a;
+                    a = y1;
+                    y1 = y2;
+                    y2 = a;
                 }
-                if (y1 > y2)
+                if (s1.type != SEGMENTO_OBLIQUO && y1 > y2)
                 {
                     a = y1;
                     y1 = y2;
@@ -140,8 +143,11 @@ namespace DorraLor.FpReport
                     a = x12;
                     x12 = x22;
                     x22 = a;
+                    a = y12;
+                    y12 = y22;
+                    y22 = a;
                 }
-                if (y12 > y22)
+                if (s2.type != SEGMENTO_OBLIQUO && y12 > y22)
                 {
                     a = y12;
                     y12 = y22;
