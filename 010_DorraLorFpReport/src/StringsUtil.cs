@@ -22,19 +22,17 @@ namespace DorraLor.FpReport
        }
 
         /// <summary>
-        /// Every element is written with a leading "|", so {1,2,3} gives "|1|2" and the sep
-        /// argument is ignored. The loop stops at Length - 1, so the final element is left out and
-        /// the first branch inside the loop is never taken.
+        /// Elements are joined with sep, so {1,2,3} gives "1|2|3" with the default separator.
         /// </summary>
         public static string ConvertTInArrayToString<TIn>(TIn[] arrayToConvert, char sep = '|')
         {
             string str = string.Empty;
-            for (int i = 0; i < arrayToConvert.Length - 1; i++)
+            for (int i = 0; i < arrayToConvert.Length; i++)
             {
                 if (i == arrayToConvert.Length - 1)
-                    str += "|" + arrayToConvert[i] + "|" + arrayToConvert[arrayToConvert.Length - 1];               
+                    str += arrayToConvert[i];
                 else
-                    str += "|" + arrayToConvert[i];
+                    str += arrayToConvert[i] + sep.ToString();
                     
             }
 
