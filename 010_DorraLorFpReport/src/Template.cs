@@ -318,18 +318,15 @@ namespace DorraLor.FpReport
 
         public void GetPreviousReport()
         {
-            // At the end of the list the counter points one past the current file, so it is
-            // stepped back twice. For example, with 3 files after two Next calls the counter is 3
-            // and file 2 is shown; Previous renders file 1.
-            if (_repCounter == _files.Count)
+            // The counter points one past the current file, so it is stepped back twice. For
+            // example, with 3 files after two Next calls the counter is 3 and file 2 is shown;
+            // Previous renders file 1 and leaves the counter at 2.
+            if (_repCounter > 1)
             {
-                _repCounter--;
-            }
-            if (_repCounter > 0)
-            {
-                _repCounter--;
+                _repCounter -= 2;
                 RenderReport(_files[_repCounter]);
                 _currIndex = _repCounter;
+                _repCounter++;
             }
         }
 
@@ -361,10 +358,10 @@ namespace DorraLor.FpReport
             _doc.PageLayouts.FirstPage.PageHeader.Style.Borders.Right = _currRep.ReportHeader.Style.Borders.Right;
 
             // _isAuto is reset to false above and set again by RenderRepTable, so this test only
-            // sees the table just built. With the defaults of 40 and 20: Convert.ToInt16(40 *
+            // sees the table just built. With the defaults of 40 and 20: Convert.ToInt32(40 *
             // 25.4) = 1016, and 1016 / 20 = 50 in integer division, plus 5 gives 55.
             if (_isAuto)
-                _doc.PageLayouts.FirstPage.PageHeader.Height = Convert.ToInt16(_altezzaAuto * 25.4) / _resolutionDpiAuto + 5;
+                _doc.PageLayouts.FirstPage.PageHeader.Height = Convert.ToInt32(_altezzaAuto * 25.4) / _resolutionDpiAuto + 5;
             else
                 _doc.PageLayouts.FirstPage.PageHeader.Height = _currRep.ReportHeader.Height + 5;
 
@@ -396,7 +393,7 @@ namespace DorraLor.FpReport
             _doc.PageLayouts.Default.PageHeader.Style.Borders.Right = _currRep.ReportHeader.Style.Borders.Right;
 
             if (_isAuto)
-                _doc.PageLayouts.Default.PageHeader.Height = Convert.ToInt16(_altezzaAuto * 25.4) / _resolutionDpiAuto + 5;
+                _doc.PageLayouts.Default.PageHeader.Height = Convert.ToInt32(_altezzaAuto * 25.4) / _resolutionDpiAuto + 5;
             else
                 _doc.PageLayouts.Default.PageHeader.Height = _currRep.ReportHeader.Height + 5;
 
@@ -433,7 +430,7 @@ namespace DorraLor.FpReport
             _doc.PageLayouts.Default.PageHeader.Style.Borders.Bottom = _currRep.PageHeader.Style.Borders.Bottom;
 
             if (_isAuto)
-                _doc.PageLayouts.Default.PageHeader.Height = Convert.ToInt16(_altezzaAuto * 25.4) / _resolutionDpiAuto + 5;
+                _doc.PageLayouts.Default.PageHeader.Height = Convert.ToInt32(_altezzaAuto * 25.4) / _resolutionDpiAuto + 5;
             else
                 _doc.PageLayouts.Default.PageHeader.Height = _currRep.PageHeader.Height + 5;
 
