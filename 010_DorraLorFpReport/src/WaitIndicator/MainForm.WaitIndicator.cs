@@ -28,6 +28,7 @@ namespace WaitIndicator
 
 		static WaitForm splashForm = null;
         static bool isShow = false;
+        static ManualResetEvent formReady = new ManualResetEvent(false);
 
         /// <summary>
         /// Runs the wait screen on its own STA background thread with its own message loop, so it
@@ -42,6 +43,7 @@ namespace WaitIndicator
             // STA is required here because the progress bar is a WPF control hosted in an
             // ElementHost.
             thread.SetApartmentState(ApartmentState.STA);
+            formReady.Reset();
             thread.Start();
             isShow = true;
         }
@@ -52,6 +54,7 @@ namespace WaitIndicator
             // Overrides the designer's CenterParent, since on this thread the form has no owner to
             // center on.
             splashForm.StartPosition = FormStartPosition.CenterScreen;
+            splashForm.Shown += delegate { formReady.Set(); };
             Application.Run(splashForm);
         }
 
@@ -61,6 +64,7 @@ namespace WaitIndicator
             // call do nothing.
             if (isShow)
             {
+                formReady.WaitOne();
                 splashForm.Invoke(new CloseDelegate(CloseFormInternal));
                 isShow = false;
             }
