@@ -390,7 +390,7 @@ namespace DorraLor.FpReport.Wpf.CC
             List<string> strListIntro = new List<string>();
 
             List<IntroConcl> introListBox = GetIntroItems(_tipoIntroConcl);
-            int indexList = 0;
+            int indexList = -1;
             // The id of the default text goes to the dialog together with the existing names.
             int pkidIntroDefault = QueryHandler.getIntroSTD(_tipoIntroConcl).pkidIntroConcl;
 
@@ -421,7 +421,7 @@ namespace DorraLor.FpReport.Wpf.CC
             List<string> strListConcl = new List<string>();
 
             List<IntroConcl> conclListBox = GetConclItems(_tipoIntroConcl);
-            int indexList = 0;
+            int indexList = -1;
             int pkidConclDefault = QueryHandler.getConclSTD(_tipoIntroConcl).pkidIntroConcl;
 
 
