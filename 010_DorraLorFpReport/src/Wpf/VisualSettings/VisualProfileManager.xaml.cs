@@ -416,6 +416,16 @@ namespace DorraLor.FpReport.Wpf.VisualSettings
                 List<string> visibleColName = new List<string>();
                 List<string> notVisibleColName = new List<string>();
 
+                // The numeric boxes are converted first, so a bad value stops the save before any
+                // cell is written.
+                Convert.ToInt32(txtFirstColW.Text);
+                if (this._currentSection.Equals("RENDERCUSTOM"))
+                {
+                    Convert.ToInt32(txtLabelBorderExt.Text);
+                    Convert.ToInt32(txtLabelHorizontalNumber.Text);
+                    Convert.ToInt32(txtLabelVerticalNumber.Text);
+                }
+
                 // Collapsed cells and cells disabled by a span are not saved. Their fields end up
                 // in the hidden list unless another cell shows them.
                 if (this.itemProfUC_0_0.Visibility == Visibility.Visible && this.itemProfUC_0_0.IsDisabled == false)
@@ -573,8 +583,7 @@ namespace DorraLor.FpReport.Wpf.VisualSettings
                 tabDrawData = ConfigRead.ReadTabDrawDataRP(this._currentPage, this._currentSection);
 
                 // Inverse of LoadPage. Example: 3 columns gives 7 and 5 rows gives 6.
-                // Convert.ToInt32 on an empty width box throws, and the catch only logs, so
-                // nothing after this point is written.
+                // The numeric boxes were already converted above, before any cell was saved.
                 tabDrawData.tabRowCount = Convert.ToInt32(((ComboBoxItem)cmbxRows.SelectedItem).Content) + 1;
                 tabDrawData.tabColCount = Convert.ToInt32(((ComboBoxItem)cmbxColumns.SelectedItem).Content) * 2 + 1;
                 tabDrawData.tabFstColWidth = Convert.ToInt32(txtFirstColW.Text);
@@ -617,6 +626,7 @@ namespace DorraLor.FpReport.Wpf.VisualSettings
             catch (Exception ex)
             {
                 LogUtils.WriteLogException("btnSavePage_Click - " + ex.Message);
+                MessageBox.Show(ex.Message, ConfigRead.TranslateTagName("ATTENZIONE"), MessageBoxButton.OK, MessageBoxImage.Warning);
             }
         }
 
