@@ -56,6 +56,11 @@ namespace DorraLor.FpReport.Wpf.VisualSettings
         /// Maps a full property XPath to its new value. Entries stay here until they are saved.
         /// </summary>
         private Dictionary<string, string> _dictOptChanges = new Dictionary<string, string>();
+        /// <summary>
+        /// Page and section names taken from the path of the last recorded change.
+        /// </summary>
+        private string _changesPage = string.Empty;
+        private string _changesSection = string.Empty;
 
         public XmlDocument _doc = new XmlDocument();
         #endregion
@@ -796,6 +801,9 @@ namespace DorraLor.FpReport.Wpf.VisualSettings
             // segment having been found, which always holds here because _xmlSelectedPathProp
             // carries one.
             this._xmlSelectedVisualPath = this._xmlSelectedVisualPath.Substring(0, this._xmlSelectedVisualPath.Length - 4);
+            string[] changeNames = this._xmlSelectedVisualPath.Split(new[] { " -> " }, StringSplitOptions.None);
+            this._changesPage = changeNames[0];
+            this._changesSection = changeNames.Length > 1 ? changeNames[1] : string.Empty;
             this._xmlSelectedVisualPath = this._xmlSelectedVisualPath + " = " + value;
             this.lstChanges.Items.Add(this._xmlSelectedVisualPath);
             // The field is cleared so the next change starts from an empty label instead of
@@ -818,10 +826,10 @@ namespace DorraLor.FpReport.Wpf.VisualSettings
         {
             if (this._dictOptChanges.Count > 0)
             {
-                // Both lists are assumed to have a selection whenever there are pending changes,
-                // because changes are made only after a section is chosen.
-                string page = ((XmlElement)this.lstviewPages.SelectedItem).Attributes["Name"].Value;
-                string section = ((XmlElement)this.lstviewSections.SelectedItem).Attributes["Name"].Value;
+                // Page and section come from the path of the recorded changes, not from the
+                // current list selection.
+                string page = this._changesPage;
+                string section = this._changesSection;
                 LogUtils.TraceCfgFileAction("--SAVE BUTTON CLICKED--");
                 DorraLor.FpReport.Config.ConfigRead.SaveConfigChanges(this._dictOptChanges, page, section, this._doc);
                 MessageBox.Show(DorraLor.FpReport.Config.ConfigRead.TranslateTagName("CONFIG_SAVED_MSG"), DorraLor.FpReport.Config.ConfigRead.TranslateTagName("CONFIG_SAVED_TITLE"), MessageBoxButton.OK, MessageBoxImage.Asterisk);
