@@ -30,6 +30,8 @@ namespace DorraLor.FPQuality.Controls.Account
 		#region Dispose method
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				FPQ.Events.EventsProxy.Manager.AccountAccepted -= new JobQualityAccountEventHandler(this.OnAccountAccepted);
 			if (disposing && (components != null))
 			{
 				components.Dispose();
