@@ -80,6 +80,8 @@ namespace DorraLor.FPQuality.Controls.Check
             set
             {
                 _check = value;
+                pbxStatus.Visible = true;
+                tbxStatus.Width = pbxStatus.Left - tbxStatus.Left;
                 if (_check != null)
                 {
                     tbxName.Text = _check.Name;
@@ -143,6 +145,7 @@ namespace DorraLor.FPQuality.Controls.Check
                     tbxUtensil.Text = string.Format("{0}: {1}", _check.Utensil, _check.UtensilDescription);
                     // The expiration box is written only when the check says the expiry is valid.
                     if (_check.UtensilIsExpirationValid) tbxUtensilExpiration.Text = _check.UtensilExpiration.ToLongDateString();
+                    else tbxUtensilExpiration.Clear();
                     tbxNonconformity.Text = _check.NonconformityFullDescription;
                     tbxNonconformitySolution.Text = _check.NonconformitySolutionFullDescription;
                     tbxNote.Text = _check.Note;
