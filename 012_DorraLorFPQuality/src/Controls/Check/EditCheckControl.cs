@@ -34,6 +34,25 @@ namespace DorraLor.FPQuality.Controls.Check
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                EventsProxy EP = EventsProxy.Manager;
+                EP.FeatureAccepted -= new JobQualityFeatureEventHandler(OnFeatureAccepted);
+                EP.FeatureDeleted -= new JobQualityFeatureEventHandler(OnFeatureDeleted);
+                EP.ReferenceAccepted -= new JobQualityDocumentEventHandler(OnReferenceAccepted);
+                EP.ReferenceDeleted -= new JobQualityDocumentEventHandler(OnReferenceDeleted);
+                EP.AcceptanceAccepted -= new JobQualityAcceptanceEventHandler(OnAcceptanceAccepted);
+                EP.AcceptanceDeleted -= new JobQualityAcceptanceEventHandler(OnAcceptanceDeleted);
+                EP.SamplingAccepted -= new JobQualitySamplingEventHandler(OnSamplingAccepted);
+                EP.SamplingDeleted -= new JobQualitySamplingEventHandler(OnSamplingDeleted);
+                EP.UtensilAccepted -= new JobQualityUtensilEventHandler(OnUtensilAccepted);
+                EP.UtensilDeleted -= new JobQualityUtensilEventHandler(OnUtensilDeleted);
+                EP.PhaseAccepted -= new JobQualityPhaseEventHandler(OnPhaseAccepted);
+                EP.PhaseDeleted -= new JobQualityPhaseEventHandler(OnPhaseDeleted);
+                EP.CheckDeleted -= new JobQualityCheckEventHandler(OnCheckDeleted);
+                EP.NonconformityAccepted -= new JobQualityNonconformityEventHandler(OnNonconformityAccepted);
+                EP.NonconformityDeleted -= new JobQualityNonconformityEventHandler(OnNonconformityDeleted);
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
