@@ -12,6 +12,13 @@ namespace DorraLor.FPQuality.Controls.Check
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
+			if( disposing )
+			{
+				DorraLor.FPQuality.Events.EventsProxy proxy =
+					DorraLor.FPQuality.Events.EventsProxy.Manager;
+				proxy.PhaseAccepted -= new DorraLor.FPQuality.Events.JobQualityPhaseEventHandler(OnPhaseAccepted);
+				proxy.PhaseDeleted -= new DorraLor.FPQuality.Events.JobQualityPhaseEventHandler(OnPhaseDeleted);
+			}
 			if( disposing && ( components != null ) )
 			{
 				components.Dispose();
