@@ -125,6 +125,7 @@ namespace DorraLor.FPQuality.Controls.Check
             try
             {
                 lvChecks.Items.Clear();
+                lvChecks.Groups.Clear();
                 string[] phases = _setCollection.Phases;
                 foreach (var phase in phases)
                 {
