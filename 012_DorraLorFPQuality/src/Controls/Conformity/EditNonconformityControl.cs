@@ -98,8 +98,8 @@ namespace DorraLor.FPQuality.Controls.Conformity {
 
 			// Registriamo gli eventi
 			EventsProxy.Manager.NonconformityDeleted += OnNonconformityDeleted;
-			// These handlers are added to a shared manager and are never removed in Dispose, so
-			// the manager keeps a reference to this control after its tab is closed.
+			// These handlers are added to a shared manager and are removed in Dispose, so the
+			// manager does not keep a reference to this control after it is disposed.
 			EventsProxy.Manager.NonconformitySolutionAccepted += OnNonconformitySolutionAccepted;
 			EventsProxy.Manager.NonconformitySolutionDeleted += OnNonconformitySolutionDeleted;
 		}
@@ -129,6 +129,11 @@ namespace DorraLor.FPQuality.Controls.Conformity {
 		/// </summary>
 		/// <param name="disposing">true se si stanno rilasciando risorse gestite altrimenti false</param>
 		protected override void Dispose(bool disposing) {
+			if (disposing) {
+				EventsProxy.Manager.NonconformityDeleted -= OnNonconformityDeleted;
+				EventsProxy.Manager.NonconformitySolutionAccepted -= OnNonconformitySolutionAccepted;
+				EventsProxy.Manager.NonconformitySolutionDeleted -= OnNonconformitySolutionDeleted;
+			}
 			if (disposing && (components != null)) {
 				components.Dispose();
 			}
