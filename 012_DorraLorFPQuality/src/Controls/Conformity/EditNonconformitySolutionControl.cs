@@ -36,6 +36,8 @@ namespace DorraLor.FPQuality.Controls.Conformity
         /// <param name="disposing">If true, is managed</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                EventsProxy.Manager.NonconformitySolutionDeleted -= new JobQualityNonconformitySolutionEventHandler(OnNonconformitySolutionDeleted);
             if (disposing && (components != null)) {
                 components.Dispose();
             }
