@@ -549,6 +549,10 @@ namespace DorraLor.FPQuality.Controls.Jobs
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                EventsProxy.Manager.DLKDriverInvoked -= new EventHandler(OnDLKDriverInvoked);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
