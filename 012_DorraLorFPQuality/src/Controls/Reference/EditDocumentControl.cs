@@ -146,6 +146,8 @@ namespace DorraLor.FPQuality.Controls.Reference
 		#region Codice generato
 		protected override void Dispose( bool disposing )
 		{
+			if( disposing )
+				EventsProxy.Manager.ReferenceDeleted -= OnReferenceDeleted;
 			if( disposing && components != null)
 				components.Dispose();
 			base.Dispose( disposing );
