@@ -336,10 +336,10 @@ namespace DorraLor.FpReport.Reports
             var Count = from aux in targetGlass
                         group aux by new { item = aux.item, label = aux.NumCode } into gGr
                         select gGr;
-            // Grouped by code and treatment name and colour. Each group gets one summary block
-            // followed by its piece tables.
+            // Grouped by code, treatment name and colour (and class when printed by class). Each
+            // group gets one summary block followed by its piece tables.
             var countByCode = from aux in targetGlass
-                              group aux by new { code = aux.code, treatment = aux.treatment.name, treatmentColor = aux.treatment.color } into gGr
+                              group aux by new { code = aux.code, treatment = aux.treatment.name, treatmentColor = aux.treatment.color, classType = _sp_PrintByClass ? aux.classType : null } into gGr
                               select gGr;
             insertTitle = false;
             defaultTempHeight = 0;
