@@ -135,9 +135,7 @@ namespace DorraLor.FpReport.Reports
                         itm.quantity,
                         itm.classType, 0.0,
                         0.0, "", 0, "");
-                    // On i == 0 the arc loop skips the lookup and always adds a new entry, even if
-                    // the straight-profile loop already added a matching one.
-                    if (i > 0)
+                    if (orderList.Count > 0)
                     {
                         int fpIndex = orderList.FindIndex(FindProfByCodeAndDescr);
                         if (fpIndex > (-1))
