@@ -238,6 +238,17 @@ namespace Tests
         }
 
         [Fact]
+        public void OldLayoutPanelTakesItsMeasures()
+        {
+            using (var w = new BinaryWriter(File.Create(P(".LST"))))
+                Piece(w, new LST_RECORD_OLD { JobName = _job, ItemNumber = 1, ItemLabel = "Voce 1", Class = "B", Serie = _serie,
+                    Code = "PAN", ID = "G1", ElementType = 8500, Multiply = 1, ValuesNumber = 4, AppliedMachinings = 1 }, 500, 4);
+            var panel = Load().FpProDataList.Single(x => x.readerType == FPReaderType.READER_FP3_PANNELLO);
+            Assert.Equal(500, panel.area);
+            Assert.Equal(503, panel.length);
+        }
+
+        [Fact]
         public void OrdersLstaPiecesByCodeAndByClassUsage()
         {
             WriteJob();
@@ -274,6 +285,10 @@ namespace Tests
         public void SavesEditedItemsAndReloadsThem()
         {
             WriteJob();
+            // Temp files left longer by a save cut short are written over, not appended to.
+            byte[] lst = File.ReadAllBytes(P(".LST")), opt = File.ReadAllBytes(P(".OPT"));
+            File.WriteAllBytes(P(".LST.tmp"), lst.Concat(lst.Skip(17)).ToArray());
+            File.WriteAllBytes(P(".OPT.tmp"), opt.Concat(opt.Skip(System.Runtime.InteropServices.Marshal.SizeOf(typeof(OPT_HEADER_LD)))).ToArray());
             var mgr = Load();
             mgr.FpProDataList.First(x => x.readerType == FPReaderType.LST_READER).Values[12] = 850;
             mgr.FpProDataList.First(x => x.readerType == FPReaderType.OPT_READER).code = "P200";
