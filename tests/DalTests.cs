@@ -233,6 +233,9 @@ namespace Tests
             Sql("INSERT INTO SpeseLavorazione (nomecommessa, idversionecommessa, voce, numerostrutture, descrspesa, prezzo, tempo, prezzoh, isaddestimate) " +
                 "VALUES (@p0, 1, 1, 1, 'Taglio', 10, 1.5, 20, 1), (@p0, 1, 1, 2, 'Posa', 0, 0, 0, 1)", _job);
             Sql("UPDATE SpeseLavorazione SET prezzomq = 5 WHERE nomecommessa = @p0 AND descrspesa = 'Posa'", _job);
+            // Labour of the job itself (item 0): 7.
+            Sql("INSERT INTO SpeseLavorazione (nomecommessa, idversionecommessa, voce, numerostrutture, descrspesa, prezzo, isaddestimate) " +
+                "VALUES (@p0, 1, 0, 1, 'Trasporto', 7, 1)", _job);
             // Sundry costs of item 1: 10% of (1000 + 50 + 150) into the total, a fixed 15 outside it.
             Sql("INSERT INTO SpeseVarie (nomecommessa, idversionecommessa, voce, descrspesa, percvoce, isaddtot) VALUES (@p0, 1, 1, 'Trasporto', 0.1, 1)", _job);
             Sql("INSERT INTO SpeseVarie (nomecommessa, idversionecommessa, voce, descrspesa, prezzofisso, isaddtot) VALUES (@p0, 1, 1, 'Bolli', 15, 0)", _job);
@@ -263,7 +266,8 @@ namespace Tests
             Assert.Equal(60m, item.SpeseLavorazioneVoceTotal);
             Assert.Equal(120m, item.SpeseVarieVoceTotalIncluse);
             Assert.Equal(15m, item.SpeseVarieVoceTotalEscluse);
-            Assert.Equal(60m, offer.SpeseLavorazioneCommessaVociTotal);
+            Assert.Equal(7m, offer.SpeseLavorazioneCommessaOnly);
+            Assert.Equal(67m, offer.SpeseLavorazioneCommessaVociTotal);
             using (Image image = item.GetBitmap(offer.FullTempPathBitmap, false))
                 Assert.Equal(new Size(2, 3), image.Size);
         }
@@ -318,6 +322,8 @@ namespace Tests
 
             var byId = new DBOrdineFornitore((int)DBOrdineFornitore.OrdFornType.ListaOrdini, "", new List<int> { idordine, -1, idordine + 1 });
             Assert.Equal(idordine, Assert.Single(byId.ListaOrdini).idordine);
+            // All orders, with no job open.
+            Assert.Contains(new DBOrdineFornitore((int)DBOrdineFornitore.OrdFornType.All, null, null).ListaOrdini, x => x.idordine == idordine);
         }
 
         [Fact]
