@@ -70,7 +70,7 @@ namespace DorraLor.Core.Forms
             get
             {
                 // Text with a minus sign, such as "-5", throws OverflowException.
-                return UInt32.Parse(this.Text);
+                return UInt32.Parse(this.Text, NumberStyles.Integer | NumberStyles.AllowThousands);
             }
         }
 
