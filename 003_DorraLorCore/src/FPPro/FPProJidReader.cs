@@ -138,6 +138,10 @@ namespace DorraLor.Core.FPPro
 			double maxY;
 			maxY = (maxX = -1E+15);
 			FPProJidPieceData[] itemPieces = FPProJidReader.GetItemPieces(Name, ID);
+			if (itemPieces == null)
+			{
+				return null;
+			}
 			foreach (FPProJidPieceData fpproJidPieceData in itemPieces)
 			{
 				foreach (FPProItemData fpproItemData in ListItemData)
