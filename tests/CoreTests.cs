@@ -88,6 +88,8 @@ namespace Tests
 
             Assert.Equal("/tmp/x", FPProIni.System.TmpPath);
             Assert.Equal(2.25, FPProIni.General.GasketsCorrection);
+            FPProIni.General.GasketsCorrection = -0.5;
+            Assert.Equal(-0.5, FPProIni.General.GasketsCorrection);
             Assert.Equal(JobImportType.Quality, DLKitIni.Driver.ImportLevel);
             Assert.Equal(_dir, FPProIni.System.JobPath);
             Assert.Contains("IMPORTLEVEL=QUALITY", File.ReadAllText(Path.Combine(_dir, "DLKIT.INI")));
@@ -224,7 +226,10 @@ namespace Tests
             Assert.Equal("NEWB", NcListManager.GetListFromNC("JOB1", "00112346ZZ")[0].CodeNew);
             Assert.Empty(NcListManager.GetListFromNC("JOB1", "00112346"));   // 8 characters: no match
             Assert.Single(NcListManager.GetLineFromNcAndCodeDxf("JOB1", "00112345X", "PRF001"));
+            Assert.Throws<FileNotFoundException>(() => NcListManager.GetLineFromNcAndCodeDxf("NOJOB", "00112345X", "PRF001"));
+            Assert.Equal(3, all.Count);                          // a failed load keeps the earlier list
             Assert.Throws<FileNotFoundException>(() => NcListManager.GetNcList("NOJOB"));
+            Assert.Throws<FileNotFoundException>(() => NcListManager.GetNcList("NOJOB"));   // not JOB1's list
         }
 
         [Fact]
@@ -302,6 +307,9 @@ namespace Tests
                 Assert.True(box.Refuses('a'));
                 box.Text = "42";
                 Assert.Equal(42, box.IntValue);
+                box.Text = "1" + System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator + "000";
+                Assert.Equal(1000, box.IntValue);
+                Assert.Equal(1000u, box.UIntValue);
                 box.Text = "-5";
                 Assert.Throws<OverflowException>(() => box.UIntValue);
             }
