@@ -257,6 +257,31 @@ namespace Tests
             }
         }
 
+        private class ClickViewer : JobItemViewer
+        {
+            public void Click(int x, int y)
+            {
+                OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            }
+        }
+
+        [Fact]
+        public void AClickAfterATwoPointOutlineSelectsThePieceUnderIt()
+        {
+            AddJobs();
+            string file = Path.Combine(_dir, "JOB1", "00000001.dlkxml");
+            File.WriteAllText(file, File.ReadAllText(file).Replace("<dlk:Components>", "<dlk:Components><dlk:Component>" +
+                "<dlk:Code>100001010002</dlk:Code><dlk:Type>Glass</dlk:Type><dlk:Points><dlk:Point><dlk:ID>0</dlk:ID><dlk:X>0</dlk:X><dlk:Y>0</dlk:Y></dlk:Point>" +
+                "<dlk:Point><dlk:ID>1</dlk:ID><dlk:X>1200</dlk:X><dlk:Y>0</dlk:Y></dlk:Point></dlk:Points></dlk:Component>"));
+            using (DLKitDataSource ds = Open())
+            using (var viewer = new ClickViewer())
+            {
+                viewer.SetDataSource(LoadItem(ds), false);
+                viewer.Click(600, 700);
+                Assert.Equal(Piece, viewer.Elements.Single().Code);
+            }
+        }
+
         [Fact]
         public void TheXmlStoreListsItsJobs()
         {
