@@ -406,9 +406,9 @@ namespace DorraLor.FpReport.Reports
                             if (!verComplete)
                             {
                                 // Vertical sections fill leftward in the same way; with 4 columns
-                                // and 2 allowed, the first goes to column 2 and the second to
-                                // column 1.
-                                var colIndex = tabSettings.tabColCount - tabSettings.tabVSectionsNum - numVSections;
+                                // and 2 allowed, the first goes to column 3 and the second to
+                                // column 2.
+                                var colIndex = tabSettings.tabColCount - 1 - numVSections;
                                 var renderGraph = new RenderGraphics();
                                 var sectDrawWidth = (int)STYLESECTIONSPICTURE.Cols[colIndex].Width.Value;
                                 int sectDrawHeight = (int)(STYLESECTIONSPICTURE.Rows[0].Height.Value * rowSpan);
