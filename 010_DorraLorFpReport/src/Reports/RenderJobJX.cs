@@ -302,9 +302,9 @@ namespace DorraLor.FpReport.Reports
                         iRow++;
 
                         string sSuFjx;
-                        if (Convert.ToDouble(rowFpItemJX.JX_F) != 0)
+                        if (Convert.ToDouble(rowFpItemJX.JX_F, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) != 0)
                         {
-                            sSuFjx = Math.Round((Convert.ToDouble(rowFpItemJX.JX_H) / Convert.ToDouble(rowFpItemJX.JX_F)), 2).ToString().Replace(',', '.');
+                            sSuFjx = Math.Round((Convert.ToDouble(rowFpItemJX.JX_H, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) / Convert.ToDouble(rowFpItemJX.JX_F, System.Globalization.CultureInfo.InvariantCulture.NumberFormat)), 2).ToString().Replace(',', '.');
                         }
                         else
                         {
@@ -501,7 +501,7 @@ namespace DorraLor.FpReport.Reports
                         // around the admissible sigma.
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu.Cells[iRow, 3], FppTranslator.FppTranslatorMsg.GetValue("KG_CM_DEVE_ESSERE", "") +" "+ rowFpItemJX.JX_Sigma + ")", false, _printFontSize + 2, 0.5);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
-                        if (Convert.ToDouble(rowFpItemJX.JX_Wx) != 0)
+                        if (Convert.ToDouble(rowFpItemJX.JX_Wx, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) != 0)
                         {
                             // The stress is Mmax / Wx, rounded to 2 decimals. For example, 11250 /
                             // 50 gives 225.00. A zero Wx skips the division and prints "0.00". It
@@ -751,7 +751,7 @@ namespace DorraLor.FpReport.Reports
                         iRow++;
 
                         string sNTrv = "0.00"; 
-                        if (Convert.ToDouble(rowFpItemJX.TRV_Wy) != 0)
+                        if (Convert.ToDouble(rowFpItemJX.TRV_Wy, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) != 0)
                         {                            
                             // Stress under vertical load: half the glass or panel weight, times
                             // the shim distance A and ACoef, then divided by SCoef and by Wy. This
@@ -759,7 +759,7 @@ namespace DorraLor.FpReport.Reports
                             // wind checks, which multiply the coefficients. Example: P=40, A=10,
                             // ACoef=1, SCoef=1, Wy=5 gives 20 * 10 / 5 = 40.00. A zero Wy prints
                             // "0.00" and the division is skipped.
-                            sNTrv = Math.Round(((Convert.ToDouble(rowFpItemJX.TRV_P) / 2) * Convert.ToDouble(rowFpItemJX.TRV_A) * Convert.ToDouble(rowFpItemJX.TRV_ACoef) / Convert.ToDouble(rowFpItemJX.TRV_SCoef) / Convert.ToDouble(rowFpItemJX.TRV_Wy)), 2).ToString().Replace(',', '.');
+                            sNTrv = Math.Round(((Convert.ToDouble(rowFpItemJX.TRV_P, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) / 2) * Convert.ToDouble(rowFpItemJX.TRV_A, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) * Convert.ToDouble(rowFpItemJX.TRV_ACoef, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) / Convert.ToDouble(rowFpItemJX.TRV_SCoef, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) / Convert.ToDouble(rowFpItemJX.TRV_Wy, System.Globalization.CultureInfo.InvariantCulture.NumberFormat)), 2).ToString().Replace(',', '.');
                         }
                         else
                         {
@@ -831,11 +831,11 @@ namespace DorraLor.FpReport.Reports
                         iRow++;
 
                         string sSuFTrv2;
-                        if (Convert.ToDouble(rowFpItemJX.TRV_FX) != 0)
+                        if (Convert.ToDouble(rowFpItemJX.TRV_FX, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) != 0)
                         {
                             // Admissible deflection for the transom under wind load is L/FX,
                             // rounded to 2 decimals. A zero FX prints "0.00" instead of dividing.
-                            sSuFTrv2 = Math.Round((Convert.ToDouble(rowFpItemJX.TRV_L) / Convert.ToDouble(rowFpItemJX.TRV_FX)), 2).ToString().Replace(',', '.');
+                            sSuFTrv2 = Math.Round((Convert.ToDouble(rowFpItemJX.TRV_L, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) / Convert.ToDouble(rowFpItemJX.TRV_FX, System.Globalization.CultureInfo.InvariantCulture.NumberFormat)), 2).ToString().Replace(',', '.');
                         }
                         else
                         {
@@ -1003,7 +1003,7 @@ namespace DorraLor.FpReport.Reports
                         iRow++;
 
                         string sNTrv2 = "0.00";
-                        if (Convert.ToDouble(rowFpItemJX.TRV_Wy) != 0)
+                        if (Convert.ToDouble(rowFpItemJX.TRV_Wy, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) != 0)
                         {
                             if (Convert.ToDouble(rowFpItemJX.TRV_TypeCalc) == 0)
                             {
