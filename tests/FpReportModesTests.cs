@@ -183,6 +183,10 @@ namespace Tests
             Assert.Contains("Uw = 1.3 W", rtf);
             Assert.DoesNotContain("[", rtf.Replace("{\\fonttbl", ""));
 
+            // Items written with nothing between them are all read.
+            File.WriteAllText(xml, "<FP_PRINT><FP_ITEM JobLabel=\"F1\"/><FP_ITEM JobLabel=\"F2\"/><FP_ITEM JobLabel=\"F3\"/></FP_PRINT>");
+            Assert.Equal(new[] { "F1", "F2", "F3" }, reader.readFpItemTT(xml).Select(i => i.JobLabel));
+
             // An empty print file: the XML reader's error, which the TT report passes on.
             File.WriteAllText(xml, "");
             Assert.Throws<XmlException>(() => reader.readFpHeaderTT(xml));
@@ -220,6 +224,9 @@ namespace Tests
             Assert.Equal(Path.Combine(_dir, "tmp", "bmp", "00000003.BMP"), items[0].imageItem);
             Assert.True(File.Exists(items[0].imageItem));
             Assert.True(string.IsNullOrEmpty(items[1].imageItem));
+            // Items written with nothing between them are all read.
+            File.WriteAllText(file, "<FP_PRINT><FP_ITEM JobLabel=\"F1\"/><FP_ITEM JobLabel=\"F2\"/><FP_ITEM JobLabel=\"F3\"/></FP_PRINT>");
+            Assert.Equal(new[] { "F1", "F2", "F3" }, reader.readFpItemJX(file).Select(i => i.JobLabel));
         }
 
         /// <summary>The supplier-order pages the order and detail reports are made of (RendererBaseDB).</summary>
