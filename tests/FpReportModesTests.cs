@@ -277,7 +277,7 @@ namespace Tests
             Sql("INSERT INTO Valute (descr, valuta, simbolo, cifredec, euro2val, isvalbase) VALUES ('Euro', 1, 'E', 2, 1, 1)");
             Sql("INSERT INTO StatoCommesse (NomeCommessa, NomeCommOrdine) VALUES (@p0, @p0)", _job);
             Sql("INSERT INTO TestataCommessa (nomecommessa, idversionecommessa, nomeversione, datadicalcolo, datavalidita) VALUES (@p0, 1, 'V1', '2024-01-10', '2024-02-10')", _job);
-            Sql("INSERT INTO VociCommessa (nome, idversionecommessa, voce, label, CostoIndustriale, iva) VALUES (@p0, 1, 1, 'A', 1000, 0.22)", _job);
+            Sql("INSERT INTO VociCommessa (nome, idversionecommessa, voce, label, CostoIndustriale, iva, itemdescription) VALUES (@p0, 1, 1, 'A', 1000, 0.22, '[1200x1400] Finestra')", _job);
             Sql("INSERT INTO VociCommessa (nome, idversionecommessa, voce, ImponibileImposto, sconto, iva, ImponibileIvato) VALUES (@p0, 1, 0, 1000, 100, 0.22, 1098)", _job);
             Sql("INSERT INTO SpeseVarie (nomecommessa, idversionecommessa, voce, descrspesa, percvoce, isaddtot) VALUES (@p0, 1, 1, 'Trasporto', 0.1, 1)", _job);
             Sql("INSERT INTO SpeseVarie (nomecommessa, idversionecommessa, voce, descrspesa, prezzofisso, isaddtot) VALUES (@p0, 1, 1, 'Bolli', 15, 0)", _job);
@@ -295,6 +295,11 @@ namespace Tests
             Assert.StartsWith("  Trasporto(" + incl + ")", table.Cells[1, 0].Text);
             Assert.Equal(tot + "(" + escl + ")" + item.SpeseVarieVoceTotalEscluse, table.Cells[2, 0].Text);
             Assert.StartsWith("  Bolli(" + escl + ")", table.Cells[3, 0].Text);
+
+            // The item's row in the offer: no structures counted, so no unit price (0) beside the total.
+            var line = (RenderTable)typeof(RenderDBConfermaOffertaCliente).GetMethod("RenderSingleLabelItem", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new RenderDBConfermaOffertaCliente(), new object[] { new RenderTable(), item, "", 1 });
+            Assert.Equal(new[] { 0m.ToString("N"), "0" }, new[] { line.Cells[0, 1].Text, line.Cells[0, 2].Text });
 
             // The offer's totals (item 0, in the base currency the menu starts on): taxable, discount,
             // net, VAT on the taxable amount, total with VAT.
