@@ -127,6 +127,17 @@ namespace DorraLor.FPQuality.Components
             }
         }
 
+        /// <summary>
+        /// A tab taken off the strip, by its close button or by CloseTab, is disposed with its
+        /// screen, so the screen's handlers leave the shared event manager.
+        /// </summary>
+        protected override void OnControlRemoved(ControlEventArgs e)
+        {
+            base.OnControlRemoved(e);
+            if (e.Control is TabStripItem)
+                e.Control.Dispose();
+        }
+
         #region " Account methods... "
 
         /// <summary>
