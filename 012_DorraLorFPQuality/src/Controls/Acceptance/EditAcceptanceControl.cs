@@ -24,6 +24,8 @@ namespace DorraLor.FPQuality.Controls.Acceptance
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                EventsProxy.Manager.AcceptanceDeleted -= new JobQualityAcceptanceEventHandler(OnAcceptanceDeleted);
             if (disposing && (components != null)) {
                 components.Dispose();
             }
