@@ -28,6 +28,8 @@ namespace DorraLor.FPQuality.Controls.Account
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                EventsProxy.Manager.AccountDeleted -= new JobQualityAccountEventHandler(OnAccountDeleted);
             if (disposing && (components != null)) {
                 components.Dispose();
             }
