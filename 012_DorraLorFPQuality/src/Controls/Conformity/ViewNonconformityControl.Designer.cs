@@ -13,6 +13,8 @@ namespace DorraLor.FPQuality.Controls.Conformity
         /// <param name="disposing">ha valore true se le risorse gestite devono essere eliminate, false in caso contrario.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                DorraLor.FPQuality.Events.EventsProxy.Manager.NonconformityAccepted -= OnNonconformityAccepted;
             if (disposing && (components != null))
             {
                 components.Dispose();
