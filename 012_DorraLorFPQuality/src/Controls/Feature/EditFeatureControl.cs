@@ -24,6 +24,8 @@ namespace DorraLor.FPQuality.Controls.Feature
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                EventsProxy.Manager.FeatureDeleted -= new JobQualityFeatureEventHandler(OnFeatureDeleted);
             if (disposing && (components != null)) {
                 components.Dispose();
             }
