@@ -141,6 +141,8 @@ namespace DorraLor.FPQuality.Controls.Phase
 		#region Codice generato
 		protected override void Dispose( bool disposing )
 		{
+			if( disposing )
+				EventsProxy.Manager.PhaseDeleted -= OnPhaseDeleted;
 			if( disposing && components != null)
 				components.Dispose();
 			base.Dispose( disposing );
