@@ -52,6 +52,8 @@ namespace DorraLor.FPQuality.Controls.Plan
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                EventsProxy.Manager.PlanDeleted -= OnPlanDeleted;
             if (disposing && components != null)
             {
                 components.Dispose();
