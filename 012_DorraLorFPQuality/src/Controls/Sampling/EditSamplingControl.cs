@@ -25,6 +25,8 @@ namespace DorraLor.FPQuality.Controls.Sampling
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                EventsProxy.Manager.SamplingDeleted -= new JobQualitySamplingEventHandler(OnSamplingDeleted);
             if (disposing && (components != null)) {
                 components.Dispose();
             }
