@@ -13,6 +13,8 @@ namespace DorraLor.FPQuality.Controls.Sampling
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                DorraLor.FPQuality.Events.EventsProxy.Manager.SamplingAccepted -= OnSamplingAccepted;
             if (disposing && (components != null))
             {
                 components.Dispose();
