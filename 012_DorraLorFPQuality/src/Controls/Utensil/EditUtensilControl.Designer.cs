@@ -16,6 +16,8 @@ namespace DorraLor.FPQuality.Controls.Utensil
 		/// <param name="disposing">true se le risorse gestite devono essere eliminate; false in caso contrario.</param>
 		protected override void Dispose(bool disposing)
 		{
+			if(disposing)
+				DorraLor.FPQuality.Events.EventsProxy.Manager.UtensilDeleted -= OnUtensilDeleted;
 			if(disposing && (components != null))
 			{
 				components.Dispose();
