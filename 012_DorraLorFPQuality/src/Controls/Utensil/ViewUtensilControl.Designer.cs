@@ -13,6 +13,8 @@ namespace DorraLor.FPQuality.Controls.Utensil
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                DorraLor.FPQuality.Events.EventsProxy.Manager.UtensilAccepted -= OnUtensilAccepted;
             if (disposing && (components != null))
             {
                 components.Dispose();
