@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using DorraLor.Core.FPPro;
 using DorraLor.DLKData;
 using DorraLor.FPQuality.Components;
+using DorraLor.FPQuality.Controls.Check;
+using DorraLor.FPQuality.DataSources;
 using DorraLor.FPQuality.Enumerations;
 using DorraLor.FPQuality.Forms;
 using Xunit;
@@ -325,6 +327,14 @@ namespace Tests
             Assert.Empty(Cells(checks, 0));
             using (DLKitDataSource ds = DLKitDataSource.Create(DLKitDataConfiguration.Read(JobDataManagerType.Unknown), FPProVersion.Uno))
                 Assert.Empty(ds.GetJobQualityCheck());
+
+            // A closed tab no longer follows the phase: renaming it afterwards goes through.
+            tabs.RemoveTab(tabs.SelectedItem);
+            Item(Selected(tabs), "bindingNavigatorEditItem").PerformClick();
+            Find<TextBox>(Selected(tabs), "tbName").Text = "Final assembly";
+            Answering("OK", () => Find<Button>(Selected(tabs), "bAccept").PerformClick());
+            Assert.Equal(new[] { "FPQuality: Delete the selected check?" }, _messages);
+            Assert.Equal(new[] { "Final assembly" }, Cells(phases, 0));
         }
 
         // A production job with one item, mapped on the default plan (item checks FRAME and GLASS of
@@ -398,6 +408,13 @@ namespace Tests
             Assert.Empty(Rows());
             Item(view, "tsbShowCompliant").PerformClick();
             Item(view, "tsbShowNotCompliant").PerformClick();
+            // One group for each set, however often the list is refilled.
+            Assert.Equal(2, checks.Groups.Count);
+            // A check's panel, first set empty as its form does, shows the status icon beside the status box.
+            CheckPropertyControl panel = new CheckPropertyControl { Check = null };
+            panel.Check = (JobQualityHistoryCheckDataSource)checks.Items[0].Tag;
+            Assert.True(Find<PictureBox>(panel, "pbxStatus").Visible);
+            Assert.Equal(Find<PictureBox>(panel, "pbxStatus").Left, Find<TextBox>(panel, "tbxStatus").Right);
             void Info(string check)
             {
                 checks.SelectedItems.Clear();
