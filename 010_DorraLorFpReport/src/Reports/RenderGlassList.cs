@@ -805,7 +805,7 @@ namespace DorraLor.FpReport.Reports
                     totDensity = Cache.ProfileCache.GetGlassDensity(FPProGlsItemData.code);
 
                     if (totDensity > 0d)
-                        totWeigth += Math.Round(totDensity * (FPProGlsItemData.area * FPProGlsItemData.quantity) / 1000d, 3);
+                        totWeigth += Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
                 }
                 // The piece total is added before any rows are written, once per group.
                 totPieces = totPieces + totGlassQnt;
@@ -925,7 +925,7 @@ namespace DorraLor.FpReport.Reports
                             var currWeigth = 0.0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * (FPProGlsItemData.area * FPProGlsItemData.quantity) / 1000d, 3);
+                                currWeigth = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
 
                             Utility.RepStyle.SetCellStyle(glassInfo.Cells[0, 4], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize);
 
@@ -949,7 +949,7 @@ namespace DorraLor.FpReport.Reports
                             var currWeigth = 0.0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * (FPProGlsItemData.area * FPProGlsItemData.quantity) / 1000d, 3);
+                                currWeigth = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
 
                             Utility.RepStyle.SetCellStyle(glassInfo.Cells[0, 6], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize);
 
@@ -1053,7 +1053,7 @@ namespace DorraLor.FpReport.Reports
                             var currWeigth = 0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * (currentFpProGlsItemData.area * currentFpProGlsItemData.quantity) / 1000d, 3);
+                                currWeigth = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
 
                             Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[4, 1], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
@@ -1087,7 +1087,7 @@ namespace DorraLor.FpReport.Reports
                             var currWeigth = 0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * (currentFpProGlsItemData.area * currentFpProGlsItemData.quantity) / 1000d, 3);
+                                currWeigth = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
 
                             Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[6, 1], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
