@@ -300,9 +300,9 @@ namespace DorraLor.FpReport.Reports
                 }
             }
             #endregion
-            // Grouping is by code and treatment name. Tuple compares by value, so equal pairs land
-            // in one group no matter which item they came from.
-            var group = lstGlassItems.GroupBy(FPProGlsItemData => new Tuple<string,string>(FPProGlsItemData.code, FPProGlsItemData.treatment.name));
+            // Grouping is by code and treatment name, and by class when printing by class. Tuple
+            // compares by value, so equal keys land in one group no matter which item they came from.
+            var group = lstGlassItems.GroupBy(FPProGlsItemData => new Tuple<string,string,string>(FPProGlsItemData.code, FPProGlsItemData.treatment.name, this._mainMenuExp.chkPrintGlsByClass.IsChecked.Value ? FPProGlsItemData.classType : null));
             
             var printBarCode = false;
 
