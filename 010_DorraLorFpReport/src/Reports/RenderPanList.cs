@@ -385,10 +385,10 @@ namespace DorraLor.FpReport.Reports
                     sumPeri = sumPeri + (double)fPPro_.perimeter;
                     sumQuant = sumQuant + fPPro_.quantity;
                     szMQDens = ProfileCache.GetPannDensity(fPPro_.code);
-                    // Weight is density × area × quantity / 1000, rounded to 3 decimals. For
-                    // example, density 2.5 and area × quantity 4 gives 0.01. Codes with zero or
-                    // unknown density add nothing.
-                    if (szMQDens > 0) { sumKg1 = sumKg1 + (Math.Round((szMQDens * ((double)fPPro_.area * (double)fPPro_.quantity)) / 1000, 3)); }
+                    // Weight is density × area / 1000, rounded to 3 decimals; the merged area
+                    // already includes the quantity. For example, density 2.5 and area 4 gives
+                    // 0.01. Codes with zero or unknown density add nothing.
+                    if (szMQDens > 0) { sumKg1 = sumKg1 + (Math.Round((szMQDens * (double)fPPro_.area) / 1000, 3)); }
                 }
                 bool isLoopFirstRow = false;
                 foreach (FPProPanItemData item in hSeenGrp_)
@@ -539,7 +539,7 @@ namespace DorraLor.FpReport.Reports
 
                             double czMQDens = ProfileCache.GetPannDensity(item.code);
                             Double czkg1_ = 0;
-                            if (czMQDens > 0) { czkg1_ = (Math.Round((szMQDens * ((double)item.area * (double)item.quantity)) / 1000, 3)); }
+                            if (czMQDens > 0) { czkg1_ = (Math.Round((szMQDens * (double)item.area) / 1000, 3)); }
                             Utility.RepStyle.SetCellStyle(renderTable.Cells[1, 4], MeasurementUnits.FormatMass((czkg1_ / 1000), true, 1, 1), true, !isAlterRow, _currentRegularFontSize);
 
                             Cells[currRows, 0].RenderObject = renderTable;
@@ -571,7 +571,7 @@ namespace DorraLor.FpReport.Reports
 
                             szMQDens = ProfileCache.GetPannDensity(item.code);
                             Double szkg1_ = 0;
-                            if (szMQDens > 0) { szkg1_ = (Math.Round((szMQDens * ((double)item.area * (double)item.quantity)) / 1000, 3)); }
+                            if (szMQDens > 0) { szkg1_ = (Math.Round((szMQDens * (double)item.area) / 1000, 3)); }
                             Utility.RepStyle.SetCellStyle(renderTable.Cells[1, 6], MeasurementUnits.FormatMass((szkg1_ / 1000), true, 1, 1), true, isAlterRow, _currentRegularFontSize);
 
                             Cells[currRows, 0].RenderObject = renderTable;
@@ -684,7 +684,7 @@ namespace DorraLor.FpReport.Reports
                             Utility.RepStyle.SetCellStyle(rnTable.Cells[3, 1], MeasurementUnits.FormatArea(item.area, true, 1, 1), true, !isAlterRow, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
                             double mqdens = ProfileCache.GetPannDensity(item.code);
                             double kg_ = 0;
-                            if (mqdens > 0) { kg_ = (Math.Round((szMQDens * ((double)item.area * (double)item.quantity)) / 1000, 3)); }
+                            if (mqdens > 0) { kg_ = (Math.Round((szMQDens * (double)item.area) / 1000, 3)); }
                             Utility.RepStyle.SetCellStyle(rnTable.Cells[4, 1], MeasurementUnits.FormatMass((kg_ / 1000), true, 1, 1), true, isAlterRow, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
                             // Spazio disponibile
@@ -727,7 +727,7 @@ namespace DorraLor.FpReport.Reports
 
                             double mqdens = ProfileCache.GetPannDensity(item.code);
                             double kg_ = 0;
-                            if (mqdens > 0) { kg_ = (Math.Round((mqdens * ((double)item.area * (double)item.quantity)) / 1000, 3)); }
+                            if (mqdens > 0) { kg_ = (Math.Round((mqdens * (double)item.area) / 1000, 3)); }
                             Utility.RepStyle.SetCellStyle(rnTable.Cells[6, 1], MeasurementUnits.FormatMass((kg_ / 1000), true, 1, 1), true, isAlterRow, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
 
@@ -866,7 +866,7 @@ namespace DorraLor.FpReport.Reports
                     sumPeri = sumPeri + (double)fPPro_.perimeter;
                     sumQuant = sumQuant + fPPro_.quantity;
                     szMQDens1 = ProfileCache.GetPannDensity(fPPro_.code);
-                    if (szMQDens1 > 0) { sumKg1 = sumKg1 + (Math.Round((szMQDens1 * ((double)fPPro_.area * (double)fPPro_.quantity)) / 1000, 3)); }
+                    if (szMQDens1 > 0) { sumKg1 = sumKg1 + (Math.Round((szMQDens1 * (double)fPPro_.area) / 1000, 3)); }
                 }
                 // Here pieces are counted before the header is printed. The count does not depend
                 // on whether the group has rows.
@@ -994,7 +994,7 @@ namespace DorraLor.FpReport.Reports
 
                             double mqdens = ProfileCache.GetPannDensity(item.code);
                             Double szkg_ = 0;
-                            if (mqdens > 0) { szkg_ = (Math.Round((szMQDens1 * ((double)item.area * (double)item.quantity)) / 1000, 3)); }
+                            if (mqdens > 0) { szkg_ = (Math.Round((szMQDens1 * (double)item.area) / 1000, 3)); }
                             Utility.RepStyle.SetCellStyle(renderTable.Cells[0, 4], MeasurementUnits.FormatMass((szkg_ / 1000), true, 1, 1), true, isAlterRow, _currentRegularFontSize);
 
 
@@ -1024,7 +1024,7 @@ namespace DorraLor.FpReport.Reports
 
                             double mqdens = ProfileCache.GetPannDensity(item.code);
                             Double szkg_ = 0;
-                            if (mqdens > 0) { szkg_ = (Math.Round((szMQDens1 * ((double)item.area * (double)item.quantity)) / 1000, 3)); }
+                            if (mqdens > 0) { szkg_ = (Math.Round((szMQDens1 * (double)item.area) / 1000, 3)); }
                             Utility.RepStyle.SetCellStyle(renderTable.Cells[0, 6], MeasurementUnits.FormatMass((szkg_ / 1000), true, 1, 1), true, isAlterRow, _currentRegularFontSize);
 
                             Cells[currRows, 0].RenderObject = renderTable;
@@ -1121,7 +1121,7 @@ namespace DorraLor.FpReport.Reports
                             Utility.RepStyle.SetCellStyle(rnTable.Cells[3, 1], MeasurementUnits.FormatArea(item.area, true, 1, 1), true, !isAlterRow, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
                             double mqdens = ProfileCache.GetPannDensity(item.code);
                             double szkg_ = 0;
-                            if (mqdens > 0) { szkg_ = (Math.Round((szMQDens1 * ((double)item.area * (double)item.quantity)) / 1000, 3)); }
+                            if (mqdens > 0) { szkg_ = (Math.Round((szMQDens1 * (double)item.area) / 1000, 3)); }
                             Utility.RepStyle.SetCellStyle(rnTable.Cells[4, 1], MeasurementUnits.FormatMass((szkg_ / 1000), true, 1, 1), true, isAlterRow, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
                             // Spazio disponibile
@@ -1162,7 +1162,7 @@ namespace DorraLor.FpReport.Reports
 
                             double mqdens = ProfileCache.GetPannDensity(item.code);
                             double kg_ = 0;
-                            if (mqdens > 0) { kg_ = (Math.Round((szMQDens1 * ((double)item.area * (double)item.quantity)) / 1000, 3)); }
+                            if (mqdens > 0) { kg_ = (Math.Round((szMQDens1 * (double)item.area) / 1000, 3)); }
                             Utility.RepStyle.SetCellStyle(rnTable.Cells[6, 1], MeasurementUnits.FormatMass((kg_ / 1000), true, 1, 1), true, isAlterRow, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
                             // Spazio disponibile
