@@ -514,12 +514,12 @@ namespace DorraLor.FpReport.Reports
 
 
         /// <summary>
-        /// This builds the item header block: the logo spans the first eight rows of column 0,
-        /// label/value pairs sit in columns 1–2, and row 8 holds the barcode and notes.
+        /// This builds the item header block: the logo spans the first nine rows of column 0,
+        /// label/value pairs sit in columns 1–2, and row 9 holds the barcode and notes.
         /// </summary>
         private RenderTable TablePageHeader()
         {
-            RenderTable ri = new RenderTable(9, 8);
+            RenderTable ri = new RenderTable(10, 8);
 
 
             ri.Cols[0].Width = 45;
@@ -540,7 +540,7 @@ namespace DorraLor.FpReport.Reports
             }
 
             // Row 1 is left without a fixed height so the description can grow to fit its text.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < 9; i++)
             {
                 if (i != 1)
                 {
@@ -548,8 +548,8 @@ namespace DorraLor.FpReport.Reports
                 }
             }
 
-            ri.Cells[0, 0].SpanRows = 8;
-            for (int i = 1; i < 8; i++)
+            ri.Cells[0, 0].SpanRows = 9;
+            for (int i = 1; i < 9; i++)
             {
                 ri.Cells[i, 2].SpanCols = 6;
             }
@@ -593,18 +593,17 @@ namespace DorraLor.FpReport.Reports
             Utility.RepStyle.SetBoldCellStyle(ri.Cells[7, 1], Translator.GetValue("PANNELLO_2", ""), true, _currentRegularFontSize);
             Utility.RepStyle.SetCellStyle(ri.Cells[7, 2], _jobItemInfo.GetFilteredPanelsCode(), true, false, _currentRegularFontSize);
 
-            // This overwrites row 7, so the variables replace the panel codes printed just above.
-            Utility.RepStyle.SetBoldCellStyle(ri.Cells[7, 1], Translator.GetValue("VARIABILI", ""), true, _currentRegularFontSize);
-            Utility.RepStyle.SetCellStyle(ri.Cells[7, 2], _jobItemInfo.GetFilteredVars(), true, false, _currentRegularFontSize);
+            Utility.RepStyle.SetBoldCellStyle(ri.Cells[8, 1], Translator.GetValue("VARIABILI", ""), true, _currentRegularFontSize);
+            Utility.RepStyle.SetCellStyle(ri.Cells[8, 2], _jobItemInfo.GetFilteredVars(), true, false, _currentRegularFontSize);
 
-            Utility.RepStyle.SetCellBarCode(ri.Cells[8, 0], _jobItemInfo.BarCode, _jobItemInfo.ID);
-            ri.Cells[8, 0].Style.TextAlignVert = AlignVertEnum.Center;
-            ri.Cells[8, 0].Style.TextAlignHorz = AlignHorzEnum.Center;
+            Utility.RepStyle.SetCellBarCode(ri.Cells[9, 0], _jobItemInfo.BarCode, _jobItemInfo.ID);
+            ri.Cells[9, 0].Style.TextAlignVert = AlignVertEnum.Center;
+            ri.Cells[9, 0].Style.TextAlignHorz = AlignHorzEnum.Center;
 
-            ri.Cells[8, 2].SpanCols = 6;
-            Utility.RepStyle.SetBoldCellStyle(ri.Cells[8, 1], Translator.GetValue("NOTE", ""), false, _currentRegularFontSize);
-            Utility.RepStyle.SetCellStyle(ri.Cells[8, 2], _jobItemInfo.Note, false, false, _currentRegularFontSize);
-            ri.Cells[8, 4].SpanCols = 4;
+            ri.Cells[9, 2].SpanCols = 6;
+            Utility.RepStyle.SetBoldCellStyle(ri.Cells[9, 1], Translator.GetValue("NOTE", ""), false, _currentRegularFontSize);
+            Utility.RepStyle.SetCellStyle(ri.Cells[9, 2], _jobItemInfo.Note, false, false, _currentRegularFontSize);
+            ri.Cells[9, 4].SpanCols = 4;
 
             return ri;
 
