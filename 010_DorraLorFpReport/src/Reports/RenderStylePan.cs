@@ -450,9 +450,9 @@ namespace DorraLor.FpReport.Reports
 
             #region Creazione TABELLA Page Header
 
-            // Column 0 holds the item image spanning eight rows, with the barcode below it in row
-            // 8. Rows 1 to 7 merge columns 2 to 7 for long values.
-            RenderTable renderTable = new RenderTable(9, 8);
+            // Column 0 holds the item image spanning nine rows, with the barcode below it in row
+            // 9. Rows 1 to 8 merge columns 2 to 7 for long values.
+            RenderTable renderTable = new RenderTable(10, 8);
             renderTable.Cols[0].Width = 45;
             renderTable.Cols[7].Width = 30;
             renderTable.Cells[0, 0].Image = _jobItemInfo.GetBitmap();
@@ -462,14 +462,14 @@ namespace DorraLor.FpReport.Reports
             {
                 renderTable.Cols[col].Width = 20;
             }
-            for (int row = 0; row < 8; row++)
+            for (int row = 0; row < 9; row++)
             {
                 // Row 1, the description, keeps its default height so longer text can grow.
                 if(row != 1)
                     renderTable.Rows[row].Height = 3.7;
             }
-            renderTable.Cells[0, 0].SpanRows = 8;
-            for (int row = 1; row < 8; row++)
+            renderTable.Cells[0, 0].SpanRows = 9;
+            for (int row = 1; row < 9; row++)
             {
                 renderTable.Cells[row, 2].SpanCols = 6;
             }
@@ -501,18 +501,16 @@ namespace DorraLor.FpReport.Reports
             Utility.RepStyle.SetCellStyle(renderTable.Cells[6, 2], _jobItemInfo.GetFilteredGlassesCodeTreat(), true, false, _currentRegularFontSize );
             Utility.RepStyle.SetBoldCellStyle(renderTable.Cells[7, 1], Translator.GetValue("PANNELLO_2", ""), true, _currentRegularFontSize);
             Utility.RepStyle.SetCellStyle(renderTable.Cells[7, 2], _jobItemInfo.GetFilteredPanelsCode(), true, false, _currentRegularFontSize);
-            // This writes into the same row 7 cells as the panel code above, so the variables
-            // label and value are what remain in those cells.
-            Utility.RepStyle.SetBoldCellStyle(renderTable.Cells[7, 1], Translator.GetValue("VARIABILI", ""), true, _currentRegularFontSize);
-            Utility.RepStyle.SetCellStyle(renderTable.Cells[7, 2], _jobItemInfo.GetFilteredVars(), true, false, _currentRegularFontSize);
-            Utility.RepStyle.SetCellBarCode(renderTable.Cells[8, 0], _jobItemInfo.BarCode, _jobItemInfo.ID);
-            renderTable.Cells[8, 0].Style.TextAlignVert = AlignVertEnum.Center;
-            renderTable.Cells[8, 0].Style.TextAlignHorz = AlignHorzEnum.Center;
+            Utility.RepStyle.SetBoldCellStyle(renderTable.Cells[8, 1], Translator.GetValue("VARIABILI", ""), true, _currentRegularFontSize);
+            Utility.RepStyle.SetCellStyle(renderTable.Cells[8, 2], _jobItemInfo.GetFilteredVars(), true, false, _currentRegularFontSize);
+            Utility.RepStyle.SetCellBarCode(renderTable.Cells[9, 0], _jobItemInfo.BarCode, _jobItemInfo.ID);
+            renderTable.Cells[9, 0].Style.TextAlignVert = AlignVertEnum.Center;
+            renderTable.Cells[9, 0].Style.TextAlignHorz = AlignHorzEnum.Center;
 
-            renderTable.Cells[8, 2].SpanCols = 6; 
-            Utility.RepStyle.SetBoldCellStyle(renderTable.Cells[8, 1], Translator.GetValue("NOTE", ""), false, _currentRegularFontSize);
-            Utility.RepStyle.SetCellStyle(renderTable.Cells[8, 2], _jobItemInfo.Note, false, false, _currentRegularFontSize);
-            renderTable.Cells[8, 4].SpanCols = 4;
+            renderTable.Cells[9, 2].SpanCols = 6; 
+            Utility.RepStyle.SetBoldCellStyle(renderTable.Cells[9, 1], Translator.GetValue("NOTE", ""), false, _currentRegularFontSize);
+            Utility.RepStyle.SetCellStyle(renderTable.Cells[9, 2], _jobItemInfo.Note, false, false, _currentRegularFontSize);
+            renderTable.Cells[9, 4].SpanCols = 4;
 
             #endregion
 
