@@ -259,7 +259,7 @@ namespace DorraLor.FpReport.Reports
                         // Matching here uses code, series and item, plus class when panels are
                         // printed by class; otherwise panels of other classes with the same code
                         // also appear under this group.
-                        if (item.code == datas.code && item.series == datas.series && item.item == datas.item && item.ous == 0 && (_mainMenuExp.chkPrintPanByClass.IsChecked != true || item.classType == datas.classType))
+                        if (item.code == datas.code && item.series == datas.series && item.item == datas.item && item.ous == 0 && (_mainMenuExp.chkPrintPanByClass.IsChecked != true || item.classType == datas.classType) && CheckIfClassIsPrintable(item.classType))
                         {
                             CheckSpace(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 5, doc);
                             _currTotRepPrintedHeight += 5;
@@ -306,7 +306,7 @@ namespace DorraLor.FpReport.Reports
                     List<DorraLor.Core.FPPro.FPProPanItemData> lstFueriSquadro = new List<DorraLor.Core.FPPro.FPProPanItemData>();
                     foreach (DorraLor.Core.FPPro.FPProPanItemData item in CurrentJob.PanItems)
                     {
-                        if (item.code == datas.code && item.series == datas.series && item.item == datas.item && item.ous != 0 && (_mainMenuExp.chkPrintPanByClass.IsChecked != true || item.classType == datas.classType))
+                        if (item.code == datas.code && item.series == datas.series && item.item == datas.item && item.ous != 0 && (_mainMenuExp.chkPrintPanByClass.IsChecked != true || item.classType == datas.classType) && CheckIfClassIsPrintable(item.classType))
                         {
                             lstFueriSquadro.Add(item);
                         }
