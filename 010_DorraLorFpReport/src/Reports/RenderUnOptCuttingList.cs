@@ -514,10 +514,10 @@ namespace DorraLor.FpReport.Reports
                         FPProLstItemData tmpFprpLst;
                         if (_mainMenuExp.rdbSortByUilization.IsChecked == true)
                         {
-                            // When sorting by use, pieces merge only when value slots 3, 4 and 5
-                            // are equal, whatever their series or code. The by-code branch below
-                            // also requires the same series and code.
-                            tmpFprpLst = ignoreItemDataList.Find(x => (double)x.Values.GetValue(3) == (double)lst.Values.GetValue(3)
+                            // When sorting by use, pieces merge only when the code and value
+                            // slots 3, 4 and 5 are equal, whatever their series. The by-code
+                            // branch below also requires the same series.
+                            tmpFprpLst = ignoreItemDataList.Find(x => x.code == lst.code && (double)x.Values.GetValue(3) == (double)lst.Values.GetValue(3)
                             && (double)x.Values.GetValue(4) == (double)lst.Values.GetValue(4)
                             && (double)x.Values.GetValue(5) == (double)lst.Values.GetValue(5));
                         }
