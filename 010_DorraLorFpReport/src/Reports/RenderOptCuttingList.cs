@@ -128,9 +128,9 @@ namespace DorraLor.FpReport.Reports
                 Cells[currRows, 0].SpanCols = 10;
                 curRowProfInfo = currRows;
 
-                // profCount is never reset, so each profile header shows a running total over
-                // every profile printed so far, including the arc section.
-                profCount += lst.quantity;
+                // profCount is set for each profile, so each profile header shows its own
+                // quantity. The arc section does the same.
+                profCount = lst.quantity;
 
                 totWeight = 0.0;
                 totLength = 0;
@@ -440,7 +440,7 @@ namespace DorraLor.FpReport.Reports
 
                         List<FPProOptItemData> li = arcsl.ToList();
                         var bars = li.GroupBy(FPProOptItemData => FPProOptItemData.BarId);
-                        profCount += lst.quantity;
+                        profCount = lst.quantity;
                         foreach (var item1 in bars)
                         {
                             var it = item1.First();
