@@ -306,6 +306,12 @@ namespace DorraLor.FpReport.Reports
                         _currentFitInd = _indexFirstProfAdded;
                     else
                         _currentFitInd++;
+
+                    if (_currentFitInd > this.Rows.Count - 2)
+                    {
+                        this.Rows.Insert(this.Rows.Count - 1);
+                        this.Rows[_currentFitInd].Height = 5;
+                    }
                     
                     this.Cells[_currentFitInd, 7].SpanCols = 5;
                     Utility.RepStyle.SetBoldCellStyle(this.Cells[_currentFitInd, 7], lstItem.category, false,
