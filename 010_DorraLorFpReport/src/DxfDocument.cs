@@ -481,7 +481,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        y1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        y1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -496,7 +496,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        x2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        x2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -511,7 +511,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        y2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        y2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -526,7 +526,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        r = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        r = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -541,7 +541,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        a1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        a1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -556,7 +556,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        a2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        a2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -571,7 +571,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        bulge = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        bulge = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -656,7 +656,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        z = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        z = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -1113,7 +1113,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                x1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                x1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1128,7 +1128,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                y1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                y1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1143,7 +1143,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                x2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                x2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1158,7 +1158,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                y2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                y2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1173,7 +1173,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                r = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                r = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1188,7 +1188,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                a1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                a1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1203,7 +1203,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                a2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                a2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1218,7 +1218,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                bulge = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                bulge = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1302,7 +1302,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                z = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                z = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
