@@ -85,6 +85,12 @@ namespace Tests
             File.WriteAllText(Path.Combine(_dir, "fpreport.cfg"), "<CONFIG><GENERAL><PROPERTY Name=\"LogLevel\" Value=\"3\" /></GENERAL></CONFIG>");
             ConfigRead.CheckConfigFileCompatibility();
             Assert.Equal(3, ConfigRead.GetLogLevel());
+
+            // Settings in the per-user folder: the restore puts the default settings back there.
+            File.Move(Path.Combine(_dir, "fpreport.cfg"), Path.Combine(_dir, "user/DorraLor/FP_PRO/fpreport.cfg"));
+            ConfigRead.RestoreBackupFile();
+            Assert.True(File.Exists(Path.Combine(_dir, "user/DorraLor/FP_PRO/fpreport.cfg")));
+            Assert.Equal(1, ConfigRead.GetLogLevel());
         }
 
         [Fact]
