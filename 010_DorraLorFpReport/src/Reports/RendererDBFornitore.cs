@@ -66,9 +66,9 @@ namespace DorraLor.FpReport.Reports
             {
                 _countPagesNum = 0;
 
-                // Checks the stored _fpParams, not the argument. A null argument throws at the
-                // mode test.
-                if (_fpParams == null)
+                // This tests the fpParams argument, which also gives the mode and the report's
+                // parameters below.
+                if (fpParams == null)
                 {
                     LogUtils.WriteLogException("Generate - ERROR: NULL parameters for DataBase Report!");
                 }
@@ -84,7 +84,7 @@ namespace DorraLor.FpReport.Reports
                         C1.C1Preview.C1PrintDocument prDoc = new C1.C1Preview.C1PrintDocument();
                         DefaultSettingsSingle(prDoc, fpParams.fpReportMode);
                         string message = FppTranslatorMsg.GetValue("ID_Ordine", "") + " " + FppTranslatorMsg.GetValue("ID_FORNITORE", "");
-                        RenderDBOrdineFornitore renderDBOrdineFornitore = new RenderDBOrdineFornitore(prDoc, _fpParams, _mainMenuDBFornitore, _DBCommessa);
+                        RenderDBOrdineFornitore renderDBOrdineFornitore = new RenderDBOrdineFornitore(prDoc, fpParams, _mainMenuDBFornitore, _DBCommessa);
                         prDoc.Body.Children.Add(renderDBOrdineFornitore);
                         // Each document is generated and its header stamped with the page offset
                         // before it is added, so the offsets run on across both reports. Example:
