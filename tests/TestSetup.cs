@@ -83,7 +83,7 @@ namespace Tests
             File.WriteAllText(Path.Combine(_dir, "FPPDBCONN.INI"), "[FPPROMYSQL]\nCONNECTION_STRING=" + Db + "\n");
             if (fpdb != null)
                 File.WriteAllText(Path.Combine(_dir, "FPDB.INI"), fpdb);
-            File.WriteAllText(Path.Combine(_dir, "fp_pro.msg"), "COMMESSA\tJob:\n");
+            File.WriteAllText(Path.Combine(_dir, "fp_pro.msg"), "COMMESSA\tJob:\nID_TRASM_TERMICA\tTrasmittanza termica\n");
             CopyDir(Path.Combine(Bin, "fpreport"), Path.Combine(_dir, "fpreport"));
             _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_dir, "user"));
