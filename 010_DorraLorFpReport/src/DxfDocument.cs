@@ -240,6 +240,7 @@ namespace FppUtilities
             if (dxfFile == "" || dxfFile == null)
             {
                 global.Draw(ref graphics, x, y, width, height, altezzaFont);
+                return;
             }
 
             if (leftRight)
@@ -428,6 +429,9 @@ namespace FppUtilities
                                     lnName = "";
                                     colour = 0;
                                     c = l = 0;
+                                    a1 = 0;
+                                    ha = 0;
+                                    va = 0;
                                     continue;
                                 }
                                 // Lines that belong to no recognised entity are skipped, so the
@@ -458,11 +462,11 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        // Parsing uses the invariant culture with only a sign and
-                                        // a decimal point allowed. An exponent, or a thousands
-                                        // separator, throws a FormatException that is not caught
+                                        // Parsing uses the invariant culture with a sign, a
+                                        // decimal point and an exponent allowed. A thousands
+                                        // separator throws a FormatException that is not caught
                                         // here.
-                                        x1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        x1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -477,7 +481,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        y1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        y1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -492,7 +496,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        x2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        x2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -507,7 +511,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        y2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        y2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -522,7 +526,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        r = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        r = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -537,7 +541,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        a1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        a1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -552,7 +556,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        a2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        a2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -567,7 +571,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        bulge = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        bulge = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -652,7 +656,7 @@ namespace FppUtilities
                                     {
                                         line = s1.ReadLine();
                                         line = line.Trim();
-                                        z = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                        z = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
                                     }
                                     else
@@ -1109,7 +1113,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                x1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                x1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1124,7 +1128,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                y1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                y1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1139,7 +1143,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                x2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                x2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1154,7 +1158,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                y2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                y2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1169,7 +1173,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                r = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                r = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1184,7 +1188,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                a1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                a1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1199,7 +1203,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                a2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                a2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1214,7 +1218,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                bulge = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                bulge = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else
@@ -1298,7 +1302,7 @@ namespace FppUtilities
                             {
                                 line = s1.ReadLine();
                                 line = line.Trim();
-                                z = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
+                                z = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
                             }
                             else

@@ -380,10 +380,9 @@ namespace DorraLor.FpReport.Reports
                         {
                             if (!horComplete)
                             {
-                                // Horizontal sections fill upward from the last reserved row; with
-                                // 4 rows and 2 allowed, the first goes to row 2 and the second to
-                                // row 1.
-                                var rowIndex = tabSettings.tabRowCount - tabSettings.tabHSectionsNum - numHSections;
+                                // Horizontal sections fill upward from the last row; with 4 rows
+                                // and 2 allowed, the first goes to row 3 and the second to row 2.
+                                var rowIndex = tabSettings.tabRowCount - 1 - numHSections;
                                 var renderGraph = new RenderGraphics();
                                 var sectDrawWidth = (int)(STYLESECTIONSPICTURE.Cols[0].Width.Value * colSpan);
                                 int sectDrawHeight = (int)(STYLESECTIONSPICTURE.Rows[rowIndex].Height.Value);
@@ -407,9 +406,9 @@ namespace DorraLor.FpReport.Reports
                             if (!verComplete)
                             {
                                 // Vertical sections fill leftward in the same way; with 4 columns
-                                // and 2 allowed, the first goes to column 2 and the second to
-                                // column 1.
-                                var colIndex = tabSettings.tabColCount - tabSettings.tabVSectionsNum - numVSections;
+                                // and 2 allowed, the first goes to column 3 and the second to
+                                // column 2.
+                                var colIndex = tabSettings.tabColCount - 1 - numVSections;
                                 var renderGraph = new RenderGraphics();
                                 var sectDrawWidth = (int)STYLESECTIONSPICTURE.Cols[colIndex].Width.Value;
                                 int sectDrawHeight = (int)(STYLESECTIONSPICTURE.Rows[0].Height.Value * rowSpan);

@@ -153,11 +153,13 @@ namespace DorraLor.FpReport.Reports
             int dwRows = this.Rows.Count - 2;
             this.Rows.Insert(++dwRows);
 
-            // Panes are grouped by glass code and treatment name. Each group prints one totals
-            // block, taking its description from the group's first entry.
+            // Panes are grouped by glass code and treatment name, and by class when class printing
+            // is on. Each group prints one totals block, taking its description from the group's
+            // first entry.
             var glsGroup = lstGlsUniqueFiltered.GroupBy(FPProGlsItemData => new {
                 FPProGlsItemData.code,
-                trt = FPProGlsItemData.treatment.name
+                trt = FPProGlsItemData.treatment.name,
+                cls = _mainMenuExp.chkPrintGlsByClass.IsChecked == true ? FPProGlsItemData.classType : null
             });
 
             int defaultBodyHeight = Template.Default(this.Renderer.C1PrintDocument).BodyHeightDefaultPage;
@@ -222,10 +224,10 @@ namespace DorraLor.FpReport.Reports
                     glsDensity = ProfileCache.GetGlassDensity(glsProf.code);
                     if (glsDensity > 0)
                     {
-                        // The weight is density × area × quantity / 1000, rounded to 3 places. For
-                        // example, density 2.5, area 2 and quantity 3 give 0.015. The totals block
+                        // The weight is density × total area / 1000, rounded to 3 places. For
+                        // example, density 2.5 and total area 6 give 0.015. The totals block
                         // is then given this value divided by 1000 again.
-                        glsWeight = glsWeight + Math.Round(glsDensity * (glsProf.area * glsProf.quantity) / 1000, 3);
+                        glsWeight = glsWeight + Math.Round(glsDensity * glsProf.area / 1000, 3);
                     }
                     
                 }
@@ -262,8 +264,8 @@ namespace DorraLor.FpReport.Reports
                 this.Cells[dwRows, 0].SpanCols = TOT_COLS;
 
                 // The column heading is only printed when the group's first pane is rectangular.
-                // The job list is sorted by ous, but the groups are keyed only on code and
-                // treatment.
+                // The job list is sorted by ous, but the groups are keyed only on code, treatment
+                // and class.
                 if (item.ous == 0)
                 {
                     Utility.RepStyle.SetBoldCellStyle(this.Cells[dwRows, 0], Translator.GetValue("ID_ELENCO_VETRI_RETTANGOLARI", ""), false, AlignVertEnum.Center, AlignHorzEnum.Center, _currentRegularFontSize, false);
@@ -294,7 +296,7 @@ namespace DorraLor.FpReport.Reports
                 // own line.
                 foreach (var glsGrp in CurrentJob.GlsItems)
                 {
-                    if (glsGrp.code == item.code && glsGrp.series == item.series && glsGrp.item == item.item && glsGrp.treatment.name == item.treatment.name && glsGrp.treatment.color == item.treatment.color && glsGrp.treatment.description == item.treatment.description && glsGrp.ous == 0)
+                    if (glsGrp.code == item.code && glsGrp.series == item.series && glsGrp.item == item.item && glsGrp.treatment.name == item.treatment.name && glsGrp.treatment.color == item.treatment.color && glsGrp.treatment.description == item.treatment.description && glsGrp.ous == 0 && !IsClassHidden(glsGrp.classType) && (_mainMenuExp.chkPrintGlsByClass.IsChecked != true || glsGrp.classType == item.classType))
                     {
                         CheckSpace(ref defaultBodyHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref dwRows, 5, doc);
                         this.Rows.Insert(++dwRows);
@@ -355,7 +357,7 @@ namespace DorraLor.FpReport.Reports
                 {
                     if (glsIrrItem.code == item.code && glsIrrItem.series == item.series && glsIrrItem.item == item.item && glsIrrItem.item == item.item && glsIrrItem.treatment.name == item.treatment.name && glsIrrItem.treatment.color == item.treatment.color && glsIrrItem.treatment.description == item.treatment.description)
                     {
-                        if (glsIrrItem.ous != 0)
+                        if (glsIrrItem.ous != 0 && !IsClassHidden(glsIrrItem.classType) && (_mainMenuExp.chkPrintGlsByClass.IsChecked != true || glsIrrItem.classType == item.classType))
                         {
                             glsIrr.Add(glsIrrItem);
 
@@ -512,12 +514,12 @@ namespace DorraLor.FpReport.Reports
 
 
         /// <summary>
-        /// This builds the item header block: the logo spans the first eight rows of column 0,
-        /// label/value pairs sit in columns 1–2, and row 8 holds the barcode and notes.
+        /// This builds the item header block: the logo spans the first nine rows of column 0,
+        /// label/value pairs sit in columns 1–2, and row 9 holds the barcode and notes.
         /// </summary>
         private RenderTable TablePageHeader()
         {
-            RenderTable ri = new RenderTable(9, 8);
+            RenderTable ri = new RenderTable(10, 8);
 
 
             ri.Cols[0].Width = 45;
@@ -538,7 +540,7 @@ namespace DorraLor.FpReport.Reports
             }
 
             // Row 1 is left without a fixed height so the description can grow to fit its text.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < 9; i++)
             {
                 if (i != 1)
                 {
@@ -546,8 +548,8 @@ namespace DorraLor.FpReport.Reports
                 }
             }
 
-            ri.Cells[0, 0].SpanRows = 8;
-            for (int i = 1; i < 8; i++)
+            ri.Cells[0, 0].SpanRows = 9;
+            for (int i = 1; i < 9; i++)
             {
                 ri.Cells[i, 2].SpanCols = 6;
             }
@@ -591,18 +593,17 @@ namespace DorraLor.FpReport.Reports
             Utility.RepStyle.SetBoldCellStyle(ri.Cells[7, 1], Translator.GetValue("PANNELLO_2", ""), true, _currentRegularFontSize);
             Utility.RepStyle.SetCellStyle(ri.Cells[7, 2], _jobItemInfo.GetFilteredPanelsCode(), true, false, _currentRegularFontSize);
 
-            // This overwrites row 7, so the variables replace the panel codes printed just above.
-            Utility.RepStyle.SetBoldCellStyle(ri.Cells[7, 1], Translator.GetValue("VARIABILI", ""), true, _currentRegularFontSize);
-            Utility.RepStyle.SetCellStyle(ri.Cells[7, 2], _jobItemInfo.GetFilteredVars(), true, false, _currentRegularFontSize);
+            Utility.RepStyle.SetBoldCellStyle(ri.Cells[8, 1], Translator.GetValue("VARIABILI", ""), true, _currentRegularFontSize);
+            Utility.RepStyle.SetCellStyle(ri.Cells[8, 2], _jobItemInfo.GetFilteredVars(), true, false, _currentRegularFontSize);
 
-            Utility.RepStyle.SetCellBarCode(ri.Cells[8, 0], _jobItemInfo.BarCode, _jobItemInfo.ID);
-            ri.Cells[8, 0].Style.TextAlignVert = AlignVertEnum.Center;
-            ri.Cells[8, 0].Style.TextAlignHorz = AlignHorzEnum.Center;
+            Utility.RepStyle.SetCellBarCode(ri.Cells[9, 0], _jobItemInfo.BarCode, _jobItemInfo.ID);
+            ri.Cells[9, 0].Style.TextAlignVert = AlignVertEnum.Center;
+            ri.Cells[9, 0].Style.TextAlignHorz = AlignHorzEnum.Center;
 
-            ri.Cells[8, 2].SpanCols = 6;
-            Utility.RepStyle.SetBoldCellStyle(ri.Cells[8, 1], Translator.GetValue("NOTE", ""), false, _currentRegularFontSize);
-            Utility.RepStyle.SetCellStyle(ri.Cells[8, 2], _jobItemInfo.Note, false, false, _currentRegularFontSize);
-            ri.Cells[8, 4].SpanCols = 4;
+            ri.Cells[9, 2].SpanCols = 6;
+            Utility.RepStyle.SetBoldCellStyle(ri.Cells[9, 1], Translator.GetValue("NOTE", ""), false, _currentRegularFontSize);
+            Utility.RepStyle.SetCellStyle(ri.Cells[9, 2], _jobItemInfo.Note, false, false, _currentRegularFontSize);
+            ri.Cells[9, 4].SpanCols = 4;
 
             return ri;
 
@@ -635,6 +636,12 @@ namespace DorraLor.FpReport.Reports
 
             _mainMenuExp.btnUnOptCuttingLst.Visibility = Visibility.Visible;
             return false;
+        }
+
+        private bool IsClassHidden(string profileClassName)
+        {
+            var grp = _lstPrintableClass.Find(grpStmpInfo => grpStmpInfo.ClassName == profileClassName);
+            return grp != null && grp.IsPrintable != true;
         }
 
         /// <summary>
