@@ -37,12 +37,12 @@ namespace FppFileManager
                     int size = Marshal.SizeOf(typeof(FIT_RECORD));
                     while (true)
                     {
-                        byte[] fileContentBinary = fit.ReadBytes(size);
-                        if (fileContentBinary.Length == 0)
+                        byte[] recordBytes = fit.ReadBytes(size);
+                        if (recordBytes.Length == 0)
                         {
                             break;
                         }
-                        GCHandle handle = GCHandle.Alloc(fileContentBinary, GCHandleType.Pinned);
+                        GCHandle handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
                         FIT_RECORD rec = (FIT_RECORD)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(FIT_RECORD));
                         handle.Free();
 
@@ -120,10 +120,10 @@ namespace FppFileManager
                         int size = Marshal.SizeOf(typeof(FIT_RECORD));
                         IntPtr objBuffer = Marshal.AllocHGlobal(size);
                         Marshal.StructureToPtr(rec, objBuffer, true);
-                        byte[] bytDelimiter = new byte[size];
-                        Marshal.Copy(objBuffer, bytDelimiter, 0, size);
+                        byte[] recordBytes = new byte[size];
+                        Marshal.Copy(objBuffer, recordBytes, 0, size);
                         Marshal.FreeHGlobal(objBuffer);
-                        objWriter.Write(bytDelimiter);
+                        objWriter.Write(recordBytes);
                     }
                 }
                 File.Replace(FileName_tmp, FileName, FileName_bck);

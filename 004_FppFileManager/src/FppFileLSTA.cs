@@ -94,10 +94,10 @@ namespace FppFileManager
                 // The stream is closed right after the header read, so LoadFile and SaveFile can
                 // open the same file again.
                 FileStream _fs = new FileStream(FileName, FileMode.Open);
-                byte[] fileContentBinary = new byte[FILE_VERSION_LEN];
+                byte[] versionBytes = new byte[FILE_VERSION_LEN];
 
-                fileContentBinary = new BinaryReader(_fs).ReadBytes(FILE_VERSION_LEN);
-                _fileVersion = System.Text.Encoding.Default.GetString(fileContentBinary, 0, fileContentBinary.Length);
+                versionBytes = new BinaryReader(_fs).ReadBytes(FILE_VERSION_LEN);
+                _fileVersion = System.Text.Encoding.Default.GetString(versionBytes, 0, versionBytes.Length);
 
                 _fs.Close();
 
@@ -138,9 +138,9 @@ namespace FppFileManager
                 FileStream _fs = new FileStream(FileName, FileMode.Open);
 
                 int size = 0;
-                byte[] fileContentBinary = new byte[size];
+                byte[] recordBytes = new byte[size];
                 BinaryReader lst = new BinaryReader(_fs);
-                GCHandle handle = GCHandle.Alloc(fileContentBinary, GCHandleType.Pinned);
+                GCHandle handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
 
                 bool readText = true;
 
@@ -162,18 +162,18 @@ namespace FppFileManager
                         // The record size comes from the marshalled struct layout, so any change
                         // to LST_RECORD_OLD changes what is read from disk.
                         size = Marshal.SizeOf(typeof(LST_RECORD_OLD));
-                        fileContentBinary = new byte[size];
-                        fileContentBinary = lst.ReadBytes(size);
+                        recordBytes = new byte[size];
+                        recordBytes = lst.ReadBytes(size);
 
                         //CHECK if there is data to process
-                        if (fileContentBinary.Length == 0)
+                        if (recordBytes.Length == 0)
                         {
                             break;
                         }
 
                         // The bytes are pinned only while PtrToStructure copies them into the
                         // struct, then freed at once. A new handle is taken for each read.
-                        handle = GCHandle.Alloc(fileContentBinary, GCHandleType.Pinned);
+                        handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
                         rec = (LST_RECORD_OLD)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(LST_RECORD_OLD));
                         handle.Free();
 
@@ -263,9 +263,9 @@ namespace FppFileManager
                             LogManager.WriteLogDebug("LoadFile - Init VALUES");
 
                             size = Marshal.SizeOf(typeof(long_double));
-                            fileContentBinary = new byte[size];
-                            fileContentBinary = lst.ReadBytes(size);
-                            handle = GCHandle.Alloc(fileContentBinary, GCHandleType.Pinned);
+                            recordBytes = new byte[size];
+                            recordBytes = lst.ReadBytes(size);
+                            handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
                             long_double value = (long_double)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(long_double));
                             handle.Free();
                             itemData.Values.Add(System.BitConverter.ToDouble(value.value, 0));
@@ -305,38 +305,38 @@ namespace FppFileManager
 
 
 
-                        //mars - crea new temporary record lista
+                        //lavorazioni - crea new temporary record lista
                         for (int i = 0; i < rec.AppliedMachinings; i++)
                         {
                             LogManager.WriteLogDebug("LoadFile - Init MACHININGS");
 
                             size = Marshal.SizeOf(typeof(APP_MAC_RECORD_LD));
-                            fileContentBinary = new byte[size];
-                            fileContentBinary = lst.ReadBytes(size);
-                            handle = GCHandle.Alloc(fileContentBinary, GCHandleType.Pinned);
+                            recordBytes = new byte[size];
+                            recordBytes = lst.ReadBytes(size);
+                            handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
                             APP_MAC_RECORD_LD objApp = (APP_MAC_RECORD_LD)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(APP_MAC_RECORD_LD));
                             handle.Free();
 
-                            App_Mac_Record itemMars = new App_Mac_Record();
+                            App_Mac_Record itemMachining = new App_Mac_Record();
 
-                            itemMars.Description = objApp.Description;
-                            itemMars.LinkedRecords = objApp.LinkedRecords;
-                            itemMars.MachineName = objApp.MachineName;
-                            itemMars.MachiningType = objApp.MachiningType;
-                            itemMars.Name = objApp.Name;
-                            itemMars.NeedQuote = objApp.NeedQuote;
-                            itemMars.ProfileMirroring = objApp.ProfileMirroring;
-                            itemMars.Quote1 = System.BitConverter.ToDouble(objApp.Quote1.value, 0);
-                            itemMars.Quote2 = System.BitConverter.ToDouble(objApp.Quote2.value, 0);
-                            itemMars.ReverseMachining = objApp.ReverseMachining;
+                            itemMachining.Description = objApp.Description;
+                            itemMachining.LinkedRecords = objApp.LinkedRecords;
+                            itemMachining.MachineName = objApp.MachineName;
+                            itemMachining.MachiningType = objApp.MachiningType;
+                            itemMachining.Name = objApp.Name;
+                            itemMachining.NeedQuote = objApp.NeedQuote;
+                            itemMachining.ProfileMirroring = objApp.ProfileMirroring;
+                            itemMachining.Quote1 = System.BitConverter.ToDouble(objApp.Quote1.value, 0);
+                            itemMachining.Quote2 = System.BitConverter.ToDouble(objApp.Quote2.value, 0);
+                            itemMachining.ReverseMachining = objApp.ReverseMachining;
                             // A non-empty sub-element code or serie in the file only marks that
                             // the field is present. The value kept is the piece's own Code or
                             // Serie, not the stored text.
-                            itemMars.SubElementCode = (objApp.SubElementCode.Length > 0) ? rec.Code : "";
-                            itemMars.SubElementSerie = (objApp.SubElementSerie.Length > 0) ? rec.Serie : "";
-                            itemMars.VarName = objApp.VarName;
+                            itemMachining.SubElementCode = (objApp.SubElementCode.Length > 0) ? rec.Code : "";
+                            itemMachining.SubElementSerie = (objApp.SubElementSerie.Length > 0) ? rec.Serie : "";
+                            itemMachining.VarName = objApp.VarName;
 
-                            itemData.Machinings.Add(itemMars);
+                            itemData.Machinings.Add(itemMachining);
 
                             LogManager.WriteLogDebug("LoadFile - End MACHININGS");
                         }//lavorazioni
@@ -353,8 +353,8 @@ namespace FppFileManager
                             // In versioned files, the header comes once before the first record
                             // and is skipped here. Its content was already taken by
                             // GetFileVersion.
-                            fileContentBinary = new byte[FILE_VERSION_LEN];
-                            fileContentBinary = lst.ReadBytes(FILE_VERSION_LEN);
+                            recordBytes = new byte[FILE_VERSION_LEN];
+                            recordBytes = lst.ReadBytes(FILE_VERSION_LEN);
 
                             readText = false;
                         }
@@ -366,16 +366,16 @@ namespace FppFileManager
 
 
                         size = Marshal.SizeOf(typeof(LST_RECORD));
-                        fileContentBinary = new byte[size];
-                        fileContentBinary = lst.ReadBytes(size);
+                        recordBytes = new byte[size];
+                        recordBytes = lst.ReadBytes(size);
 
                         //CHECK if there is data to process
-                        if (fileContentBinary.Length == 0)
+                        if (recordBytes.Length == 0)
                         {
                             break;
                         }
 
-                        handle = GCHandle.Alloc(fileContentBinary, GCHandleType.Pinned);
+                        handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
                         rec = (LST_RECORD)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(LST_RECORD));
                         handle.Free();
 
@@ -452,9 +452,9 @@ namespace FppFileManager
                             LogManager.WriteLogDebug("LoadFile - Init VALUES");
 
                             size = Marshal.SizeOf(typeof(long_double));
-                            fileContentBinary = new byte[size];
-                            fileContentBinary = lst.ReadBytes(size);
-                            handle = GCHandle.Alloc(fileContentBinary, GCHandleType.Pinned);
+                            recordBytes = new byte[size];
+                            recordBytes = lst.ReadBytes(size);
+                            handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
                             long_double value = (long_double)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(long_double));
                             handle.Free();
                             itemData.Values.Add(System.BitConverter.ToDouble(value.value, 0));
@@ -508,36 +508,36 @@ namespace FppFileManager
                         }
 
 
-                        //mars - crea new temporary record lista
+                        //lavorazioni - crea new temporary record lista
                         itemData.Machinings = new List<App_Mac_Record>();
                         for (int i = 0; i < rec.AppliedMachinings; i++)
                         {
                             LogManager.WriteLogDebug("LoadFile - Init MACHININGS");
 
                             size = Marshal.SizeOf(typeof(APP_MAC_RECORD_LD));
-                            fileContentBinary = new byte[size];
-                            fileContentBinary = lst.ReadBytes(size);
-                            handle = GCHandle.Alloc(fileContentBinary, GCHandleType.Pinned);
+                            recordBytes = new byte[size];
+                            recordBytes = lst.ReadBytes(size);
+                            handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
                             APP_MAC_RECORD_LD objApp = (APP_MAC_RECORD_LD)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(APP_MAC_RECORD_LD));
                             handle.Free();
 
-                            App_Mac_Record itemMars = new App_Mac_Record();
+                            App_Mac_Record itemMachining = new App_Mac_Record();
 
-                            itemMars.Description = objApp.Description;
-                            itemMars.LinkedRecords = objApp.LinkedRecords;
-                            itemMars.MachineName = objApp.MachineName;
-                            itemMars.MachiningType = objApp.MachiningType;
-                            itemMars.Name = objApp.Name;
-                            itemMars.NeedQuote = objApp.NeedQuote;
-                            itemMars.ProfileMirroring = objApp.ProfileMirroring;
-                            itemMars.Quote1 = System.BitConverter.ToDouble(objApp.Quote1.value, 0);
-                            itemMars.Quote2 = System.BitConverter.ToDouble(objApp.Quote2.value, 0);
-                            itemMars.ReverseMachining = objApp.ReverseMachining;
-                            itemMars.SubElementCode = (objApp.SubElementCode.Length > 0) ? rec.Code : "";
-                            itemMars.SubElementSerie = (objApp.SubElementSerie.Length > 0) ? rec.Serie : "";
-                            itemMars.VarName = objApp.VarName;
+                            itemMachining.Description = objApp.Description;
+                            itemMachining.LinkedRecords = objApp.LinkedRecords;
+                            itemMachining.MachineName = objApp.MachineName;
+                            itemMachining.MachiningType = objApp.MachiningType;
+                            itemMachining.Name = objApp.Name;
+                            itemMachining.NeedQuote = objApp.NeedQuote;
+                            itemMachining.ProfileMirroring = objApp.ProfileMirroring;
+                            itemMachining.Quote1 = System.BitConverter.ToDouble(objApp.Quote1.value, 0);
+                            itemMachining.Quote2 = System.BitConverter.ToDouble(objApp.Quote2.value, 0);
+                            itemMachining.ReverseMachining = objApp.ReverseMachining;
+                            itemMachining.SubElementCode = (objApp.SubElementCode.Length > 0) ? rec.Code : "";
+                            itemMachining.SubElementSerie = (objApp.SubElementSerie.Length > 0) ? rec.Serie : "";
+                            itemMachining.VarName = objApp.VarName;
 
-                            itemData.Machinings.Add(itemMars);
+                            itemData.Machinings.Add(itemMachining);
 
                             LogManager.WriteLogDebug("LoadFile - End MACHININGS");
                         }//lavorazioni
@@ -810,10 +810,10 @@ namespace FppFileManager
                                 int size = Marshal.SizeOf(typeof(LST_RECORD_OLD));
                                 IntPtr objBuffer = Marshal.AllocHGlobal(size);
                                 Marshal.StructureToPtr(rec, objBuffer, true);
-                                byte[] bytDelimiter = new byte[size];
-                                Marshal.Copy(objBuffer, bytDelimiter, 0, size);
+                                byte[] recordBytes = new byte[size];
+                                Marshal.Copy(objBuffer, recordBytes, 0, size);
                                 Marshal.FreeHGlobal(objBuffer);
-                                objWriter.Write(bytDelimiter);
+                                objWriter.Write(recordBytes);
 
                                 // Only the first ValuesNumber values are written, matching what
                                 // LoadFile reads back. The padding to 50 is dropped.
@@ -822,15 +822,15 @@ namespace FppFileManager
                                     LogManager.WriteLogDebug("SaveFile - Init VALUES");
 
                                     double value = data.Values[i];
-                                    long_double rec2 = new long_double();
-                                    rec2.value = System.BitConverter.GetBytes(value);
+                                    long_double valueRecord = new long_double();
+                                    valueRecord.value = System.BitConverter.GetBytes(value);
                                     size = Marshal.SizeOf(typeof(long_double));
                                     objBuffer = Marshal.AllocHGlobal(size);
-                                    Marshal.StructureToPtr(rec2, objBuffer, true);
-                                    bytDelimiter = new byte[size];
-                                    Marshal.Copy(objBuffer, bytDelimiter, 0, size);
+                                    Marshal.StructureToPtr(valueRecord, objBuffer, true);
+                                    recordBytes = new byte[size];
+                                    Marshal.Copy(objBuffer, recordBytes, 0, size);
                                     Marshal.FreeHGlobal(objBuffer);
-                                    objWriter.Write(bytDelimiter);
+                                    objWriter.Write(recordBytes);
 
                                     LogManager.WriteLogDebug("SaveFile - End VALUES");
                                 }
@@ -882,10 +882,10 @@ namespace FppFileManager
                                     size = Marshal.SizeOf(typeof(APP_MAC_RECORD_LD));
                                     objBuffer = Marshal.AllocHGlobal(size);
                                     Marshal.StructureToPtr(macRec, objBuffer, true);
-                                    bytDelimiter = new byte[size];
-                                    Marshal.Copy(objBuffer, bytDelimiter, 0, size);
+                                    recordBytes = new byte[size];
+                                    Marshal.Copy(objBuffer, recordBytes, 0, size);
                                     Marshal.FreeHGlobal(objBuffer);
-                                    objWriter.Write(bytDelimiter);
+                                    objWriter.Write(recordBytes);
 
                                     LogManager.WriteLogDebug("SaveFile - End MACHININGS");
                                 }//lavorazioni
@@ -948,25 +948,25 @@ namespace FppFileManager
                                 int size = Marshal.SizeOf(typeof(LST_RECORD));
                                 IntPtr objBuffer = Marshal.AllocHGlobal(size);
                                 Marshal.StructureToPtr(rec, objBuffer, true);
-                                byte[] bytDelimiter = new byte[size];
-                                Marshal.Copy(objBuffer, bytDelimiter, 0, size);
+                                byte[] recordBytes = new byte[size];
+                                Marshal.Copy(objBuffer, recordBytes, 0, size);
                                 Marshal.FreeHGlobal(objBuffer);
-                                objWriter.Write(bytDelimiter);
+                                objWriter.Write(recordBytes);
 
                                 for (int i = 0; i < data.ValuesNumber; i++)
                                 {
                                     LogManager.WriteLogDebug("SaveFile - Init VALUES");
 
                                     double value = data.Values[i];
-                                    long_double rec2 = new long_double();
-                                    rec2.value = System.BitConverter.GetBytes(value);
+                                    long_double valueRecord = new long_double();
+                                    valueRecord.value = System.BitConverter.GetBytes(value);
                                     size = Marshal.SizeOf(typeof(long_double));
                                     objBuffer = Marshal.AllocHGlobal(size);
-                                    Marshal.StructureToPtr(rec2, objBuffer, true);
-                                    bytDelimiter = new byte[size];
-                                    Marshal.Copy(objBuffer, bytDelimiter, 0, size);
+                                    Marshal.StructureToPtr(valueRecord, objBuffer, true);
+                                    recordBytes = new byte[size];
+                                    Marshal.Copy(objBuffer, recordBytes, 0, size);
                                     Marshal.FreeHGlobal(objBuffer);
-                                    objWriter.Write(bytDelimiter);
+                                    objWriter.Write(recordBytes);
 
                                     LogManager.WriteLogDebug("SaveFile - End VALUES");
                                 }
@@ -1013,10 +1013,10 @@ namespace FppFileManager
                                     size = Marshal.SizeOf(typeof(APP_MAC_RECORD_LD));
                                     objBuffer = Marshal.AllocHGlobal(size);
                                     Marshal.StructureToPtr(macRec, objBuffer, true);
-                                    bytDelimiter = new byte[size];
-                                    Marshal.Copy(objBuffer, bytDelimiter, 0, size);
+                                    recordBytes = new byte[size];
+                                    Marshal.Copy(objBuffer, recordBytes, 0, size);
                                     Marshal.FreeHGlobal(objBuffer);
-                                    objWriter.Write(bytDelimiter);
+                                    objWriter.Write(recordBytes);
 
                                     LogManager.WriteLogDebug("SaveFile - End MACHININGS");
                                 }//lavorazioni
