@@ -94,9 +94,7 @@ namespace FppFileManager
                 // The stream is closed right after the header read, so LoadFile and SaveFile can
                 // open the same file again.
                 FileStream _fs = new FileStream(FileName, FileMode.Open);
-                byte[] versionBytes = new byte[FILE_VERSION_LEN];
-
-                versionBytes = new BinaryReader(_fs).ReadBytes(FILE_VERSION_LEN);
+                byte[] versionBytes = new BinaryReader(_fs).ReadBytes(FILE_VERSION_LEN);
                 _fileVersion = System.Text.Encoding.Default.GetString(versionBytes, 0, versionBytes.Length);
 
                 _fs.Close();
@@ -162,7 +160,6 @@ namespace FppFileManager
                         // The record size comes from the marshalled struct layout, so any change
                         // to LST_RECORD_OLD changes what is read from disk.
                         size = Marshal.SizeOf(typeof(LST_RECORD_OLD));
-                        recordBytes = new byte[size];
                         recordBytes = lst.ReadBytes(size);
 
                         //CHECK if there is data to process
@@ -263,7 +260,6 @@ namespace FppFileManager
                             LogManager.WriteLogDebug("LoadFile - Init VALUES");
 
                             size = Marshal.SizeOf(typeof(long_double));
-                            recordBytes = new byte[size];
                             recordBytes = lst.ReadBytes(size);
                             handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
                             long_double value = (long_double)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(long_double));
@@ -311,7 +307,6 @@ namespace FppFileManager
                             LogManager.WriteLogDebug("LoadFile - Init MACHININGS");
 
                             size = Marshal.SizeOf(typeof(APP_MAC_RECORD_LD));
-                            recordBytes = new byte[size];
                             recordBytes = lst.ReadBytes(size);
                             handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
                             APP_MAC_RECORD_LD objApp = (APP_MAC_RECORD_LD)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(APP_MAC_RECORD_LD));
@@ -353,7 +348,6 @@ namespace FppFileManager
                             // In versioned files, the header comes once before the first record
                             // and is skipped here. Its content was already taken by
                             // GetFileVersion.
-                            recordBytes = new byte[FILE_VERSION_LEN];
                             recordBytes = lst.ReadBytes(FILE_VERSION_LEN);
 
                             readText = false;
@@ -366,7 +360,6 @@ namespace FppFileManager
 
 
                         size = Marshal.SizeOf(typeof(LST_RECORD));
-                        recordBytes = new byte[size];
                         recordBytes = lst.ReadBytes(size);
 
                         //CHECK if there is data to process
@@ -452,7 +445,6 @@ namespace FppFileManager
                             LogManager.WriteLogDebug("LoadFile - Init VALUES");
 
                             size = Marshal.SizeOf(typeof(long_double));
-                            recordBytes = new byte[size];
                             recordBytes = lst.ReadBytes(size);
                             handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
                             long_double value = (long_double)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(long_double));
@@ -515,7 +507,6 @@ namespace FppFileManager
                             LogManager.WriteLogDebug("LoadFile - Init MACHININGS");
 
                             size = Marshal.SizeOf(typeof(APP_MAC_RECORD_LD));
-                            recordBytes = new byte[size];
                             recordBytes = lst.ReadBytes(size);
                             handle = GCHandle.Alloc(recordBytes, GCHandleType.Pinned);
                             APP_MAC_RECORD_LD objApp = (APP_MAC_RECORD_LD)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(APP_MAC_RECORD_LD));

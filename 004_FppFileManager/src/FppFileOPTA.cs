@@ -132,7 +132,6 @@ namespace FppFileManager
 
                     LogManager.WriteLogDebug("LoadFile - Init PROFILE HEADER");
                     size = Marshal.SizeOf(typeof(PROFILE_HEADER_LD));
-                    bytes = new byte[size];
 
                     bytes = br.ReadBytes(size);
                     // Zero bytes means a clean end of file on a record boundary. A short,
@@ -164,7 +163,6 @@ namespace FppFileManager
                     {
                         LogManager.WriteLogDebug("LoadFile - Init BAR HEADER");
                         size = Marshal.SizeOf(typeof(BAR_HEADER_LD));
-                        bytes = new byte[size];
 
                         bytes = br.ReadBytes(size);
 
@@ -188,7 +186,6 @@ namespace FppFileManager
                         {
                             LogManager.WriteLogDebug("LoadFile - Init LST RECORD");
                             size = Marshal.SizeOf(typeof(LST_RECORD));
-                            bytes = new byte[size];
 
                             bytes = br.ReadBytes(size);
                             gcHandle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
@@ -340,7 +337,6 @@ namespace FppFileManager
                             {
                                 LogManager.WriteLogDebug("LoadFile - Init VALUES");
                                 size = Marshal.SizeOf(typeof(long_double));
-                                bytes = new byte[size];
 
                                 bytes = br.ReadBytes(size);
 
@@ -400,7 +396,6 @@ namespace FppFileManager
                             {
                                 LogManager.WriteLogDebug("LoadFile - Init MACHININGS");
                                 size = Marshal.SizeOf(typeof(APP_MAC_RECORD_LD));
-                                bytes = new byte[size];
 
                                 bytes = br.ReadBytes(size);
 
