@@ -30,14 +30,14 @@ namespace FppFileManager
                     // class always opens a group. A group is opened only when classType differs
                     // from the previous item, so items of one class must be adjacent in
                     // FpProDataList, or that class is added twice.
-                    string tempString = "ciaosonolaprimaclasse";
+                    string lastClassType = "ciaosonolaprimaclasse";
                     // Classes are matched on readerType only, not on indexValue. A class with no
                     // profiles at this index still gets an empty entry.
                     foreach (var itemClass in FpProDataList.Where(o => o.readerType == readerType && o.itemType == DorraLor.Core.FPPro.FPItemType.ITEMTYPE_CLASS))
                     {
-                        if (tempString != itemClass.classType)
+                        if (lastClassType != itemClass.classType)
                         {
-                            tempString = itemClass.classType;
+                            lastClassType = itemClass.classType;
                             if (secondOrderType == ItemDataOrderType.ORDER_CODE)
                             {
                                 Dictionary<string, Dictionary<string, List<FPProItemData>>> classCodeDictionary = new Dictionary<string, Dictionary<string, List<FPProItemData>>>();
@@ -93,7 +93,7 @@ namespace FppFileManager
                                 }
                                 // One entry per class run. It holds an empty table when
                                 // secondOrderType has no matching profiles.
-                                DictByClassCodeOPTA.Add(tempString, classCodeDictionary);
+                                DictByClassCodeOPTA.Add(lastClassType, classCodeDictionary);
                             }
                             else if (secondOrderType == ItemDataOrderType.ORDER_UTIL)
                             {
@@ -155,7 +155,7 @@ namespace FppFileManager
                                         classUseDictionary.Add(tempIntUse.ToString(), useCodeDictionary);
                                     }
                                 }
-                                DictByClassUseOPTA.Add(tempString, classUseDictionary);
+                                DictByClassUseOPTA.Add(lastClassType, classUseDictionary);
                             }
                         }
                     }
@@ -191,13 +191,13 @@ namespace FppFileManager
                                             {
                                                 continue;
                                             }
-                                            string tempString2 = string.Empty;
+                                            string lastUsage = string.Empty;
                                             List<FPProItemData> itemBarList = new List<FPProItemData>();
                                             foreach (var itemBar2 in FpProDataList.Where(o => o.readerType == readerType && o.indexValue == indexValue && o.itemType == DorraLor.Core.FPPro.FPItemType.ITEMTYPE_BAR && o.series == itemBar.series && o.code == itemBar.code && o.externalTreatment == itemBar.externalTreatment && o.internalTreatment == itemBar.internalTreatment && o.shapeId == itemBar.shapeId && o.setId == itemSet.setId))
                                             {
-                                                if (tempString2 != itemBar2.usage.ToString())
+                                                if (lastUsage != itemBar2.usage.ToString())
                                                 {
-                                                    tempString2 = itemBar2.usage.ToString();
+                                                    lastUsage = itemBar2.usage.ToString();
                                                     itemBarList.Add(itemBar2);
                                                 }
                                             }
@@ -213,7 +213,7 @@ namespace FppFileManager
                                             // empty inner table.
                                             if (itemBarList.Count > 0)
                                             {
-                                                codeBarDictionary.Add(tempString2, itemBarList);
+                                                codeBarDictionary.Add(lastUsage, itemBarList);
                                             }
                                         }
                                         useCodeDictionary.Add(barCheck.ToString(), codeBarDictionary);
