@@ -481,8 +481,8 @@ namespace DorraLor.FpPro.Dal_m
 
                     // The parameter name has no "@" prefix, unlike most queries here, so its form
                     // must match what GET_PRINTABLE_OR_NOT_CLASSES expects in the XML.
-                    DbParameter Deleted = DataAccessHelper.CreateParameter(mycmd, "IsPrintable", false);
-                    mycmd.Parameters.Add(Deleted);
+                    DbParameter IsPrintable = DataAccessHelper.CreateParameter(mycmd, "IsPrintable", false);
+                    mycmd.Parameters.Add(IsPrintable);
 
                     DbDataReader reader = mycmd.ExecuteReader();
                     if (reader.HasRows)
