@@ -125,11 +125,11 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         // Columns are read by position, so the table must keep the order id, name,
                         // a 16-bit count, code, flag; reordering the columns breaks these casts.
-                        GruppiStampaInfo sr = new GruppiStampaInfo(Convert.ToInt32(reader[0]), reader[1].ToString(), reader.GetInt16(2), reader[3].ToString(), true); // inizializzo l'elemento che recupero da db
+                        GruppiStampaInfo classInfo = new GruppiStampaInfo(Convert.ToInt32(reader[0]), reader[1].ToString(), reader.GetInt16(2), reader[3].ToString(), true); // inizializzo l'elemento che recupero da db
                         // A flag stored as "0" or as an empty string (NULL reads as empty) becomes
                         // not printable; any other text stays printable.
-                        if (reader[4].ToString() == "0" || reader[4].ToString()=="") { sr.IsPrintable = false; } // se il diritto è 0 allora sarà gruppo non stampabile (mi fido del db puzza che possa essere null)
-                        lstClassInfo.Add(sr); // aggiungo alla lista
+                        if (reader[4].ToString() == "0" || reader[4].ToString()=="") { classInfo.IsPrintable = false; } // se il diritto è 0 allora sarà gruppo non stampabile (mi fido del db puzza che possa essere null)
+                        lstClassInfo.Add(classInfo); // aggiungo alla lista
                     }
                 }
 
@@ -174,9 +174,9 @@ namespace DorraLor.FpPro.Dal_m
                 {
                     while (reader.Read())
                     {
-                        GruppiStampaInfo sr = new GruppiStampaInfo(Convert.ToInt32(reader[0]), reader[1].ToString(), reader.GetInt16(2), reader[3].ToString(), true); // inizializzo l'elemento che recupero da db
-                        if (reader[4].ToString() == "0" || reader[4].ToString() == "") { sr.IsPrintable = false; } // se il diritto è 0 allora sarà gruppo non stampabile (mi fido del db puzza che possa essere null)
-                        lstClassInfo.Add(sr); // aggiungo alla lista
+                        GruppiStampaInfo classInfo = new GruppiStampaInfo(Convert.ToInt32(reader[0]), reader[1].ToString(), reader.GetInt16(2), reader[3].ToString(), true); // inizializzo l'elemento che recupero da db
+                        if (reader[4].ToString() == "0" || reader[4].ToString() == "") { classInfo.IsPrintable = false; } // se il diritto è 0 allora sarà gruppo non stampabile (mi fido del db puzza che possa essere null)
+                        lstClassInfo.Add(classInfo); // aggiungo alla lista
                     }
                 }
 
