@@ -24,7 +24,7 @@ namespace DorraLor.FpPro.Dal_m
             System.Collections.Generic.List<CertificatiCeObj> ret = new List<CertificatiCeObj>();
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -79,7 +79,7 @@ namespace DorraLor.FpPro.Dal_m
         {
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -113,7 +113,7 @@ namespace DorraLor.FpPro.Dal_m
         {               
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -146,7 +146,7 @@ namespace DorraLor.FpPro.Dal_m
             System.Collections.Generic.List<ProvaIttObj> ret = new List<ProvaIttObj>();
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -188,7 +188,7 @@ namespace DorraLor.FpPro.Dal_m
             System.Collections.Generic.List<ProvaIttObj> ret = new List<ProvaIttObj>();
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -233,7 +233,7 @@ namespace DorraLor.FpPro.Dal_m
 
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -340,7 +340,7 @@ namespace DorraLor.FpPro.Dal_m
 
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     FppLogManager.LogManager.WriteLogDebug("GetJobUser - " + conn.ConnectionString);
                     conn.ConnectionString = m_connectionString;
@@ -383,7 +383,7 @@ namespace DorraLor.FpPro.Dal_m
 
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     FppLogManager.LogManager.WriteLogDebug("GetJobYear - " + conn.ConnectionString);
                     conn.ConnectionString = m_connectionString;
@@ -424,7 +424,7 @@ namespace DorraLor.FpPro.Dal_m
 
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     FppLogManager.LogManager.WriteLogDebug("GetJobState - " + conn.ConnectionString);
                     conn.ConnectionString = m_connectionString;
@@ -469,7 +469,7 @@ namespace DorraLor.FpPro.Dal_m
             try
             {
 
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -526,7 +526,7 @@ namespace DorraLor.FpPro.Dal_m
             System.Collections.Generic.List<BL.GruppiStampaInfo> ret = new List<BL.GruppiStampaInfo>();
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -572,7 +572,7 @@ namespace DorraLor.FpPro.Dal_m
             {
                 System.Collections.Generic.List<BL.GruppiStampaInfo> ret = new List<BL.GruppiStampaInfo>();
 
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -620,7 +620,7 @@ namespace DorraLor.FpPro.Dal_m
 
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -669,7 +669,7 @@ namespace DorraLor.FpPro.Dal_m
 
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -755,7 +755,7 @@ namespace DorraLor.FpPro.Dal_m
 
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -841,7 +841,7 @@ namespace DorraLor.FpPro.Dal_m
             DbDataReader reader = null;
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -918,7 +918,7 @@ namespace DorraLor.FpPro.Dal_m
             DbDataReader reader = null;
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -993,7 +993,7 @@ namespace DorraLor.FpPro.Dal_m
             DbDataReader reader = null;
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
@@ -1039,7 +1039,7 @@ namespace DorraLor.FpPro.Dal_m
             DbDataReader reader = null;
             try
             {
-                using (DbConnection conn = (DbConnection)m_dbProvider.CreateConnection())
+                using (DbConnection conn = m_dbProvider.CreateConnection())
                 {
                     conn.ConnectionString = m_connectionString;
                     conn.Open();
