@@ -641,9 +641,9 @@ namespace DorraLor.FpPro.Dal_m
                     // Builds two LIKE patterns. For "Levers", "Levers%" selects names under the
                     // prefix, and "Levers%|%" is passed as the pattern to exclude, which leaves
                     // out names in deeper subfolders.
-                    string tempString = RelativePath.Replace( "\\", "|" );
-                    string tempRelativePathMatch = tempString + "%";
-                    string tempRelativePathNotMatch = tempString + "%|%";
+                    string storedRelativePath = RelativePath.Replace( "\\", "|" );
+                    string tempRelativePathMatch = storedRelativePath + "%";
+                    string tempRelativePathNotMatch = storedRelativePath + "%|%";
 
                     DbParameter dbParam = DataAccessHelper.CreateParameter( dbCommand, "@RelativePathMatch", tempRelativePathMatch );
                     dbCommand.Parameters.Add( dbParam );
