@@ -200,12 +200,12 @@ namespace DorraLor.DLKData
                     _jobItemElementsSelected.Items.Clear();
                     _jobItemElementsSelected.Items.TrimExcess();
                     var height = 0d;
-                    foreach (var compoenent in _jobItem.GetComponents())
+                    foreach (var component in _jobItem.GetComponents())
                     {
                         // The marker closes the previous component's figures, so NextMarker later
                         // yields one sub-path per component.
                         _path.SetMarkers();
-                        var points = compoenent.Points;
+                        var points = component.Points;
                         // Crea un aray temporaneo
                         var temp = new PointF[points.Count];
                         var index = 0;
@@ -218,7 +218,7 @@ namespace DorraLor.DLKData
                             temp[index].Y = (float)-cPoint.Y;
                             index++;
                         }
-                        if (compoenent.Type == JobType.FittingDash || compoenent.Type == JobType.FittingLine)
+                        if (component.Type == JobType.FittingDash || component.Type == JobType.FittingLine)
                         {
                             if (temp.Length >= 2)
                             {
@@ -344,21 +344,21 @@ namespace DorraLor.DLKData
             }
             if (_path != null)
             {
-                var R = ClientRectangle;
-                var RF = _path.GetBounds();
-                var offsetX = (int)(R.Width * scaleFactor);
-                var offsetY = (int)(R.Height * scaleFactor);
-                R.Inflate(-offsetX, -offsetY);
-                var scaleX = R.Width / RF.Width;
-                var scaleY = R.Height / RF.Height;
+                var area = ClientRectangle;
+                var pathBounds = _path.GetBounds();
+                var offsetX = (int)(area.Width * scaleFactor);
+                var offsetY = (int)(area.Height * scaleFactor);
+                area.Inflate(-offsetX, -offsetY);
+                var scaleX = area.Width / pathBounds.Width;
+                var scaleY = area.Height / pathBounds.Height;
                 // The smaller factor keeps the aspect ratio and fits both axes.
                 var scale = Math.Min(scaleX, scaleY);
                 Zoom(scale);
                 // Bounds are read again after scaling. The shift puts the drawing's top-left
                 // inside the margin and centres it along the axis that has spare room.
-                RF = _path.GetBounds();
-                var x = Math.Max((R.Width - RF.Width) / 2, 0) + R.X - RF.X;
-                var y = Math.Max((R.Height - RF.Height) / 2, 0) + R.Y - RF.Y;
+                pathBounds = _path.GetBounds();
+                var x = Math.Max((area.Width - pathBounds.Width) / 2, 0) + area.X - pathBounds.X;
+                var y = Math.Max((area.Height - pathBounds.Height) / 2, 0) + area.Y - pathBounds.Y;
                 Translate(x, y);
                 if (refresh)
                 {
@@ -459,15 +459,15 @@ namespace DorraLor.DLKData
                         // that contains the point is used, because of the break.
                         if (!(components[i].Type == JobType.FittingDash || components[i].Type == JobType.FittingLine) && subpath.IsVisible(e.X, e.Y))
                         {
-                            IJobItemElement ioji = null;
+                            IJobItemElement element = null;
                             foreach (var cCode in components[i].Codes)
                             {
-                                ioji = null;
+                                element = null;
 
                                 // Codes with no element found add nothing.
-                                if (_jobItem.FindElement(cCode, out ioji) && ioji != null)
+                                if (_jobItem.FindElement(cCode, out element) && element != null)
                                 {
-                                    jobItemElements.Add(ioji);
+                                    jobItemElements.Add(element);
                                 }
                             }
                             break;
