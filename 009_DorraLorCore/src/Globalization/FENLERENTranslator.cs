@@ -106,7 +106,7 @@ namespace DorraLor.Core.Globalization
 
         #endregion
 
-        #region Circtors
+        #region Constructors
 
         // constructor
         public FENLERENTranslator(string fileName) : this(fileName, null, false)

@@ -58,7 +58,7 @@ namespace DorraLor.Core.Win32
         }
         #endregion
 
-        #region Circtors
+        #region Constructors
         public WindowHandle(Int32 handle)
         {
             _handle = new HandleRef(this, new IntPtr(handle));

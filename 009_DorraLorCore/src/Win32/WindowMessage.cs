@@ -61,7 +61,7 @@ namespace DorraLor.Core.Win32
         }
         #endregion
 
-        #region Circtors
+        #region Constructors
         public WindowMessage(UInt32 message) : this(message, new UIntPtr(0), new IntPtr(0))
         {
         }
