@@ -213,13 +213,13 @@ namespace DorraLor.DLKData
             if (dataSource == null)
                 throw new JobException(JobError.UndefinedProvider);
             _dataSource = dataSource;
-            // la registrazione del metodo OnContersChanged nella chiamata dell'evento non è automatica poiché è definito come static
+            // la registrazione del metodo OnCountersChanged nella chiamata dell'evento non è automatica poiché è definito come static
             _countersChangedHandler = CreateCountersChangedHandler(this);
             CountersChanged += _countersChangedHandler;
         }
         ~MSADBJobQualityExecCheck()
         {
-            // la de-registrazione del metodo OnContersChanged nella chiamata dell'evento non è automatica poiché è definito come static
+            // la de-registrazione del metodo OnCountersChanged nella chiamata dell'evento non è automatica poiché è definito come static
             CountersChanged -= _countersChangedHandler;
         }
         /// <summary>
