@@ -297,14 +297,14 @@ namespace DorraLor.Core.FPPro
             minX = minY = 1e+15;
             Double maxX, maxY;
             maxX = maxY = -1e+15;
-            FPProJidPieceData[] ListPiece = FPProJidReader.GetItemPieces(Name, ID);
+            FPProJidPieceData[] listPiece = FPProJidReader.GetItemPieces(Name, ID);
             // A missing job file makes GetItemPieces return null and this method then returns
             // null.
-            if (ListPiece == null)
+            if (listPiece == null)
             {
                 return null;
             }
-            foreach (FPProJidPieceData dev in ListPiece)
+            foreach (FPProJidPieceData dev in listPiece)
             {
                 foreach (FPProItemData itemList in ListItemData)
                 {
@@ -674,12 +674,12 @@ namespace DorraLor.Core.FPPro
             minX = minY = 1e+15;
             Double maxX, maxY;
             maxX = maxY = -1e+15;
-            FPProJidPieceData[] ListPiece = FPProJidReader.GetItemPieces(Name, ID);
-            if (ListPiece == null)
+            FPProJidPieceData[] listPiece = FPProJidReader.GetItemPieces(Name, ID);
+            if (listPiece == null)
             {
                 return null;
             }
-            foreach (FPProJidPieceData dev in ListPiece)
+            foreach (FPProJidPieceData dev in listPiece)
             {
                 foreach (FPProItemData itemList in ListItemData)
                 {
