@@ -304,37 +304,37 @@ namespace DorraLor.Core.FPPro
             {
                 return null;
             }
-            foreach (FPProJidPieceData dev in listPiece)
+            foreach (FPProJidPieceData piece in listPiece)
             {
                 foreach (FPProItemData itemList in ListItemData)
                 {
-                    if (itemList.barCode == dev.code.ToString())
+                    if (itemList.barCode == piece.code.ToString())
                     {
                         for (int i = 0; i < NodeCode.Length; i++)
                         {
-                            JobProductionItemComponentPoint[] iPoints = new JobProductionItemComponentPoint[dev.vertix.Length];
+                            JobProductionItemComponentPoint[] iPoints = new JobProductionItemComponentPoint[piece.vertix.Length];
                             for (int k = 0; k < iPoints.Length; k++)
                             {
-                                if (dev.nodeCode == NodeCode[i])
+                                if (piece.nodeCode == NodeCode[i])
                                 {
-                                    if (dev.vertix[k].x > maxX)
+                                    if (piece.vertix[k].x > maxX)
                                     {
-                                        maxX = dev.vertix[k].x;
+                                        maxX = piece.vertix[k].x;
                                     }
 
-                                    if (dev.vertix[k].x < minX)
+                                    if (piece.vertix[k].x < minX)
                                     {
-                                        minX = dev.vertix[k].x;
+                                        minX = piece.vertix[k].x;
                                     }
 
-                                    if (dev.vertix[k].y > maxY)
+                                    if (piece.vertix[k].y > maxY)
                                     {
-                                        maxY = dev.vertix[k].y;
+                                        maxY = piece.vertix[k].y;
                                     }
 
-                                    if (dev.vertix[k].y < minY)
+                                    if (piece.vertix[k].y < minY)
                                     {
-                                        minY = dev.vertix[k].y;
+                                        minY = piece.vertix[k].y;
                                     }
                                 }
 
@@ -347,10 +347,10 @@ namespace DorraLor.Core.FPPro
             }
 
             // Type codes 0, 1, 2, 5 and 6 map to drawable kinds; any other code is skipped.
-            foreach (FPProJidPieceData dev in FPProJidReader.GetItemPieces(Name, ID))
+            foreach (FPProJidPieceData piece in FPProJidReader.GetItemPieces(Name, ID))
             {
                 JobType jtype = JobType.Unknown;
-                switch (dev.type)
+                switch (piece.type)
                 {
                     case 0:
                         jtype = JobType.Piece;
@@ -382,7 +382,7 @@ namespace DorraLor.Core.FPPro
                     JobProductionItemComponent itemPiece = new JobProductionItemComponent();
                     itemPiece.Type = jtype;
 
-                    JobProductionItemComponentPoint[] points = new JobProductionItemComponentPoint[dev.vertix.Length];
+                    JobProductionItemComponentPoint[] points = new JobProductionItemComponentPoint[piece.vertix.Length];
 
                     for (int j = 0; j < points.Length; j++)
                     {
@@ -390,12 +390,12 @@ namespace DorraLor.Core.FPPro
                         // destroyFlag ends at 1 only when every vertex lies within the bounds of
                         // the selected pieces; the first vertex outside resets it to 0 and stops
                         // the check.
-                        if (dev.vertix[j].y >= minY
-                            && dev.vertix[j].y <= maxY
-                            && dev.vertix[j].x >= minX
-                            && dev.vertix[j].x <= maxX)
+                        if (piece.vertix[j].y >= minY
+                            && piece.vertix[j].y <= maxY
+                            && piece.vertix[j].x >= minX
+                            && piece.vertix[j].x <= maxX)
                         {
-                            points[j] = new JobProductionItemComponentPoint(j, dev.vertix[j].x, dev.vertix[j].y);
+                            points[j] = new JobProductionItemComponentPoint(j, piece.vertix[j].x, piece.vertix[j].y);
                             destroyFlag = 1;
                         }
                         else
@@ -411,21 +411,21 @@ namespace DorraLor.Core.FPPro
                     { 
                         foreach (FPProItemData itemList in ListItemData)
                         {
-                            if (itemList.barCode == dev.code.ToString())
+                            if (itemList.barCode == piece.code.ToString())
                             {
                                 // A piece whose node code appears more than once in NodeCode is
                                 // added that many times.
                                 for (int i = 0; i < NodeCode.Length; i++)
                                 {
-                                    if (dev.nodeCode == NodeCode[i])
+                                    if (piece.nodeCode == NodeCode[i])
                                     {
                                         codeList.Add(itemList.barCode);
                                         itemPiece.AddCode(itemList.barCode);
                                         itemPiece.layerRef = itemList.LayerRef;
-                                        JobProductionItemComponentPoint[] pieceLayers = new JobProductionItemComponentPoint[dev.vertix.Length];
+                                        JobProductionItemComponentPoint[] pieceLayers = new JobProductionItemComponentPoint[piece.vertix.Length];
                                         for (int j = 0; j < pieceLayers.Length; j++)
                                         {
-                                            pieceLayers[j] = new JobProductionItemComponentPoint(j, dev.vertix[j].x, dev.vertix[j].y);
+                                            pieceLayers[j] = new JobProductionItemComponentPoint(j, piece.vertix[j].x, piece.vertix[j].y);
                                         }
 
 
@@ -496,41 +496,41 @@ namespace DorraLor.Core.FPPro
                 string newCompressCode = string.Empty;
                 // Bounds cover every vertex of every piece; the inner loop over ListItemData only
                 // repeats the same work, and an empty ListItemData leaves the bounds inverted.
-                foreach (FPProJidPieceData dev in listPiece)
+                foreach (FPProJidPieceData piece in listPiece)
                 {
                     foreach (FPProItemData itemList in ListItemData)
                     {
-                        JobProductionItemComponentPoint[] iPoints = new JobProductionItemComponentPoint[dev.vertix.Length];
+                        JobProductionItemComponentPoint[] iPoints = new JobProductionItemComponentPoint[piece.vertix.Length];
                         for (int k = 0; k < iPoints.Length; k++)
                         {
-                            if (dev.vertix[k].x > maxX)
+                            if (piece.vertix[k].x > maxX)
                             {
-                                maxX = dev.vertix[k].x;
+                                maxX = piece.vertix[k].x;
                             }
 
-                            if (dev.vertix[k].x < minX)
+                            if (piece.vertix[k].x < minX)
                             {
-                                minX = dev.vertix[k].x;
+                                minX = piece.vertix[k].x;
                             }
 
-                            if (dev.vertix[k].y > maxY)
+                            if (piece.vertix[k].y > maxY)
                             {
-                                maxY = dev.vertix[k].y;
+                                maxY = piece.vertix[k].y;
                             }
 
-                            if (dev.vertix[k].y < minY)
+                            if (piece.vertix[k].y < minY)
                             {
-                                minY = dev.vertix[k].y;
+                                minY = piece.vertix[k].y;
                             }
                         }
                     }
 
                 }
 
-                foreach (FPProJidPieceData dev in listPiece)
+                foreach (FPProJidPieceData piece in listPiece)
                 {
                     JobType jtype = JobType.Unknown;
-                    switch (dev.type)
+                    switch (piece.type)
                     {
                         case 0:
                             jtype = JobType.Piece;
@@ -561,15 +561,15 @@ namespace DorraLor.Core.FPPro
                     {
                         JobProductionItemComponent itemPiece = new JobProductionItemComponent();
                         itemPiece.Type = jtype;
-                        JobProductionItemComponentPoint[] points = new JobProductionItemComponentPoint[dev.vertix.Length];
+                        JobProductionItemComponentPoint[] points = new JobProductionItemComponentPoint[piece.vertix.Length];
                         for (int j = 0; j < points.Length; j++)
                         {
-                            if (dev.vertix[j].y >= minY
-                                && dev.vertix[j].y <= maxY
-                                && dev.vertix[j].x >= minX
-                                && dev.vertix[j].x <= maxX)
+                            if (piece.vertix[j].y >= minY
+                                && piece.vertix[j].y <= maxY
+                                && piece.vertix[j].x >= minX
+                                && piece.vertix[j].x <= maxX)
                             {
-                                points[j] = new JobProductionItemComponentPoint(j, dev.vertix[j].x, dev.vertix[j].y);
+                                points[j] = new JobProductionItemComponentPoint(j, piece.vertix[j].x, piece.vertix[j].y);
                             }
                             else
                             {
@@ -581,17 +581,17 @@ namespace DorraLor.Core.FPPro
                         {
                             // The NC list lookup uses the piece's old id code; compID keeps its
                             // value from earlier pieces when a lookup finds nothing.
-                            ncList = NcListManager.GetListFromNC(job, dev.oldIdCode);
+                            ncList = NcListManager.GetListFromNC(job, piece.oldIdCode);
                             if (ncList != null && ncList.Count > 0)
                             {
                                 compID = ncList[0].CompressedCode;
                             }
                             string persistentCode = string.Empty;
                             string listCode = string.Empty;
-                            if (!string.IsNullOrEmpty(dev.oldIdCode))
+                            if (!string.IsNullOrEmpty(piece.oldIdCode))
                             {
                                 // remove index and state bytes
-                                persistentCode = dev.oldIdCode.Remove(9, 2);
+                                persistentCode = piece.oldIdCode.Remove(9, 2);
                                 // Only a 15-character reduced code, i.e. an 17-character old id
                                 // code, has its first 8 characters replaced by the NC list's
                                 // compressed code prefix. Replace substitutes every occurrence of
@@ -605,10 +605,10 @@ namespace DorraLor.Core.FPPro
                             }
                             else if (jtype == JobType.FittingDash || jtype == JobType.FittingLine)
                             {
-                                JobProductionItemComponentPoint[] pointsFitting = new JobProductionItemComponentPoint[dev.vertix.Length];
+                                JobProductionItemComponentPoint[] pointsFitting = new JobProductionItemComponentPoint[piece.vertix.Length];
                                 for (int j = 0; j < pointsFitting.Length; j++)
                                 {
-                                    pointsFitting[j] = new JobProductionItemComponentPoint(j, dev.vertix[j].x, dev.vertix[j].y);
+                                    pointsFitting[j] = new JobProductionItemComponentPoint(j, piece.vertix[j].x, piece.vertix[j].y);
                                 }
 
                                 itemPiece.SetPoints(pointsFitting);
@@ -628,12 +628,12 @@ namespace DorraLor.Core.FPPro
 
                                 // Marks in the file may end with "*"; every "*" is stripped before
                                 // comparing with selectedLayer.
-                                itemPiece.layerRef= dev.layerRef.Replace("*", "");
+                                itemPiece.layerRef= piece.layerRef.Replace("*", "");
 
-                                JobProductionItemComponentPoint[] pieceLayers = new JobProductionItemComponentPoint[dev.vertix.Length];
+                                JobProductionItemComponentPoint[] pieceLayers = new JobProductionItemComponentPoint[piece.vertix.Length];
                                 for (int j = 0; j < pieceLayers.Length; j++)
                                 {
-                                    pieceLayers[j] = new JobProductionItemComponentPoint(j, dev.vertix[j].x, dev.vertix[j].y);
+                                    pieceLayers[j] = new JobProductionItemComponentPoint(j, piece.vertix[j].x, piece.vertix[j].y);
                                 }
                                 itemPiece.SetPoints(pieceLayers);
                                 // A piece is kept when its mark equals selectedLayer or is empty;
@@ -679,7 +679,7 @@ namespace DorraLor.Core.FPPro
             {
                 return null;
             }
-            foreach (FPProJidPieceData dev in listPiece)
+            foreach (FPProJidPieceData piece in listPiece)
             {
                 foreach (FPProItemData itemList in ListItemData)
                 {
@@ -687,40 +687,40 @@ namespace DorraLor.Core.FPPro
                     string listCode = string.Empty;
                     // Bounds come only from pieces whose reduced old id code matches a reduced id
                     // in ListItemData; pieces without an old id code do not widen them.
-                    if (string.IsNullOrEmpty(dev.oldIdCode))
+                    if (string.IsNullOrEmpty(piece.oldIdCode))
                     {
                         break;
                     }
                     else
                     {
                         // remove index and state bytes
-                        persistentCode = dev.oldIdCode.Remove(9, 2);
+                        persistentCode = piece.oldIdCode.Remove(9, 2);
                         listCode = itemList.id.Remove(9, 2);
                     }
 
                     if (persistentCode == listCode && !string.IsNullOrEmpty(persistentCode) && !string.IsNullOrEmpty(listCode))
                     {
-                        JobProductionItemComponentPoint[] iPoints = new JobProductionItemComponentPoint[dev.vertix.Length];
+                        JobProductionItemComponentPoint[] iPoints = new JobProductionItemComponentPoint[piece.vertix.Length];
                         for (int k = 0; k < iPoints.Length; k++)
                         {
-                            if (dev.vertix[k].x > maxX)
+                            if (piece.vertix[k].x > maxX)
                             {
-                                maxX = dev.vertix[k].x;
+                                maxX = piece.vertix[k].x;
                             }
 
-                            if (dev.vertix[k].x < minX)
+                            if (piece.vertix[k].x < minX)
                             {
-                                minX = dev.vertix[k].x;
+                                minX = piece.vertix[k].x;
                             }
 
-                            if (dev.vertix[k].y > maxY)
+                            if (piece.vertix[k].y > maxY)
                             {
-                                maxY = dev.vertix[k].y;
+                                maxY = piece.vertix[k].y;
                             }
 
-                            if (dev.vertix[k].y < minY)
+                            if (piece.vertix[k].y < minY)
                             {
-                                minY = dev.vertix[k].y;
+                                minY = piece.vertix[k].y;
                             }
                         }
                     }
@@ -728,10 +728,10 @@ namespace DorraLor.Core.FPPro
             }
 
             int i = 0;
-            foreach (FPProJidPieceData dev in FPProJidReader.GetItemPieces(Name, ID))
+            foreach (FPProJidPieceData piece in FPProJidReader.GetItemPieces(Name, ID))
             {
                 JobType jtype = JobType.Unknown;
-                switch (dev.type)
+                switch (piece.type)
                 {
                     case 0:
                         jtype = JobType.Piece;
@@ -762,23 +762,23 @@ namespace DorraLor.Core.FPPro
                 {
                     JobProductionItemComponent itemPiece = new JobProductionItemComponent();
                     itemPiece.Type = jtype;
-                    JobProductionItemComponentPoint[] points = new JobProductionItemComponentPoint[dev.vertix.Length];
+                    JobProductionItemComponentPoint[] points = new JobProductionItemComponentPoint[piece.vertix.Length];
                     for (int j = 0; j < points.Length; j++)
                     {
 
-                        if (dev.vertix[j].y >= minY
-                            && dev.vertix[j].y <= maxY
-                            && dev.vertix[j].x >= minX
-                            && dev.vertix[j].x <= maxX)
+                        if (piece.vertix[j].y >= minY
+                            && piece.vertix[j].y <= maxY
+                            && piece.vertix[j].x >= minX
+                            && piece.vertix[j].x <= maxX)
                         {
-                            points[j] = new JobProductionItemComponentPoint(j, dev.vertix[j].x, dev.vertix[j].y);
+                            points[j] = new JobProductionItemComponentPoint(j, piece.vertix[j].x, piece.vertix[j].y);
                         }
                         else if (jtype == JobType.FittingDash || jtype == JobType.FittingLine)
                         {
-                            JobProductionItemComponentPoint[] pointsFitting = new JobProductionItemComponentPoint[dev.vertix.Length];
+                            JobProductionItemComponentPoint[] pointsFitting = new JobProductionItemComponentPoint[piece.vertix.Length];
                             for (int k = 0; k < pointsFitting.Length; k++)
                             {
-                                pointsFitting[k] = new JobProductionItemComponentPoint(k, dev.vertix[k].x, dev.vertix[k].y);
+                                pointsFitting[k] = new JobProductionItemComponentPoint(k, piece.vertix[k].x, piece.vertix[k].y);
                             }
 
                             itemPiece.SetPoints(pointsFitting);
@@ -795,14 +795,14 @@ namespace DorraLor.Core.FPPro
                     {
                         string persistentCode = string.Empty;
                         string listCode = string.Empty;
-                        if (string.IsNullOrEmpty(dev.oldIdCode))
+                        if (string.IsNullOrEmpty(piece.oldIdCode))
                         {
                             break;
                         }
                         else
                         {
                             // remove index and state bytes
-                            persistentCode = dev.oldIdCode.Remove(9, 2);
+                            persistentCode = piece.oldIdCode.Remove(9, 2);
                             listCode = itemList.id.Remove(9, 2);
                         }
 
@@ -810,11 +810,11 @@ namespace DorraLor.Core.FPPro
                         {
                             codeList.Add(itemList.barCode);
                             itemPiece.AddCode(itemList.id);
-                            JobProductionItemComponentPoint[] pieceLayers = new JobProductionItemComponentPoint[dev.vertix.Length];
+                            JobProductionItemComponentPoint[] pieceLayers = new JobProductionItemComponentPoint[piece.vertix.Length];
                             
                             for (int j = 0; j < pieceLayers.Length; j++)
                             {
-                                pieceLayers[j] = new JobProductionItemComponentPoint(j, dev.vertix[j].x, dev.vertix[j].y);
+                                pieceLayers[j] = new JobProductionItemComponentPoint(j, piece.vertix[j].x, piece.vertix[j].y);
                             }
 
                             itemPiece.SetPoints(pieceLayers);
