@@ -27,7 +27,7 @@ namespace DorraLor.Core.FPPro.Jid
         /// One cached list, shared by all callers and tied to JobName. Asking for another job
         /// replaces it.
         /// </summary>
-        public static List<NcList> NcList = null;
+        public static List<NcList> CachedList = null;
         /// <summary>
         /// While no path has been set, the job folder is resolved against the current directory.
         /// </summary>
@@ -90,11 +90,11 @@ namespace DorraLor.Core.FPPro.Jid
         {
             // The file is read again only when the job name changes or after Free. Calling
             // SetJobPath alone does not cause a reload.
-            if (NcList == null || JobName != job)
+            if (CachedList == null || JobName != job)
             {
-                NcList = CreateInstanceNc(job);
+                CachedList = CreateInstanceNc(job);
             }
-            return NcList;
+            return CachedList;
         }
 
 
@@ -102,12 +102,12 @@ namespace DorraLor.Core.FPPro.Jid
         {
             try
             {
-                if (NcList == null || JobName != job)
+                if (CachedList == null || JobName != job)
                 {
-                    NcList = CreateInstanceNc(job);
+                    CachedList = CreateInstanceNc(job);
                 }
 
-                return NcList.FindAll(s => s.ItemId == itemId);
+                return CachedList.FindAll(s => s.ItemId == itemId);
             }
             catch (Exception ex)
             {
@@ -120,16 +120,16 @@ namespace DorraLor.Core.FPPro.Jid
             try
             {
                 List<NcList> ncl = new List<NcList>();
-                if (NcList == null || JobName != job)
+                if (CachedList == null || JobName != job)
                 {
-                    NcList = CreateInstanceNc(job);
+                    CachedList = CreateInstanceNc(job);
                 }
 
                 // A code of eight characters or fewer gives an empty list. A longer code matches
                 // on its first eight characters only, so "001234567X" matches NotCompressedCode
                 // "00123456".
                 if (ncCode.Length > 8)
-                    ncl = NcList.FindAll(s => s.NotCompressedCode.Equals(ncCode.Substring(0, 8)));
+                    ncl = CachedList.FindAll(s => s.NotCompressedCode.Equals(ncCode.Substring(0, 8)));
 
                 return ncl;
 
@@ -145,14 +145,14 @@ namespace DorraLor.Core.FPPro.Jid
             try
             {
                 List<NcList> ncl = new List<NcList>();
-                if (NcList == null || JobName != job)
+                if (CachedList == null || JobName != job)
                 {
-                    NcList = CreateInstanceNc(job);
+                    CachedList = CreateInstanceNc(job);
                 }
 
                 if (ncCode.Length > 8)
                 {
-                    ncl = NcList.FindAll(s => s.NotCompressedCode.Equals(ncCode.Substring(0, 8)));
+                    ncl = CachedList.FindAll(s => s.NotCompressedCode.Equals(ncCode.Substring(0, 8)));
                     ncl = ncl.FindAll(s => s.DxFCode.Equals(dxfCode));
                 }
 
@@ -170,7 +170,7 @@ namespace DorraLor.Core.FPPro.Jid
         /// </summary>
         public static void Free()
         {
-            NcList = null;
+            CachedList = null;
             JobName = string.Empty;
         }
     }
