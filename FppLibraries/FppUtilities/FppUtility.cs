@@ -168,9 +168,9 @@ namespace FppUtilities
             // A larger angle is treated as a packed value. It is padded to 10 digits, and digits 5
             // to 9 are read as ddd.dd. For 1234567890, the new angle is 678.90. Negative values
             // make the substring offsets wrong.
-            string xx = ((int)angle).ToString("D10");
+            string padded = ((int)angle).ToString("D10");
 
-            string vtemp = xx.Substring(5, 3) + xx.Substring(8, 2);
+            string vtemp = padded.Substring(5, 3) + padded.Substring(8, 2);
 
             string vtempstr = vtemp.Substring(0, 3) + "." + vtemp.Substring(3, 2);
 
