@@ -43,11 +43,11 @@ namespace DorraLor.DLKData {
             // Rows with Quantita = 0 have nothing to unload, so they count as already unloaded.
             // Without this, a job with such rows could never reach the full count.
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT COUNT(*) FROM PROFILICOMMESSE WHERE Commessa = @job AND (Quantita = 0 OR QuantitaScaricata > 0);")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", (object)job));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", job));
                 cnt += System.Convert.ToInt32(oleDbCommand.ExecuteScalar());
             }
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT COUNT(*) FROM ACCESSORICOMMESSE WHERE Commessa = @job AND (Quantita = 0 OR QuantitaScaricata > 0);")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", (object)job));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", job));
                 cnt += System.Convert.ToInt32(oleDbCommand.ExecuteScalar());
             }
             return cnt;
@@ -67,11 +67,11 @@ namespace DorraLor.DLKData {
             // The equality test means a row only counts once it is fully unloaded. Partial unloads
             // are covered by CountJobStockUnloaded.
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT COUNT(*) FROM PROFILICOMMESSE WHERE Commessa = @job AND QuantitaScaricata = Quantita;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", (object)job));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", job));
                 cnt += System.Convert.ToInt32(oleDbCommand.ExecuteScalar());
             }
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT COUNT(*) FROM ACCESSORICOMMESSE WHERE Commessa = @job AND QuantitaScaricata = Quantita;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", (object)job));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", job));
                 cnt += System.Convert.ToInt32(oleDbCommand.ExecuteScalar());
             }
             return cnt;
@@ -88,8 +88,8 @@ namespace DorraLor.DLKData {
             // The join matches on both Controllo and Commessa. A check code used in another job
             // therefore never pairs with this job's executed rows.
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT C.*, E.PK, E.Insieme, E.NonConformita, E.DescrizioneNonConformita, E.AzioneCorrettiva, E.DescrizioneAzioneCorrettiva, E.DataVerifica, E.Nota, E.Stato, E.Utente FROM CONTROLLIQUALITA AS C INNER JOIN CONTROLLIQUALITAESEGUITI AS E ON C.Controllo = E.Controllo AND C.Commessa = E.Commessa WHERE E.Insieme = @set AND E.Commessa = @job;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@set", (object)set.PK));
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", (object)set.JobCode));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@set", set.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", set.JobCode));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         while (reader.Read()) {
@@ -188,7 +188,7 @@ namespace DorraLor.DLKData {
                 // Null or empty codes are skipped rather than queried, so they add no documents.
                 if (!string.IsNullOrEmpty(code)) {
                     using (System.Data.OleDb.OleDbCommand cmd = session.CreateCommand("SELECT * FROM ALLEGATI WHERE Proprietario = @code;")) {
-                        cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@code", (object)code));
+                        cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@code", code));
                         using (System.Data.OleDb.OleDbDataReader reader = cmd.ExecuteReader()) {
                             try {
                                 while (reader.Read()) {
@@ -216,8 +216,8 @@ namespace DorraLor.DLKData {
             foreach (var code in codes) {
                 if (!string.IsNullOrEmpty(code)) {
                     using (System.Data.OleDb.OleDbCommand cmd = session.CreateCommand("SELECT COUNT(*) FROM ALLEGATI WHERE Proprietario = @code;")) {
-                        cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@code", (object)code));
-                        cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@code", (object)code));
+                        cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@code", code));
+                        cmd.Parameters.Add(new System.Data.OleDb.OleDbParameter("@code", code));
                         count += (int)cmd.ExecuteScalar();
                     }
                 }
@@ -339,9 +339,9 @@ namespace DorraLor.DLKData {
         public void UpdateJobStockStatus(MSADBDataManagerSession session, IJobProduction job, int quantityUnloaded, int quantityCompleted) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("UPDATE COMMESSE SET MagazzinoParziale = @partial, MagazzinoTotale = @total WHERE Codice = @code;")) {
                 // Parameter order must stay partial, total, code to match the SQL placeholders.
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@partial", (object)quantityUnloaded));
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@total", (object)quantityCompleted));
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@code", (object)job.Code));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@partial", quantityUnloaded));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@total", quantityCompleted));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@code", job.Code));
                 oleDbCommand.ExecuteNonQuery();
             }
         }
@@ -418,8 +418,8 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve l'elemento successivo in base al suo indice di campo dell'elemento della commessa richiesto</returns>
         public MSADBJobProductionItem SelectNextJobItemByID(MSADBDataManagerSession session, MSADBJobProductionItem jobItemInfo) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM STRUTTURE WHERE Commessa = @job AND ID = (SELECT MIN(ID) FROM STRUTTURE WHERE Commessa = @job AND ID > @id);")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", (object)jobItemInfo.Parent.Code));
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", (object)jobItemInfo.ID));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", jobItemInfo.Parent.Code));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", jobItemInfo.ID));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     if (reader.Read()) {
                         // The returned element is fully loaded with profiles, glasses, panels,
@@ -441,8 +441,8 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve l'elemento precedente in base al suo indice di campo dell'elemento della commessa richiesto</returns>
         public MSADBJobProductionItem SelectPrevJobItemByID(MSADBDataManagerSession session, MSADBJobProductionItem jobItemInfo) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM STRUTTURE WHERE Commessa = @job AND ID = (SELECT MAX(ID) FROM STRUTTURE WHERE Commessa = @job AND ID < @id);")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", (object)jobItemInfo.Parent.Code));
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", (object)jobItemInfo.ID));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", jobItemInfo.Parent.Code));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", jobItemInfo.ID));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     if (reader.Read()) {
                         return this.SelectJobItem(session, new MSADBJobProductionItem(this, jobItemInfo.Parent, reader));
@@ -466,9 +466,9 @@ namespace DorraLor.DLKData {
             // value of 10 is written and 10.5 is refused.
             if ((quantityToUnload >= 0.0d) && (quantityToUnload <= jobStockFitting.Quantity)) {
                 using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("UPDATE ACCESSORICOMMESSE SET QuantitaScaricata = @quantityToUnload WHERE Commessa = @job AND ID = @id;")) {
-                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@quantityToUnload", (object)quantityToUnload));
-                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", (object)jobStockFitting.Parent.Code));
-                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", (object)jobStockFitting.ID));
+                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@quantityToUnload", quantityToUnload));
+                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", jobStockFitting.Parent.Code));
+                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", jobStockFitting.ID));
                     // Rows are matched by job and ID, so true means the fitting row still exists.
                     return (oleDbCommand.ExecuteNonQuery() > 0);
                 }
@@ -486,9 +486,9 @@ namespace DorraLor.DLKData {
         public bool UpdateJobStockProfileQuantityUnloaded(MSADBDataManagerSession session, MSADBJobStockProductionProfile jobStockProfile, int quantity) {
             if ((quantity >= 0) && (quantity <= jobStockProfile.Quantity)) {
                 using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("UPDATE PROFILICOMMESSE SET QuantitaScaricata = @quantityToUnload WHERE Commessa = @job AND ID = @id;")) {
-                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@quantityToUnload", (object)quantity));
-                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", (object)jobStockProfile.Parent.Code));
-                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", (object)jobStockProfile.ID));
+                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@quantityToUnload", quantity));
+                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@job", jobStockProfile.Parent.Code));
+                    oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", jobStockProfile.ID));
                     return (oleDbCommand.ExecuteNonQuery() > 0);
                 }
             }
@@ -503,8 +503,8 @@ namespace DorraLor.DLKData {
         public void UpdateJobEndProductionDate(MSADBDataManagerSession session, MSADBJobProduction job) {
             using (System.Data.OleDb.OleDbCommand command = session.CreateCommand("UPDATE COMMESSE SET DataFineProduzione=@endProduction WHERE Codice = @code")) {
                 // The date is passed as the job object holds it, with no conversion.
-                command.Parameters.Add(new System.Data.OleDb.OleDbParameter("@endProduction", (object)job.EndProductionDate));
-                command.Parameters.Add(new System.Data.OleDb.OleDbParameter("@code", (object)job.Code));
+                command.Parameters.Add(new System.Data.OleDb.OleDbParameter("@endProduction", job.EndProductionDate));
+                command.Parameters.Add(new System.Data.OleDb.OleDbParameter("@code", job.Code));
                 command.ExecuteNonQuery();
             }
         }
@@ -517,7 +517,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve la lista dei controlli all'interno di una specifica fase di produzione</returns>
         public JobQualityProductionCheckCollection SelectJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionPhase phase) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM CONTROLLI WHERE Fase = @phase;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@phase", (object)phase.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@phase", phase.PK));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         JobQualityProductionCheckCollection collection = new JobQualityProductionCheckCollection();
@@ -541,7 +541,7 @@ namespace DorraLor.DLKData {
         /// <returns>Conta i controlli all'interno di una specifica fase di produzione</returns>
         public int CountJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionPhase phase) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT COUNT(*) FROM CONTROLLI WHERE Fase = @phase;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@phase", (object)phase.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@phase", phase.PK));
                 // Cast directly to int because Access returns COUNT(*) as a 32-bit integer.
                 return (int)oleDbCommand.ExecuteScalar();
             }
@@ -555,7 +555,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve la fase del controllo richiesto</returns>
         public MSADBJobQualityProductionPhase SelectJobQualityPhase(MSADBDataManagerSession session, MSADBJobQualityProductionCheck check) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM FASI WHERE PK = @id;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", (object)check.IDPhase));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", check.IDPhase));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         if (reader.Read()) {
@@ -580,7 +580,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve la lista dei controlli all'interno di una specifica caratteristica di produzione</returns>
         public JobQualityProductionCheckCollection SelectJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionFeature feature) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM CONTROLLI WHERE Caratteristica = @feature;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@feature", (object)feature.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@feature", feature.PK));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         JobQualityProductionCheckCollection collection = new JobQualityProductionCheckCollection();
@@ -604,7 +604,7 @@ namespace DorraLor.DLKData {
         /// <returns>Conta i controlli all'interno di una specifica caratteristica di produzione</returns>
         public int CountJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionFeature feature) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT COUNT(*) FROM CONTROLLI WHERE Caratteristica = @feature;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@feature", (object)feature.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@feature", feature.PK));
                 return (int)oleDbCommand.ExecuteScalar();
             }
         }
@@ -617,7 +617,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve la caratteristica del controllo richiesto</returns>
         public MSADBJobQualityProductionFeature SelectJobQualityFeature(MSADBDataManagerSession session, MSADBJobQualityProductionCheck check) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM CARATTERISTICHE WHERE PK = @id;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", (object)check.IDFeature));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", check.IDFeature));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         if (reader.Read()) {
@@ -641,7 +641,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve la lista dei controlli all'interno di una specifica accettabilità di produzione</returns>
         public JobQualityProductionCheckCollection SelectJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionAcceptance acceptance) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM CONTROLLI WHERE Accettabilita = @acceptance;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@acceptance", (object)acceptance.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@acceptance", acceptance.PK));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         JobQualityProductionCheckCollection collection = new JobQualityProductionCheckCollection();
@@ -665,7 +665,7 @@ namespace DorraLor.DLKData {
         /// <returns>Conta i controlli all'interno di una specifica accettabilità di produzione</returns>
         public int CountJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionAcceptance acceptance) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT COUNT(*) FROM CONTROLLI WHERE Accettabilita = @acceptance;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@acceptance", (object)acceptance.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@acceptance", acceptance.PK));
                 return (int)oleDbCommand.ExecuteScalar();
             }
         }
@@ -678,7 +678,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve la accettabilità del controllo richiesto</returns>
         public MSADBJobQualityProductionAcceptance SelectJobQualityAcceptance(MSADBDataManagerSession session, MSADBJobQualityProductionCheck check) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM ACCETTABILITA WHERE PK = @id;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", (object)check.IDAcceptance));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", check.IDAcceptance));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         if (reader.Read()) {
@@ -702,7 +702,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve la lista dei controlli all'interno di una specifica documentazioen di produzione</returns>
         public JobQualityProductionCheckCollection SelectJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionDocument document) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM CONTROLLI WHERE Documentazione = @document;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@document", (object)document.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@document", document.PK));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         JobQualityProductionCheckCollection collection = new JobQualityProductionCheckCollection();
@@ -726,7 +726,7 @@ namespace DorraLor.DLKData {
         /// <returns>Conta i controlli all'interno di una specifica documentazione di produzione</returns>
         public int CountJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionDocument document) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT COUNT(*) FROM CONTROLLI WHERE Documentazione = @document;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@document", (object)document.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@document", document.PK));
                 return (int)oleDbCommand.ExecuteScalar();
             }
         }
@@ -739,7 +739,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve la documentazione del controllo richiesto</returns>
         public MSADBJobQualityProductionDocument SelectJobQualityDocument(MSADBDataManagerSession session, MSADBJobQualityProductionCheck check) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM DOCUMENTAZIONE WHERE PK = @id;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", (object)check.IDDocument));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", check.IDDocument));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         if (reader.Read()) {
@@ -764,7 +764,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve la lista dei controlli all'interno di una specifica individuazione di produzione</returns>
         public JobQualityProductionCheckCollection SelectJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionUtensil utensil) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM CONTROLLI WHERE Utensile = @utensil;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@utensil", (object)utensil.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@utensil", utensil.PK));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         JobQualityProductionCheckCollection collection = new JobQualityProductionCheckCollection();
@@ -788,7 +788,7 @@ namespace DorraLor.DLKData {
         /// <returns>Conta i controlli all'interno di una specifica individuazione di produzione</returns>
         public int CountJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionUtensil utensil) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT COUNT(*) FROM CONTROLLI WHERE Utensile = @utensil;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@utensil", (object)utensil.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@utensil", utensil.PK));
                 return (int)oleDbCommand.ExecuteScalar();
             }
         }
@@ -800,7 +800,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve l'utensile del controllo richiesto</returns>
         public MSADBJobQualityProductionUtensil SelectJobQualityUtensil(MSADBDataManagerSession session, MSADBJobQualityProductionCheck check) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM UTENSILI WHERE PK = @id;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", (object)check.IDUtensil));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", check.IDUtensil));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         if (reader.Read()) {
@@ -824,7 +824,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve la lista dei controlli all'interno di un campionamento di produzione</returns>
         public JobQualityProductionCheckCollection SelectJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionSampling sampling) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM CONTROLLI WHERE Campionamento = @sampling;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@sampling", (object)sampling.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@sampling", sampling.PK));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         JobQualityProductionCheckCollection collection = new JobQualityProductionCheckCollection();
@@ -848,7 +848,7 @@ namespace DorraLor.DLKData {
         /// <returns>Conta i controlli all'interno di un campionamento di produzione</returns>
         public int CountJobQualityCheck(MSADBDataManagerSession session, MSADBJobQualityProductionSampling sampling) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT COUNT(*) FROM CONTROLLI WHERE Campionamento = @sampling;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@sampling", (object)sampling.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@sampling", sampling.PK));
                 return (int)oleDbCommand.ExecuteScalar();
             }
         }
@@ -860,7 +860,7 @@ namespace DorraLor.DLKData {
         /// <returns>Riceve il campionamento del controllo richiesto</returns>
         public MSADBJobQualityProductionSampling SelectJobQualitySampling(MSADBDataManagerSession session, MSADBJobQualityProductionCheck check) {
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT * FROM CAMPIONAMENTI WHERE PK = @id;")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", (object)check.IDSampling));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@id", check.IDSampling));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         if (reader.Read()) {
@@ -885,7 +885,7 @@ namespace DorraLor.DLKData {
         public JobQualityProductionPlanCollection SelectJobQualityPlan(MSADBDataManagerSession session, MSADBJobQualityProductionCheck check) {
             // Only PFC columns are selected, so each row maps straight onto a plan object.
             using (System.Data.OleDb.OleDbCommand oleDbCommand = session.CreateCommand("SELECT PFC.* FROM PFC INNER JOIN PFCHACONTROLLI ON PFC.PK = PFCHACONTROLLI.PFC WHERE PFCHACONTROLLI.Controllo = @check")) {
-                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@check", (object)check.PK));
+                oleDbCommand.Parameters.Add(new System.Data.OleDb.OleDbParameter("@check", check.PK));
                 using (System.Data.OleDb.OleDbDataReader reader = oleDbCommand.ExecuteReader()) {
                     try {
                         JobQualityProductionPlanCollection collection = new JobQualityProductionPlanCollection();
