@@ -282,8 +282,7 @@ namespace DorraLor.DLKData {
 				// The flag is reset for each plan so that a match on one plan does not carry over
 				// to the next.
 				trovata = false;
-				JobQualityProductionProfileserieCollection col = new JobQualityProductionProfileserieCollection();
-				col = p.Series;
+				JobQualityProductionProfileserieCollection col = p.Series;
 				if (col.Count > 0)
 				{
 					foreach (JobQualityProductionProfileserie o in col)
