@@ -366,9 +366,7 @@ namespace DorraLor.DLKData
 
         public Dictionary<string, string> GetFPProSerie()
         {
-            Dictionary<string, string> serieList = new Dictionary<string, string>();
-
-            serieList = Core.FPPro.FPProDBReader.SelectAllSeriesDescriptionMaterial();
+            Dictionary<string, string> serieList = Core.FPPro.FPProDBReader.SelectAllSeriesDescriptionMaterial();
             return serieList;
         }
 
