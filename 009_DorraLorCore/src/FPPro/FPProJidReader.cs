@@ -24,7 +24,6 @@ namespace DorraLor.Core.FPPro
 
             _jobPath = ".\\";
             _verNum = 0;
-            _verNum = 0;
             _jobPath = FPProIni.System.JobPath;
 
             if (_jobPath.Length == 0)
