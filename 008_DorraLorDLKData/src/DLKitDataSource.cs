@@ -548,7 +548,7 @@ namespace DorraLor.DLKData {
 		} 
 
 		/// <summary>
-		/// Retrive the jobs in the current data source
+		/// Retrieve the jobs in the current data source
 		/// </summary>
 		/// <param name="fpProVersion">FP Pro version</param> 
 		/// <returns>Return a <see ref="JobProductionCollection"/> containing the job in the data source </returns> 
@@ -557,9 +557,9 @@ namespace DorraLor.DLKData {
 			throw new Exception("The method or operation is not implemented."); 
 		} 
 		/// <summary>
-		/// Retrive the jobs in the current data source with the given status
+		/// Retrieve the jobs in the current data source with the given status
 		/// </summary>
-		/// <param name="status">Status of the job to retrive</param>
+		/// <param name="status">Status of the job to retrieve</param>
 		/// <param name="fpProVersion">FP Pro version</param> 
 		/// <returns>Return a <see ref="JobCollection"/> containing the job in the data source, that have status equal to the parameter <code>status</code></returns> 
 		/// <exception cref="Exception">Exception</exception>
