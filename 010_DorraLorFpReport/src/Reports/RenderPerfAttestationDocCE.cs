@@ -119,7 +119,7 @@ namespace DorraLor.FpReport.Reports
                         }
                     }
 
-                    Dictionary<string, string> recDictItemesLabels;
+                    Dictionary<string, string> testLabels;
 
                     #region CE
 
@@ -135,9 +135,9 @@ namespace DorraLor.FpReport.Reports
                         }
                     }
 
-                    recDictItemesLabels = new Dictionary<string, string>();
+                    testLabels = new Dictionary<string, string>();
 
-                    recDictItemesLabels = recDictItemesLabels.Concat(dictItt2).ToDictionary(x => x.Key, x => x.Value);
+                    testLabels = testLabels.Concat(dictItt2).ToDictionary(x => x.Key, x => x.Value);
 
                     // The key is "directive|AOC1" (built in LoadData), so [0] is the directive.
                     // Only certificate tests for this directive are added to this key.
@@ -148,13 +148,13 @@ namespace DorraLor.FpReport.Reports
                             ProvaIttObj pio = QueryHandler.GetIttValueCeByDescr(ccp.Descrizione);
                             // Add throws if the looked-up code is already among the kept keys. The
                             // catch below then ends rendering for this and every later key.
-                            recDictItemesLabels.Add(pio.Codice, ccp.Descrizione);
+                            testLabels.Add(pio.Codice, ccp.Descrizione);
                         }
                     }
 
                     _dictCertifCe[dKey].TestDict.Clear();
 
-                    _dictCertifCe[dKey].TestDict = _dictCertifCe[dKey].TestDict.Concat(recDictItemesLabels).ToDictionary(x => x.Key, x => x.Value);
+                    _dictCertifCe[dKey].TestDict = _dictCertifCe[dKey].TestDict.Concat(testLabels).ToDictionary(x => x.Key, x => x.Value);
 
                     #endregion
 

@@ -80,8 +80,8 @@ namespace DorraLor.FpReport.Reports
             repPageNum = 1;
             List<int> lstRowsBgHeaders = new List<int>();
             lstRowsBgHeaders.Add(0);
-            // The table is built with one row, so this starts at -1 and the first pre-increment
-            // insert lands at index 0.
+            // The table is built with one row and the section header above inserts two more, so
+            // this starts at 1 and the first pre-increment insert lands at index 2, below them.
             int lstRowIdx = Rows.Count -2;
             int realRows = 0, sectItems=0;
             foreach (JobItemInfo jobdoc in _jobItems)
@@ -141,16 +141,16 @@ namespace DorraLor.FpReport.Reports
                 FppUtility.RepStyle.SetCellStyle(Cells[lstRowIdx, 2], _jobItemInfo.label, false, false, _currentRegularFontSize);
                 FppUtility.RepStyle.SetCellStyle(Cells[lstRowIdx, 3], _jobItemInfo.quantity.ToString(),false,false, _currentRegularFontSize);
 
-                string lenght = string.Empty;
+                string length = string.Empty;
                 string height = string.Empty;
                 // Fractional inches are used only when the fraction option is on and the unit is
                 // INCHES. The size is converted from mm to inches with 3 decimals, then shown in
                 // steps of 0.0625 (1/16 inch).
                 if (_isInchFraction && DorraLor.Core.FPPro.FPProIni.General.MeasurementUnit == "INCHES")
                 {
-                    lenght = MeasurementUnits.ConvertMMtoInchFract(Convert.ToDecimal(MeasurementUnits.ConvertToInches(_jobItemInfo.length, 3)), false, 0.0625m);
+                    length = MeasurementUnits.ConvertMMtoInchFract(Convert.ToDecimal(MeasurementUnits.ConvertToInches(_jobItemInfo.length, 3)), false, 0.0625m);
                     height = MeasurementUnits.ConvertMMtoInchFract(Convert.ToDecimal(MeasurementUnits.ConvertToInches(_jobItemInfo.height, 3)), false, 0.0625m);
-                    FppUtility.RepStyle.SetCellStyle(Cells[lstRowIdx, 4], lenght, false, false, _currentRegularFontSize);
+                    FppUtility.RepStyle.SetCellStyle(Cells[lstRowIdx, 4], length, false, false, _currentRegularFontSize);
                     FppUtility.RepStyle.SetCellStyle(Cells[lstRowIdx, 5], height, false, false, _currentRegularFontSize);
                 }
                 else
@@ -262,11 +262,11 @@ namespace DorraLor.FpReport.Reports
             tabTitle.Cells[7, 7].SpanRows = 2;
 						// Draws an empty 30 by 30 square with a 3-wide black pen, offset 8 from
 						// the top-left corner of the graphics area.
-						RenderGraphics rgGfb=new RenderGraphics();
-						rgGfb.Graphics.DrawRectangle(new Pen(System.Drawing.Color.Black, 3f), 8, 8, 30, 30);
+						RenderGraphics squareGraphics=new RenderGraphics();
+						squareGraphics.Graphics.DrawRectangle(new Pen(System.Drawing.Color.Black, 3f), 8, 8, 30, 30);
 						tabTitle.Cells[7, 7].Style.ImageAlign.KeepAspectRatio = true;
             tabTitle.Cells[7, 7].CellStyle.ImageAlign.KeepAspectRatio = true;
-            tabTitle.Cells[7, 7].RenderObject = rgGfb;
+            tabTitle.Cells[7, 7].RenderObject = squareGraphics;
             tabTitle.Cells[7, 7].Style.ImageAlign.AlignVert = ImageAlignVertEnum.Center;
             tabTitle.Cells[7, 7].Style.ImageAlign.AlignHorz = ImageAlignHorzEnum.Left;
             

@@ -236,16 +236,16 @@ namespace DorraLor.FpReport.Reports
             int rowSpan = 1;
             int colSpan = 1;
 
-            int bodyHeightToizer;
+            int bodyHeight;
             // The first report page has a different body height from the following pages, so the
             // page counter picks which template height to use.
             if (RendererCutList.CurrentRepPageNumber == 0)
             {
-                bodyHeightToizer = Template.Default(doc).BodyHeightFirstPage;
+                bodyHeight = Template.Default(doc).BodyHeightFirstPage;
             }
             else
             {
-                bodyHeightToizer = Template.Default(doc).BodyHeightDefaultPage;
+                bodyHeight = Template.Default(doc).BodyHeightDefaultPage;
             }
 
             TableDrawImgStSe tabSettings = ConfigRead.ReadTabDrawImgDataStSe("RENDERSTYLESECTIONS", "STYLESECTIONSPICTURE");
@@ -297,7 +297,7 @@ namespace DorraLor.FpReport.Reports
                 // Each row gets an equal share of the body height left after the header block,
                 // page header, page footer and notes; e.g. (250 - 60 - 20 - 10 - 20) / 2 = 70 per
                 // row.
-                STYLESECTIONSPICTURE.Rows[i].Height = (Unit)((bodyHeightToizer - rect.Height - (double)doc.PageLayouts.FirstPage.PageHeader.Height - (double)doc.PageLayout.PageFooter.Height - _notesRowHeight) / tabSettings.tabRowCount);
+                STYLESECTIONSPICTURE.Rows[i].Height = (Unit)((bodyHeight - rect.Height - (double)doc.PageLayouts.FirstPage.PageHeader.Height - (double)doc.PageLayout.PageFooter.Height - _notesRowHeight) / tabSettings.tabRowCount);
             }
             for (int i = 0; i <STYLESECTIONSPICTURE.Cols.Count; i++)
             {
