@@ -71,7 +71,7 @@ namespace DorraLor.FpReport.Reports
 
             _etichetteOrizzontali = _tableDrawData.tabLabelHorizontalNumber;
             _etichetteVerticali = _tableDrawData.tabLabelVerticalNumber;
-            bool isOrizontal = _tableDrawData.tabIsOrizontal;
+            bool isHorizontal = _tableDrawData.tabIsOrizontal;
 
             PageSettings settings = new PageSettings();
             string paperHeight = settings.PaperSize.Height.ToString();
@@ -84,11 +84,11 @@ namespace DorraLor.FpReport.Reports
             widthMM = Math.Round(Convert.ToInt16(paperWidth) * 25.4 / 100);
 
 
-            Template.Default(doc).RenderDefaultPageNoHeader(border, widthMM, heightMM, isOrizontal);
+            Template.Default(doc).RenderDefaultPageNoHeader(border, widthMM, heightMM, isHorizontal);
 
             // RenderCompactLabels takes height first. For orientation true the width is passed as
             // the height, so the grid is computed on the rotated page.
-            if (isOrizontal)
+            if (isHorizontal)
             {
                 RenderCompactLabels(doc, widthMM, heightMM,border);
             }

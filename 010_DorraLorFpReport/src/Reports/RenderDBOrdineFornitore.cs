@@ -979,7 +979,7 @@ namespace DorraLor.FpReport.Reports
             string trattamento = setTrattamento(itemDettaglio);
 
             string QtaValue = "";
-            decimal CostoUnzoumMT = Convert.ToDecimal(itemDettaglio.CostoUn_Stampa);
+            decimal costoUnitario = Convert.ToDecimal(itemDettaglio.CostoUn_Stampa);
             // Only items of type costo show their quantity as a plain number; all other items show
             // it as a length.
             if (itemDettaglio.tipo != Convert.ToInt16(DataBaseEnum.TipoElementoOrd.costo))
@@ -990,7 +990,7 @@ namespace DorraLor.FpReport.Reports
                 // The unit price shown is total cost divided by the formatted length, parsed back
                 // with Convert.ToDecimal under the current culture. Text that cannot be parsed, or
                 // a zero length, throws and ends the print through the outer catch.
-                CostoUnzoumMT = itemDettaglio.costo / Convert.ToDecimal(MeasurementUnits.FormatDistance(itemDettaglio.qtaordinata * 1000, false, false));
+                costoUnitario = itemDettaglio.costo / Convert.ToDecimal(MeasurementUnits.FormatDistance(itemDettaglio.qtaordinata * 1000, false, false));
             }
             else
             {
@@ -1002,7 +1002,7 @@ namespace DorraLor.FpReport.Reports
             FppUtility.RepStyle.SetCellStyle(rndTableRigheDettaglio.Cells[rigaCorrente, 2], QtaValue, false, false, mediumFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
             if (llPrintCost)
             {
-                FppUtility.RepStyle.SetCellStyle(rndTableRigheDettaglio.Cells[rigaCorrente, 3], CostoUnzoumMT.ToString("N", _numbInfo), false, false, mediumFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
+                FppUtility.RepStyle.SetCellStyle(rndTableRigheDettaglio.Cells[rigaCorrente, 3], costoUnitario.ToString("N", _numbInfo), false, false, mediumFontSize, AlignHorzEnum.Left, AlignVertEnum.Top, 0.5);
                 rndTableRigheDettaglio.Cells[rigaCorrente, 4].RenderObject = rndTotaleDettaglio;
             }
         }
