@@ -379,11 +379,11 @@ namespace DorraLor.FpReport.Reports
                         if (single == null)
                         {
                             tmpListBarData.Add(barretta);
-                            FPProItemData temp1 = tmpListBarData.Last();
-                            tmpListBarData.Remove(temp1);
-                            temp1.quantity = barretta.quantity;
-                            temp1.PieceMolt = barretta.PieceMolt;
-                            tmpListBarData.Add(temp1);
+                            FPProItemData addedPiece = tmpListBarData.Last();
+                            tmpListBarData.Remove(addedPiece);
+                            addedPiece.quantity = barretta.quantity;
+                            addedPiece.PieceMolt = barretta.PieceMolt;
+                            tmpListBarData.Add(addedPiece);
                         }
                         else
                         {
@@ -500,11 +500,10 @@ namespace DorraLor.FpReport.Reports
                             // the highest quantity rather than from the first piece.
                             if (_ignoraVoce)
                             {
-                                IEnumerable<FPProItemData> test = null;
-                                test = item.OrderByDescending(x => x.quantity);
-                                if (test.Count() > 0)
+                                IEnumerable<FPProItemData> byQuantity = item.OrderByDescending(x => x.quantity);
+                                if (byQuantity.Count() > 0)
                                 {
-                                    mapbar = test.ElementAt(0);
+                                    mapbar = byQuantity.ElementAt(0);
                                 }
                             }
 
@@ -631,11 +630,10 @@ namespace DorraLor.FpReport.Reports
                             FPProItemData mapbar = item.First();
                             if (_ignoraVoce)
                             {
-                                IEnumerable<FPProItemData> test = null;
-                                test = item.OrderByDescending(x => x.quantity);
-                                if (test.Count() > 0)
+                                IEnumerable<FPProItemData> byQuantity = item.OrderByDescending(x => x.quantity);
+                                if (byQuantity.Count() > 0)
                                 {
-                                    mapbar = test.ElementAt(0);
+                                    mapbar = byQuantity.ElementAt(0);
                                 }
                             }
 
@@ -772,11 +770,10 @@ namespace DorraLor.FpReport.Reports
                             FPProItemData mapbar = item.First();
                             if (_ignoraVoce)
                             {
-                                IEnumerable<FPProItemData> test = null;
-                                test = item.OrderByDescending(x => x.quantity);
-                                if (test.Count() > 0)
+                                IEnumerable<FPProItemData> byQuantity = item.OrderByDescending(x => x.quantity);
+                                if (byQuantity.Count() > 0)
                                 {
-                                    mapbar = test.ElementAt(0);
+                                    mapbar = byQuantity.ElementAt(0);
                                 }
                             }
 
@@ -877,11 +874,10 @@ namespace DorraLor.FpReport.Reports
                             FPProItemData mapbar = item.First();
                             if (_ignoraVoce)
                             {
-                                IEnumerable<FPProItemData> test = null;
-                                test = item.OrderByDescending(x => x.quantity);
-                                if (test.Count() > 0)
+                                IEnumerable<FPProItemData> byQuantity = item.OrderByDescending(x => x.quantity);
+                                if (byQuantity.Count() > 0)
                                 {
-                                    mapbar = test.ElementAt(0);
+                                    mapbar = byQuantity.ElementAt(0);
                                 }
                             }
 
@@ -1650,23 +1646,22 @@ namespace DorraLor.FpReport.Reports
                                     //Scorriamo ogni stringa
                                     foreach (var lst in item.Value)
                                     {
-                                        FPProItemData single = new FPProItemData();
-                                        single = tmpListBarData.Find(x => x.series == lst.series && x.code == lst.code && x.Values[3] == lst.Values[3] && x.Values[4] == lst.Values[4] && x.Values[5] == lst.Values[5]);
+                                        FPProItemData single = tmpListBarData.Find(x => x.series == lst.series && x.code == lst.code && x.Values[3] == lst.Values[3] && x.Values[4] == lst.Values[4] && x.Values[5] == lst.Values[5]);
 
                                         if (single == null)
                                         {
                                             tmpListBarData.Add(lst);
-                                            FPProItemData temp1 = tmpListBarData.Last();
-                                            tmpListBarData.Remove(temp1);
-                                            temp1.quantity = lst.quantity;
-                                            tmpListBarData.Add(temp1);
+                                            FPProItemData addedPiece = tmpListBarData.Last();
+                                            tmpListBarData.Remove(addedPiece);
+                                            addedPiece.quantity = lst.quantity;
+                                            tmpListBarData.Add(addedPiece);
                                         }
                                         else
                                         {
-                                            FPProItemData tmpp = new FPProItemData(single);
+                                            FPProItemData mergedPiece = new FPProItemData(single);
                                             tmpListBarData.Remove(single);
-                                            tmpp.quantity = tmpp.quantity + lst.quantity;
-                                            tmpListBarData.Add(tmpp);
+                                            mergedPiece.quantity = mergedPiece.quantity + lst.quantity;
+                                            tmpListBarData.Add(mergedPiece);
                                         }
                                     }
                                 }
@@ -1705,7 +1700,7 @@ namespace DorraLor.FpReport.Reports
                                 {
                                     double itemTotWeight = 0;
                                     int totTPieces = 0;
-                                    int totalLenght = 0;
+                                    int totalLength = 0;
                                     int partialTotPieces = 0;
                                     bool setBackColor = false;
                                     int partBarNum = 0;
@@ -1748,7 +1743,7 @@ namespace DorraLor.FpReport.Reports
                                         Rows.Insert(++currRows);
 
                                         if (tmpListBarToPrint.Count > 0)
-                                            GetTabHeaderCutListByProfLSTA(tmpListBarToPrint, ref setBackColor, ref itemTotWeight, ref totalLenght, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref partBarNum);
+                                            GetTabHeaderCutListByProfLSTA(tmpListBarToPrint, ref setBackColor, ref itemTotWeight, ref totalLength, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref partBarNum);
 
                                         // The page stays empty only while every block so far has
                                         // had zero pieces. One non-empty block clears the flag for
@@ -1764,7 +1759,7 @@ namespace DorraLor.FpReport.Reports
 
                                             profileData.currentRegularLineWidth = _currentRegularLineWidth;
                                             profileData.totNumbPieces = totTPieces;
-                                            profileData.totLength = totalLenght;
+                                            profileData.totLength = totalLength;
                                             profileData.dxfFile = item.Value[0].dxfFile;
                                             profileData.ProfileMirroring = item.Value[0].ProfileMirroring;
                                             profileData.usage = item.Value[0].usage;
@@ -1804,7 +1799,7 @@ namespace DorraLor.FpReport.Reports
                                 }
                                 // The class totals are written back onto the header row recorded
                                 // before the profiles were drawn.
-                                UpdatePiecesCountAnWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
+                                UpdatePiecesCountAndWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
                                 totPieces = totPieces + totPiece;
                             }
                         }
@@ -1869,7 +1864,7 @@ namespace DorraLor.FpReport.Reports
                                         {
                                             double itemTotWeight = 0;
                                             int totTPieces = 0;
-                                            int totalLenght = 0;
+                                            int totalLength = 0;
                                             int partialTotPieces = 0;
                                             bool setBackColor = false;
                                             int barPartNumm = 0;
@@ -1882,7 +1877,7 @@ namespace DorraLor.FpReport.Reports
                                             Rows.Insert(++currRows);
 
                                             if (item.Value.Count > 0)
-                                                GetTabHeaderCutListByProfLSTA(item.Value, ref setBackColor, ref itemTotWeight, ref totalLenght, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref barPartNumm);
+                                                GetTabHeaderCutListByProfLSTA(item.Value, ref setBackColor, ref itemTotWeight, ref totalLength, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref barPartNumm);
 
                                             if (totTPieces == 0 && _isPageEmpty)
                                                 _isPageEmpty = true;
@@ -1897,14 +1892,14 @@ namespace DorraLor.FpReport.Reports
                                                 itemTotWeight = 0;
                                                 if (dens > 0)
                                                 {
-                                                    itemTotWeight = itemTotWeight + Math.Round((dens * (double)totalLenght) / 1000d, 3);
+                                                    itemTotWeight = itemTotWeight + Math.Round((dens * (double)totalLength) / 1000d, 3);
                                                 }
 
                                                 RenderProfileStructData profileData = new RenderProfileStructData();
 
                                                 profileData.currentRegularLineWidth = _currentRegularLineWidth;
                                                 profileData.totNumbPieces = totTPieces;
-                                                profileData.totLength = totalLenght;
+                                                profileData.totLength = totalLength;
                                                 profileData.dxfFile = item.Value[0].dxfFile;
                                                 profileData.ProfileMirroring = item.Value[0].ProfileMirroring;
                                                 profileData.usage = item.Value[0].usage;
@@ -1938,7 +1933,7 @@ namespace DorraLor.FpReport.Reports
                                             }
                                         }
 
-                                        UpdatePiecesCountAnWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
+                                        UpdatePiecesCountAndWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
                                         totPieces = totPieces + totPiece;
                                     }
                                 }
@@ -1974,7 +1969,7 @@ namespace DorraLor.FpReport.Reports
                                     foreach (var item in itemBAR.Value)
                                     {
                                         int totTPieces = 0;
-                                        int totalLenght = 0;
+                                        int totalLength = 0;
                                         int partialTotPieces = 0;
                                         bool setBackColor = false;
                                         int partBarNum = 0;
@@ -1988,7 +1983,7 @@ namespace DorraLor.FpReport.Reports
 
                                         double itemTotWeight = 0;
 
-                                        GetTabHeaderCutListByProfOPTA(item.Value, ref setBackColor, ref itemTotWeight, ref totalLenght, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref partBarNum);
+                                        GetTabHeaderCutListByProfOPTA(item.Value, ref setBackColor, ref itemTotWeight, ref totalLength, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref partBarNum);
 
                                         if (totTPieces == 0 && _isPageEmpty)
                                             _isPageEmpty = true;
@@ -2004,14 +1999,14 @@ namespace DorraLor.FpReport.Reports
                                             itemTotWeight = 0;
                                             if (dens > 0)
                                             {
-                                                itemTotWeight = itemTotWeight + Math.Round((dens * (double)totalLenght) / 1000d, 3);
+                                                itemTotWeight = itemTotWeight + Math.Round((dens * (double)totalLength) / 1000d, 3);
                                             }
 
                                             RenderProfileStructData profileData = new RenderProfileStructData();
 
                                             profileData.currentRegularLineWidth = _currentRegularLineWidth;
                                             profileData.totNumbPieces = totTPieces;
-                                            profileData.totLength = totalLenght;
+                                            profileData.totLength = totalLength;
                                             profileData.dxfFile = item1.dxfFile;
                                             profileData.ProfileMirroring = item1.ProfileMirroring;
                                             profileData.usage = item1.usage;
@@ -2036,13 +2031,13 @@ namespace DorraLor.FpReport.Reports
                                             // optimized bars of the job (the arc list for arc
                                             // reports) that match this profile's code or treatment
                                             // code, series and both treatments.
-                                            var test = CurrentJob.OPTItems.GroupBy(lsal => lsal.BarId);
+                                            var barsById = CurrentJob.OPTItems.GroupBy(lsal => lsal.BarId);
                                             if (_printType == FPReaderType.FPS_OPT_LIST_ARC)
                                             {
-                                                test = CurrentJob.OPAItems.GroupBy(lsal => lsal.BarId);
+                                                barsById = CurrentJob.OPAItems.GroupBy(lsal => lsal.BarId);
                                             }
 
-                                            foreach (var barretta in test)
+                                            foreach (var barretta in barsById)
                                             {
                                                 FPProItemData prof = barretta.First();
 
@@ -2076,7 +2071,7 @@ namespace DorraLor.FpReport.Reports
                                             Cells[currRowsBar, 0].SpanCols = Cols.Count;
                                         }
                                     }
-                                    UpdatePiecesCountAnWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
+                                    UpdatePiecesCountAndWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
                                     totPieces = totPieces + totPiece;
                                 }
                             }
@@ -2101,23 +2096,22 @@ namespace DorraLor.FpReport.Reports
                                     {
                                         foreach (var lst2 in lst.Value)
                                         {
-                                            FPProItemData single = new FPProItemData();
-                                            single = tmpListBarData.Find(x => x.series == lst2.series && x.code == lst2.code && x.Values[3] == lst2.Values[3] && x.Values[4] == lst2.Values[4] && x.Values[5] == lst2.Values[5]);
+                                            FPProItemData single = tmpListBarData.Find(x => x.series == lst2.series && x.code == lst2.code && x.Values[3] == lst2.Values[3] && x.Values[4] == lst2.Values[4] && x.Values[5] == lst2.Values[5]);
 
                                             if (single == null)
                                             {
                                                 tmpListBarData.Add(lst2);
-                                                FPProItemData temp1 = tmpListBarData.Last();
-                                                tmpListBarData.Remove(temp1);
-                                                temp1.quantity = lst2.quantity;
-                                                tmpListBarData.Add(temp1);
+                                                FPProItemData addedPiece = tmpListBarData.Last();
+                                                tmpListBarData.Remove(addedPiece);
+                                                addedPiece.quantity = lst2.quantity;
+                                                tmpListBarData.Add(addedPiece);
                                             }
                                             else
                                             {
-                                                FPProItemData tmpp = new FPProItemData(single);
+                                                FPProItemData mergedPiece = new FPProItemData(single);
                                                 tmpListBarData.Remove(single);
-                                                tmpp.quantity = tmpp.quantity + lst2.quantity;
-                                                tmpListBarData.Add(tmpp);
+                                                mergedPiece.quantity = mergedPiece.quantity + lst2.quantity;
+                                                tmpListBarData.Add(mergedPiece);
                                             }
                                         }
                                     }
@@ -2156,7 +2150,7 @@ namespace DorraLor.FpReport.Reports
                                     {
                                         int totTPieces = 0;
                                         double itemTotWeight = 0;
-                                        int totalLenght = 0;
+                                        int totalLength = 0;
                                         int partialTotPieces = 0;
                                         bool setBackColor = false;
                                         int partBarNum = 0;
@@ -2181,7 +2175,7 @@ namespace DorraLor.FpReport.Reports
                                         Rows.Insert(++currRows);
 
                                         if (tmpBar.Count > 0)
-                                            GetTabHeaderCutListByProfLSTA(tmpBar, ref setBackColor, ref itemTotWeight, ref totalLenght, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref partBarNum);
+                                            GetTabHeaderCutListByProfLSTA(tmpBar, ref setBackColor, ref itemTotWeight, ref totalLength, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref partBarNum);
 
                                         if (totTPieces == 0 && _isPageEmpty)
                                             _isPageEmpty = true;
@@ -2193,7 +2187,7 @@ namespace DorraLor.FpReport.Reports
 
                                             profileData.currentRegularLineWidth = _currentRegularLineWidth;
                                             profileData.totNumbPieces = totTPieces;
-                                            profileData.totLength = totalLenght;
+                                            profileData.totLength = totalLength;
                                             profileData.dxfFile = singleItem.Value[0].dxfFile;
                                             profileData.ProfileMirroring = singleItem.Value[0].ProfileMirroring;
                                             profileData.usage = singleItem.Value[0].usage;
@@ -2234,7 +2228,7 @@ namespace DorraLor.FpReport.Reports
                                         }
                                     }
                                 }
-                                UpdatePiecesCountAnWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
+                                UpdatePiecesCountAndWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
                                 totPieces = totPieces + totPiece;
                             }
                         }
@@ -2299,7 +2293,7 @@ namespace DorraLor.FpReport.Reports
                                         foreach (var item2 in item.Value)
                                         {
                                             int totTPieces = 0;
-                                            int totalLenght = 0;
+                                            int totalLength = 0;
                                             int partialTotPieces = 0;
                                             bool setBackColor = false;
                                             int partBarNum = 0;
@@ -2314,7 +2308,7 @@ namespace DorraLor.FpReport.Reports
                                             double itemTotWeight = 0;
 
                                             if (item2.Value.Count > 0)
-                                                GetTabHeaderCutListByProfLSTA(item2.Value, ref setBackColor, ref itemTotWeight, ref totalLenght, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref partBarNum);
+                                                GetTabHeaderCutListByProfLSTA(item2.Value, ref setBackColor, ref itemTotWeight, ref totalLength, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref partBarNum);
 
                                             if (totTPieces == 0 && _isPageEmpty)
                                                 _isPageEmpty = true;
@@ -2326,7 +2320,7 @@ namespace DorraLor.FpReport.Reports
 
                                                 profileData.currentRegularLineWidth = _currentRegularLineWidth;
                                                 profileData.totNumbPieces = totTPieces;
-                                                profileData.totLength = totalLenght;
+                                                profileData.totLength = totalLength;
                                                 profileData.dxfFile = item2.Value[0].dxfFile;
                                                 profileData.ProfileMirroring = item2.Value[0].ProfileMirroring;
                                                 profileData.usage = item2.Value[0].usage;
@@ -2364,7 +2358,7 @@ namespace DorraLor.FpReport.Reports
                                             }
                                         }
                                     }
-                                    UpdatePiecesCountAnWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
+                                    UpdatePiecesCountAndWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
                                     totPieces = totPieces + totPiece;
                                 }
                             }
@@ -2400,7 +2394,7 @@ namespace DorraLor.FpReport.Reports
                                     foreach (var itemBAR2 in item.Value)
                                     {
                                         int totTPieces = 0;
-                                        int totalLenght = 0;
+                                        int totalLength = 0;
                                         int partialTotPieces = 0;
                                         bool setBackColor = false;
                                         int partBarNum = 0;
@@ -2413,7 +2407,7 @@ namespace DorraLor.FpReport.Reports
 
                                         double itemTotWeight = 0;
 
-                                        GetTabHeaderCutListByProfOPTA(itemBAR2.Value, ref setBackColor, ref itemTotWeight, ref totalLenght, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref partBarNum);
+                                        GetTabHeaderCutListByProfOPTA(itemBAR2.Value, ref setBackColor, ref itemTotWeight, ref totalLength, ref totPiece, ref partialTotPieces, ref totTPieces, ref currRows, ref partBarNum);
 
                                         if (totTPieces == 0 && _isPageEmpty)
                                             _isPageEmpty = true;
@@ -2427,7 +2421,7 @@ namespace DorraLor.FpReport.Reports
 
                                             profileData.currentRegularLineWidth = _currentRegularLineWidth;
                                             profileData.totNumbPieces = totTPieces;
-                                            profileData.totLength = totalLenght;
+                                            profileData.totLength = totalLength;
                                             profileData.dxfFile = item1.dxfFile;
                                             profileData.ProfileMirroring = item1.ProfileMirroring;
                                             profileData.usage = item1.usage;
@@ -2456,7 +2450,7 @@ namespace DorraLor.FpReport.Reports
                                         }
                                     }
                                 }
-                                UpdatePiecesCountAnWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
+                                UpdatePiecesCountAndWeightInfo(curRowTotPiece, totPiece, MeasurementUnits.FormatMass(jobWeightSum, true, 1, 1));
                                 totPieces = totPieces + totPiece;
                             }
                         }
@@ -2534,17 +2528,17 @@ namespace DorraLor.FpReport.Reports
                         if (single == null)
                         {
                             tmpListBarData.Add(lst);
-                            FPProItemData temp1 = tmpListBarData.Last();
-                            tmpListBarData.Remove(temp1);
-                            temp1.quantity = lst.quantity;
-                            tmpListBarData.Add(temp1);
+                            FPProItemData addedPiece = tmpListBarData.Last();
+                            tmpListBarData.Remove(addedPiece);
+                            addedPiece.quantity = lst.quantity;
+                            tmpListBarData.Add(addedPiece);
                         }
                         else
                         {
-                            FPProItemData tmpp = new FPProItemData(single);
+                            FPProItemData mergedPiece = new FPProItemData(single);
                             tmpListBarData.Remove(single);
-                            tmpp.quantity = tmpp.quantity + lst.quantity;
-                            tmpListBarData.Add(tmpp);
+                            mergedPiece.quantity = mergedPiece.quantity + lst.quantity;
+                            tmpListBarData.Add(mergedPiece);
                         }
                     }
                 }
@@ -2894,13 +2888,13 @@ namespace DorraLor.FpReport.Reports
                         profileData.Description = item.Description;
                         profileData.totWeight = totWeight;
 
-                        var test = CurrentJob.OPTItems.GroupBy(lsal => lsal.BarId);
+                        var barsById = CurrentJob.OPTItems.GroupBy(lsal => lsal.BarId);
                         if (_printType == FPReaderType.FPS_OPT_LIST_ARC)
                         {
-                            test = CurrentJob.OPAItems.GroupBy(lsal => lsal.BarId);
+                            barsById = CurrentJob.OPAItems.GroupBy(lsal => lsal.BarId);
                         }
 
-                        foreach (var barretta in test)
+                        foreach (var barretta in barsById)
                         {
                             FPProItemData prof = barretta.First();
 
@@ -2951,10 +2945,10 @@ namespace DorraLor.FpReport.Reports
                 // rounded to 3 decimals.
                 foreach (var barre in item.GroupBy(x => x.BarId).ToList())
                 {
-                    FPProItemData test = barre.First();
+                    FPProItemData firstBarPiece = barre.First();
                     totW = 0;
-                    totW = totW + (double)test.length * test.quantity;
-                    temp = temp + Math.Round((totW * ProfileCache.GetDensity(test.code)) / 1000d, 3);
+                    totW = totW + firstBarPiece.length * firstBarPiece.quantity;
+                    temp = temp + Math.Round((totW * ProfileCache.GetDensity(firstBarPiece.code)) / 1000d, 3);
                 }
                 if (_mainMenuExp.chkSeparateFromItemLstOne.IsChecked.Value && !_header && _printType == FPReaderType.FPS_LIST)
                 {
@@ -3156,7 +3150,7 @@ namespace DorraLor.FpReport.Reports
             return tableTmp;
         }
 
-        private void UpdatePiecesCountAnWeightInfo(int curRowTotPiece, int totPieces, string totWeight)
+        private void UpdatePiecesCountAndWeightInfo(int curRowTotPiece, int totPieces, string totWeight)
         {
             RenderTable tableTmp = GetTabPieceWeightInfo(totPieces, totWeight);
             Cells[curRowTotPiece, 4].SpanCols = Cols.Count - 4;

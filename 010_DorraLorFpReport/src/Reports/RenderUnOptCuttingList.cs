@@ -831,7 +831,7 @@ namespace DorraLor.FpReport.Reports
 
                             // The class totals are known only after the loop, so they are written
                             // back into the class title row saved earlier.
-                            UpdatePiecesCountAnWeightInfo(brotherIndex, totPiecesByClass,
+                            UpdatePiecesCountAndWeightInfo(brotherIndex, totPiecesByClass,
                                 MeasurementUnits.FormatMass(weightClass, true, xPrefixBlanksToPad: 1, xSuffixBlanksToPad: 1));
                             totPieces += totPiecesByClass;
                         }
@@ -886,7 +886,7 @@ namespace DorraLor.FpReport.Reports
                                 }
                             }
 
-                            UpdatePiecesCountAnWeightInfo(brotherIndex, totPiecesByClass,
+                            UpdatePiecesCountAndWeightInfo(brotherIndex, totPiecesByClass,
                                 MeasurementUnits.FormatMass(weightClass, true, xPrefixBlanksToPad: 1, xSuffixBlanksToPad: 1));
                             totPieces += totPiecesByClass;
                         }
@@ -994,7 +994,7 @@ namespace DorraLor.FpReport.Reports
                                     }
                                 }
 
-                                UpdatePiecesCountAnWeightInfo(brotherIndex, totPiecesByClass,
+                                UpdatePiecesCountAndWeightInfo(brotherIndex, totPiecesByClass,
                                     MeasurementUnits.FormatMass(weightClass, true, xPrefixBlanksToPad: 1, xSuffixBlanksToPad: 1));
                                 totPieces += totPiecesByClass;
                             }
@@ -1054,7 +1054,7 @@ namespace DorraLor.FpReport.Reports
                                     }
                                 }
 
-                                UpdatePiecesCountAnWeightInfo(brotherIndex, totPiecesByClass,
+                                UpdatePiecesCountAndWeightInfo(brotherIndex, totPiecesByClass,
                                     MeasurementUnits.FormatMass(weightClass, true, xPrefixBlanksToPad: 1, xSuffixBlanksToPad: 1));
                                 totPieces += totPiecesByClass;
                             }
@@ -1069,7 +1069,7 @@ namespace DorraLor.FpReport.Reports
             }
         }
 
-        private void UpdatePiecesCountAnWeightInfo(int curRowTotPiece, int totPieces, string totWeight)
+        private void UpdatePiecesCountAndWeightInfo(int curRowTotPiece, int totPieces, string totWeight)
         {
             // Columns 1, 3 and 5 are 3 unit gaps between the label and value pairs.
             RenderTable tmpTable = new RenderTable(1, 7);
