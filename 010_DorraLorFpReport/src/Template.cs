@@ -41,7 +41,7 @@ namespace DorraLor.FpReport
         private bool _isAuto = false;
 
         string jobBarcodeGlobal = String.Empty;
-        private bool isInizializeValue = false;
+        private bool isValueInitialized = false;
 
         #region Field from sql
         private const string TEXTALTREINFO = "textaltreinfo";
@@ -120,9 +120,9 @@ namespace DorraLor.FpReport
             }
             #endregion
 
-            if (isInizializeValue == false)
+            if (isValueInitialized == false)
             {
-                InizializeRenderTemplateValue();
+                InitializeRenderTemplateValue();
             }
 
             if (fpParams == FpReportParamObject.FpReportMode.FP_EXPORT_DLKIT)
@@ -224,9 +224,9 @@ namespace DorraLor.FpReport
 
                 _doc = doc;
                 DefaultSettings();
-                if (isInizializeValue == false)
+                if (isValueInitialized == false)
                 {
-                    InizializeRenderTemplateValue();
+                    InitializeRenderTemplateValue();
                 }
                 // The first file is rendered here, which is why the navigation counters treat
                 // index 0 as already shown.
@@ -1025,7 +1025,7 @@ namespace DorraLor.FpReport
         /// <summary>
         /// Inizializza la struttura dati delle variabili utilizzate all'interno del report se devono essere stampate
         /// </summary>
-        private void InizializeRenderTemplateValue()
+        private void InitializeRenderTemplateValue()
         {
             // Every value used by RenderRepTable is loaded here once per instance, from the job
             // named in CurrentJob.
@@ -1106,7 +1106,7 @@ namespace DorraLor.FpReport
 
             // The constructors skip initialisation when this flag is set. Each new instance starts
             // with it false, so job data is read again for every Template.
-            isInizializeValue = true;
+            isValueInitialized = true;
         }
 
         /// <summary>

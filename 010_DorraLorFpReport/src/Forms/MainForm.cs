@@ -30,7 +30,7 @@ namespace DorraLor.FpReport.Forms
     /// </summary>
     public class MainForm : Form
     {
-        public string ExternJobNama;
+        public string ExternJobName;
 
         private readonly FpReportParamObject _fpo;
         private readonly string _labelList;

@@ -47,7 +47,7 @@ namespace DorraLor.FpReport.Wpf.CC
         private void Init(object sender, System.Windows.RoutedEventArgs e)
         {
             // The query handler must be initialised before any step below that reads the database.
-            InizializeQueryHandler();
+            InitializeQueryHandler();
             LoadLanguages();
             LoadValute();
             LoadMessage();
@@ -97,7 +97,7 @@ namespace DorraLor.FpReport.Wpf.CC
             cmboxLanguageDB.SelectedIndex = 0; //trovo con una stringa in nome della lingua corrente (nell'ini) e la seleziono
         }
 
-        private void InizializeQueryHandler()
+        private void InitializeQueryHandler()
         {
             string connString = FPPDbConnIni.FPPro.ConnectionString;
             if (FPProIni.System.DbType == (Int32)EnumDbType.MYSQL)

@@ -36,7 +36,7 @@ namespace DorraLor.FpReport.Wpf.CC
         {
             // The query handler must be initialised before LoadValute, which reads currencies
             // through it.
-            InizializeQueryHandler();
+            InitializeQueryHandler();
             LoadLanguages();
             LoadValute();
             LoadMessage();
@@ -77,7 +77,7 @@ namespace DorraLor.FpReport.Wpf.CC
             cmboxLanguageDB.SelectedIndex = 0;
         }
 
-        private void InizializeQueryHandler()
+        private void InitializeQueryHandler()
         {
             //presume we want to connect Firebird
             string connString = DorraLor.Core.FPPro.FPPDbConnIni.FPPro.ConnectionString;
