@@ -94,64 +94,64 @@ namespace DorraLor.FpReport.Forms
             Graphics gr = pbxDraw.CreateGraphics();
             gr.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
             double bulgeArc1, radiusArc1, fiangle;
-            float fipt3;
+            float midY;
             float asse;
             bool isOk = true;
 
             // ToList()[0] throws ArgumentOutOfRangeException when the job holds no cte_lx record.
-            FPProItemData lsa = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
 
             gr.Clear(Color.LightCyan);
             // Only a 48-value record whose index 41 is zero within 0.01 gets drawn. Anything else
             // leaves just the cleared background.
-            if (lsa.ValuesNumber == 48 && MathUtility.CheckTolerance(lsa.Values[41], 0, ToleranceCheckTypeEnum.isEqual, 0.01d))
+            if (arcPiece.ValuesNumber == 48 && MathUtility.CheckTolerance(arcPiece.Values[41], 0, ToleranceCheckTypeEnum.isEqual, 0.01d))
             {
                 PointF pt1 = new PointF();
                 PointF pt2 = new PointF();
                 double margin = 0;
                 double maxWidth = 0;
-                double maxHeigth = 0;
+                double maxHeight = 0;
                 // Indices 12, 15, …, 45 are X and the entries after them Y, twelve points in all.
                 // The largest of each axis sets the scale.
                 for (int i = 12; i < 48; i += 3)
                 {
-                    maxWidth = Math.Max(maxWidth, lsa.Values[i]);
-                    maxHeigth = Math.Max(maxHeigth, lsa.Values[i + 1]);
+                    maxWidth = Math.Max(maxWidth, arcPiece.Values[i]);
+                    maxHeight = Math.Max(maxHeight, arcPiece.Values[i + 1]);
                 }
                 margin = pbxDraw.Width / maxWidth;
-                margin = Math.Min(margin, pbxDraw.Height / maxHeigth);
+                margin = Math.Min(margin, pbxDraw.Height / maxHeight);
 
 
-                pt1.X = (float)(lsa.Values[39] * margin);
-                pt1.Y = (float)(lsa.Values[40] * margin);
-                pt2.X = (float)(lsa.Values[42] * margin);
-                pt2.Y = (float)(lsa.Values[43] * margin);
+                pt1.X = (float)(arcPiece.Values[39] * margin);
+                pt1.Y = (float)(arcPiece.Values[40] * margin);
+                pt2.X = (float)(arcPiece.Values[42] * margin);
+                pt2.Y = (float)(arcPiece.Values[43] * margin);
 
-                radiusArc1 = Math.Abs(lsa.Values[44] * margin);
-                double sagitta2 = Vector.DistanceIndouble(lsa.Values[42] * margin, lsa.Values[43] * margin, lsa.Values[45] * margin, lsa.Values[46] * margin, 0.01);
-                // Chord–sagitta radius, with radiusArc1 acting as the sagitta and sagitta2 as the
+                radiusArc1 = Math.Abs(arcPiece.Values[44] * margin);
+                double chordArc1 = Vector.DistanceIndouble(arcPiece.Values[42] * margin, arcPiece.Values[43] * margin, arcPiece.Values[45] * margin, arcPiece.Values[46] * margin, 0.01);
+                // Chord–sagitta radius, with radiusArc1 acting as the sagitta and chordArc1 as the
                 // chord length. Values of 2 and 8 give 5 in bulgeArc1.
-                bulgeArc1 = (radiusArc1 * radiusArc1 + (sagitta2 / 2) * (sagitta2 / 2)) / (2 * radiusArc1);
+                bulgeArc1 = (radiusArc1 * radiusArc1 + (chordArc1 / 2) * (chordArc1 / 2)) / (2 * radiusArc1);
 
                 Thread.Sleep(500);
                 gr.DrawLine(Pens.Black, pt1, pt2);
 
                 PointF pt3 = new PointF();
-                pt3.X = (float)(lsa.Values[45] * margin);
-                pt3.Y = (float)(lsa.Values[46] * margin);
+                pt3.X = (float)(arcPiece.Values[45] * margin);
+                pt3.Y = (float)(arcPiece.Values[46] * margin);
                 Thread.Sleep(500);
                 gr.DrawLine(Pens.Red, pt2, pt3);
                 asse = (pt2.X + pt3.X) / 2f;
-                fipt3 = (pt3.Y + pt2.Y) / 2f;
+                midY = (pt3.Y + pt2.Y) / 2f;
 
 
-                gr.DrawLine(Pens.LightGray, new PointF(0, fipt3), new PointF(pbxDraw.Width, fipt3));
+                gr.DrawLine(Pens.LightGray, new PointF(0, midY), new PointF(pbxDraw.Width, midY));
                 gr.DrawLine(Pens.LightGray, new PointF(asse, 0f), new PointF(asse, pbxDraw.Height));
                 Thread.Sleep(500);
 
                 PointF vet = new PointF();
                 vet.X = pt2.X - asse;
-                vet.Y = fipt3 - pt2.Y;
+                vet.Y = midY - pt2.Y;
 
                 fiangle = (float)FppUtilities.MathUtility.ConvertFromRadiansToDegree(Math.Atan(vet.Y / vet.X));
                 // Distance from the chord midpoint to the centre: the radius minus the sagitta.
@@ -159,13 +159,13 @@ namespace DorraLor.FpReport.Forms
                 Matrix my = new Matrix();
                 // A positive RotateAt angle turns clockwise on screen, because Y points down. my
                 // is used below both as the Graphics transform and to move the path point.
-                my.RotateAt(90f, new PointF(asse, fipt3));
+                my.RotateAt(90f, new PointF(asse, midY));
                 // dY holds the horizontal and dX the vertical offset of ptp3. dX is subtracted
                 // because screen Y grows downward.
                 float dY = (float)s * (float)Math.Cos(MathUtility.ConvertFromDegreeToRadians(fiangle));
                 float dX = (float)s * (float)Math.Sin(MathUtility.ConvertFromDegreeToRadians(fiangle));
-                PointF ptp3 = new PointF(dY + asse, fipt3 - dX);
-                gr.DrawLine(Pens.BlueViolet, new PointF(asse, fipt3), ptp3);
+                PointF ptp3 = new PointF(dY + asse, midY - dX);
+                gr.DrawLine(Pens.BlueViolet, new PointF(asse, midY), ptp3);
 
 
 
@@ -174,23 +174,23 @@ namespace DorraLor.FpReport.Forms
                 // or every later step would be drawn rotated too.
                 gr.Transform = my;
 
-                gr.DrawLine(Pens.BlueViolet, new PointF(asse, fipt3), ptp3);
+                gr.DrawLine(Pens.BlueViolet, new PointF(asse, midY), ptp3);
                 gr.ResetTransform();
 
                 GraphicsPath gp = new GraphicsPath();
-                gp.AddLine(new PointF(asse, fipt3), ptp3);
+                gp.AddLine(new PointF(asse, midY), ptp3);
                 // Transforming the path yields the rotated point as coordinates. PathPoints[1] is
                 // the second point added, the turned ptp3, and serves as the circle centre.
                 gp.Transform(my);
                 PointF newPt = gp.PathPoints[1];
                 PointF middlePt = new PointF();
-                // At 90° this reduces to X = asse + |fipt3 − ptp3.Y| and Y = fipt3 + (ptp3.X −
+                // At 90° this reduces to X = asse + |midY − ptp3.Y| and Y = midY + (ptp3.X −
                 // asse). It is a hand-worked rotation, drawn in dark green so it can be compared
                 // with the matrix result. Math.Cos of 90° in radians is about 6e-17, not exactly
                 // zero.
-                middlePt.X = asse + (float)Math.Abs(((ptp3.X - asse) * (float)Math.Cos(MathUtility.ConvertFromDegreeToRadians(90d)) - (fipt3 - ptp3.Y) * (float)Math.Sin(MathUtility.ConvertFromDegreeToRadians(90d))));
-                middlePt.Y = fipt3 + (float)((ptp3.X - asse) * (float)Math.Sin(MathUtility.ConvertFromDegreeToRadians(90d)) + (fipt3 - ptp3.Y) * (float)Math.Cos(MathUtility.ConvertFromDegreeToRadians(90d)));
-                gr.DrawLine(Pens.DarkGreen, new PointF(asse, fipt3), middlePt);
+                middlePt.X = asse + (float)Math.Abs(((ptp3.X - asse) * (float)Math.Cos(MathUtility.ConvertFromDegreeToRadians(90d)) - (midY - ptp3.Y) * (float)Math.Sin(MathUtility.ConvertFromDegreeToRadians(90d))));
+                middlePt.Y = midY + (float)((ptp3.X - asse) * (float)Math.Sin(MathUtility.ConvertFromDegreeToRadians(90d)) + (midY - ptp3.Y) * (float)Math.Cos(MathUtility.ConvertFromDegreeToRadians(90d)));
+                gr.DrawLine(Pens.DarkGreen, new PointF(asse, midY), middlePt);
 
                 Thread.Sleep(500);
                 gr.DrawLine(Pens.LightGray, new PointF(0, newPt.Y), new PointF(pbxDraw.Width, newPt.Y));
@@ -213,52 +213,52 @@ namespace DorraLor.FpReport.Forms
 
                 PointF pt12 = new PointF();
                 PointF pt22 = new PointF();
-                pt12.X = (float)(lsa.Values[12] * margin);
-                pt12.Y = (float)(lsa.Values[13] * margin);
-                pt22.X = (float)(lsa.Values[15] * margin);
-                pt22.Y = (float)(lsa.Values[16] * margin);
+                pt12.X = (float)(arcPiece.Values[12] * margin);
+                pt12.Y = (float)(arcPiece.Values[13] * margin);
+                pt22.X = (float)(arcPiece.Values[15] * margin);
+                pt22.Y = (float)(arcPiece.Values[16] * margin);
 
-                double radiusArc2 = Math.Abs(lsa.Values[17] * margin);
-                double sagitta3 = Vector.DistanceIndouble(lsa.Values[15] * margin, lsa.Values[16] * margin, lsa.Values[18] * margin, lsa.Values[19] * margin, 0.01);
-                double bulgeArc2 = (radiusArc2 * radiusArc2 + (sagitta3 / 2) * (sagitta3 / 2)) / (2 * radiusArc2);
+                double radiusArc2 = Math.Abs(arcPiece.Values[17] * margin);
+                double chordArc2 = Vector.DistanceIndouble(arcPiece.Values[15] * margin, arcPiece.Values[16] * margin, arcPiece.Values[18] * margin, arcPiece.Values[19] * margin, 0.01);
+                double bulgeArc2 = (radiusArc2 * radiusArc2 + (chordArc2 / 2) * (chordArc2 / 2)) / (2 * radiusArc2);
                 Thread.Sleep(500);
                 gr.DrawLine(Pens.Black, pt12, pt22);
 
                 PointF pt12pt3 = new PointF();
-                pt12pt3.X = (float)(lsa.Values[18] * margin);
-                pt12pt3.Y = (float)(lsa.Values[19] * margin);
+                pt12pt3.X = (float)(arcPiece.Values[18] * margin);
+                pt12pt3.Y = (float)(arcPiece.Values[19] * margin);
                 Thread.Sleep(500);
                 gr.DrawLine(Pens.Red, pt22, pt12pt3);
 
                 float asse1 = (pt22.X + pt12pt3.X) / 2f;
-                float fipt31 = (pt12pt3.Y + pt22.Y) / 2f;
+                float midY1 = (pt12pt3.Y + pt22.Y) / 2f;
 
-                gr.DrawLine(Pens.LightGray, new PointF(0f, fipt31), new PointF(pbxDraw.Width, fipt31));
+                gr.DrawLine(Pens.LightGray, new PointF(0f, midY1), new PointF(pbxDraw.Width, midY1));
                 gr.DrawLine(Pens.LightGray, new PointF(asse1, 0f), new PointF(asse1, pbxDraw.Height));
                 Thread.Sleep(500);
                 PointF vet1 = new PointF();
                 vet1.X = pt22.X - asse1;
-                vet1.Y = fipt31 - pt22.Y;
+                vet1.Y = midY1 - pt22.Y;
 
                 float fiangle1 = (float)FppUtilities.MathUtility.ConvertFromRadiansToDegree(Math.Atan(vet1.Y / vet1.X));
                 float s1 = (float)(bulgeArc2 - radiusArc2);
                 Matrix my2 = new Matrix();
-                my2.RotateAt(90f, new PointF(asse1, fipt31));
+                my2.RotateAt(90f, new PointF(asse1, midY1));
                 float dY2 = s1 * (float)Math.Cos(MathUtility.ConvertFromDegreeToRadians(fiangle1));
                 float dX2 = s1 * (float)Math.Sin(MathUtility.ConvertFromDegreeToRadians(fiangle1));
-                PointF ptp12pt31 = new PointF(dY2 + asse1, fipt31 - dX2);
-                gr.DrawLine(Pens.BlueViolet, new PointF(asse1, fipt31), ptp12pt31);
+                PointF ptp12pt31 = new PointF(dY2 + asse1, midY1 - dX2);
+                gr.DrawLine(Pens.BlueViolet, new PointF(asse1, midY1), ptp12pt31);
 
 
 
 
                 gr.Transform = my2;
 
-                gr.DrawLine(Pens.BlueViolet, new PointF(asse1, fipt31), ptp12pt31);
+                gr.DrawLine(Pens.BlueViolet, new PointF(asse1, midY1), ptp12pt31);
                 gr.ResetTransform();
 
                 GraphicsPath gp1 = new GraphicsPath();
-                gp1.AddLine(new PointF(asse1, fipt31), ptp12pt31);
+                gp1.AddLine(new PointF(asse1, midY1), ptp12pt31);
                 gp1.Transform(my2);
                 PointF newPt1 = gp1.PathPoints[1];
 
@@ -292,87 +292,87 @@ namespace DorraLor.FpReport.Forms
             Graphics gr = pbxDraw.CreateGraphics();
             gr.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighQuality;
             double bulgeArc1, radiusArc1, fiangle;
-            float fipt3;
+            float midY;
             float asse;
             bool isOk = true;
 
-            FPProItemData lsa = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().SingleOrDefault(elt => elt.id == "20.0006.00.TEL.A");
-            if (lsa == null)
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().SingleOrDefault(elt => elt.id == "20.0006.00.TEL.A");
+            if (arcPiece == null)
             {
                 return;
             }
-            string s = string.IsNullOrEmpty(lsa.id) ? "" : "ok";
+            string s = string.IsNullOrEmpty(arcPiece.id) ? "" : "ok";
 
             gr.Clear(Color.LightCyan);
-            if (lsa.ValuesNumber == 48 && MathUtility.CheckTolerance(lsa.Values[41], 0, ToleranceCheckTypeEnum.isEqual, 0.01d))
+            if (arcPiece.ValuesNumber == 48 && MathUtility.CheckTolerance(arcPiece.Values[41], 0, ToleranceCheckTypeEnum.isEqual, 0.01d))
             {
                 PointF pt1 = new PointF();
                 PointF pt2 = new PointF();
                 double margin = 0;
                 double maxWidth = 0;
-                double maxHeigth = 0;
+                double maxHeight = 0;
                 for (int i = 12; i < 48; i += 3)
                 {
-                    maxWidth = Math.Max(maxWidth, lsa.Values[i]);
-                    maxHeigth = Math.Max(maxHeigth, lsa.Values[i + 1]);
+                    maxWidth = Math.Max(maxWidth, arcPiece.Values[i]);
+                    maxHeight = Math.Max(maxHeight, arcPiece.Values[i + 1]);
                 }
                 margin = pbxDraw.Width / maxWidth;
-                margin = Math.Min(margin, pbxDraw.Height / maxHeigth);
+                margin = Math.Min(margin, pbxDraw.Height / maxHeight);
 
 
-                pt1.X = (float)(lsa.Values[39] * margin);
-                pt1.Y = (float)(lsa.Values[40] * margin);
-                pt2.X = (float)(lsa.Values[42] * margin);
-                pt2.Y = (float)(lsa.Values[43] * margin);
+                pt1.X = (float)(arcPiece.Values[39] * margin);
+                pt1.Y = (float)(arcPiece.Values[40] * margin);
+                pt2.X = (float)(arcPiece.Values[42] * margin);
+                pt2.Y = (float)(arcPiece.Values[43] * margin);
 
-                radiusArc1 = Math.Abs(lsa.Values[44] * margin);
-                double sagitta2 = Vector.DistanceIndouble(lsa.Values[42] * margin, lsa.Values[43] * margin, lsa.Values[45] * margin, lsa.Values[46] * margin, 0.01);
-                bulgeArc1 = (radiusArc1 * radiusArc1 + (sagitta2 / 2) * (sagitta2 / 2)) / (2 * radiusArc1);
+                radiusArc1 = Math.Abs(arcPiece.Values[44] * margin);
+                double chordArc1 = Vector.DistanceIndouble(arcPiece.Values[42] * margin, arcPiece.Values[43] * margin, arcPiece.Values[45] * margin, arcPiece.Values[46] * margin, 0.01);
+                bulgeArc1 = (radiusArc1 * radiusArc1 + (chordArc1 / 2) * (chordArc1 / 2)) / (2 * radiusArc1);
 
                 System.Threading.Thread.Sleep(500);
                 gr.DrawLine(Pens.Black, pt1, pt2);
 
                 PointF pt3 = new PointF();
-                pt3.X = (float)(lsa.Values[45] * margin);
-                pt3.Y = (float)(lsa.Values[46] * margin);
+                pt3.X = (float)(arcPiece.Values[45] * margin);
+                pt3.Y = (float)(arcPiece.Values[46] * margin);
                 System.Threading.Thread.Sleep(500);
                 gr.DrawLine(Pens.Red, pt2, pt3);
                 asse = ((pt2.X + pt3.X) / 2);
-                fipt3 = ((pt3.Y + pt2.Y) / 2);
+                midY = ((pt3.Y + pt2.Y) / 2);
 
 
-                gr.DrawLine(Pens.LightGray, new PointF(0, fipt3), new PointF(pbxDraw.Width, fipt3));
+                gr.DrawLine(Pens.LightGray, new PointF(0, midY), new PointF(pbxDraw.Width, midY));
                 gr.DrawLine(Pens.LightGray, new PointF(asse, 0), new PointF(asse, pbxDraw.Height));
                 System.Threading.Thread.Sleep(500);
                 PointF vet = new PointF();
                 vet.X = pt2.X - asse;
-                vet.Y = fipt3 - pt2.Y;
+                vet.Y = midY - pt2.Y;
 
                 fiangle = (float)MathUtility.ConvertFromRadiansToDegree(Math.Atan((vet.Y / vet.X)));
                 float s1 = (float)(bulgeArc1 - radiusArc1);
                 Matrix my = new Matrix();
-                my.RotateAt(90, new PointF(asse, fipt3));
+                my.RotateAt(90, new PointF(asse, midY));
                 float dY = (float)s1 * (float)Math.Cos(MathUtility.ConvertFromDegreeToRadians(fiangle));
                 float dX = (float)s1 * (float)Math.Sin(MathUtility.ConvertFromDegreeToRadians(fiangle));
-                PointF ptp3 = new PointF((float)(dY + asse), (float)(fipt3 - dX));
-                gr.DrawLine(Pens.BlueViolet, new PointF(asse, fipt3), ptp3);
+                PointF ptp3 = new PointF((float)(dY + asse), (float)(midY - dX));
+                gr.DrawLine(Pens.BlueViolet, new PointF(asse, midY), ptp3);
 
 
 
 
                 gr.Transform = my;
 
-                gr.DrawLine(Pens.BlueViolet, new PointF(asse, fipt3), ptp3);
+                gr.DrawLine(Pens.BlueViolet, new PointF(asse, midY), ptp3);
                 gr.ResetTransform();
 
                 GraphicsPath gp = new GraphicsPath();
-                gp.AddLine(new PointF(asse, fipt3), ptp3);
+                gp.AddLine(new PointF(asse, midY), ptp3);
                 gp.Transform(my);
                 PointF newPt = gp.PathPoints[1];
                 PointF middlePt = new PointF();
-                middlePt.X = (float)(asse + ((ptp3.X - asse) * (float)Math.Cos(MathUtility.ConvertFromDegreeToRadians(90)) - (fipt3 - ptp3.Y) * (float)Math.Sin(MathUtility.ConvertFromDegreeToRadians(90))));
-                middlePt.Y = (float)(fipt3 + (ptp3.X - asse) * (float)Math.Sin(MathUtility.ConvertFromDegreeToRadians(90)) + (fipt3 - ptp3.Y) * (float)Math.Cos(MathUtility.ConvertFromDegreeToRadians(90)));
-                gr.DrawLine(Pens.DarkGreen, new PointF(asse, fipt3), middlePt);
+                middlePt.X = (float)(asse + ((ptp3.X - asse) * (float)Math.Cos(MathUtility.ConvertFromDegreeToRadians(90)) - (midY - ptp3.Y) * (float)Math.Sin(MathUtility.ConvertFromDegreeToRadians(90))));
+                middlePt.Y = (float)(midY + (ptp3.X - asse) * (float)Math.Sin(MathUtility.ConvertFromDegreeToRadians(90)) + (midY - ptp3.Y) * (float)Math.Cos(MathUtility.ConvertFromDegreeToRadians(90)));
+                gr.DrawLine(Pens.DarkGreen, new PointF(asse, midY), middlePt);
 
                 System.Threading.Thread.Sleep(500);
                 gr.DrawLine(Pens.LightGray, new PointF(0, newPt.Y), new PointF(pbxDraw.Width, newPt.Y));
@@ -401,10 +401,10 @@ namespace DorraLor.FpReport.Forms
                 // is the same point turned −90° about the midpoint.
                 float dxArc1Enum = (float)radiusArc1 * (float)Math.Cos(FppUtilities.MathUtility.ConvertFromDegreeToRadians(fiangle));
                 float dyArc1Enum = (float)radiusArc1 * (float)Math.Sin(FppUtilities.MathUtility.ConvertFromDegreeToRadians(fiangle));
-                PointF ptArc1Enum = new PointF( dxArc1Enum + asse, fipt3 - dyArc1Enum);
+                PointF ptArc1Enum = new PointF( dxArc1Enum + asse, midY - dyArc1Enum);
                 gr.DrawString("(1)", new Font("calibri", (float)14, FontStyle.Regular, GraphicsUnit.Pixel), Brushes.Black, ptArc1Enum);
 
-                PointF ptArc1EnumPrimo = DrawArc.RotateAt(new PointF((float)asse,(float)fipt3), -90f, ptArc1Enum);
+                PointF ptArc1EnumPrimo = DrawArc.RotateAt(new PointF((float)asse,(float)midY), -90f, ptArc1Enum);
 
                 gr.DrawString("(1')", new Font("calibri", (float)14, FontStyle.Regular, GraphicsUnit.Pixel), Brushes.Black, ptArc1EnumPrimo);
 
@@ -426,10 +426,10 @@ namespace DorraLor.FpReport.Forms
 
 
             bool isOk = true;
-            FPProItemData lsa = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().SingleOrDefault(elt => elt.id == "09.0168.00.TEL.A");
-            if (lsa != null && !string.IsNullOrWhiteSpace(lsa.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().SingleOrDefault(elt => elt.id == "09.0168.00.TEL.A");
+            if (arcPiece != null && !string.IsNullOrWhiteSpace(arcPiece.id))
             {
-                DrawArcCut(lsa, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
+                DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
         }
 
@@ -437,7 +437,7 @@ namespace DorraLor.FpReport.Forms
        /// Clears the box, scales the record to fit boxView and dispatches on the value count. A
        /// count other than 48, 60, 72 or 84 is scaled, but nothing more is drawn.
        /// </summary>
-       private static void DrawArcCut (FPProItemData lsa, Graphics gr, RectangleF boxView)
+       private static void DrawArcCut (FPProItemData arcPiece, Graphics gr, RectangleF boxView)
         {
             gr.Clear(Color.LightCyan);
 
@@ -445,53 +445,53 @@ namespace DorraLor.FpReport.Forms
             gr.PageUnit = GraphicsUnit.Pixel;
             double maxWidth = 0;
             double margin;
-            double maxHeigth = 0;
+            double maxHeight = 0;
             // From index 12 the values come in groups of three: X, Y and the sagitta the Draw…Case
             // methods read after each point. Only X and Y feed the extents. (n − 12) is a multiple
             // of three for 48, 60, 72 and 84, so i + 1 stays inside the array.
-            for (int i = 12; i < lsa.ValuesNumber; i += 3)
+            for (int i = 12; i < arcPiece.ValuesNumber; i += 3)
             {
-                maxWidth = Math.Max(maxWidth, lsa.Values[i]);
-                maxHeigth = Math.Max(maxHeigth, lsa.Values[i + 1]);
+                maxWidth = Math.Max(maxWidth, arcPiece.Values[i]);
+                maxHeight = Math.Max(maxHeight, arcPiece.Values[i + 1]);
             }
             // A negative value at index 56, the third outer sagitta in the 60-value layout, is
             // added to the width range. A larger range means a smaller scale, which leaves room
             // for that bulge.
-            if (lsa.ValuesNumber == 60 && lsa.Values[56] < 0)
+            if (arcPiece.ValuesNumber == 60 && arcPiece.Values[56] < 0)
             {
-                maxWidth += Math.Abs( lsa.Values[56] );
+                maxWidth += Math.Abs( arcPiece.Values[56] );
             }
 
             // margin is the one scale that fits both extents. An 878 × 725 box with extents of 200
             // × 100 gives min(4.39, 7.25) = 4.39.
             margin = boxView.Width / maxWidth;
-            margin = Math.Min(margin, boxView.Height / maxHeigth);
+            margin = Math.Min(margin, boxView.Height / maxHeight);
 
-            for (int i = 12; i < lsa.ValuesNumber; i++)
+            for (int i = 12; i < arcPiece.ValuesNumber; i++)
             {
-                // Scaling is done in place on lsa.Values from index 12 up, so the Draw…Case
+                // Scaling is done in place on arcPiece.Values from index 12 up, so the Draw…Case
                 // methods read pixel coordinates. A record must not go through this method twice.
                 // Entries below 12, such as the angles at 10 and 11, keep their raw values.
-                lsa.Values[i] = lsa.Values[i] * margin;
+                arcPiece.Values[i] = arcPiece.Values[i] * margin;
             }
 
-            if (lsa.ValuesNumber == 48)
+            if (arcPiece.ValuesNumber == 48)
             {
-                Draw48Case(lsa, gr, boxView);
+                Draw48Case(arcPiece, gr, boxView);
             }
-            if (lsa.ValuesNumber == 60)
+            if (arcPiece.ValuesNumber == 60)
             {
-                Draw60Case(lsa, gr, boxView);
+                Draw60Case(arcPiece, gr, boxView);
             }
-            if (lsa.ValuesNumber == 72)
+            if (arcPiece.ValuesNumber == 72)
             {
-                Draw72Case(lsa, gr, boxView);
+                Draw72Case(arcPiece, gr, boxView);
             }
             // An 84-value record goes through the 72-value drawing, which reads only indices
             // 57–70.
-            if (lsa.ValuesNumber == 84)
+            if (arcPiece.ValuesNumber == 84)
             {
-                Draw72Case(lsa, gr, boxView);
+                Draw72Case(arcPiece, gr, boxView);
             }
         }
 
@@ -500,25 +500,25 @@ namespace DorraLor.FpReport.Forms
         /// 48–58; the inner arcs run pt11 → pt21 → pt31 → pt41_ from indices 12–22. Each point is
         /// followed by the sagitta of the arc that starts there.
         /// </summary>
-        private static void Draw60Case (FPProItemData lsa, Graphics gr, RectangleF boxView)
+        private static void Draw60Case (FPProItemData arcPiece, Graphics gr, RectangleF boxView)
         {
-            PointF pt12 = new PointF((float)lsa.Values[48], (float)lsa.Values[49]);
+            PointF pt12 = new PointF((float)arcPiece.Values[48], (float)arcPiece.Values[49]);
 
-            float sagitta12 = Math.Abs((float)lsa.Values[50]);
-            PointF pt23 = new PointF((float)lsa.Values[51], (float)lsa.Values[52]);
-            float sagitta23 = Math.Abs((float)lsa.Values[53]);
-            PointF pt34 = new PointF((float)lsa.Values[54], (float)lsa.Values[55]);
-            float sagitta34 = Math.Abs((float)lsa.Values[56]);
-            PointF pt41 = new PointF((float)lsa.Values[57], (float)lsa.Values[58]);
+            float sagitta12 = Math.Abs((float)arcPiece.Values[50]);
+            PointF pt23 = new PointF((float)arcPiece.Values[51], (float)arcPiece.Values[52]);
+            float sagitta23 = Math.Abs((float)arcPiece.Values[53]);
+            PointF pt34 = new PointF((float)arcPiece.Values[54], (float)arcPiece.Values[55]);
+            float sagitta34 = Math.Abs((float)arcPiece.Values[56]);
+            PointF pt41 = new PointF((float)arcPiece.Values[57], (float)arcPiece.Values[58]);
 
-            PointF pt11 = new PointF((float)lsa.Values[12], (float)lsa.Values[13]);
-            float sagitta11 = Math.Abs((float)lsa.Values[14]);
-            PointF pt21 = new PointF((float)lsa.Values[15], (float)lsa.Values[16]);
-            float sagitta21 = Math.Abs((float)lsa.Values[17]);
-            PointF pt31 = new PointF((float)lsa.Values[18], (float)lsa.Values[19]);
-            float sagitta31 = Math.Abs((float)lsa.Values[20]);
-            PointF pt41_ = new PointF((float)lsa.Values[21], (float)lsa.Values[22]);
-            float maxHeigth = MathUtility.MaxValue( pt12.Y, pt23.Y, pt34.Y, pt41.Y, pt11.Y, pt21.Y, pt31.Y , pt41_.Y);
+            PointF pt11 = new PointF((float)arcPiece.Values[12], (float)arcPiece.Values[13]);
+            float sagitta11 = Math.Abs((float)arcPiece.Values[14]);
+            PointF pt21 = new PointF((float)arcPiece.Values[15], (float)arcPiece.Values[16]);
+            float sagitta21 = Math.Abs((float)arcPiece.Values[17]);
+            PointF pt31 = new PointF((float)arcPiece.Values[18], (float)arcPiece.Values[19]);
+            float sagitta31 = Math.Abs((float)arcPiece.Values[20]);
+            PointF pt41_ = new PointF((float)arcPiece.Values[21], (float)arcPiece.Values[22]);
+            float maxHeight = MathUtility.MaxValue( pt12.Y, pt23.Y, pt34.Y, pt41.Y, pt11.Y, pt21.Y, pt31.Y , pt41_.Y);
             PointF ptArc1_Enum = new PointF();
             PointF ptOri1Arc1_Enum = new PointF();
             PointF ptArc2Enum = new PointF();
@@ -561,21 +561,21 @@ namespace DorraLor.FpReport.Forms
         /// from indices 57–70. Each point is followed by its sagitta. The rotation is −90 whichever
         /// way the test below comes out.
         /// </summary>
-        private static void Draw72Case (FPProItemData lsa, Graphics gr, RectangleF boxView)
+        private static void Draw72Case (FPProItemData arcPiece, Graphics gr, RectangleF boxView)
         {
-            PointF pt12 = new PointF((float)lsa.Values[57], (float)lsa.Values[58]);
+            PointF pt12 = new PointF((float)arcPiece.Values[57], (float)arcPiece.Values[58]);
 
-            float sagitta12 = Math.Abs((float)lsa.Values[59]);
-            PointF pt23 = new PointF((float)lsa.Values[60], (float)lsa.Values[61]);
-            float sagitta23 = Math.Abs((float)lsa.Values[62]);
-            PointF pt34 = new PointF((float)lsa.Values[63], (float)lsa.Values[64]);
-            float sagitta34 = Math.Abs((float)lsa.Values[65]);
-            PointF pt41 = new PointF((float)lsa.Values[66], (float)lsa.Values[67]);
-            float sagitta41 = Math.Abs((float)lsa.Values[68]);
-            PointF pt42 = new PointF((float)lsa.Values[69], (float)lsa.Values[70]);
+            float sagitta12 = Math.Abs((float)arcPiece.Values[59]);
+            PointF pt23 = new PointF((float)arcPiece.Values[60], (float)arcPiece.Values[61]);
+            float sagitta23 = Math.Abs((float)arcPiece.Values[62]);
+            PointF pt34 = new PointF((float)arcPiece.Values[63], (float)arcPiece.Values[64]);
+            float sagitta34 = Math.Abs((float)arcPiece.Values[65]);
+            PointF pt41 = new PointF((float)arcPiece.Values[66], (float)arcPiece.Values[67]);
+            float sagitta41 = Math.Abs((float)arcPiece.Values[68]);
+            PointF pt42 = new PointF((float)arcPiece.Values[69], (float)arcPiece.Values[70]);
 
 
-            PointF pt11 = new PointF((float)lsa.Values[21], (float)lsa.Values[22]);
+            PointF pt11 = new PointF((float)arcPiece.Values[21], (float)arcPiece.Values[22]);
 
             PointF ptArc2Enum = new PointF();
             PointF ptOri2Arc2_Enum = new PointF();
@@ -599,88 +599,88 @@ namespace DorraLor.FpReport.Forms
         /// returned points are mirrored vertically. gp remains an empty figure and is drawn in both
         /// branches.
         /// </summary>
-        private static void Draw48Case (FPProItemData lsa, Graphics gr, RectangleF boxView)
+        private static void Draw48Case (FPProItemData arcPiece, Graphics gr, RectangleF boxView)
         {
             float sagittaArc1, sagittaArc2;
             GraphicsPath gp = new GraphicsPath();
-            if (MathUtility.CheckTolerance(lsa.Values[41], 0, ToleranceCheckTypeEnum.isEqual, 0.01d))
+            if (MathUtility.CheckTolerance(arcPiece.Values[41], 0, ToleranceCheckTypeEnum.isEqual, 0.01d))
             {
                 //versione con sole perimetrali di taglio
-                PointF ptEnum4Ref = new PointF((float)lsa.Values[39], (float)lsa.Values[40]);
-                PointF ptEnum5Ref = new PointF((float)lsa.Values[42], (float)lsa.Values[43]);
-                PointF ptEnum6Ref = new PointF((float)lsa.Values[45], (float)lsa.Values[46]);
+                PointF ptEnum4Ref = new PointF((float)arcPiece.Values[39], (float)arcPiece.Values[40]);
+                PointF ptEnum5Ref = new PointF((float)arcPiece.Values[42], (float)arcPiece.Values[43]);
+                PointF ptEnum6Ref = new PointF((float)arcPiece.Values[45], (float)arcPiece.Values[46]);
 
-                PointF pt1 = new PointF((float)lsa.Values[12], (float)lsa.Values[13]);
-                PointF pt2 = new PointF((float)lsa.Values[15], (float)lsa.Values[16]);
-                PointF pt3 = new PointF((float)lsa.Values[18], (float)lsa.Values[19]);
-                sagittaArc1 = Math.Abs((float)lsa.Values[41]);
+                PointF pt1 = new PointF((float)arcPiece.Values[12], (float)arcPiece.Values[13]);
+                PointF pt2 = new PointF((float)arcPiece.Values[15], (float)arcPiece.Values[16]);
+                PointF pt3 = new PointF((float)arcPiece.Values[18], (float)arcPiece.Values[19]);
+                sagittaArc1 = Math.Abs((float)arcPiece.Values[41]);
                 gp.StartFigure();
                 gp.CloseFigure();
 
                 Font f = new Font(FppUtilities.FppUtility.RepStyle.RepFontName, FppUtilities.FppUtility.ConvertMmToPrinterResPoints(3f), FontStyle.Regular);
                 // Indices 10 and 11 sit below the scaled range, so they are shown in their stored
                 // units.
-                float a1 = MathUtility.Truncate((float)lsa.Values[10], 1);
-                float a3 = MathUtility.Truncate((float)lsa.Values[11], 1);
+                float a1 = MathUtility.Truncate((float)arcPiece.Values[10], 1);
+                float a3 = MathUtility.Truncate((float)arcPiece.Values[11], 1);
                 gr.DrawString(a3 + "°", f, Brushes.Black, (PointF)pt3);
                 gr.DrawString(a1 + "°", f, Brushes.Black, (PointF)pt1);
 
             }
             else
             {
-                PointF ptArc1Ref = new PointF((float)lsa.Values[39], (float)lsa.Values[40]);
-                PointF ptArc2Ref = new PointF((float)lsa.Values[42], (float)lsa.Values[43]);
-                PointF ptArc3Ref = new PointF((float)lsa.Values[45], (float)lsa.Values[46]);
-                sagittaArc1 = Math.Abs((float)lsa.Values[41]);
-                float sagittaArc3 = Math.Abs((float)lsa.Values[44]);
+                PointF ptArc1Ref = new PointF((float)arcPiece.Values[39], (float)arcPiece.Values[40]);
+                PointF ptArc2Ref = new PointF((float)arcPiece.Values[42], (float)arcPiece.Values[43]);
+                PointF ptArc3Ref = new PointF((float)arcPiece.Values[45], (float)arcPiece.Values[46]);
+                sagittaArc1 = Math.Abs((float)arcPiece.Values[41]);
+                float sagittaArc3 = Math.Abs((float)arcPiece.Values[44]);
 
-                PointF pt1 = new PointF((float)lsa.Values[12], (float)lsa.Values[13]);
-                PointF pt2 = new PointF((float)lsa.Values[15], (float)lsa.Values[16]);
-                PointF pt3 = new PointF((float)lsa.Values[18], (float)lsa.Values[19]);
-                sagittaArc2 = Math.Abs((float)lsa.Values[14]);
-                float sagittaArc4 = Math.Abs((float)lsa.Values[17]);
-                float maxHeigth = MathUtility.MaxValue(ptArc1Ref.Y, ptArc2Ref.Y, ptArc3Ref.Y, pt1.Y, pt2.Y, pt3.Y);
-                float minHeigth = MathUtility.MinValue(ptArc1Ref.Y, ptArc2Ref.Y, ptArc3Ref.Y, pt1.Y, pt2.Y, pt3.Y);
-                // m mirrors Y across half of maxHeigth: y' = maxHeigth − y, so with maxHeigth 300
+                PointF pt1 = new PointF((float)arcPiece.Values[12], (float)arcPiece.Values[13]);
+                PointF pt2 = new PointF((float)arcPiece.Values[15], (float)arcPiece.Values[16]);
+                PointF pt3 = new PointF((float)arcPiece.Values[18], (float)arcPiece.Values[19]);
+                sagittaArc2 = Math.Abs((float)arcPiece.Values[14]);
+                float sagittaArc4 = Math.Abs((float)arcPiece.Values[17]);
+                float maxHeight = MathUtility.MaxValue(ptArc1Ref.Y, ptArc2Ref.Y, ptArc3Ref.Y, pt1.Y, pt2.Y, pt3.Y);
+                float minHeight = MathUtility.MinValue(ptArc1Ref.Y, ptArc2Ref.Y, ptArc3Ref.Y, pt1.Y, pt2.Y, pt3.Y);
+                // m mirrors Y across half of maxHeight: y' = maxHeight − y, so with maxHeight 300
                 // a point at y 40 lands at 260. Setting m on gr and resetting it straight away
-                // leaves later drawing unchanged. Only the gr4 paths are mirrored, explicitly
+                // leaves later drawing unchanged. Only the edgePath paths are mirrored, explicitly
                 // through Transform.
-                Matrix m = new Matrix(1, 0, 0, -1, 0, maxHeigth);
+                Matrix m = new Matrix(1, 0, 0, -1, 0, maxHeight);
                 gr.Transform = m;
                 PointF gr1 = new PointF();
                 PointF gr2 = new PointF();
                 gr.ResetTransform();
-                GraphicsPath gr4 = new GraphicsPath();
+                GraphicsPath edgePath = new GraphicsPath();
                 Draw48Case2Edge(gr, ref pt1, ref pt2, (float)sagittaArc2, FppUtilities.EdgeSideEnum.isCenterList, boxView, ref gr2, ref gr1);
-                gr4.AddLine(gr1, gr2);
-                gr4.Transform(m);
+                edgePath.AddLine(gr1, gr2);
+                edgePath.Transform(m);
                 System.Threading.Thread.Sleep(200);
-                gr.DrawPath(Pens.Goldenrod, gr4);
-                gr4 = null;
-                gr4 = new GraphicsPath();
+                gr.DrawPath(Pens.Goldenrod, edgePath);
+                edgePath = null;
+                edgePath = new GraphicsPath();
                 Draw48Case2Edge(gr, ref pt2, ref pt3, (float)sagittaArc4, FppUtilities.EdgeSideEnum.isCenterList, boxView, ref gr2, ref gr1);
-                gr4.AddLine(gr1, gr2);
+                edgePath.AddLine(gr1, gr2);
                 System.Threading.Thread.Sleep(200);
 
 
                 Draw48Case2Edge(gr, ref ptArc1Ref, ref ptArc2Ref, (float)sagittaArc1, FppUtilities.EdgeSideEnum.isCenterList, boxView, ref gr2, ref gr1);
-                gr4.AddLine(gr1, gr2);
-                gr4.Transform(m);
+                edgePath.AddLine(gr1, gr2);
+                edgePath.Transform(m);
                 System.Threading.Thread.Sleep(200);
-                gr.DrawPath(Pens.Goldenrod, gr4);
-                gr4 = null;
-                gr4 = new GraphicsPath();
+                gr.DrawPath(Pens.Goldenrod, edgePath);
+                edgePath = null;
+                edgePath = new GraphicsPath();
                 Draw48Case2Edge(gr, ref ptArc2Ref, ref ptArc3Ref, (float)sagittaArc3, FppUtilities.EdgeSideEnum.isCenterList, boxView, ref gr2, ref gr1);
-               gr4.AddLine(gr1, gr2);
+               edgePath.AddLine(gr1, gr2);
                 System.Threading.Thread.Sleep(200);
 
-                gr4.Transform(m);
+                edgePath.Transform(m);
 
-                gr.DrawPath(Pens.Chartreuse, gr4);
+                gr.DrawPath(Pens.Chartreuse, edgePath);
                 // The same mirror is applied by hand to the label point, so the red dot sits with
                 // the mirrored paths.
                 gr1.Y = -gr1.Y;
-                gr1.Y += maxHeigth;
+                gr1.Y += maxHeight;
                 gr.DrawEllipse(Pens.Red, new Rectangle((int)gr1.X, (int)gr1.Y, 2, 2));
 
 
@@ -1157,10 +1157,10 @@ namespace DorraLor.FpReport.Forms
             // Buttons 5 to 10 differ only in list position: 0 for buttons 5, 8, 9 and 10, 4 for
             // button 6, which needs at least five cte_lx records, and 2 for button 7, which needs
             // at least three.
-            FPProItemData lsa = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
-            if (!string.IsNullOrWhiteSpace(lsa.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
+            if (!string.IsNullOrWhiteSpace(arcPiece.id))
             {
-                DrawArcCut(lsa, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
+                DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
         }
 
@@ -1168,10 +1168,10 @@ namespace DorraLor.FpReport.Forms
         {
 
             bool isOk = true;
-            FPProItemData lsa = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[4];
-            if (!string.IsNullOrWhiteSpace(lsa.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[4];
+            if (!string.IsNullOrWhiteSpace(arcPiece.id))
             {
-                DrawArcCut(lsa, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
+                DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
         }
 
@@ -1179,10 +1179,10 @@ namespace DorraLor.FpReport.Forms
         {
 
             bool isOk = true;
-            FPProItemData lsa = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[2];
-            if (!string.IsNullOrWhiteSpace(lsa.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[2];
+            if (!string.IsNullOrWhiteSpace(arcPiece.id))
             {
-                DrawArcCut(lsa, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
+                DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
         }
 
@@ -1190,10 +1190,10 @@ namespace DorraLor.FpReport.Forms
         {
 
             bool isOk = true;
-            FPProItemData lsa = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
-            if (!string.IsNullOrWhiteSpace(lsa.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
+            if (!string.IsNullOrWhiteSpace(arcPiece.id))
             {
-                DrawArcCut(lsa, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
+                DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
         }
 
@@ -1201,10 +1201,10 @@ namespace DorraLor.FpReport.Forms
         {
 
             bool isOk = true;
-            FPProItemData lsa = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
-            if (!string.IsNullOrWhiteSpace(lsa.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
+            if (!string.IsNullOrWhiteSpace(arcPiece.id))
             {
-                DrawArcCut(lsa, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
+                DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
         }
 
@@ -1212,10 +1212,10 @@ namespace DorraLor.FpReport.Forms
         {
 
             bool isOk = true;
-            FPProItemData lsa = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
-            if (!string.IsNullOrWhiteSpace(lsa.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
+            if (!string.IsNullOrWhiteSpace(arcPiece.id))
             {
-                DrawArcCut(lsa, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
+                DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
         }
         #endregion private actions
