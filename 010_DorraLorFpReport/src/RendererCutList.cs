@@ -1052,32 +1052,32 @@ namespace DorraLor.FpReport
 											{
 												newOpeningList.Clear();
 												newVetElm.Clear();
-												foreach (XElement query3a in query2x.DescendantsAndSelf("opening"))
+												foreach (XElement opening in query2x.DescendantsAndSelf("opening"))
 												{
-													var lpieces = query3a.DescendantsAndSelf("pieces");
+													var lpieces = opening.DescendantsAndSelf("pieces");
 													if (lpieces != null && lpieces.Count() > 0)
 													{
-														var lcount = query3a.DescendantsAndSelf("pieces").ElementAt(0).DescendantsAndSelf("group");
-														if (lcount != null && lcount.Count() > 0 && query3a.Attribute("op_type").Value.ToString() != "MACRO_TELAIO")
+														var lcount = opening.DescendantsAndSelf("pieces").ElementAt(0).DescendantsAndSelf("group");
+														if (lcount != null && lcount.Count() > 0 && opening.Attribute("op_type").Value.ToString() != "MACRO_TELAIO")
 														{
-															if (newOpeningList.Count == 0 && query3a.Attribute("op_type").Value.ToString() != "MACRO_TELAIO_FACCIATA")
+															if (newOpeningList.Count == 0 && opening.Attribute("op_type").Value.ToString() != "MACRO_TELAIO_FACCIATA")
 															{
-																if (query3a.Element("modcode") != null)
+																if (opening.Element("modcode") != null)
 																{
 																	// The module code is the item number times ten
 																	// followed by the modcode padded to three digits.
 																	// Example: item 4 with modcode 7 gives "40007".
 																	// Convert.ToInt16 throws when modcode is not a
 																	// number or is above 32767.
-																	String tmpVal = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}",Convert.ToInt16(query3a.Element("modcode").Value.ToString()));
-																	XElement modcodeElementa = new XElement("fp_module", tmpVal);
-																	query3a.Add(modcodeElementa);
+																	String tmpVal = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}",Convert.ToInt16(opening.Element("modcode").Value.ToString()));
+																	XElement modcodeElement = new XElement("fp_module", tmpVal);
+																	opening.Add(modcodeElement);
 																}
-																newOpeningList.Add(query3a);
-																XElement newfpmoltiplicator = new XElement("fp_multiply", "1");
-																newOpeningList.ElementAt(0).Add(newfpmoltiplicator);
+																newOpeningList.Add(opening);
+																XElement fpMultiply = new XElement("fp_multiply", "1");
+																newOpeningList.ElementAt(0).Add(fpMultiply);
 															}
-															else if (isFacade == 0 || (isFacade == 1) && query3a.Attribute("op_type").Value.ToString() != "MACRO_MULTIBATTENTE")
+															else if (isFacade == 0 || (isFacade == 1) && opening.Attribute("op_type").Value.ToString() != "MACRO_MULTIBATTENTE")
 															{
 																int canAdd = 0;
 																XElement insertModVal = null;
@@ -1091,10 +1091,10 @@ namespace DorraLor.FpReport
 																	// not compared. Both fittings and pieces must match
 																	// before an opening is merged into an existing
 																	// module.
-																	var lfitting = NewEl.Descendants("fitting").Except(query3a.Descendants("fitting"), new XElementFittingComparer())
-																					.Union(query3a.Descendants("fitting").Except(NewEl.Descendants("fitting"), new XElementFittingComparer()));
-																	var lpiece = NewEl.Descendants("piece").Except(query3a.Descendants("piece"), new XElementPieceComparer())
-																				.Union(query3a.Descendants("piece").Except(NewEl.Descendants("piece"), new XElementPieceComparer()));
+																	var lfitting = NewEl.Descendants("fitting").Except(opening.Descendants("fitting"), new XElementFittingComparer())
+																					.Union(opening.Descendants("fitting").Except(NewEl.Descendants("fitting"), new XElementFittingComparer()));
+																	var lpiece = NewEl.Descendants("piece").Except(opening.Descendants("piece"), new XElementPieceComparer())
+																				.Union(opening.Descendants("piece").Except(NewEl.Descendants("piece"), new XElementPieceComparer()));
 																	if (lfitting.Count() == 0 && lpiece.Count() == 0)
 																	{
 																		canAdd = 1;
@@ -1109,34 +1109,34 @@ namespace DorraLor.FpReport
 																	// "opening" holding its insert point and op_type.
 																	// That is enough for the foundOp pass to recognise
 																	// it as already covered.
-																	tmpNewOpening.Add(new XElement(query3a.Element("xinsert")));
-																	tmpNewOpening.Add(new XElement(query3a.Element("yinsert")));
-																	tmpNewOpening.Add(new XAttribute("op_type", query3a.Attribute("op_type").Value));
+																	tmpNewOpening.Add(new XElement(opening.Element("xinsert")));
+																	tmpNewOpening.Add(new XElement(opening.Element("yinsert")));
+																	tmpNewOpening.Add(new XAttribute("op_type", opening.Attribute("op_type").Value));
 																	// Merging raises the module multiplier and appends
 																	// this opening's module code after a space. Example:
 																	// item 4 with modcodes 7 and 12 gives fp_module
 																	// "40007 40012" and fp_multiply 2.
 																	int moltValue = Convert.ToInt16(insertModVal.Element("fp_multiply").Value.ToString());
 																	insertModVal.Element("fp_multiply").SetValue(moltValue + 1);
-																	if (query3a.Element("modcode") != null)
+																	if (opening.Element("modcode") != null)
 																	{
 																		String tmpVal = insertModVal.Element("fp_module").Value.ToString();
-																		String tmpVal1 = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(query3a.Element("modcode").Value.ToString()));
-																		insertModVal.Element("fp_module").SetValue(tmpVal + " " + tmpVal1);
+																		String moduleCode = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
+																		insertModVal.Element("fp_module").SetValue(tmpVal + " " + moduleCode);
 																	}
 																	insertModVal.Add(tmpNewOpening);
 																}
 																else
 																{
-																	XElement newfpmoltiplicatora = new XElement("fp_multiply", "1");
-																	if (query3a.Element("modcode") != null)
+																	XElement fpMultiply = new XElement("fp_multiply", "1");
+																	if (opening.Element("modcode") != null)
 																	{
-																		String tmpVal = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(query3a.Element("modcode").Value.ToString()));
-																		XElement modcodeElementa1 = new XElement("fp_module", tmpVal);
-																		query3a.Add(modcodeElementa1);
+																		String tmpVal = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
+																		XElement modcodeElement = new XElement("fp_module", tmpVal);
+																		opening.Add(modcodeElement);
 																	}
-																	query3a.Add(newfpmoltiplicatora);
-																	newOpeningList.Add(query3a);
+																	opening.Add(fpMultiply);
+																	newOpeningList.Add(opening);
 																}
 															}
 														}
@@ -1213,23 +1213,23 @@ namespace DorraLor.FpReport
 												// Only top-level openings, those whose father_ref is
 												// "0::0", are grouped here. Openings with no "group"
 												// under "pieces" go to newVetElm instead.
-												foreach (XElement query3a in query2x.Descendants("opening").Where(father_ref => father_ref.Attribute("father_ref") != null && father_ref.Attribute("father_ref").Value == "0::0"))
+												foreach (XElement opening in query2x.Descendants("opening").Where(father_ref => father_ref.Attribute("father_ref") != null && father_ref.Attribute("father_ref").Value == "0::0"))
 												{
-													var lcountSuback = from c in query3a.Descendants("pieces").Descendants("group") select c;
+													var lcountSuback = from c in opening.Descendants("pieces").Descendants("group") select c;
 													int countSuback = lcountSuback.Count();
 													if (countSuback > 0)
 													{
 														if (newOpeningList.Count == 0)
 														{
-															newOpeningList.Add(query3a);
-															XElement newfpmoltiplicatora = new XElement("fp_multiply", "1");
-															if (query3a.Element("modcode") != null)
+															newOpeningList.Add(opening);
+															XElement fpMultiply = new XElement("fp_multiply", "1");
+															if (opening.Element("modcode") != null)
 															{
-																String tmpVal = (jerJobItemInfo.item*10).ToString() + String.Format("{0:000}", Convert.ToInt16(query3a.Element("modcode").Value.ToString()));
-																XElement modcodeElementa = new XElement("fp_module", tmpVal);
-																newOpeningList.ElementAt(0).Add(modcodeElementa);
+																String tmpVal = (jerJobItemInfo.item*10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
+																XElement modcodeElement = new XElement("fp_module", tmpVal);
+																newOpeningList.ElementAt(0).Add(modcodeElement);
 															}
-															newOpeningList.ElementAt(0).Add(newfpmoltiplicatora);
+															newOpeningList.ElementAt(0).Add(fpMultiply);
 														}
 														else
 														{
@@ -1240,13 +1240,13 @@ namespace DorraLor.FpReport
 																// In this branch an opening is merged when either
 																// its fittings or its pieces match an existing
 																// module. The branch above needs both to match.
-																if (NewEl.Descendants("fitting").Except(query3a.Descendants("fitting"), new XElementFittingComparer()).Union(query3a.Descendants("fitting").Except(NewEl.Descendants("fitting"), new XElementFittingComparer())).Count() == 0)
+																if (NewEl.Descendants("fitting").Except(opening.Descendants("fitting"), new XElementFittingComparer()).Union(opening.Descendants("fitting").Except(NewEl.Descendants("fitting"), new XElementFittingComparer())).Count() == 0)
 																{
 																	canAdd = 1;
 																	insertModVal = NewEl;
 																	break;
 																}
-																else if (NewEl.Descendants("piece").Except(query3a.Descendants("piece"), new XElementPieceComparer()).Union(query3a.Descendants("piece").Except(NewEl.Descendants("piece"), new XElementPieceComparer())).Count() == 0)
+																else if (NewEl.Descendants("piece").Except(opening.Descendants("piece"), new XElementPieceComparer()).Union(opening.Descendants("piece").Except(NewEl.Descendants("piece"), new XElementPieceComparer())).Count() == 0)
 																{
 																	canAdd = 1;
 																	insertModVal = NewEl;
@@ -1256,35 +1256,35 @@ namespace DorraLor.FpReport
 															if (canAdd == 1)
 															{
 																XElement tmpNewOpening = new XElement("opening");
-																tmpNewOpening.Add(new XElement(query3a.Element("xinsert")));
-																tmpNewOpening.Add(new XElement(query3a.Element("yinsert")));
+																tmpNewOpening.Add(new XElement(opening.Element("xinsert")));
+																tmpNewOpening.Add(new XElement(opening.Element("yinsert")));
 																int moltValue = Convert.ToInt16(insertModVal.Element("fp_multiply").Value.ToString());
 																insertModVal.Element("fp_multiply").SetValue(moltValue + 1);
-																if (insertModVal.Element("modcode") != null && query3a.Element("modcode") != null)
+																if (insertModVal.Element("modcode") != null && opening.Element("modcode") != null)
 																{
 																	String tmpVal = insertModVal.Element("fp_module").Value.ToString();
-																	String tmpVal1 = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(query3a.Element("modcode").Value.ToString()));
-																	insertModVal.Element("fp_module").SetValue(tmpVal + " " + tmpVal1);
+																	String moduleCode = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
+																	insertModVal.Element("fp_module").SetValue(tmpVal + " " + moduleCode);
 																}
 																insertModVal.Add(tmpNewOpening);
 															}
 															else
 															{
-																XElement newfpmoltiplicatora = new XElement("fp_multiply", "1");
-																if (query3a.Element("modcode") != null)
+																XElement fpMultiply = new XElement("fp_multiply", "1");
+																if (opening.Element("modcode") != null)
 																{
-																	String tmpVal = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(query3a.Element("modcode").Value.ToString()));
+																	String tmpVal = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
 																	XElement modcodeElement = new XElement("fp_module", tmpVal);
-																	query3a.Add(modcodeElement);
+																	opening.Add(modcodeElement);
 																}
-																query3a.Add(newfpmoltiplicatora);
-																newOpeningList.Add(query3a);
+																opening.Add(fpMultiply);
+																newOpeningList.Add(opening);
 															}
 														}
 													}
 													else
 													{
-														newVetElm.Add(query3a);
+														newVetElm.Add(opening);
 													}
 												}
 											}
