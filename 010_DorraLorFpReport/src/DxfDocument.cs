@@ -271,7 +271,7 @@ namespace FppUtilities
         public int ReadDXFProfile(string FileName = "", bool isCripted = false, string ForceLayerName = "", string LayerFilter = "", bool ApplyCS = false)
         {
             int err = 1;
-            int vr = 0;
+            int result = 0;
             int nVertex = 0;
             int l = 0;
             int c = 0;
@@ -297,8 +297,8 @@ namespace FppUtilities
             double b = 0;
             double z = 0;
             string area = "";
-            bool sw1 = false;
-            bool neg = false;
+            bool inEntities = false;
+            bool fileMissing = false;
             string layer = "";
             string line = "";
             string lnName = "";
@@ -320,17 +320,17 @@ namespace FppUtilities
             }
             if (File.Exists(FileName))
             {
-                System.IO.StreamReader s1 = new StreamReader(FileName);
-                using (s1)
+                System.IO.StreamReader reader = new StreamReader(FileName);
+                using (reader)
                 {
                     err = 0;
-                    while (s1.Peek() >= 0)
+                    while (reader.Peek() >= 0)
                     {
-                        line = s1.ReadLine();
+                        line = reader.ReadLine();
                         line = line.Trim();
                         if ( line.Length > 0)
                         {
-                            if (sw1)
+                            if (inEntities)
                             {
                                 if (line == LINE_TAG)
                                 {
@@ -444,9 +444,9 @@ namespace FppUtilities
                                 // its value line, which is read right away.
                                 if (line == LAYER_ID)
                                 {
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         layer = line;
                                     }
@@ -458,9 +458,9 @@ namespace FppUtilities
                                 else if (line == X1_ID)
                                 {
                                     x1 = 0;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         // Parsing uses the invariant culture with a sign, a
                                         // decimal point and an exponent allowed. A thousands
@@ -477,9 +477,9 @@ namespace FppUtilities
                                 else if (line == Y1_ID)
                                 {
                                     y1 = 0;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         y1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
@@ -492,9 +492,9 @@ namespace FppUtilities
                                 else if (line == X2_ID)
                                 {
                                     x2 = 0;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         x2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
@@ -507,9 +507,9 @@ namespace FppUtilities
                                 else if (line == Y2_ID)
                                 {
                                     y2 = 0;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         y2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
@@ -522,9 +522,9 @@ namespace FppUtilities
                                 else if (line == R_ID)
                                 {
                                     r = 0;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         r = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
@@ -537,9 +537,9 @@ namespace FppUtilities
                                 else if (line == A1_ID)
                                 {
                                     a1 = 0;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         a1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
@@ -552,9 +552,9 @@ namespace FppUtilities
                                 else if (line == A2_ID)
                                 {
                                     a2 = 0;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         a2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
@@ -567,9 +567,9 @@ namespace FppUtilities
                                 else if (line == B_ID)
                                 {
                                     bulge = 0;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         bulge = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
@@ -582,9 +582,9 @@ namespace FppUtilities
                                 else if (vtype == TEntityTypeEnum.POLYLINE_ID && line == FLAG_ID)
                                 {
                                     s = 0;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         s = int.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
@@ -596,9 +596,9 @@ namespace FppUtilities
                                 }
                                 else if (line == "2")
                                 {
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         area = line;
                                     }
@@ -609,9 +609,9 @@ namespace FppUtilities
                                 }
                                 else if (line == "1")
                                 {
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         lnName = line;
                                     }
@@ -624,9 +624,9 @@ namespace FppUtilities
                                 {
                                     // If the value line is missing, ha stays 1 and va stays 2.
                                     ha = 1;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         ha = int.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
                                     }
@@ -638,9 +638,9 @@ namespace FppUtilities
                                 else if (line == TEXT_V_ALIGNMENT_ID)
                                 {
                                     va = 2;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         va = int.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
                                     }
@@ -652,9 +652,9 @@ namespace FppUtilities
                                 else if (line == Z_EXTRUSION_DIR_ID)
                                 {
                                     z = 1;
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         z = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                         l++;
@@ -668,9 +668,9 @@ namespace FppUtilities
                                 {
                                     // The value of group 6 is parsed as an integer into colour. A
                                     // value that isn't a number gives colour 0.
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                         try
                                         {
@@ -689,9 +689,9 @@ namespace FppUtilities
                                 else if (line == COLOUR_NUMBER_ID)
                                 {
                                     // The colour number value is read but not used.
-                                    if (s1.Peek() >= 0)
+                                    if (reader.Peek() >= 0)
                                     {
-                                        line = s1.ReadLine();
+                                        line = reader.ReadLine();
                                         line = line.Trim();
                                     }
                                     else
@@ -707,9 +707,9 @@ namespace FppUtilities
                                     l++;
                                     c = 1;
                                 }
-                                else if (s1.Peek() >= 0)
+                                else if (reader.Peek() >= 0)
                                 {
-                                    line = s1.ReadLine();
+                                    line = reader.ReadLine();
                                     line = line.Trim();
                                 }
                                 else
@@ -887,7 +887,7 @@ namespace FppUtilities
                             // such as headers and blocks are ignored.
                             if (line == ENTITIES_TAG)
                             {
-                                sw1 = true;
+                                inEntities = true;
                             }
                         }
                     }
@@ -895,14 +895,14 @@ namespace FppUtilities
             }
             else
             {
-                neg = true;
+                fileMissing = true;
             }
 
             // Handle error and fallback
             if (EL.EnumEntities() == 0)
             {
                 EL.ClearEntities();
-                if (neg)
+                if (fileMissing)
                 {
                     EL.CreateText(0, 0, "DXF MISS", "0");
                 }
@@ -911,7 +911,7 @@ namespace FppUtilities
                     EL.CreateText(0, 0, "DXF ERROR", "0");
                 }
                 err = 1;
-                vr = -1;
+                result = -1;
             }
             if (EL.EntitiesNumber > 0)
             {
@@ -964,7 +964,7 @@ namespace FppUtilities
                     EL.OrientAndMove(rototras, ForceLayerName);
                 }
             }
-            return vr;
+            return result;
         }
 
         /// <summary>
@@ -999,7 +999,7 @@ namespace FppUtilities
             double z = 0;
             double zo = 0;
             string area = "";
-            bool sw1 = false;
+            bool inEntities = false;
             string layer = "";
             string line = "";
             string txt = "";
@@ -1010,13 +1010,13 @@ namespace FppUtilities
 
             // Unlike ReadDXFProfile, empty lines are not skipped here, and they are compared
             // against the tags like any other line.
-            using (var s1 = new StreamReader(filename))
+            using (var reader = new StreamReader(filename))
             {
-                while (s1.Peek() >= 0)
+                while (reader.Peek() >= 0)
                 {
-                    line = s1.ReadLine();
+                    line = reader.ReadLine();
                     line = line.Trim();
-                    if (sw1)
+                    if (inEntities)
                     {
                         if (line == LINE_TAG)
                         {
@@ -1095,9 +1095,9 @@ namespace FppUtilities
                         }
                         if (line == LAYER_ID)
                         {
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 layer = line;
                             }
@@ -1109,9 +1109,9 @@ namespace FppUtilities
                         else if (line == X1_ID)
                         {
                             x1 = 0;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 x1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
@@ -1124,9 +1124,9 @@ namespace FppUtilities
                         else if (line == Y1_ID)
                         {
                             y1 = 0;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 y1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
@@ -1139,9 +1139,9 @@ namespace FppUtilities
                         else if (line == X2_ID)
                         {
                             x2 = 0;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 x2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
@@ -1154,9 +1154,9 @@ namespace FppUtilities
                         else if (line == Y2_ID)
                         {
                             y2 = 0;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 y2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
@@ -1169,9 +1169,9 @@ namespace FppUtilities
                         else if (line == R_ID)
                         {
                             r = 0;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 r = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
@@ -1184,9 +1184,9 @@ namespace FppUtilities
                         else if (line == A1_ID)
                         {
                             a1 = 0;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 a1 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
@@ -1199,9 +1199,9 @@ namespace FppUtilities
                         else if (line == A2_ID)
                         {
                             a2 = 0;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 a2 = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
@@ -1214,9 +1214,9 @@ namespace FppUtilities
                         else if (line == B_ID)
                         {
                             bulge = 0;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 bulge = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
@@ -1229,9 +1229,9 @@ namespace FppUtilities
                         else if (vtype == TEntityTypeEnum.POLYLINE_ID && line == FLAG_ID)
                         {
                             s = 0;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 s = int.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
@@ -1243,9 +1243,9 @@ namespace FppUtilities
                         }
                         else if (line == "2")
                         {
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 area = line;
                             }
@@ -1256,9 +1256,9 @@ namespace FppUtilities
                         }
                         else if (line == "1")
                         {
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 txt = line;
                             }
@@ -1270,9 +1270,9 @@ namespace FppUtilities
                         else if (line == TEXT_H_ALIGNMENT_ID)
                         {
                             ha = 1;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 ha = int.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
                             }
@@ -1284,9 +1284,9 @@ namespace FppUtilities
                         else if (line == TEXT_V_ALIGNMENT_ID)
                         {
                             va = 2;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 va = int.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.NumberFormatInfo.InvariantInfo);
                             }
@@ -1298,9 +1298,9 @@ namespace FppUtilities
                         else if (line == Z_EXTRUSION_DIR_ID)
                         {
                             z = 1;
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                                 z = double.Parse(line, System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowExponent, System.Globalization.NumberFormatInfo.InvariantInfo);
                                 l++;
@@ -1312,9 +1312,9 @@ namespace FppUtilities
                         }
                         else if (line == LINE_TYPE_NAME_ID)
                         {
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                             }
                             else
@@ -1324,9 +1324,9 @@ namespace FppUtilities
                         }
                         else if (line == COLOUR_NUMBER_ID)
                         {
-                            if (s1.Peek() >= 0)
+                            if (reader.Peek() >= 0)
                             {
-                                line = s1.ReadLine();
+                                line = reader.ReadLine();
                                 line = line.Trim();
                             }
                             else
@@ -1339,9 +1339,9 @@ namespace FppUtilities
                             l++;
                             c = 1;
                         }
-                        else if (s1.Peek() >= 0)
+                        else if (reader.Peek() >= 0)
                         {
-                            line = s1.ReadLine();
+                            line = reader.ReadLine();
                             line = line.Trim();
                         }
                         else
@@ -1471,7 +1471,7 @@ namespace FppUtilities
                     }
                     if (line == ENTITIES_TAG)
                     {
-                        sw1 = true;
+                        inEntities = true;
                     }
                 }
             }
