@@ -228,14 +228,14 @@ namespace DorraLor.FpReport.Reports
                 if (!CheckIfClassIsPrintable(classType))
                     continue;
 
-                FPProGlsItemData glassItemFinded;
+                FPProGlsItemData glassItemFound;
 
                 // The merge key depends on the menu options. With print by class, class type is
                 // part of the key. Otherwise the item label is part of the key unless labels are
                 // switched off. With labels off and no class split, neither is in the key.
                 if (this._mainMenuExp.chkPrintGlsByClass.IsChecked.Value)
                 {
-                    glassItemFinded =
+                    glassItemFound =
                         lstGlassItems
                         .Find(x => x.series == GlassItem.series
                             && x.code == GlassItem.code
@@ -247,7 +247,7 @@ namespace DorraLor.FpReport.Reports
                 }
                 else if (!this._mainMenuExp.chkPrintGlsNotLabel.IsChecked.Value)
                 {
-                    glassItemFinded =
+                    glassItemFound =
                         lstGlassItems
                         .Find(x => x.series == GlassItem.series
                             && x.code == GlassItem.code
@@ -260,7 +260,7 @@ namespace DorraLor.FpReport.Reports
                 }
                 else
                 {
-                    glassItemFinded =
+                    glassItemFound =
                         lstGlassItems.Find(x => x.series == GlassItem.series
                             && x.code == GlassItem.code
                             && x.code == GlassItem.code
@@ -272,7 +272,7 @@ namespace DorraLor.FpReport.Reports
                 // List.Find returns default(T) when nothing matches. For this item type that
                 // default has null series and code, so this test means no merged entry exists yet
                 // for the key.
-                if (glassItemFinded.series == null && glassItemFinded.code == null)
+                if (glassItemFound.series == null && glassItemFound.code == null)
                 {
                     // The add, take-last, remove and re-add sequence leaves one new entry at the
                     // end of the list. Its area and perimeter are per-piece values times quantity,
@@ -290,13 +290,13 @@ namespace DorraLor.FpReport.Reports
                     // The found entry is a copy, not a reference into the list. It is removed, its
                     // totals are updated, and it is added back, so changes to it reach the list
                     // and the merged entry moves to the end.
-                    lstGlassItems.Remove(glassItemFinded);
+                    lstGlassItems.Remove(glassItemFound);
                     // Totals keep growing across duplicates. Area 0.5 x 3 merged with area 0.5 x 2
                     // gives area 2.5 and quantity 5.
-                    glassItemFinded.area += GlassItem.area * GlassItem.quantity;
-                    glassItemFinded.perimeter += GlassItem.perimeter * GlassItem.quantity;
-                    glassItemFinded.quantity += GlassItem.quantity;
-                    lstGlassItems.Add(glassItemFinded);
+                    glassItemFound.area += GlassItem.area * GlassItem.quantity;
+                    glassItemFound.perimeter += GlassItem.perimeter * GlassItem.quantity;
+                    glassItemFound.quantity += GlassItem.quantity;
+                    lstGlassItems.Add(glassItemFound);
                 }
             }
             #endregion
@@ -715,13 +715,13 @@ namespace DorraLor.FpReport.Reports
                 if (!classType.Equals(ClassType))
                     continue;
 
-                FPProGlsItemData glassItemFinded;
+                FPProGlsItemData glassItemFound;
 
                 // Class type is always in the merge key in this variant. The item label is added
                 // unless labels are switched off.
                 if (this._mainMenuExp.chkPrintGlsNotLabel.IsChecked.Value == false)
                 {
-                    glassItemFinded =
+                    glassItemFound =
                         lstGlassItems
                         .Find(x => x.series == GlassItem.series
                             && x.code == GlassItem.code
@@ -734,7 +734,7 @@ namespace DorraLor.FpReport.Reports
                 }
                 else
                 {
-                    glassItemFinded =
+                    glassItemFound =
                         lstGlassItems
                         .Find(x => x.series == GlassItem.series
                             && x.code == GlassItem.code
@@ -745,7 +745,7 @@ namespace DorraLor.FpReport.Reports
                             && x.treatment.name == GlassItem.treatment.name);
                 }
 
-                if (glassItemFinded.series == null && glassItemFinded.code == null)
+                if (glassItemFound.series == null && glassItemFound.code == null)
                 {
                     lstGlassItems.Add(GlassItem);
                     var l = lstGlassItems.Last();
@@ -757,11 +757,11 @@ namespace DorraLor.FpReport.Reports
                 }
                 else
                 {
-                    lstGlassItems.Remove(glassItemFinded);
-                    glassItemFinded.area += GlassItem.area * GlassItem.quantity;
-                    glassItemFinded.perimeter += GlassItem.perimeter * GlassItem.quantity;
-                    glassItemFinded.quantity += GlassItem.quantity;
-                    lstGlassItems.Add(glassItemFinded);
+                    lstGlassItems.Remove(glassItemFound);
+                    glassItemFound.area += GlassItem.area * GlassItem.quantity;
+                    glassItemFound.perimeter += GlassItem.perimeter * GlassItem.quantity;
+                    glassItemFound.quantity += GlassItem.quantity;
+                    lstGlassItems.Add(glassItemFound);
                 }
             }
             #endregion

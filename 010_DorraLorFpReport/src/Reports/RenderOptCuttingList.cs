@@ -99,7 +99,7 @@ namespace DorraLor.FpReport.Reports
 
             // Profiles are keyed by code plus external and internal treatment, so one code with
             // different treatments prints as separate sections.
-            foreach (var item in CurrentJob.OptItems.GroupBy(opt => new { code = opt.code, external = opt.externalTreatment, interanl = opt.internalTreatment }).OrderBy(g => mainMenuExp.chkPrintProfilesByClassOpt.IsChecked == true ? g.First().classType : null))
+            foreach (var item in CurrentJob.OptItems.GroupBy(opt => new { code = opt.code, externalTreatment = opt.externalTreatment, internalTreatment = opt.internalTreatment }).OrderBy(g => mainMenuExp.chkPrintProfilesByClassOpt.IsChecked == true ? g.First().classType : null))
             {
             
 
@@ -122,7 +122,7 @@ namespace DorraLor.FpReport.Reports
                 Rows.Insert(++currRows);
                 // 40 is the minimum space left on the page for a new profile header, compared with
                 // 36 for the rows that follow it.
-                Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 40);
+                CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 40);
                 Rows[currRows].Height = 20.0;
                 _currTotRepPrintedHeight = _currTotRepPrintedHeight + 20.0;
                 Cells[currRows, 0].SpanCols = 10;
@@ -163,12 +163,12 @@ namespace DorraLor.FpReport.Reports
 
 
                 Rows.Insert(++currRows);
-                Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                 Rows[currRows].Height = 4.0;
                 _currTotRepPrintedHeight = _currTotRepPrintedHeight + 4.0;
 
                 Rows.Insert(++currRows);
-                Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                 Rows[currRows].Height = 4.0;
                 _currTotRepPrintedHeight = _currTotRepPrintedHeight + 4.0;
 
@@ -197,7 +197,7 @@ namespace DorraLor.FpReport.Reports
                     var Piecelen = 0;
 
                     Rows.Insert(++currRows);
-                    Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                    CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                     Rows[currRows].Height = (Unit)8;
                     _currTotRepPrintedHeight += 8.0;
 
@@ -349,7 +349,7 @@ namespace DorraLor.FpReport.Reports
                         // A new row is inserted after each piece row so the next row or bar writes
                         // into a fresh row. This can trigger a page break.
                         Rows.Insert(++currRows);
-                        Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                        CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                         Cells[currRows, 1].SpanCols = 10;
                         Piecelen = 0;
 
@@ -367,7 +367,7 @@ namespace DorraLor.FpReport.Reports
                     }
                 }
                 Rows.Insert(++currRows);
-                Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                 Rows[currRows].Height = (Unit)8;
                 _currTotRepPrintedHeight = _currTotRepPrintedHeight + 8.0;
 
@@ -377,7 +377,7 @@ namespace DorraLor.FpReport.Reports
             int count1 = 0;//per la conta degli archi
             // This loop only checks whether any printable profile has an arc piece. It stops at
             // the first one, so count1 is always 0 or 1.
-            foreach (var item in CurrentJob.OptItems.GroupBy(opt => new { code = opt.code, external = opt.externalTreatment, interanl = opt.internalTreatment }))
+            foreach (var item in CurrentJob.OptItems.GroupBy(opt => new { code = opt.code, externalTreatment = opt.externalTreatment, internalTreatment = opt.internalTreatment }))
             {
                 var lst = item.First();
                 if (!CheckIfClassIsPrintable(lst.classType) || lst.BProfiloDaSaltare != 0)
@@ -397,7 +397,7 @@ namespace DorraLor.FpReport.Reports
                 currRows = AddCurrConfigInfo(currRows);
 
                 Rows.Insert(++currRows);
-                Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                 Utility.RepStyle.SetSectionHeaderTitleStyle(this, currRows, true);
                 Renderer.IncrementRepCurrentPageNumber();
                 lstCellsPgHeaderRowIndex.Add(currRows);
@@ -416,7 +416,7 @@ namespace DorraLor.FpReport.Reports
             if (count1 >= 1)
             {
 
-                foreach (var item3 in CurrentJob.OptItems.GroupBy(opt => new { code = opt.code, external = opt.externalTreatment, interanl = opt.internalTreatment }))
+                foreach (var item3 in CurrentJob.OptItems.GroupBy(opt => new { code = opt.code, externalTreatment = opt.externalTreatment, internalTreatment = opt.internalTreatment }))
                 {
                     var lst = item3.First();
                     if (!CheckIfClassIsPrintable(lst.classType) || lst.BProfiloDaSaltare != 0)
@@ -428,7 +428,7 @@ namespace DorraLor.FpReport.Reports
                     {
 
                         Rows.Insert(++currRows);
-                        Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                        CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                         Rows[currRows].Height = (Unit)20;
                         _currTotRepPrintedHeight = _currTotRepPrintedHeight + 20.0;
 
@@ -459,12 +459,12 @@ namespace DorraLor.FpReport.Reports
                         Cells[curRowProfInfo, 0].RenderObject = (RenderObject)new RenderProfInfo(arcsl.First(), profCount, totLength, totWeight, _currentRegularFontSize, 35);
 
                         Rows.Insert(++currRows);
-                        Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                        CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                         Rows[currRows].Height = (Unit)4;
                         _currTotRepPrintedHeight = _currTotRepPrintedHeight + 4.0;
 
                         Rows.Insert(++currRows);
-                        Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                        CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                         Rows[currRows].Height = (Unit)4;
                         _currTotRepPrintedHeight = _currTotRepPrintedHeight + 4.0;
 
@@ -488,7 +488,7 @@ namespace DorraLor.FpReport.Reports
                             var Piecelen = 0;
 
                             Rows.Insert(++currRows);
-                            Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                            CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                             Rows[currRows].Height = (Unit)8;
                             _currTotRepPrintedHeight += 8.0;
 
@@ -621,7 +621,7 @@ namespace DorraLor.FpReport.Reports
                                     Cells[currRows, 1].Style.BackColor = Color.FromArgb(byte.MaxValue, 230, 230, 230);
                                 hasGrayBackground = !hasGrayBackground;
                                 Rows.Insert(++currRows);
-                                Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                                CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                                 Cells[currRows, 1].SpanCols = 10;
                                 Piecelen = 0;
 
@@ -637,7 +637,7 @@ namespace DorraLor.FpReport.Reports
                             }
                         }
                         Rows.Insert(++currRows);
-                        Chekspace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
+                        CheckSpace(ref totPageHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 36);
                         Rows[currRows].Height = (Unit)8;
                         _currTotRepPrintedHeight = _currTotRepPrintedHeight + 8.0;
                     }
@@ -1006,7 +1006,7 @@ namespace DorraLor.FpReport.Reports
         /// break adds a config footer and a section header, records the header row, counts the
         /// page, and resets the running height to the header height.
         /// </summary>
-        private void Chekspace(ref int defaultTempHeight, ref int totPgs, List<int> lstCellsPgHeaderRowIndex, ref int currRows, int space = 36)
+        private void CheckSpace(ref int defaultTempHeight, ref int totPgs, List<int> lstCellsPgHeaderRowIndex, ref int currRows, int space = 36)
         {
             if ((double)Renderer.CurrentPageBodyHeight - _currTotRepPrintedHeight >= space)
                 return;

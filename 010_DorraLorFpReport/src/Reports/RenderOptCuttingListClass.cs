@@ -125,11 +125,11 @@ namespace DorraLor.FpReport.Reports
                     {
                         RenderByClassInfo(ref defaultTempHeight, ref pgPrinted, ref repeat, lstCellsPgHeaderRowIndex, ref lastRowIndex, ref mNumClassRendered, classStr, out endCurrCycleCounter, out endCurrQuantity);
                     }
-                    foreach (var ffff in gr.Value)
+                    foreach (var codeGroup in gr.Value)
                     {
                         // Pieces of one code are split again by external and internal treatment.
                         // The same code with different treatments gets separate sections.
-                        var treatt = from optorder in ffff.Value
+                        var treatt = from optorder in codeGroup.Value
                                      group optorder by new { optorder.code, optorder.externalTreatment, optorder.internalTreatment };
 
                         foreach (var h in treatt)
@@ -151,7 +151,7 @@ namespace DorraLor.FpReport.Reports
                                 // The space check runs after the row insert. If a page break
                                 // happens, lastRowIndex moves past the config row and the new
                                 // header, and the section continues there.
-                                Chekspace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
+                                CheckSpace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
 
 
 
@@ -219,7 +219,7 @@ namespace DorraLor.FpReport.Reports
                                         lastRowIndex++;
                                         ((TableVectorCollection)Rows).Insert(lastRowIndex);
                                         
-                                        Chekspace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
+                                        CheckSpace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
 
                                         // The bar caption row is 8 high. Its left cell shows
                                         // "quantity x length" and the residue line.
@@ -397,7 +397,7 @@ namespace DorraLor.FpReport.Reports
                                             // next chunk or bar, with its own space check.
                                             lastRowIndex++;
                                             ((TableVectorCollection)Rows).Insert(lastRowIndex);
-                                            Chekspace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
+                                            CheckSpace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
                                             Cells[lastRowIndex, 1].SpanCols = 10;
                                             nPiecesPrinted = 0;
 
@@ -431,7 +431,7 @@ namespace DorraLor.FpReport.Reports
                                 // Spacer row of 8 between profile sections.
                                 lastRowIndex++;
                                 ((TableVectorCollection)Rows).Insert(lastRowIndex);
-                                Chekspace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
+                                CheckSpace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
                                 Rows[lastRowIndex].Height = 8;
                                 _currTotRepPrintedHeight += 8;
                                 #endregion
@@ -493,7 +493,7 @@ namespace DorraLor.FpReport.Reports
 
                 ((TableVectorCollection)Rows).Insert(lastRowIndex + 1);
                 lastRowIndex++;
-                Chekspace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
+                CheckSpace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
                 Utility.RepStyle.SetSectionHeaderTitleStyle(this, lastRowIndex, true);
 
                 //***************** CONTROLLI GESTIONE MEMORIA DA DEFINIRE ************************
@@ -561,7 +561,7 @@ namespace DorraLor.FpReport.Reports
                                     #region headerInfo
                                     lastRowIndex++;
                                     ((TableVectorCollection)Rows).Insert(lastRowIndex);
-                                    Chekspace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
+                                    CheckSpace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
 
                                     //memorizziamo la prima linea della sezione in questione (Codice->Componimento)
                                     Rows[lastRowIndex].Height = 20;
@@ -613,7 +613,7 @@ namespace DorraLor.FpReport.Reports
 
                                         lastRowIndex++;
                                         ((TableVectorCollection)Rows).Insert(lastRowIndex);
-                                        Chekspace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
+                                        CheckSpace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
 
                                         //spaziamo di 3 dal riquadro superiore
                                         Rows[lastRowIndex].Height = 8;
@@ -761,7 +761,7 @@ namespace DorraLor.FpReport.Reports
                                             Cells[lastRowIndex, 1].RenderObject = renderAreaMolt;
                                             lastRowIndex++;
                                             ((TableVectorCollection)Rows).Insert(lastRowIndex);
-                                            Chekspace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
+                                            CheckSpace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
                                             Cells[lastRowIndex, 1].SpanCols = 10;
                                             nPiecesPrinted = 0;
 
@@ -791,7 +791,7 @@ namespace DorraLor.FpReport.Reports
                                     #region spazi fra FP
                                     lastRowIndex++;
                                     ((TableVectorCollection)Rows).Insert(lastRowIndex);
-                                    Chekspace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
+                                    CheckSpace(ref defaultTempHeight, ref pgPrinted, lstCellsPgHeaderRowIndex, ref lastRowIndex);//verifica spazio
                                     Rows[lastRowIndex].Height = 8;
                                     _currTotRepPrintedHeight += 8;
                                     #endregion
@@ -828,7 +828,7 @@ namespace DorraLor.FpReport.Reports
         /// header row is registered, then currRows moves two rows past that header. The caller
         /// keeps writing from the moved index.
         /// </summary>
-        private void Chekspace(ref int defaultTempHeight, ref int totPgs, List<int> lstCellsPgHeaderRowIndex, ref int currRows)
+        private void CheckSpace(ref int defaultTempHeight, ref int totPgs, List<int> lstCellsPgHeaderRowIndex, ref int currRows)
         {
             // The threshold is compared against CurrentPageBodyHeight, not against
             // defaultTempHeight. defaultTempHeight is only kept up to date.

@@ -115,9 +115,9 @@ namespace DorraLor.FpReport.Reports
                         var GroupedByOptOrder =
                             profCode.Value.GroupBy(optorder => new { optorder.code, optorder.externalTreatment, optorder.internalTreatment, optorder.stock_code });
 
-                        foreach (var pranz in GroupedByOptOrder)
+                        foreach (var treatmentGroup in GroupedByOptOrder)
                         {
-                            FPProOptItemData lst = pranz.First();
+                            FPProOptItemData lst = treatmentGroup.First();
                             // Profiles whose BProfiloDaSaltare is not 0 are left out of the
                             // straight-cut section entirely.
                             if (lst.BProfiloDaSaltare == 0)
@@ -135,7 +135,7 @@ namespace DorraLor.FpReport.Reports
                                 totLength = 0;
                                 totWeight = 0;
 
-                                var GroupedByBarID = pranz.GroupBy(FPProOptItemData => FPProOptItemData.BarId);
+                                var GroupedByBarID = treatmentGroup.GroupBy(FPProOptItemData => FPProOptItemData.BarId);
 
                                 foreach (var bar in GroupedByBarID)
                                 {
@@ -463,10 +463,10 @@ namespace DorraLor.FpReport.Reports
                         var GroupedByOptOrder =
                             profCode.Value.GroupBy(optorder => new { optorder.code, optorder.externalTreatment, optorder.internalTreatment });
 
-                        foreach (var pranz in GroupedByOptOrder)
+                        foreach (var treatmentGroup in GroupedByOptOrder)
                         {
-                            FPProOptItemData lst = pranz.First();
-                            IEnumerable<FPProOptItemData> optOrder = pranz.Where(x => x.isarc == 1);
+                            FPProOptItemData lst = treatmentGroup.First();
+                            IEnumerable<FPProOptItemData> optOrder = treatmentGroup.Where(x => x.isarc == 1);
 
                             if (optOrder.Count() >= 1 && lst.BProfiloDaSaltare == 0)
                             {

@@ -366,7 +366,7 @@ namespace DorraLor.FpReport.Reports
             // then measured against this counter.
             _currTotRepPrintedHeight = Utility.RepStyle.SectionHeaderHeight;
             List<FPProPanItemData> outOfSquare = new List<FPProPanItemData>();
-            foreach (var hSeenGrp_ in lstPanItemsGrouped)
+            foreach (var panGroup in lstPanItemsGrouped)
             {
                 outOfSquare.Clear();
                 // Shading starts in the same state for every group, so each block looks the same
@@ -377,7 +377,7 @@ namespace DorraLor.FpReport.Reports
                 int sumQuant = 0;
                 double sumKg1 = 0;
                 double szMQDens = 0;
-                foreach (FPProPanItemData fPPro_ in hSeenGrp_)
+                foreach (FPProPanItemData fPPro_ in panGroup)
                 {
                     // Group totals are computed before any row is printed, because the group
                     // header shows them first.
@@ -391,7 +391,7 @@ namespace DorraLor.FpReport.Reports
                     if (szMQDens > 0) { sumKg1 = sumKg1 + (Math.Round((szMQDens * (double)fPPro_.area) / 1000, 3)); }
                 }
                 bool isLoopFirstRow = false;
-                foreach (FPProPanItemData item in hSeenGrp_)
+                foreach (FPProPanItemData item in panGroup)
                 {
 
                     #region Print Profile headers ******
@@ -850,7 +850,7 @@ namespace DorraLor.FpReport.Reports
 
             _currTotRepPrintedHeight = Utility.RepStyle.SectionHeaderHeight;
             List<FPProPanItemData> outOfSquare = new List<FPProPanItemData>();
-            foreach (var hSeenGrp_ in lstPanItemsGrouped)
+            foreach (var panGroup in lstPanItemsGrouped)
             {
                 outOfSquare.Clear();
                 isAlterRow = true;
@@ -860,7 +860,7 @@ namespace DorraLor.FpReport.Reports
                 int sumQuant = 0;
                 double sumKg1 = 0;
                 double szMQDens1 = 0;
-                foreach (FPProPanItemData fPPro_ in hSeenGrp_)
+                foreach (FPProPanItemData fPPro_ in panGroup)
                 {
                     sumArea = sumArea + (double)fPPro_.area;
                     sumPeri = sumPeri + (double)fPPro_.perimeter;
@@ -872,7 +872,7 @@ namespace DorraLor.FpReport.Reports
                 // on whether the group has rows.
                 totPieces = totPieces + sumQuant;
                 bool isLoopFirstRow = false;
-                foreach (FPProPanItemData item in hSeenGrp_)
+                foreach (FPProPanItemData item in panGroup)
                 {
                     #region Print Profile header ******
                     if (!isLoopFirstRow)

@@ -303,12 +303,12 @@ namespace DorraLor.FpReport.Reports
                     alt = false;
                     // Out-of-square panels of this code are listed with a cutting drawing each,
                     // one per table row.
-                    List<DorraLor.Core.FPPro.FPProPanItemData> lstFueriSquadro = new List<DorraLor.Core.FPPro.FPProPanItemData>();
+                    List<DorraLor.Core.FPPro.FPProPanItemData> lstOutOfSquare = new List<DorraLor.Core.FPPro.FPProPanItemData>();
                     foreach (DorraLor.Core.FPPro.FPProPanItemData item in CurrentJob.PanItems)
                     {
                         if (item.code == datas.code && item.series == datas.series && item.item == datas.item && item.ous != 0 && (_mainMenuExp.chkPrintPanByClass.IsChecked != true || item.classType == datas.classType) && CheckIfClassIsPrintable(item.classType))
                         {
-                            lstFueriSquadro.Add(item);
+                            lstOutOfSquare.Add(item);
                         }
                     }
 
@@ -319,7 +319,7 @@ namespace DorraLor.FpReport.Reports
                     this.Cells[currRows, 0].SpanCols = TOT_COLS;
                     _currTotRepPrintedHeight += 5;
                     alt = false;
-                    if (lstFueriSquadro.Count > 0)
+                    if (lstOutOfSquare.Count > 0)
                     {
                         CheckSpace(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 5, doc);
                         this.Rows.Insert(++currRows);
@@ -332,14 +332,14 @@ namespace DorraLor.FpReport.Reports
                     int rowsAll = 2;
                     // With cols fixed at 1, each pass handles one panel. The wrapper has rowsAll *
                     // cols = 2 cells: the drawing goes in cell 0 and the data table in cell 1.
-                    for (int count = 0; count < lstFueriSquadro.Count(); count += cols)
+                    for (int count = 0; count < lstOutOfSquare.Count(); count += cols)
                     {
                         DorraLor.Core.FPPro.FPProPanItemData data = new DorraLor.Core.FPPro.FPProPanItemData();
                         if (cols > 0)
                         {
-                            if (count < lstFueriSquadro.Count())
+                            if (count < lstOutOfSquare.Count())
                             {
-                                data = lstFueriSquadro[count];
+                                data = lstOutOfSquare[count];
                             }
                         }
                         CheckSpace(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 60, doc);
@@ -409,7 +409,7 @@ namespace DorraLor.FpReport.Reports
                     }
                     // After the out-of-square block, two bordered 5-high spacer rows separate this
                     // code group from the next.
-                    if (lstFueriSquadro.Count > 0)
+                    if (lstOutOfSquare.Count > 0)
                     {
                         CheckSpace(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 5);
                         this.Rows.Insert(++currRows);

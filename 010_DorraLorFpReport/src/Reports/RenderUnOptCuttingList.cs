@@ -794,7 +794,7 @@ namespace DorraLor.FpReport.Reports
                                 int curRowTotPiece = 0;
                                 bool setBackColor = false;
                                 double totWeight = 0;
-                                int totProfLentgh = 0;
+                                int totProfLength = 0;
                                 int tmpCurrRows = 0;
                                 RenderByProfInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, out tmpCurrRows);
 
@@ -804,7 +804,7 @@ namespace DorraLor.FpReport.Reports
                                     {
                                         //appendo i dati al report
                                         RenderCutInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows,
-                                            ref setBackColor, ref totWeight, ref totProfLentgh, item, ref totPiecesByClass);
+                                            ref setBackColor, ref totWeight, ref totProfLength, item, ref totPiecesByClass);
 
                                         curRowTotPiece += item.quantity;
                                     }
@@ -814,7 +814,7 @@ namespace DorraLor.FpReport.Reports
                                 if (_mainMenuExp.chkSeparateFromItemLstOne.IsChecked == true)
                                 {
                                     this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(groupedTypeItem.Value[0], curRowTotPiece,
-                                        totProfLentgh, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
+                                        totProfLength, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
                                     // With one-unit output, the class weight adds per-unit
                                     // weights, while the profile row still receives the full
                                     // weight.
@@ -823,7 +823,7 @@ namespace DorraLor.FpReport.Reports
                                 else
                                 {
                                     this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(groupedTypeItem.Value[0], curRowTotPiece,
-                                        totProfLentgh, totWeight, _currentRegularFontSize, 35, 0);
+                                        totProfLength, totWeight, _currentRegularFontSize, 35, 0);
                                     weightClass += totWeight;
                                 }
 
@@ -859,7 +859,7 @@ namespace DorraLor.FpReport.Reports
                                 int curRowTotPiece = 0;
                                 bool setBackColor = false;
                                 double totWeight = 0;
-                                int totProfLentgh = 0;
+                                int totProfLength = 0;
                                 int tmpCurrRows = 0;
                                 RenderByProfInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, out tmpCurrRows);
 
@@ -867,7 +867,7 @@ namespace DorraLor.FpReport.Reports
                                 {
                                 
                                     RenderCutInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows,
-                                        ref setBackColor, ref totWeight, ref totProfLentgh, item, ref totPiecesByClass);
+                                        ref setBackColor, ref totWeight, ref totProfLength, item, ref totPiecesByClass);
                                     
                                     curRowTotPiece += item.quantity;
                                 }
@@ -875,13 +875,13 @@ namespace DorraLor.FpReport.Reports
                                 if (_mainMenuExp.chkSeparateFromItemLstOne.IsChecked == true)
                                 {
                                     this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(groupedTypeItem.Value[0],
-                                        curRowTotPiece, totProfLentgh, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
+                                        curRowTotPiece, totProfLength, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
                                     weightClass += totWeight / _jobItems[0].Quantity;
                                 }
                                 else
                                 {
                                     this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(groupedTypeItem.Value[0],
-                                        curRowTotPiece, totProfLentgh, totWeight, _currentRegularFontSize, 35, 0);
+                                        curRowTotPiece, totProfLength, totWeight, _currentRegularFontSize, 35, 0);
                                     weightClass += totWeight;
                                 }
                             }
@@ -959,7 +959,7 @@ namespace DorraLor.FpReport.Reports
                                         int curRowTotPiece = 0;
                                         bool setBackColor = false;
                                         double totWeight = 0;
-                                        int totProfLentgh = 0;
+                                        int totProfLength = 0;
 
                                         int tmpCurrRows = 0;
                                         RenderByProfInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, out tmpCurrRows);
@@ -972,7 +972,7 @@ namespace DorraLor.FpReport.Reports
                                             {
                                                 //appendo i dati al report
                                                 RenderCutInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows,
-                                                    ref setBackColor, ref totWeight, ref totProfLentgh, item, ref totPiecesByClass);
+                                                    ref setBackColor, ref totWeight, ref totProfLength, item, ref totPiecesByClass);
 
                                                 curRowTotPiece += item.quantity;
                                             }
@@ -982,13 +982,13 @@ namespace DorraLor.FpReport.Reports
                                         if (_mainMenuExp.chkSeparateFromItemLstOne.IsChecked == true)
                                         {
                                             this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(profByUseEItem.Value[0],
-                                                curRowTotPiece, totProfLentgh, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
+                                                curRowTotPiece, totProfLength, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
                                             weightClass += totWeight / _jobItems[0].Quantity;
                                         }
                                         else
                                         {
                                             this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(profByUseEItem.Value[0],
-                                                curRowTotPiece, totProfLentgh, Math.Round(totWeight, 3), _currentRegularFontSize, 35, 0);
+                                                curRowTotPiece, totProfLength, Math.Round(totWeight, 3), _currentRegularFontSize, 35, 0);
                                             weightClass += totWeight;
                                         }
                                     }
@@ -1023,7 +1023,7 @@ namespace DorraLor.FpReport.Reports
                                         int curRowTotPiece = 0;
                                         bool setBackColor = false;
                                         double totWeight = 0;
-                                        int totProfLentgh = 0;
+                                        int totProfLength = 0;
 
                                         int tmpCurrRows = 0;
                                         RenderByProfInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, out tmpCurrRows);
@@ -1033,7 +1033,7 @@ namespace DorraLor.FpReport.Reports
 
                                             //appendo i dati al report
                                             RenderCutInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows,
-                                                ref setBackColor, ref totWeight, ref totProfLentgh, item, ref totPiecesByClass);
+                                                ref setBackColor, ref totWeight, ref totProfLength, item, ref totPiecesByClass);
 
                                             curRowTotPiece += item.quantity;
                                         }
@@ -1041,13 +1041,13 @@ namespace DorraLor.FpReport.Reports
                                         if (_mainMenuExp.chkSeparateFromItemLstOne.IsChecked == true)
                                         {
                                             this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(profByUseEItem.Value[0],
-                                                curRowTotPiece, totProfLentgh, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
+                                                curRowTotPiece, totProfLength, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
                                             weightClass += totWeight / _jobItems[0].Quantity;
                                         }
                                         else
                                         {
                                             this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(profByUseEItem.Value[0],
-                                                curRowTotPiece, totProfLentgh, Math.Round(totWeight, 3), _currentRegularFontSize, 35, 0);
+                                                curRowTotPiece, totProfLength, Math.Round(totWeight, 3), _currentRegularFontSize, 35, 0);
                                             weightClass += totWeight;
 
                                         }
