@@ -331,7 +331,7 @@ namespace DorraLor.FpReport.Reports
                 Double totGlassPerim = 0;
                 int totGlassQnt = 0;
                 Double totDensity = 0;
-                Double totWeigth = 0;
+                Double totWeight = 0;
 
                 foreach (FPProGlsItemData FPProGlsItemData in FPProGlsItemDatas)
                 {
@@ -345,7 +345,7 @@ namespace DorraLor.FpReport.Reports
                     totDensity = Cache.ProfileCache.GetGlassDensity(FPProGlsItemData.code);
 
                     if (totDensity > 0d)
-                        totWeigth += Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
+                        totWeight += Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
                 }
 
                 var bFirstRowGlsItems = false;
@@ -386,7 +386,7 @@ namespace DorraLor.FpReport.Reports
                         this.Cells[currRows, 0].SpanCols = 8;
 
 
-                        this.Cells[currRows, 0].RenderObject = new RenderProfInfo(FPProGlsItemData, totGlassQnt, totGlassArea, totGlassPerim, totWeigth / 1000, _currentRegularFontSize, 35);
+                        this.Cells[currRows, 0].RenderObject = new RenderProfInfo(FPProGlsItemData, totGlassQnt, totGlassArea, totGlassPerim, totWeight / 1000, _currentRegularFontSize, 35);
 
                         CheckSpace(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 5);
                         this.Rows.Insert(++currRows);
@@ -475,12 +475,12 @@ namespace DorraLor.FpReport.Reports
                             Utility.RepStyle.SetCellStyle(glassInfo.Cells[1, 3], MeasurementUnits.FormatArea(FPProGlsItemData.area), true, printBarCode, _currentRegularFontSize);
 
                             totDensity = Cache.ProfileCache.GetGlassDensity(FPProGlsItemData.code);
-                            var currWeigth = 0.0d;
+                            var currWeight = 0.0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
+                                currWeight = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
 
-                            Utility.RepStyle.SetCellStyle(glassInfo.Cells[1, 4], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize);
+                            Utility.RepStyle.SetCellStyle(glassInfo.Cells[1, 4], MeasurementUnits.FormatMass(currWeight / 1000), true, printBarCode, _currentRegularFontSize);
 
                             this.Cells[currRows, 0].RenderObject = glassInfo;
                         }
@@ -501,12 +501,12 @@ namespace DorraLor.FpReport.Reports
                             Utility.RepStyle.SetCellStyle(glassInfo.Cells[1, 5], FPProGlsItemData.item.ToString(), true, printBarCode, _currentRegularFontSize);
 
                             totDensity = Cache.ProfileCache.GetGlassDensity(FPProGlsItemData.code);
-                            var currWeigth = 0.0d;
+                            var currWeight = 0.0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
+                                currWeight = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
 
-                            Utility.RepStyle.SetCellStyle(glassInfo.Cells[1, 6], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize);
+                            Utility.RepStyle.SetCellStyle(glassInfo.Cells[1, 6], MeasurementUnits.FormatMass(currWeight / 1000), true, printBarCode, _currentRegularFontSize);
 
                             this.Cells[currRows, 0].RenderObject = glassInfo;
                         }
@@ -621,12 +621,12 @@ namespace DorraLor.FpReport.Reports
                             Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[3, 1], MeasurementUnits.FormatArea(currentFpProGlsItemData.area), true, !printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
                             totDensity = Cache.ProfileCache.GetGlassDensity(currentFpProGlsItemData.code);
-                            var currWeigth = 0d;
+                            var currWeight = 0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
+                                currWeight = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
 
-                            Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[4, 1], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
+                            Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[4, 1], MeasurementUnits.FormatMass(currWeight / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
                             glassInfo.Cells[0, 1].RenderObject = glassInfoSec;
                             glassInfo.Cells[0, 1].CellStyle.Borders.All = LineDef.Default;
@@ -655,12 +655,12 @@ namespace DorraLor.FpReport.Reports
                             Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[5, 1], currentFpProGlsItemData.item.ToString(), true, !printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
                             totDensity = Cache.ProfileCache.GetGlassDensity(currentFpProGlsItemData.code);
-                            var currWeigth = 0d;
+                            var currWeight = 0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
+                                currWeight = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
 
-                            Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[6, 1], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
+                            Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[6, 1], MeasurementUnits.FormatMass(currWeight / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
                             totDensity = Cache.ProfileCache.GetGlassDensity(currentFpProGlsItemData.code);
 
@@ -795,7 +795,7 @@ namespace DorraLor.FpReport.Reports
                 Double totGlassPerim = 0;
                 int totGlassQnt = 0;
                 Double totDensity = 0;
-                Double totWeigth = 0;
+                Double totWeight = 0;
 
                 foreach (FPProGlsItemData FPProGlsItemData in FPProGlsItemDatas)
                 {
@@ -805,7 +805,7 @@ namespace DorraLor.FpReport.Reports
                     totDensity = Cache.ProfileCache.GetGlassDensity(FPProGlsItemData.code);
 
                     if (totDensity > 0d)
-                        totWeigth += Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
+                        totWeight += Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
                 }
                 // The piece total is added before any rows are written, once per group.
                 totPieces = totPieces + totGlassQnt;
@@ -836,7 +836,7 @@ namespace DorraLor.FpReport.Reports
                         _currTotRepPrintedHeight = _currTotRepPrintedHeight + 20;
                         this.Cells[currRows, 0].SpanCols = TOT_COLS;
 
-                        this.Cells[currRows, 0].RenderObject = new RenderProfInfo(FPProGlsItemData, totGlassQnt, totGlassArea, totGlassPerim, totWeigth / 1000, _currentRegularFontSize, 35);
+                        this.Cells[currRows, 0].RenderObject = new RenderProfInfo(FPProGlsItemData, totGlassQnt, totGlassArea, totGlassPerim, totWeight / 1000, _currentRegularFontSize, 35);
 
                         // RIGHE VUOTE SPAZIATURA
                         CheckSpace(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, 5);
@@ -922,12 +922,12 @@ namespace DorraLor.FpReport.Reports
                             Utility.RepStyle.SetCellStyle(glassInfo.Cells[0, 3], MeasurementUnits.FormatArea(FPProGlsItemData.area), true, printBarCode, _currentRegularFontSize);
 
                             totDensity = Cache.ProfileCache.GetGlassDensity(FPProGlsItemData.code);
-                            var currWeigth = 0.0d;
+                            var currWeight = 0.0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
+                                currWeight = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
 
-                            Utility.RepStyle.SetCellStyle(glassInfo.Cells[0, 4], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize);
+                            Utility.RepStyle.SetCellStyle(glassInfo.Cells[0, 4], MeasurementUnits.FormatMass(currWeight / 1000), true, printBarCode, _currentRegularFontSize);
 
                             this.Cells[currRows, 0].RenderObject = glassInfo;
                         }
@@ -946,12 +946,12 @@ namespace DorraLor.FpReport.Reports
                             Utility.RepStyle.SetCellStyle(glassInfo.Cells[0, 5], FPProGlsItemData.item.ToString(), true, printBarCode, _currentRegularFontSize);
 
                             totDensity = Cache.ProfileCache.GetGlassDensity(FPProGlsItemData.code);
-                            var currWeigth = 0.0d;
+                            var currWeight = 0.0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
+                                currWeight = Math.Round(totDensity * FPProGlsItemData.area / 1000d, 3);
 
-                            Utility.RepStyle.SetCellStyle(glassInfo.Cells[0, 6], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize);
+                            Utility.RepStyle.SetCellStyle(glassInfo.Cells[0, 6], MeasurementUnits.FormatMass(currWeight / 1000), true, printBarCode, _currentRegularFontSize);
 
                             this.Cells[currRows, 0].RenderObject = glassInfo;
                         }
@@ -1050,12 +1050,12 @@ namespace DorraLor.FpReport.Reports
                             Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[3, 1], MeasurementUnits.FormatArea(currentFpProGlsItemData.area), true, !printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
                             totDensity = Cache.ProfileCache.GetGlassDensity(currentFpProGlsItemData.code);
-                            var currWeigth = 0d;
+                            var currWeight = 0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
+                                currWeight = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
 
-                            Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[4, 1], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
+                            Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[4, 1], MeasurementUnits.FormatMass(currWeight / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
                             glassInfo.Cells[0, 1].RenderObject = glassInfoSec;
                             glassInfo.Cells[0, 1].CellStyle.Borders.All = LineDef.Default;
@@ -1084,12 +1084,12 @@ namespace DorraLor.FpReport.Reports
                             Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[5, 1], currentFpProGlsItemData.item.ToString(), true, !printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
                             totDensity = Cache.ProfileCache.GetGlassDensity(currentFpProGlsItemData.code);
-                            var currWeigth = 0d;
+                            var currWeight = 0d;
 
                             if (totDensity > 0d)
-                                currWeigth = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
+                                currWeight = Math.Round(totDensity * currentFpProGlsItemData.area / 1000d, 3);
 
-                            Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[6, 1], MeasurementUnits.FormatMass(currWeigth / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
+                            Utility.RepStyle.SetCellStyle(glassInfoSec.Cells[6, 1], MeasurementUnits.FormatMass(currWeight / 1000), true, printBarCode, _currentRegularFontSize, AlignHorzEnum.Left, AlignVertEnum.Center);
 
                             glassInfo.Cells[0, 1].RenderObject = glassInfoSec;
                             glassInfo.Cells[0, 1].CellStyle.Borders.All = LineDef.Default;

@@ -354,8 +354,8 @@ namespace DorraLor.FpReport.Reports
                                 var correctedGasketLength = (fit.length +
                                                           (fit.length * Convert.ToDouble(FPProIni.General.GasketsCorrection, System.Globalization.CultureInfo.InvariantCulture.NumberFormat)) /
                                                           100);
-                                var gasketLenght = MeasurementUnits.FormatDistance(correctedGasketLength, false, true, -1, -1, false, false);
-                                RepStyle.SetCellStyle(Cells[_currentFitInd, 11], gasketLenght, true, table, _currentRegularFontSize);
+                                var gasketLength = MeasurementUnits.FormatDistance(correctedGasketLength, false, true, -1, -1, false, false);
+                                RepStyle.SetCellStyle(Cells[_currentFitInd, 11], gasketLength, true, table, _currentRegularFontSize);
                             }
                             else if (fit.Type == (int)FPProItemData.FittingsTypes.LinearFitting && fit.length != -1)
                             {
@@ -365,8 +365,8 @@ namespace DorraLor.FpReport.Reports
                                 var correctedfittingsLength = (fit.length +
                                                           (fit.length * Convert.ToDouble(FPProIni.General.LinearFittingsCorrection, System.Globalization.CultureInfo.InvariantCulture.NumberFormat)) /
                                                           100);
-                                var fittingsLenght = MeasurementUnits.FormatDistance(correctedfittingsLength, true, true, -1, -1, false, false);
-                                RepStyle.SetCellStyle(Cells[_currentFitInd, 11], $"{fit.FMultiply}x {fittingsLenght}", true, table, _currentRegularFontSize);
+                                var fittingsLength = MeasurementUnits.FormatDistance(correctedfittingsLength, true, true, -1, -1, false, false);
+                                RepStyle.SetCellStyle(Cells[_currentFitInd, 11], $"{fit.FMultiply}x {fittingsLength}", true, table, _currentRegularFontSize);
                             }
                             else if (fit.Type == (int)FPProItemData.FittingsTypes.SquareFitting && fit.length != -1 && fit.height != -1)
                             {
@@ -379,10 +379,10 @@ namespace DorraLor.FpReport.Reports
                                 var correctedfittingsHeight = (Convert.ToDouble(fit.height) +
                                                           (Convert.ToDouble(fit.height) * Convert.ToDouble(FPProIni.General.LinearFittingsCorrection, System.Globalization.CultureInfo.InvariantCulture.NumberFormat)) /
                                                           100);
-                                string newLenght = MeasurementUnits.FormatDistance(correctedfittingsLength, true, false, -1, -1, false, false);
+                                string newLength = MeasurementUnits.FormatDistance(correctedfittingsLength, true, false, -1, -1, false, false);
                                 string newHeight = MeasurementUnits.FormatDistance(correctedfittingsHeight, true, false, -1, -1, false, false);
                                 RepStyle.SetCellStyle(Cells[_currentFitInd, 11],
-                                    fit.FMultiply + "x (" + newLenght + " x " + newHeight + ") " + MeasurementUnits.CurrentDistanceUnit(true), true, table, _currentRegularFontSize);
+                                    fit.FMultiply + "x (" + newLength + " x " + newHeight + ") " + MeasurementUnits.CurrentDistanceUnit(true), true, table, _currentRegularFontSize);
                             }
                             else if (fit.Type == (int)FPProItemData.FittingsTypes.FittingORSparePart
                                  && fit.FMultiply != 0)

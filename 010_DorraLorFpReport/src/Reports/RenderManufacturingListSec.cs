@@ -747,11 +747,11 @@ namespace DorraLor.FpReport.Reports
                     // separator.
                     if (fit.Type == (short) UnionType.Gasket)
                     {
-                        double noCorrLenght = fit.length;
+                        double noCorrLength = fit.length;
                         string fitLength =
                             MeasurementUnits.FormatDistance(
-                                noCorrLenght +
-                                (noCorrLenght *
+                                noCorrLength +
+                                (noCorrLength *
                                  Convert.ToDouble(FPProIni.General.GasketsCorrection,
                                      CultureInfo.InvariantCulture.NumberFormat)) /
                                 100, false, true);
@@ -772,11 +772,11 @@ namespace DorraLor.FpReport.Reports
                     }
                     else if (fit.Type == (short) UnionType.Linearfitting)
                     {
-                        double noCorrLenght = fit.length;
+                        double noCorrLength = fit.length;
                         string fitLength =
                             MeasurementUnits.FormatDistance(
-                                noCorrLenght +
-                                (noCorrLenght *
+                                noCorrLength +
+                                (noCorrLength *
                                  Convert.ToDouble(FPProIni.General.LinearFittingsCorrection,
                                      CultureInfo.InvariantCulture.NumberFormat)) /
                                 100, false, true);
@@ -797,11 +797,11 @@ namespace DorraLor.FpReport.Reports
                     }
                     else if (fit.Type == (short) UnionType.Squarefitting)
                     {
-                        double noCorrLenght = fit.length;
+                        double noCorrLength = fit.length;
                         string fitLength =
                             MeasurementUnits.FormatDistance(
-                                noCorrLenght +
-                                (noCorrLenght *
+                                noCorrLength +
+                                (noCorrLength *
                                  Convert.ToDouble(FPProIni.General.LinearFittingsCorrection,
                                      CultureInfo.InvariantCulture.NumberFormat)) /
                                 100, false, true);

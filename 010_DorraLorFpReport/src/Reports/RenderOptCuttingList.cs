@@ -667,10 +667,10 @@ namespace DorraLor.FpReport.Reports
 
         private void RenderResocontoTable(Dictionary<string, Dictionary<string, List<FPProOptItemData>>> dcLstGroupedByClassByCode)
         {
-            var classTypeToWeigth = new Dictionary<string, double>();
+            var classTypeToWeight = new Dictionary<string, double>();
             foreach (var key in dcLstGroupedByClassByCode)
             {
-                double paramTotWeigth = 0.0;
+                double paramTotWeight = 0.0;
                 foreach (var a in key.Value)
                 {
                     double num2 = 0.0;
@@ -681,20 +681,20 @@ namespace DorraLor.FpReport.Reports
                     // Per-code weight is the sum of length times quantity over all items, times
                     // density, divided by 1000 and rounded to 3 decimals. These rounded values are
                     // then added up per class.
-                    paramTotWeigth += Math.Round(num2 * ProfileCache.GetDensity(a.Key) / 1000.0, 3);
+                    paramTotWeight += Math.Round(num2 * ProfileCache.GetDensity(a.Key) / 1000.0, 3);
                 }
-                classTypeToWeigth.Add(key.Key, paramTotWeigth);
+                classTypeToWeight.Add(key.Key, paramTotWeight);
             }
             // No table is added when no class was grouped.
-            if(classTypeToWeigth.Count > 0)
+            if(classTypeToWeight.Count > 0)
             {
                 // Two header rows come before one row per class, so class rows start at index 2.
-                RenderTable c1RenderTable = new RenderTable(classTypeToWeigth.Count + 2, 2);
+                RenderTable c1RenderTable = new RenderTable(classTypeToWeight.Count + 2, 2);
                 c1RenderTable.Width = 100.0;
                 c1RenderTable.Cols[1].Width = (Unit)15;
                 RenderTable renderTable1 = c1RenderTable;
                 int index2 = 0;
-                foreach (var keyValuePair in classTypeToWeigth)
+                foreach (var keyValuePair in classTypeToWeight)
                 {
                     Utility.RepStyle.SetCellStyle(renderTable1.Cells[index2 + 2, 0], keyValuePair.Key, false, false, _currentRegularFontSize);
                     Utility.RepStyle.SetCellStyle(renderTable1.Cells[index2 + 2, 1], MeasurementUnits.FormatMass(keyValuePair.Value, false, -1, -1), false, false, _currentRegularFontSize);
