@@ -794,7 +794,7 @@ namespace DorraLor.FpReport.Reports
                                 int curRowTotPiece = 0;
                                 bool setBackColor = false;
                                 double totWeight = 0;
-                                int totProfLentgh = 0;
+                                int totProfLength = 0;
                                 int tmpCurrRows = 0;
                                 RenderByProfInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, out tmpCurrRows);
 
@@ -804,7 +804,7 @@ namespace DorraLor.FpReport.Reports
                                     {
                                         //appendo i dati al report
                                         RenderCutInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows,
-                                            ref setBackColor, ref totWeight, ref totProfLentgh, item, ref totPiecesByClass);
+                                            ref setBackColor, ref totWeight, ref totProfLength, item, ref totPiecesByClass);
 
                                         curRowTotPiece += item.quantity;
                                     }
@@ -814,7 +814,7 @@ namespace DorraLor.FpReport.Reports
                                 if (_mainMenuExp.chkSeparateFromItemLstOne.IsChecked == true)
                                 {
                                     this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(groupedTypeItem.Value[0], curRowTotPiece,
-                                        totProfLentgh, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
+                                        totProfLength, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
                                     // With one-unit output, the class weight adds per-unit
                                     // weights, while the profile row still receives the full
                                     // weight.
@@ -823,7 +823,7 @@ namespace DorraLor.FpReport.Reports
                                 else
                                 {
                                     this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(groupedTypeItem.Value[0], curRowTotPiece,
-                                        totProfLentgh, totWeight, _currentRegularFontSize, 35, 0);
+                                        totProfLength, totWeight, _currentRegularFontSize, 35, 0);
                                     weightClass += totWeight;
                                 }
 
@@ -831,7 +831,7 @@ namespace DorraLor.FpReport.Reports
 
                             // The class totals are known only after the loop, so they are written
                             // back into the class title row saved earlier.
-                            UpdatePiecesCountAnWeightInfo(brotherIndex, totPiecesByClass,
+                            UpdatePiecesCountAndWeightInfo(brotherIndex, totPiecesByClass,
                                 MeasurementUnits.FormatMass(weightClass, true, xPrefixBlanksToPad: 1, xSuffixBlanksToPad: 1));
                             totPieces += totPiecesByClass;
                         }
@@ -859,7 +859,7 @@ namespace DorraLor.FpReport.Reports
                                 int curRowTotPiece = 0;
                                 bool setBackColor = false;
                                 double totWeight = 0;
-                                int totProfLentgh = 0;
+                                int totProfLength = 0;
                                 int tmpCurrRows = 0;
                                 RenderByProfInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, out tmpCurrRows);
 
@@ -867,7 +867,7 @@ namespace DorraLor.FpReport.Reports
                                 {
                                 
                                     RenderCutInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows,
-                                        ref setBackColor, ref totWeight, ref totProfLentgh, item, ref totPiecesByClass);
+                                        ref setBackColor, ref totWeight, ref totProfLength, item, ref totPiecesByClass);
                                     
                                     curRowTotPiece += item.quantity;
                                 }
@@ -875,18 +875,18 @@ namespace DorraLor.FpReport.Reports
                                 if (_mainMenuExp.chkSeparateFromItemLstOne.IsChecked == true)
                                 {
                                     this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(groupedTypeItem.Value[0],
-                                        curRowTotPiece, totProfLentgh, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
+                                        curRowTotPiece, totProfLength, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
                                     weightClass += totWeight / _jobItems[0].Quantity;
                                 }
                                 else
                                 {
                                     this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(groupedTypeItem.Value[0],
-                                        curRowTotPiece, totProfLentgh, totWeight, _currentRegularFontSize, 35, 0);
+                                        curRowTotPiece, totProfLength, totWeight, _currentRegularFontSize, 35, 0);
                                     weightClass += totWeight;
                                 }
                             }
 
-                            UpdatePiecesCountAnWeightInfo(brotherIndex, totPiecesByClass,
+                            UpdatePiecesCountAndWeightInfo(brotherIndex, totPiecesByClass,
                                 MeasurementUnits.FormatMass(weightClass, true, xPrefixBlanksToPad: 1, xSuffixBlanksToPad: 1));
                             totPieces += totPiecesByClass;
                         }
@@ -959,7 +959,7 @@ namespace DorraLor.FpReport.Reports
                                         int curRowTotPiece = 0;
                                         bool setBackColor = false;
                                         double totWeight = 0;
-                                        int totProfLentgh = 0;
+                                        int totProfLength = 0;
 
                                         int tmpCurrRows = 0;
                                         RenderByProfInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, out tmpCurrRows);
@@ -972,7 +972,7 @@ namespace DorraLor.FpReport.Reports
                                             {
                                                 //appendo i dati al report
                                                 RenderCutInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows,
-                                                    ref setBackColor, ref totWeight, ref totProfLentgh, item, ref totPiecesByClass);
+                                                    ref setBackColor, ref totWeight, ref totProfLength, item, ref totPiecesByClass);
 
                                                 curRowTotPiece += item.quantity;
                                             }
@@ -982,19 +982,19 @@ namespace DorraLor.FpReport.Reports
                                         if (_mainMenuExp.chkSeparateFromItemLstOne.IsChecked == true)
                                         {
                                             this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(profByUseEItem.Value[0],
-                                                curRowTotPiece, totProfLentgh, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
+                                                curRowTotPiece, totProfLength, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
                                             weightClass += totWeight / _jobItems[0].Quantity;
                                         }
                                         else
                                         {
                                             this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(profByUseEItem.Value[0],
-                                                curRowTotPiece, totProfLentgh, Math.Round(totWeight, 3), _currentRegularFontSize, 35, 0);
+                                                curRowTotPiece, totProfLength, Math.Round(totWeight, 3), _currentRegularFontSize, 35, 0);
                                             weightClass += totWeight;
                                         }
                                     }
                                 }
 
-                                UpdatePiecesCountAnWeightInfo(brotherIndex, totPiecesByClass,
+                                UpdatePiecesCountAndWeightInfo(brotherIndex, totPiecesByClass,
                                     MeasurementUnits.FormatMass(weightClass, true, xPrefixBlanksToPad: 1, xSuffixBlanksToPad: 1));
                                 totPieces += totPiecesByClass;
                             }
@@ -1023,7 +1023,7 @@ namespace DorraLor.FpReport.Reports
                                         int curRowTotPiece = 0;
                                         bool setBackColor = false;
                                         double totWeight = 0;
-                                        int totProfLentgh = 0;
+                                        int totProfLength = 0;
 
                                         int tmpCurrRows = 0;
                                         RenderByProfInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows, out tmpCurrRows);
@@ -1033,7 +1033,7 @@ namespace DorraLor.FpReport.Reports
 
                                             //appendo i dati al report
                                             RenderCutInfo(ref defaultTempHeight, ref totPgs, lstCellsPgHeaderRowIndex, ref currRows,
-                                                ref setBackColor, ref totWeight, ref totProfLentgh, item, ref totPiecesByClass);
+                                                ref setBackColor, ref totWeight, ref totProfLength, item, ref totPiecesByClass);
 
                                             curRowTotPiece += item.quantity;
                                         }
@@ -1041,20 +1041,20 @@ namespace DorraLor.FpReport.Reports
                                         if (_mainMenuExp.chkSeparateFromItemLstOne.IsChecked == true)
                                         {
                                             this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(profByUseEItem.Value[0],
-                                                curRowTotPiece, totProfLentgh, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
+                                                curRowTotPiece, totProfLength, totWeight, _currentRegularFontSize, 35, _jobItems[0].Quantity);
                                             weightClass += totWeight / _jobItems[0].Quantity;
                                         }
                                         else
                                         {
                                             this.Cells[tmpCurrRows, 0].RenderObject = new RenderProfInfo(profByUseEItem.Value[0],
-                                                curRowTotPiece, totProfLentgh, Math.Round(totWeight, 3), _currentRegularFontSize, 35, 0);
+                                                curRowTotPiece, totProfLength, Math.Round(totWeight, 3), _currentRegularFontSize, 35, 0);
                                             weightClass += totWeight;
 
                                         }
                                     }
                                 }
 
-                                UpdatePiecesCountAnWeightInfo(brotherIndex, totPiecesByClass,
+                                UpdatePiecesCountAndWeightInfo(brotherIndex, totPiecesByClass,
                                     MeasurementUnits.FormatMass(weightClass, true, xPrefixBlanksToPad: 1, xSuffixBlanksToPad: 1));
                                 totPieces += totPiecesByClass;
                             }
@@ -1069,7 +1069,7 @@ namespace DorraLor.FpReport.Reports
             }
         }
 
-        private void UpdatePiecesCountAnWeightInfo(int curRowTotPiece, int totPieces, string totWeight)
+        private void UpdatePiecesCountAndWeightInfo(int curRowTotPiece, int totPieces, string totWeight)
         {
             // Columns 1, 3 and 5 are 3 unit gaps between the label and value pairs.
             RenderTable tmpTable = new RenderTable(1, 7);
