@@ -13,7 +13,7 @@ namespace DorraLor.FpReport
             try
             {
                 MainForm product = new MainForm(JobName, fpo, LabelList);
-                product.ExternJobName = JobName;
+                product.ExternJobNama = JobName;
                 if (fpo != null)
                 {
                     // EXPORT_GEST and FP_WORKSHOP run with a fully transparent window; Opacity

@@ -30,7 +30,7 @@ namespace DorraLor.FpReport.Forms
     /// </summary>
     public class MainForm : Form
     {
-        public string ExternJobName;
+        public string ExternJobNama;
 
         private readonly FpReportParamObject _fpo;
         private readonly string _labelList;
