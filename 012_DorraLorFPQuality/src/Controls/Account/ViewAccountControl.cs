@@ -360,8 +360,8 @@ namespace DorraLor.FPQuality.Controls.Account
 
 		private void bindingNavigatorDeleteItem_Click(object sender, EventArgs e)
 		{
-			DLKData.IJobQualityProductionAccount answer = this.Current;
-			if (answer != null)
+			DLKData.IJobQualityProductionAccount account = this.Current;
+			if (account != null)
 			{
 				if (FENLERENMessageBox.Show(Translator.QuestionMsgBoxCaption, Translator.QuestionLabelDELETEACCOUNT, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
@@ -371,12 +371,12 @@ namespace DorraLor.FPQuality.Controls.Account
 						// The index is read before Delete and bounds-checked, so an account
 						// missing from the list (IndexOf gives -1) is still deleted without
 						// touching the grid.
-						int index = bsAccounts.IndexOf(answer);
-						answer.Delete();
+						int index = bsAccounts.IndexOf(account);
+						account.Delete();
 						if (index >= 0 & index < bsAccounts.Count) bsAccounts.RemoveAt(index);
 						// Raised only when Delete did not throw, after the row is gone, and
 						// carries the deleted account.
-						EventsProxy.Manager.RaiseAccountDeleted(this, new JobQualityAccountEventArgs(answer));
+						EventsProxy.Manager.RaiseAccountDeleted(this, new JobQualityAccountEventArgs(account));
 					}
 					catch (Exception ex)
 					{
@@ -392,13 +392,13 @@ namespace DorraLor.FPQuality.Controls.Account
 
 		private void bindingNavigatorEditItem_Click(object sender, EventArgs e)
 		{
-			DLKData.IJobQualityProductionAccount answer = this.Current;
-			if (answer != null)
+			DLKData.IJobQualityProductionAccount account = this.Current;
+			if (account != null)
 			{
 				this.Cursor = Cursors.WaitCursor;
 				try
 				{
-					TabStrip.OpenEditAccount(this.DataSource, answer, false);
+					TabStrip.OpenEditAccount(this.DataSource, account, false);
 				}
 				catch (Exception ex)
 				{
