@@ -36,22 +36,22 @@ namespace DorraLor.FPQuality.Controls.Check
         {
             if (disposing)
             {
-                EventsProxy EP = EventsProxy.Manager;
-                EP.FeatureAccepted -= new JobQualityFeatureEventHandler(OnFeatureAccepted);
-                EP.FeatureDeleted -= new JobQualityFeatureEventHandler(OnFeatureDeleted);
-                EP.ReferenceAccepted -= new JobQualityDocumentEventHandler(OnReferenceAccepted);
-                EP.ReferenceDeleted -= new JobQualityDocumentEventHandler(OnReferenceDeleted);
-                EP.AcceptanceAccepted -= new JobQualityAcceptanceEventHandler(OnAcceptanceAccepted);
-                EP.AcceptanceDeleted -= new JobQualityAcceptanceEventHandler(OnAcceptanceDeleted);
-                EP.SamplingAccepted -= new JobQualitySamplingEventHandler(OnSamplingAccepted);
-                EP.SamplingDeleted -= new JobQualitySamplingEventHandler(OnSamplingDeleted);
-                EP.UtensilAccepted -= new JobQualityUtensilEventHandler(OnUtensilAccepted);
-                EP.UtensilDeleted -= new JobQualityUtensilEventHandler(OnUtensilDeleted);
-                EP.PhaseAccepted -= new JobQualityPhaseEventHandler(OnPhaseAccepted);
-                EP.PhaseDeleted -= new JobQualityPhaseEventHandler(OnPhaseDeleted);
-                EP.CheckDeleted -= new JobQualityCheckEventHandler(OnCheckDeleted);
-                EP.NonconformityAccepted -= new JobQualityNonconformityEventHandler(OnNonconformityAccepted);
-                EP.NonconformityDeleted -= new JobQualityNonconformityEventHandler(OnNonconformityDeleted);
+                EventsProxy eventsProxy = EventsProxy.Manager;
+                eventsProxy.FeatureAccepted -= new JobQualityFeatureEventHandler(OnFeatureAccepted);
+                eventsProxy.FeatureDeleted -= new JobQualityFeatureEventHandler(OnFeatureDeleted);
+                eventsProxy.ReferenceAccepted -= new JobQualityDocumentEventHandler(OnReferenceAccepted);
+                eventsProxy.ReferenceDeleted -= new JobQualityDocumentEventHandler(OnReferenceDeleted);
+                eventsProxy.AcceptanceAccepted -= new JobQualityAcceptanceEventHandler(OnAcceptanceAccepted);
+                eventsProxy.AcceptanceDeleted -= new JobQualityAcceptanceEventHandler(OnAcceptanceDeleted);
+                eventsProxy.SamplingAccepted -= new JobQualitySamplingEventHandler(OnSamplingAccepted);
+                eventsProxy.SamplingDeleted -= new JobQualitySamplingEventHandler(OnSamplingDeleted);
+                eventsProxy.UtensilAccepted -= new JobQualityUtensilEventHandler(OnUtensilAccepted);
+                eventsProxy.UtensilDeleted -= new JobQualityUtensilEventHandler(OnUtensilDeleted);
+                eventsProxy.PhaseAccepted -= new JobQualityPhaseEventHandler(OnPhaseAccepted);
+                eventsProxy.PhaseDeleted -= new JobQualityPhaseEventHandler(OnPhaseDeleted);
+                eventsProxy.CheckDeleted -= new JobQualityCheckEventHandler(OnCheckDeleted);
+                eventsProxy.NonconformityAccepted -= new JobQualityNonconformityEventHandler(OnNonconformityAccepted);
+                eventsProxy.NonconformityDeleted -= new JobQualityNonconformityEventHandler(OnNonconformityDeleted);
             }
             if (disposing && components != null)
             {
@@ -562,22 +562,22 @@ namespace DorraLor.FPQuality.Controls.Check
             // outside it makes this assignment throw.
             nudPosition.Value = check.Position;
             // Attach Events
-            EventsProxy EP = EventsProxy.Manager;
-            EP.FeatureAccepted += new JobQualityFeatureEventHandler(OnFeatureAccepted);
-            EP.FeatureDeleted += new JobQualityFeatureEventHandler(OnFeatureDeleted);
-            EP.ReferenceAccepted += new JobQualityDocumentEventHandler(OnReferenceAccepted);
-            EP.ReferenceDeleted += new JobQualityDocumentEventHandler(OnReferenceDeleted);
-            EP.AcceptanceAccepted += new JobQualityAcceptanceEventHandler(OnAcceptanceAccepted);
-            EP.AcceptanceDeleted += new JobQualityAcceptanceEventHandler(OnAcceptanceDeleted);
-            EP.SamplingAccepted += new JobQualitySamplingEventHandler(OnSamplingAccepted);
-            EP.SamplingDeleted += new JobQualitySamplingEventHandler(OnSamplingDeleted);
-            EP.UtensilAccepted += new JobQualityUtensilEventHandler(OnUtensilAccepted);
-            EP.UtensilDeleted += new JobQualityUtensilEventHandler(OnUtensilDeleted);
-            EP.PhaseAccepted += new JobQualityPhaseEventHandler(OnPhaseAccepted);
-            EP.PhaseDeleted += new JobQualityPhaseEventHandler(OnPhaseDeleted);
-            EP.CheckDeleted += new JobQualityCheckEventHandler(OnCheckDeleted);
-            EP.NonconformityAccepted += new JobQualityNonconformityEventHandler(OnNonconformityAccepted);
-            EP.NonconformityDeleted += new JobQualityNonconformityEventHandler(OnNonconformityDeleted);
+            EventsProxy eventsProxy = EventsProxy.Manager;
+            eventsProxy.FeatureAccepted += new JobQualityFeatureEventHandler(OnFeatureAccepted);
+            eventsProxy.FeatureDeleted += new JobQualityFeatureEventHandler(OnFeatureDeleted);
+            eventsProxy.ReferenceAccepted += new JobQualityDocumentEventHandler(OnReferenceAccepted);
+            eventsProxy.ReferenceDeleted += new JobQualityDocumentEventHandler(OnReferenceDeleted);
+            eventsProxy.AcceptanceAccepted += new JobQualityAcceptanceEventHandler(OnAcceptanceAccepted);
+            eventsProxy.AcceptanceDeleted += new JobQualityAcceptanceEventHandler(OnAcceptanceDeleted);
+            eventsProxy.SamplingAccepted += new JobQualitySamplingEventHandler(OnSamplingAccepted);
+            eventsProxy.SamplingDeleted += new JobQualitySamplingEventHandler(OnSamplingDeleted);
+            eventsProxy.UtensilAccepted += new JobQualityUtensilEventHandler(OnUtensilAccepted);
+            eventsProxy.UtensilDeleted += new JobQualityUtensilEventHandler(OnUtensilDeleted);
+            eventsProxy.PhaseAccepted += new JobQualityPhaseEventHandler(OnPhaseAccepted);
+            eventsProxy.PhaseDeleted += new JobQualityPhaseEventHandler(OnPhaseDeleted);
+            eventsProxy.CheckDeleted += new JobQualityCheckEventHandler(OnCheckDeleted);
+            eventsProxy.NonconformityAccepted += new JobQualityNonconformityEventHandler(OnNonconformityAccepted);
+            eventsProxy.NonconformityDeleted += new JobQualityNonconformityEventHandler(OnNonconformityDeleted);
         }
         #endregion
         #region Events
@@ -593,8 +593,8 @@ namespace DorraLor.FPQuality.Controls.Check
             bool foundIt = false;
             for (int index = 0; index < cbFeature.Items.Count; index++)
             {
-                IJobQualityProductionFeature cmb = cbFeature.Items[index] as IJobQualityProductionFeature;
-                if (cmb != null && e.Feature.Equals(cmb))
+                IJobQualityProductionFeature feature = cbFeature.Items[index] as IJobQualityProductionFeature;
+                if (feature != null && e.Feature.Equals(feature))
                 {
                     int selectedIndex = cbFeature.SelectedIndex;
                     // Replacing the entry, rather than leaving it in place, makes the combo show
@@ -618,8 +618,8 @@ namespace DorraLor.FPQuality.Controls.Check
         {
             for (int index = 0; index < cbFeature.Items.Count; index++)
             {
-                IJobQualityProductionFeature cmb = cbFeature.Items[index] as IJobQualityProductionFeature;
-                if (cmb != null && e.Feature.Equals(cmb))
+                IJobQualityProductionFeature feature = cbFeature.Items[index] as IJobQualityProductionFeature;
+                if (feature != null && e.Feature.Equals(feature))
                 {
                     // Clearing the selection before removal makes SelectedIndexChanged run with
                     // -1, which disables the accept button, so a check cannot be saved pointing at
@@ -637,8 +637,8 @@ namespace DorraLor.FPQuality.Controls.Check
             bool foundIt = false;
             for (int index = 0; index < cbDocument.Items.Count; index++)
             {
-                IJobQualityProductionDocument cmb = cbDocument.Items[index] as IJobQualityProductionDocument;
-                if (cmb != null && e.Document.Equals(cmb))
+                IJobQualityProductionDocument document = cbDocument.Items[index] as IJobQualityProductionDocument;
+                if (document != null && e.Document.Equals(document))
                 {
                     int selectedIndex = cbDocument.SelectedIndex;
                     cbDocument.Items.RemoveAt(index);
@@ -655,8 +655,8 @@ namespace DorraLor.FPQuality.Controls.Check
         {
             for (int index = 0; index < cbDocument.Items.Count; index++)
             {
-                IJobQualityProductionDocument cmb = cbDocument.Items[index] as IJobQualityProductionDocument;
-                if (cmb != null && e.Document.Equals(cmb))
+                IJobQualityProductionDocument document = cbDocument.Items[index] as IJobQualityProductionDocument;
+                if (document != null && e.Document.Equals(document))
                 {
                     if (cbDocument.SelectedIndex == index)
                         cbDocument.SelectedIndex = -1;
@@ -670,8 +670,8 @@ namespace DorraLor.FPQuality.Controls.Check
             bool foundIt = false;
             for (int index = 0; index < cbAcceptance.Items.Count; index++)
             {
-                IJobQualityProductionAcceptance cmb = cbAcceptance.Items[index] as IJobQualityProductionAcceptance;
-                if (cmb != null && e.Acceptance.Equals(cmb))
+                IJobQualityProductionAcceptance acceptance = cbAcceptance.Items[index] as IJobQualityProductionAcceptance;
+                if (acceptance != null && e.Acceptance.Equals(acceptance))
                 {
                     int selectedIndex = cbAcceptance.SelectedIndex;
                     cbAcceptance.Items.RemoveAt(index);
@@ -688,8 +688,8 @@ namespace DorraLor.FPQuality.Controls.Check
         {
             for (int index = 0; index < cbAcceptance.Items.Count; index++)
             {
-                IJobQualityProductionAcceptance cmb = cbAcceptance.Items[index] as IJobQualityProductionAcceptance;
-                if (cmb != null && e.Acceptance.Equals(cmb))
+                IJobQualityProductionAcceptance acceptance = cbAcceptance.Items[index] as IJobQualityProductionAcceptance;
+                if (acceptance != null && e.Acceptance.Equals(acceptance))
                 {
                     if (cbAcceptance.SelectedIndex == index)
                         cbAcceptance.SelectedIndex = -1;
@@ -703,8 +703,8 @@ namespace DorraLor.FPQuality.Controls.Check
             bool foundIt = false;
             for (int index = 0; index < cbSampling.Items.Count; index++)
             {
-                IJobQualityProductionSampling cmb = cbSampling.Items[index] as IJobQualityProductionSampling;
-                if (cmb != null && e.Sampling.Equals(cmb))
+                IJobQualityProductionSampling sampling = cbSampling.Items[index] as IJobQualityProductionSampling;
+                if (sampling != null && e.Sampling.Equals(sampling))
                 {
                     int selectedIndex = cbSampling.SelectedIndex;
                     cbSampling.Items.RemoveAt(index);
@@ -721,8 +721,8 @@ namespace DorraLor.FPQuality.Controls.Check
         {
             for (int index = 0; index < cbSampling.Items.Count; index++)
             {
-                IJobQualityProductionSampling cmb = cbSampling.Items[index] as IJobQualityProductionSampling;
-                if (cmb != null && e.Sampling.Equals(cmb))
+                IJobQualityProductionSampling sampling = cbSampling.Items[index] as IJobQualityProductionSampling;
+                if (sampling != null && e.Sampling.Equals(sampling))
                 {
                     if (cbSampling.SelectedIndex == index)
                         cbSampling.SelectedIndex = -1;
@@ -736,8 +736,8 @@ namespace DorraLor.FPQuality.Controls.Check
             bool foundIt = false;
             for (int index = 0; index < cbUtensil.Items.Count; index++)
             {
-                IJobQualityProductionUtensil cmb = cbUtensil.Items[index] as IJobQualityProductionUtensil;
-                if (cmb != null && e.Utensil.Equals(cmb))
+                IJobQualityProductionUtensil utensil = cbUtensil.Items[index] as IJobQualityProductionUtensil;
+                if (utensil != null && e.Utensil.Equals(utensil))
                 {
                     int selectedIndex = cbUtensil.SelectedIndex;
                     cbUtensil.Items.RemoveAt(index);
@@ -754,8 +754,8 @@ namespace DorraLor.FPQuality.Controls.Check
         {
             for (int index = 0; index < cbUtensil.Items.Count; index++)
             {
-                IJobQualityProductionUtensil cmb = cbUtensil.Items[index] as IJobQualityProductionUtensil;
-                if (cmb != null && e.Utensil.Equals(cmb))
+                IJobQualityProductionUtensil utensil = cbUtensil.Items[index] as IJobQualityProductionUtensil;
+                if (utensil != null && e.Utensil.Equals(utensil))
                 {
                     if (cbUtensil.SelectedIndex == index)
                         cbUtensil.SelectedIndex = -1;
@@ -769,8 +769,8 @@ namespace DorraLor.FPQuality.Controls.Check
             bool foundIt = false;
             for (int index = 0; index < cbPhase.Items.Count; index++)
             {
-                IJobQualityProductionPhase cmb = cbPhase.Items[index] as IJobQualityProductionPhase;
-                if (cmb != null && e.Phase.Equals(cmb))
+                IJobQualityProductionPhase phase = cbPhase.Items[index] as IJobQualityProductionPhase;
+                if (phase != null && e.Phase.Equals(phase))
                 {
                     int selectedIndex = cbPhase.SelectedIndex;
                     cbPhase.Items.RemoveAt(index);
@@ -787,8 +787,8 @@ namespace DorraLor.FPQuality.Controls.Check
         {
             for (int index = 0; index < cbPhase.Items.Count; index++)
             {
-                IJobQualityProductionPhase cmb = cbPhase.Items[index] as IJobQualityProductionPhase;
-                if (cmb != null && e.Phase.Equals(cmb))
+                IJobQualityProductionPhase phase = cbPhase.Items[index] as IJobQualityProductionPhase;
+                if (phase != null && e.Phase.Equals(phase))
                 {
                     if (cbPhase.SelectedIndex == index)
                         cbPhase.SelectedIndex = -1;
@@ -821,76 +821,76 @@ namespace DorraLor.FPQuality.Controls.Check
         #region Methods
         private void FillTypology()
         {
-            JobItemTypeDescriptor[] jtd = JobProductionItemInfo.GetTypesDescription();
+            JobItemTypeDescriptor[] descriptors = JobProductionItemInfo.GetTypesDescription();
             cbTypology.Items.Clear();
             // The typology is matched by Type, so the first descriptor with the check's type is
             // selected; with no match the combo stays unselected and accept stays disabled.
-            for (int index = 0; index < jtd.Length; index++)
+            for (int index = 0; index < descriptors.Length; index++)
             {
-                cbTypology.Items.Add(jtd[index]);
-                if (jtd[index].Type == _check.JobItemType)
+                cbTypology.Items.Add(descriptors[index]);
+                if (descriptors[index].Type == _check.JobItemType)
                     cbTypology.SelectedIndex = index;
             }
         }
         private void FillFeature()
         {
-            JobQualityProductionFeatureCollection jtd = DataSource.GetJobQualityFeature();
+            JobQualityProductionFeatureCollection features = DataSource.GetJobQualityFeature();
             IJobQualityProductionFeature feature = _check.Feature;
             cbFeature.Items.Clear();
-            for (int index = 0; index < jtd.Count; index++)
+            for (int index = 0; index < features.Count; index++)
             {
-                cbFeature.Items.Add(jtd[index]);
+                cbFeature.Items.Add(features[index]);
                 // A null reference on the check leaves the combo unselected, which keeps accept
                 // disabled until the user picks one.
-                if (feature != null && jtd[index].Equals(feature))
+                if (feature != null && features[index].Equals(feature))
                     cbFeature.SelectedIndex = index;
             }
         }
         private void FillDocument()
         {
-            JobQualityProductionDocumentCollection jtd = DataSource.GetJobQualityDocument();
+            JobQualityProductionDocumentCollection documents = DataSource.GetJobQualityDocument();
             IJobQualityProductionDocument reference = _check.Document;
             cbDocument.Items.Clear();
-            for (int index = 0; index < jtd.Count; index++)
+            for (int index = 0; index < documents.Count; index++)
             {
-                cbDocument.Items.Add(jtd[index]);
-                if (reference != null && jtd[index].Equals(reference))
+                cbDocument.Items.Add(documents[index]);
+                if (reference != null && documents[index].Equals(reference))
                     cbDocument.SelectedIndex = index;
             }
         }
         private void FillAcceptance()
         {
-            JobQualityProductionAcceptanceCollection jtd = DataSource.GetJobQualityAcceptance();
+            JobQualityProductionAcceptanceCollection acceptances = DataSource.GetJobQualityAcceptance();
             IJobQualityProductionAcceptance acceptance = _check.Acceptance;
             cbAcceptance.Items.Clear();
-            for (int index = 0; index < jtd.Count; index++)
+            for (int index = 0; index < acceptances.Count; index++)
             {
-                cbAcceptance.Items.Add(jtd[index]);
-                if (acceptance != null && jtd[index].Equals(acceptance))
+                cbAcceptance.Items.Add(acceptances[index]);
+                if (acceptance != null && acceptances[index].Equals(acceptance))
                     cbAcceptance.SelectedIndex = index;
             }
         }
         private void FillSampling()
         {
-            JobQualityProductionSamplingCollection jtd = DataSource.GetJobQualitySampling();
+            JobQualityProductionSamplingCollection samplings = DataSource.GetJobQualitySampling();
             IJobQualityProductionSampling sampling = _check.Sampling;
             cbSampling.Items.Clear();
-            for (int index = 0; index < jtd.Count; index++)
+            for (int index = 0; index < samplings.Count; index++)
             {
-                cbSampling.Items.Add(jtd[index]);
-                if (sampling != null && jtd[index].Equals(sampling))
+                cbSampling.Items.Add(samplings[index]);
+                if (sampling != null && samplings[index].Equals(sampling))
                     cbSampling.SelectedIndex = index;
             }
         }
         private void FillUtensil()
         {
-            JobQualityProductionUtensilCollection jpu = DataSource.GetJobQualityUtensil();
+            JobQualityProductionUtensilCollection utensils = DataSource.GetJobQualityUtensil();
             IJobQualityProductionUtensil utensil = _check.Utensil;
             cbUtensil.Items.Clear();
-            for (int index = 0; index < jpu.Count; index++)
+            for (int index = 0; index < utensils.Count; index++)
             {
-                cbUtensil.Items.Add(jpu[index]);
-                if (utensil != null && jpu[index].Equals(utensil))
+                cbUtensil.Items.Add(utensils[index]);
+                if (utensil != null && utensils[index].Equals(utensil))
                     cbUtensil.SelectedIndex = index;
             }
         }
@@ -1204,13 +1204,13 @@ namespace DorraLor.FPQuality.Controls.Check
         }
         private void bUtensil_Click(object sender, EventArgs e)
         {
-            IJobQualityProductionUtensil cmb = cbUtensil.SelectedItem as IJobQualityProductionUtensil;
-            if (cmb != null)
+            IJobQualityProductionUtensil utensil = cbUtensil.SelectedItem as IJobQualityProductionUtensil;
+            if (utensil != null)
             {
                 Cursor = Cursors.WaitCursor;
                 try
                 {
-                    TabStrip.OpenEditUtensil(DataSource, cmb);
+                    TabStrip.OpenEditUtensil(DataSource, utensil);
                 }
                 catch (Exception ex)
                 {
@@ -1224,14 +1224,14 @@ namespace DorraLor.FPQuality.Controls.Check
         }
         private void bPhase_Click(object sender, EventArgs e)
         {
-            IJobQualityProductionPhase cmb = cbPhase.SelectedItem as IJobQualityProductionPhase;
-            if (cmb != null)
+            IJobQualityProductionPhase phase = cbPhase.SelectedItem as IJobQualityProductionPhase;
+            if (phase != null)
             {
                 Cursor = Cursors.WaitCursor;
                 try
                 {
                     // The extra false argument is passed through to the phase editor as given.
-                    TabStrip.OpenEditPhase(DataSource, cmb, false);
+                    TabStrip.OpenEditPhase(DataSource, phase, false);
                 }
                 catch (Exception ex)
                 {
