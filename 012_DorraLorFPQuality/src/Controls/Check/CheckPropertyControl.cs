@@ -38,12 +38,12 @@ namespace DorraLor.FPQuality.Controls.Check
                 // The attachment name is taken as relative to the root folder. Any failure here,
                 // such as no check being set or an invalid path, is shown in a message box instead
                 // of reaching the caller.
-                string attoFilePath = Path.Combine(_rootDocument, _check.DocumentAttachment);
+                string attachmentPath = Path.Combine(_rootDocument, _check.DocumentAttachment);
 
                 // The file is checked again on click, since it may have been removed after the
                 // button was enabled. A missing file does nothing.
-                if (File.Exists(attoFilePath))
-                    Process.Start(attoFilePath);
+                if (File.Exists(attachmentPath))
+                    Process.Start(attachmentPath);
             }
             catch (Exception ex)
             {
