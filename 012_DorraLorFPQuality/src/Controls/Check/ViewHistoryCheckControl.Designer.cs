@@ -32,8 +32,8 @@ namespace DorraLor.FPQuality.Controls.Check
 		/// </summary>
 		private void InitializeComponent()
 		{
-            ComponentResourceManager etxt = new ComponentResourceManager(typeof(ViewHistoryCheckControl));
-            ColumnHeader ch;
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(ViewHistoryCheckControl));
+            ColumnHeader chCheckName;
             this.lvChecks = new ListView();
             this.tsMain = new ToolStrip();
             this.tsbShowCompliant = new ToolStripButton();
@@ -43,7 +43,7 @@ namespace DorraLor.FPQuality.Controls.Check
             this.tsbShowNotExecuted = new ToolStripButton();
             ToolStripSeparator tssSeparator1 = new ToolStripSeparator();
             this.tsbInfo = new ToolStripButton();
-            ch = new ColumnHeader();
+            chCheckName = new ColumnHeader();
             ToolStripContainer tscMain = new ToolStripContainer();
             ColumnHeader chCheckFrequency = new ColumnHeader();
             ColumnHeader chCheckStatus = new ColumnHeader();
@@ -57,9 +57,9 @@ namespace DorraLor.FPQuality.Controls.Check
             this.SuspendLayout();
 
             // 
-            // ch
+            // chCheckName
             // 
-            ch.Text = "LVCHCHECKNAME";
+            chCheckName.Text = "LVCHCHECKNAME";
             // 
             // tscMain
             // 
@@ -85,7 +85,7 @@ namespace DorraLor.FPQuality.Controls.Check
             // lvChecks
             // 
             this.lvChecks.AutoArrange = false;
-            this.lvChecks.Columns.AddRange(new ColumnHeader[] { ch, chCheckFrequency, chCheckStatus, chCheckDate, chPhase, chUser });
+            this.lvChecks.Columns.AddRange(new ColumnHeader[] { chCheckName, chCheckFrequency, chCheckStatus, chCheckDate, chPhase, chUser });
             this.lvChecks.Dock = DockStyle.Fill;
             this.lvChecks.FullRowSelect = true;
             this.lvChecks.HeaderStyle = ColumnHeaderStyle.Nonclickable;
@@ -149,7 +149,7 @@ namespace DorraLor.FPQuality.Controls.Check
             this.tsbShowNotCompliant.CheckOnClick = true;
             this.tsbShowNotCompliant.CheckState = CheckState.Checked;
             this.tsbShowNotCompliant.DisplayStyle = ToolStripItemDisplayStyle.Image;
-            this.tsbShowNotCompliant.Image = (Image)etxt.GetObject("tsbShowNotCompliant.Image");
+            this.tsbShowNotCompliant.Image = (Image)resources.GetObject("tsbShowNotCompliant.Image");
             this.tsbShowNotCompliant.Name = "tsbShowNotCompliant";
             this.tsbShowNotCompliant.Size = new Size(23, 22);
             this.tsbShowNotCompliant.Text = "TSBSHOWNOTCOMPLIANT";

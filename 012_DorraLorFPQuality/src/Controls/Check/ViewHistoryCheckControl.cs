@@ -129,18 +129,18 @@ namespace DorraLor.FPQuality.Controls.Check
                 string[] phases = _setCollection.Phases;
                 foreach (var phase in phases)
                 {
-                    foreach (var ch in _setCollection.FilterByPhase(phase))
+                    foreach (var checkSet in _setCollection.FilterByPhase(phase))
                     {
                         //Add group
-                        ListViewGroup lvGrpSampling = new ListViewGroup(ch.Description, HorizontalAlignment.Left);
+                        ListViewGroup checkSetGroup = new ListViewGroup(checkSet.Description, HorizontalAlignment.Left);
                         // Mono's ListViewItemCollection(owner) keeps its own list: the items go to lvChecks.Items.
                         List<ListViewItem> items = new List<ListViewItem>();
                         // Each argument is a button state negated, so a checked button, which is
                         // the designer default, passes false.
-                        foreach (var exec in ch.FilterCheckByStatus(!tsbShowCompliant.Checked, !tsbShowNotCompliant.Checked,
+                        foreach (var exec in checkSet.FilterCheckByStatus(!tsbShowCompliant.Checked, !tsbShowNotCompliant.Checked,
                             !tsbShowNotCompliantSolved.Checked, !tsbShowNotVerified.Checked, !tsbShowNotExecuted.Checked))
                         {
-                            ListViewItem lvItem = new ListViewItem(exec.Name, lvGrpSampling);
+                            ListViewItem lvItem = new ListViewItem(exec.Name, checkSetGroup);
                             lvItem.Tag = exec;
                             lvItem.SubItems.AddRange(new string[] { exec.Sampling, exec.StatusDescription,
                                 exec.VerificationDateDescription, exec.Phase, exec.Account });
@@ -149,7 +149,7 @@ namespace DorraLor.FPQuality.Controls.Check
 
                         //Add group with items only
                         if (items.Count > 0)
-                            lvChecks.Groups.Add(lvGrpSampling);
+                            lvChecks.Groups.Add(checkSetGroup);
                     }
                 }
 
