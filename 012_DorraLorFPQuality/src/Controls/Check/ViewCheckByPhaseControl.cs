@@ -66,7 +66,7 @@ namespace DorraLor.FPQuality.Controls.Check
 		}
 		void OnPhaseAccepted(object sender, DorraLor.FPQuality.Events.JobQualityPhaseEventArgs e)
 		{
-			if (((object)e.Phase).Equals((object)_phase))
+			if (e.Phase.Equals(_phase))
 			{
 				// Keep the instance from the event so that Caption reads the phase's current name;
 				// the Equals check above matched it to the old instance.
@@ -77,7 +77,7 @@ namespace DorraLor.FPQuality.Controls.Check
 		}
 		void OnPhaseDeleted(object sender, DorraLor.FPQuality.Events.JobQualityPhaseEventArgs e)
 		{
-			if (((object)e.Phase).Equals((object)_phase))
+			if (e.Phase.Equals(_phase))
 				TabStrip.CloseTab(this);
 		}
 

@@ -94,7 +94,7 @@ namespace DorraLor.FPQuality.Controls.Check
             // Sorted once here; every refill walks this same collection.
             _setCollection.Sort();
 
-            double totalWidth = (double)lvChecks.Width;
+            double totalWidth = lvChecks.Width;
             // These indices follow the Columns order, not DisplayIndex: 4 is phase and 5 is user,
             // matching the subitem order below, although the designer displays user before phase.
             // The shares sum to 1.0; at 580 pixels that gives 174, four columns of 87 and one of
