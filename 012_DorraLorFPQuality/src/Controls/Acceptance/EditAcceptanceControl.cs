@@ -9,7 +9,7 @@ using DorraLor.FPQuality.Events;
 namespace DorraLor.FPQuality.Controls.Acceptance
 {
     /// <summary>
-    /// Represents the control used to add/edit a acceptance criterion.
+    /// Represents the control used to add/edit an acceptance criterion.
     /// </summary>
     public class EditAcceptanceControl : TabStripControl
     {
