@@ -346,7 +346,7 @@ namespace DorraLor.Core.FPPro
             }
 
             // Type codes 0, 1, 2, 5 and 6 map to drawable kinds; any other code is skipped.
-            foreach (FPProJidPieceData piece in FPProJidReader.GetItemPieces(Name, ID))
+            foreach (FPProJidPieceData piece in listPiece)
             {
                 JobType jtype = JobType.Unknown;
                 switch (piece.type)
@@ -727,7 +727,7 @@ namespace DorraLor.Core.FPPro
             }
 
             int i = 0;
-            foreach (FPProJidPieceData piece in FPProJidReader.GetItemPieces(Name, ID))
+            foreach (FPProJidPieceData piece in listPiece)
             {
                 JobType jtype = JobType.Unknown;
                 switch (piece.type)
