@@ -7,7 +7,7 @@ export MONO_IOMAP=all
 dotnet build DorraLor.slnx -c Release 2>&1 | grep -E "error|Build succeeded|Warn.*\(s\)|Error\(s\)" | grep -v "warning" | sort -u
 [ "${PIPESTATUS[0]}" = 0 ] || { echo "0 passed, 1 failed (build)"; exit 1; }
 # The design-program database (MariaDB on 127.0.0.1:3306) that the Dal_m, FppFileManager and DLKData tests read.
-bash 005_DorraLorFpProDalm/sql/start-mariadb.sh >/dev/null 2>&1 || echo "MariaDB did not start"
+bash DorraLor.FpPro.Dal_m/sql/start-mariadb.sh >/dev/null 2>&1 || echo "MariaDB did not start"
 pkgs=$(dotnet nuget locals global-packages -l | sed "s/^[^:]*: *//")
 runner="${pkgs%/}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 out=$(mono "$runner" tests/bin/Release/net48/Tests.dll -noappdomain "$@" 2>&1); rc=$?

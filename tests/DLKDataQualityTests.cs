@@ -8,10 +8,10 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Quality data of the DLKit database (a SQLite file made from 008_DorraLorDLKData/sql/dlkit.sql in
+    /// Quality data of the DLKit database (a SQLite file made from DorraLor.DLKData/sql/dlkit.sql in
     /// a temp folder, as in DLKDataTests) through DLKitDataSource. The mapping test also reads the job's
     /// profile series from the design-program database on the MariaDB of
-    /// 005_DorraLorFpProDalm/sql/start-mariadb.sh.
+    /// DorraLor.FpPro.Dal_m/sql/start-mariadb.sh.
     /// </summary>
     public class DLKDataQualityTests : IDisposable
     {

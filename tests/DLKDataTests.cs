@@ -12,10 +12,10 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The DLKit database: a SQLite file made from 008_DorraLorDLKData/sql/dlkit.sql in a temp folder,
+    /// The DLKit database: a SQLite file made from DorraLor.DLKData/sql/dlkit.sql in a temp folder,
     /// named by the DLKIT.INI each test writes there (the current directory) and opened through
     /// DLKitDataSource. Items read from it also ask the design-program database (FPProDBReader, MySQL
-    /// mode on the MariaDB of 005_DorraLorFpProDalm/sql/start-mariadb.sh) for their profile series.
+    /// mode on the MariaDB of DorraLor.FpPro.Dal_m/sql/start-mariadb.sh) for their profile series.
     /// </summary>
     public class DLKDataTests : IDisposable
     {

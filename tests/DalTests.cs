@@ -17,7 +17,7 @@ namespace Tests
 {
     /// <summary>
     /// The design program's database in MySQL mode on the MariaDB that
-    /// 005_DorraLorFpProDalm/sql/start-mariadb.sh serves on 127.0.0.1:3306 (database fppro, user fpp).
+    /// DorraLor.FpPro.Dal_m/sql/start-mariadb.sh serves on 127.0.0.1:3306 (database fppro, user fpp).
     /// Each test writes FP_PRO.INI, FPPDBCONN.INI and FPDB.INI in a temp folder it works in, fills
     /// its own rows (job names made unique per test) and reads them back through Dal_m / FPProDBReader.
     /// </summary>
@@ -25,7 +25,7 @@ namespace Tests
     {
         private const string Db = "Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;";
         private static readonly string SqlPath = Path.GetFullPath(Path.Combine(
-            Path.GetDirectoryName(typeof(DalTests).Assembly.Location), "../../../../005_DorraLorFpProDalm/sql")) + "/";
+            Path.GetDirectoryName(typeof(DalTests).Assembly.Location), "../../../../DorraLor.FpPro.Dal_m/sql")) + "/";
         private readonly string _dir;
         private readonly string _oldDir;
         private readonly string _job = "J" + Guid.NewGuid().ToString("N").Substring(0, 10);

@@ -12,7 +12,7 @@ using static Tests.TestSetup;
 
 namespace Tests
 {
-    // Needs the design-program database: 005_DorraLorFpProDalm/sql/start-mariadb.sh.
+    // Needs the design-program database: DorraLor.FpPro.Dal_m/sql/start-mariadb.sh.
     public class FppFileManagerTests : IDisposable
     {
         private readonly string _dir, _oldDir, _jobs, _job, _serie;
@@ -26,7 +26,7 @@ namespace Tests
             _jobs = Path.Combine(_dir, "jobs");
             Directory.CreateDirectory(Path.Combine(_jobs, _job));
             Directory.CreateDirectory(Path.Combine(_dir, "tmp"));
-            string sql = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(FppFileManagerTests).Assembly.Location), "../../../../005_DorraLorFpProDalm/sql/"));
+            string sql = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(FppFileManagerTests).Assembly.Location), "../../../../DorraLor.FpPro.Dal_m/sql/"));
             File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"),
                 "[SYSTEM]\nCONN_STR_FP_PRO=1\nJOB_PATH=" + _jobs + "\nJOB_ARCHIVE_PATH=" + _dir + "/archive\nTMP_PATH=" + _dir + "/tmp\n" +
                 "LOG_PATH=" + _dir + "\nSQL_PATH=" + sql + "\n" +

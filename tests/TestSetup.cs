@@ -14,7 +14,7 @@ namespace Tests
     /// <summary>The helpers more test classes share (using static Tests.TestSetup).</summary>
     internal static class TestSetup
     {
-        // The design-program database (MariaDB of 005_DorraLorFpProDalm/sql/start-mariadb.sh) over ODBC.
+        // The design-program database (MariaDB of DorraLor.FpPro.Dal_m/sql/start-mariadb.sh) over ODBC.
         internal const string Odbc = "Driver={MariaDB Unicode};Server=127.0.0.1;Port=3306;Database=fppro;User=fpp;Password=fpp;";
 
         // Each statement on the design-program database, with as many job-name parameters as it has ? marks.
@@ -75,7 +75,7 @@ namespace Tests
         {
             _dir = Path.Combine(Path.GetTempPath(), prefix + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(_dir, "user/DorraLor/FP_PRO"));
-            string sql = Path.GetFullPath(Path.Combine(Bin, "../../../../005_DorraLorFpProDalm/sql")) + "/";
+            string sql = Path.GetFullPath(Path.Combine(Bin, "../../../../DorraLor.FpPro.Dal_m/sql")) + "/";
             File.WriteAllText(Path.Combine(_dir, "FP_PRO.INI"),
                 ("[SYSTEM]\nCONN_STR_FP_PRO=1\nSQL_PATH=" + sql + "\nSTART_PATH=~\nJOB_PATH=~\nLOG_PATH=~\n" + system +
                 "[GENERAL]\nMEASUREMENT_UNIT=MM\n" + general +

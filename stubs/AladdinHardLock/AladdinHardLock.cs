@@ -1,6 +1,6 @@
 // Stand-in for the Aladdin hardware key (dongle) driver that licenses the design program. The key
 // cannot be had here, so the licence check stays in force: TestFPPro always answers None (no key).
-// Compiled into DorraLor.Core (009_DorraLorCore/DorraLor.Core.csproj).
+// Compiled into DorraLor.Core (DorraLor.Core/DorraLor.Core.csproj).
 namespace DorraLor.Core.Device.AladdinHardLock
 {
     /// <summary>

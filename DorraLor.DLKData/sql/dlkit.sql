@@ -1,6 +1,6 @@
 -- DLKit database, schema 2.7.6.0, for SQLite (read through the OleDb stand-in in stubs/OleDb).
 -- Create the file that DLKIT.INI [MSADBDATAMANAGER] PATH and MDB name, e.g.:
---   sqlite3 /data/dlkit/DLKIT.MDB < 008_DorraLorDLKData/sql/dlkit.sql
+--   sqlite3 /data/dlkit/DLKIT.MDB < DorraLor.DLKData/sql/dlkit.sql
 -- Column types give the CLR types the readers cast to: INT -> Int32, TINYINT -> Byte (byte enums),
 -- DOUBLE -> Double, YESNO -> Boolean, DATE -> DateTime, TEXT -> String; INTEGER PRIMARY KEY is the
 -- Jet IDENTITY. Text compares without case, as Jet does. The five tables written with
