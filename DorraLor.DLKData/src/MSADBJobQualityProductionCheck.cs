@@ -580,7 +580,7 @@ namespace DorraLor.DLKData
             Manager.DeleteJobQualityCheck(new IJobQualityProductionCheck[] {this});
             this._nonconformityCollection.Clear();
             // Resetting PK makes the object new again, while _id keeps the old key for Equals.
-            PK = 0;
+            PK = New;
         }
 
         #endregion

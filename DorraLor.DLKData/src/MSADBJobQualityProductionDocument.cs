@@ -190,7 +190,7 @@ namespace DorraLor.DLKData
 
             Manager.DeleteJobQualityDocument(new IJobQualityProductionDocument[] { this });
             // The object becomes new again, so saving it later stores it as a fresh row.
-            PK = 0;
+            PK = New;
         } 
 
         #endregion

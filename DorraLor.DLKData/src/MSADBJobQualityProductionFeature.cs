@@ -191,7 +191,7 @@ namespace DorraLor.DLKData
 
             Manager.DeleteJobQualityFeature(new IJobQualityProductionFeature[] { this });
             // The object becomes new again, so saving it later stores it as a fresh row.
-            PK = 0;
+            PK = New;
         } 
 
         #endregion
