@@ -143,9 +143,9 @@ namespace DorraLor.DLKData
         /// </summary>
         public bool IsVerified
         {
-            // Any status other than zero (New) counts as verified, whether the check passed or
+            // Any status other than Unknown counts as verified, whether the check passed or
             // failed.
-            get { return (int)_status != New; }
+            get { return _status != JobQualityCheckStatus.Unknown; }
         }
         /// <summary>
         /// Indica se la caratteristica eseguita è stata modificata
