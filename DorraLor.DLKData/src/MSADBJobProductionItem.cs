@@ -206,17 +206,17 @@ namespace DorraLor.DLKData
             using (MSADBDataManagerSession session = Manager.OpenSession())
             {
                 JobProductionItemSectionCollection sections = Manager.SelectJobItemSection(session, this);
-                // Both or the zero value means no filter, so the full list is returned.
-                if (orientation == JobOrientationType.Both || (orientation == 0))
+                // Both or Unknown means no filter, so the full list is returned.
+                if (orientation == JobOrientationType.Both || (orientation == JobOrientationType.Unknown))
                     return sections;
                 JobProductionItemSectionCollection coll = new JobProductionItemSectionCollection();
                 // The foreach casts each element to MSADBJobProductionItemSection, so any other
                 // section type throws.
                 foreach (MSADBJobProductionItemSection obj in sections)
                 {
-                    // Sections with no orientation (0) or with Both pass any filter, along with
+                    // Sections with no orientation (Unknown) or with Both pass any filter, along with
                     // those whose orientation matches exactly.
-                    if (obj.Orientation == orientation || (obj.Orientation == 0) || obj.Orientation == JobOrientationType.Both)
+                    if (obj.Orientation == orientation || (obj.Orientation == JobOrientationType.Unknown) || obj.Orientation == JobOrientationType.Both)
                         coll.Items.Add(obj);
                 }
                 return coll;
