@@ -366,8 +366,7 @@ namespace DorraLor.DLKData
 
         public Dictionary<string, string> GetFPProSerie()
         {
-            Dictionary<string, string> serieList = Core.FPPro.FPProDBReader.SelectAllSeriesDescriptionMaterial();
-            return serieList;
+            return Core.FPPro.FPProDBReader.SelectAllSeriesDescriptionMaterial();
         }
 
         public string GetFPProSerieStruttura(string jobName, string label)
@@ -377,8 +376,6 @@ namespace DorraLor.DLKData
 
         public List<string> GetFPProSerieStruttureCommessa(string jobName)
         {
-            List<string> serieAvailableList = new List<string>();
-
             return Core.FPPro.FPProDBReader.SelectJobSerie(jobName);
         }
 
@@ -1880,8 +1877,6 @@ namespace DorraLor.DLKData
 
                 try
                 {
-                    JobProductionCollection collections = new JobProductionCollection();
-
                     EventManager.OnProcessProgress(this, JobEventProcessType.DeleteJob, (step++) / totalStep,
                         JobEventType.DeleteJob);
                     string[] jobs = Core.FPPro.FPProDBReader.SelectJobInOrder();

@@ -113,8 +113,7 @@ namespace DorraLor.DLKData {
     private DataSourceVersionType CheckVersion(Version dataSourceVersion) {
       // ToString(4) needs all four components. A Version built with fewer components throws
       // ArgumentException here instead of falling to Unknown.
-      string tmp = dataSourceVersion.ToString(4);
-      switch (tmp) {
+      switch (dataSourceVersion.ToString(4)) {
         case "1.0.0.0":
           return DataSourceVersionType.DataSourceVersionToUpdate | DataSourceVersionType.DataSourceSchemaToUpdateFrom_001_000_000_000;
         case "2.0.0.5":

@@ -185,21 +185,19 @@ namespace DorraLor.DLKData
                 Status = (JobStatus)reader["Stato"];
 
                 // Start Production date must be set preset to a valid date
-                object o = null;
                 // DBNull and any non-DateTime value both fall back to 1 January 2000, so
                 // StartProductionDate is never left at the DateTime default.
-                o = reader["DataInizioProduzione"];
-                if (o != null && o.GetType() == typeof(DateTime))
-                    StartProductionDate = (DateTime)o;
+                object date = reader["DataInizioProduzione"];
+                if (date != null && date.GetType() == typeof(DateTime))
+                    StartProductionDate = (DateTime)date;
                 else
                     StartProductionDate = new DateTime(2000, 1, 1);
 
-                o = null;
                 // The end date uses the same fallback as the start date, so an order that has not
                 // finished reads as 1 January 2000.
-                o = reader["DataFineProduzione"];
-                if (o != null && o.GetType() == typeof(DateTime))
-                    EndProductionDate = (DateTime)o;
+                date = reader["DataFineProduzione"];
+                if (date != null && date.GetType() == typeof(DateTime))
+                    EndProductionDate = (DateTime)date;
                 else
                     EndProductionDate = new DateTime(2000, 1, 1);
             }

@@ -804,7 +804,7 @@ namespace DorraLor.DLKData
         {
             // Created through the constructor so the clone also subscribes to the shared counters
             // event.
-            MSADBJobQualityExecCheck clone = new MSADBJobQualityExecCheck(_dataSource)
+            return new MSADBJobQualityExecCheck(_dataSource)
             {
                 _acceptance = _acceptance,
                 _account = _account,
@@ -835,8 +835,6 @@ namespace DorraLor.DLKData
                 _verificationDate = _verificationDate,
                 _verificationDateOriginal = _verificationDateOriginal
             };
-
-            return clone;
         }
 
         IJob IJobQualityHistoryCheckExec.Job

@@ -589,8 +589,7 @@ namespace DorraLor.DLKData
 
         public IJobQualityProductionCheck Clone(string name)
         {
-            var check = new MSADBJobQualityProductionCheck(this) {Name = name};
-            return check;
+            return new MSADBJobQualityProductionCheck(this) {Name = name};
         }
 
         #endregion
