@@ -114,14 +114,14 @@ namespace DorraLor.DLKData
                 {
                     try
                     {
-                        List<String> misc = new List<string>();
+                        List<String> iButtons = new List<string>();
 
                         while (reader.Read())
                         {
-                            misc.Add(reader.GetString(0));
+                            iButtons.Add(reader.GetString(0));
                         }
 
-                        return (misc);
+                        return (iButtons);
                     }
                     finally
                     {
@@ -177,14 +177,14 @@ namespace DorraLor.DLKData
                 {
                     try
                     {
-                        JobQualityProductionPhaseCollection misc = new JobQualityProductionPhaseCollection();
+                        JobQualityProductionPhaseCollection phases = new JobQualityProductionPhaseCollection();
 
                         while (reader.Read())
                         {
-                            misc.Items.Add(new MSADBJobQualityProductionPhase(this, reader));
+                            phases.Items.Add(new MSADBJobQualityProductionPhase(this, reader));
                         }
 
-                        return (misc);
+                        return (phases);
                     }
                     finally
                     {
@@ -228,14 +228,14 @@ namespace DorraLor.DLKData
                 {
                     try
                     {
-                        JobQualityProductionCheckCollection misc = new JobQualityProductionCheckCollection();
+                        JobQualityProductionCheckCollection checks = new JobQualityProductionCheckCollection();
 
                         while (reader.Read())
                         {
-                            misc.Items.Add(new MSADBJobQualityProductionCheck(this, reader));
+                            checks.Items.Add(new MSADBJobQualityProductionCheck(this, reader));
                         }
 
-                        return (misc);
+                        return (checks);
                     }
                     finally
                     {
@@ -278,14 +278,14 @@ namespace DorraLor.DLKData
                 {
                     try
                     {
-                        JobQualityProductionProfileserieCollection misc = new JobQualityProductionProfileserieCollection();
+                        JobQualityProductionProfileserieCollection series = new JobQualityProductionProfileserieCollection();
 
                         while (reader.Read())
                         {
-                            misc.Items.Add(new MSADBJobQualityProductionProfileserie(this, reader));
+                            series.Items.Add(new MSADBJobQualityProductionProfileserie(this, reader));
                         }
 
-                        return (misc);
+                        return (series);
                     }
                     finally
                     {
@@ -325,14 +325,14 @@ namespace DorraLor.DLKData
                 {
                     try
                     {
-                        JobQualityProductionCheckCollection misc = new JobQualityProductionCheckCollection();
+                        JobQualityProductionCheckCollection checks = new JobQualityProductionCheckCollection();
 
                         while (reader.Read())
                         {
-                            misc.Items.Add(new MSADBJobQualityProductionCheck(this, reader));
+                            checks.Items.Add(new MSADBJobQualityProductionCheck(this, reader));
                         }
 
-                        return (misc);
+                        return (checks);
                     }
                     finally
                     {
@@ -540,14 +540,14 @@ namespace DorraLor.DLKData
         /// </summary>
         public JobQualityProductionPhaseCollection SelectJobQualityPhase(MSADBDataManagerSession session, IEnumerable <Int32> idPhaseCollection)
         {
-            JobQualityProductionPhaseCollection misc = new JobQualityProductionPhaseCollection();
+            JobQualityProductionPhaseCollection phases = new JobQualityProductionPhaseCollection();
 
             foreach(Int32 idPhase in idPhaseCollection)
             {
-                misc.Items.Add(this.SelectJobQualityPhase(session, idPhase));
+                phases.Items.Add(this.SelectJobQualityPhase(session, idPhase));
             }
 
-            return (misc);
+            return (phases);
         }
 
 
@@ -621,14 +621,14 @@ namespace DorraLor.DLKData
                 {
                     try
                     {
-                        JobQualityProductionNonconformitySolutionCollection misc = new JobQualityProductionNonconformitySolutionCollection();
+                        JobQualityProductionNonconformitySolutionCollection solutions = new JobQualityProductionNonconformitySolutionCollection();
 
                         while (reader.Read())
                         {
-                            misc.Items.Add(new MSADBJobQualityProductionNonconformitySolution(this, reader));
+                            solutions.Items.Add(new MSADBJobQualityProductionNonconformitySolution(this, reader));
                         }
 
-                        return (misc);
+                        return (solutions);
 
                     }
                     finally
@@ -653,14 +653,14 @@ namespace DorraLor.DLKData
                 {
                     try
                     {
-                        JobQualityProductionNonconformitySolutionCollection misc = new JobQualityProductionNonconformitySolutionCollection();
+                        JobQualityProductionNonconformitySolutionCollection solutions = new JobQualityProductionNonconformitySolutionCollection();
 
                         while(reader.Read())
                         {
-                            misc.Items.Add(new MSADBJobQualityProductionNonconformitySolution(this, reader));
+                            solutions.Items.Add(new MSADBJobQualityProductionNonconformitySolution(this, reader));
                         }
 
-                        return (misc);
+                        return (solutions);
                     }
                     finally
                     {
@@ -801,14 +801,14 @@ namespace DorraLor.DLKData
                 }
             }
 
-            foreach(MSADBJobQualityProductionNonconformitySolution misc in solutionCollection)
+            foreach(MSADBJobQualityProductionNonconformitySolution solution in solutionCollection)
             {
-                if (!solutionList.Contains(misc.PK))
+                if (!solutionList.Contains(solution.PK))
                 {
                     using (OleDbCommand cmd = session.CreateCommand("INSERT INTO NONCONFORMITAHAAZIONICORRETTIVE(NonConformita, AzioneCorrettiva) VALUES(@nonconformity, @solution);"))
                     {
                         cmd.Parameters.Add(new OleDbParameter("@nonconformity", nonconformity.PK));
-                        cmd.Parameters.Add(new OleDbParameter("@solution", misc.PK));
+                        cmd.Parameters.Add(new OleDbParameter("@solution", solution.PK));
 
                         cmd.ExecuteNonQuery();
                     }
@@ -835,12 +835,12 @@ namespace DorraLor.DLKData
 
         public void DeleteJobQualityNonconformitySolution(MSADBDataManagerSession session, MSADBJobQualityProductionNonconformity nonconformity, IEnumerable<MSADBJobQualityProductionNonconformitySolution> solutionCollection)
         {
-            foreach(MSADBJobQualityProductionNonconformitySolution misc in solutionCollection)
+            foreach(MSADBJobQualityProductionNonconformitySolution solution in solutionCollection)
             {
                 using(OleDbCommand cmd = session.CreateCommand("DELETE FROM NONCONFORMITAHAAZIONICORRETTIVE WHERE NonConformita = @nonconformity AND AzioneCorrettiva = @solution;"))
                 {
                     cmd.Parameters.Add(new OleDbParameter("@nonconformity", nonconformity.PK));
-                    cmd.Parameters.Add(new OleDbParameter("@solution", misc.PK));
+                    cmd.Parameters.Add(new OleDbParameter("@solution", solution.PK));
 
                     cmd.ExecuteNonQuery();
                 }
@@ -872,7 +872,7 @@ namespace DorraLor.DLKData
                 {
                     try
                     {
-                        JobQualityProductionCheckMappedCollection misc = new JobQualityProductionCheckMappedCollection();
+                        JobQualityProductionCheckMappedCollection checks = new JobQualityProductionCheckMappedCollection();
 
                         while (reader.Read())
                         {
@@ -882,11 +882,11 @@ namespace DorraLor.DLKData
 
                             if (qualityCheck != null)
                             {
-                                misc.Items.Add(qualityCheck);
+                                checks.Items.Add(qualityCheck);
                             }
                         }
 
-                        return (misc);
+                        return (checks);
 
                     }
                     finally
