@@ -61,11 +61,11 @@ namespace DorraLor.DLKData
         {
             get
             {
-                foreach (var code1 in _items)
+                foreach (var jobItemInfo in _items)
                 {
-                    if (code1.Code == code)
+                    if (jobItemInfo.Code == code)
                     {
-                        return code1;
+                        return jobItemInfo;
                     }
                 }
                 return null;

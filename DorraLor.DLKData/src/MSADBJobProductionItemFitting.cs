@@ -41,10 +41,10 @@ namespace DorraLor.DLKData
                 // empty. Every other column is cast directly, and a DBNull there throws
                 // InvalidCastException.
                 this.CategoryType = JobFittingCategoryType.None;
-                object obj2 = reader["TipoCategoria"];
-                if( !Convert.IsDBNull( obj2 ) )
+                object categoryType = reader["TipoCategoria"];
+                if( !Convert.IsDBNull( categoryType ) )
                 {
-                    this.CategoryType = (JobFittingCategoryType) obj2;
+                    this.CategoryType = (JobFittingCategoryType) categoryType;
                 }
                 this.Class = (string) reader["Classe"];
                 this.Description = (string) reader["Descrizione"];

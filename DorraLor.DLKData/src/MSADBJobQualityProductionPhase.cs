@@ -120,16 +120,16 @@ namespace DorraLor.DLKData
         /// </summary>
         public override bool Equals(object obj)
         {
-            MSADBJobQualityProductionPhase templateKey = obj as MSADBJobQualityProductionPhase;
+            MSADBJobQualityProductionPhase phase = obj as MSADBJobQualityProductionPhase;
 
-            if (templateKey == null)
+            if (phase == null)
             {
                 return false;
             }
 
             // Valid IDs?
-            if (IsValid(_id) && IsValid(templateKey._id) &&
-                    _id == templateKey._id)
+            if (IsValid(_id) && IsValid(phase._id) &&
+                    _id == phase._id)
             {
                 return true;
             }

@@ -114,16 +114,16 @@ namespace DorraLor.DLKData
         /// </summary>
         public override bool Equals(object obj)
         {
-            MSADBJobQualityProductionSampling templateKey = obj as MSADBJobQualityProductionSampling;
+            MSADBJobQualityProductionSampling sampling = obj as MSADBJobQualityProductionSampling;
 
-            if (templateKey == null)
+            if (sampling == null)
             {
                 return false;
             }
 
             // Valid IDs?
-            if (IsValid(_id) && IsValid(templateKey._id) &&
-                    _id == templateKey._id)
+            if (IsValid(_id) && IsValid(sampling._id) &&
+                    _id == sampling._id)
             {
                 return true;
             }
