@@ -764,9 +764,9 @@ namespace DorraLor.DLKData
 
                     foreach (IJobProductionItemProfile jobItemProfileInfo in jobItemProfiles)
                     {
-                        FPProJobProductionItemProfile temp = jobItemProfileInfo as FPProJobProductionItemProfile;
-                        if (temp != null && temp.Parent.Code == jobItemInfo.Code && temp.ID == itemData.id)
-                            jobProductionItemComponent.AddCode(temp.Code);
+                        FPProJobProductionItemProfile fpProProfile = jobItemProfileInfo as FPProJobProductionItemProfile;
+                        if (fpProProfile != null && fpProProfile.Parent.Code == jobItemInfo.Code && fpProProfile.ID == itemData.id)
+                            jobProductionItemComponent.AddCode(fpProProfile.Code);
                     }
 
                     // Point indexes follow the vertex order of the file.
@@ -1091,11 +1091,11 @@ namespace DorraLor.DLKData
 
             // JobPath is concatenated directly, so it must already end with a separator. The
             // result is never empty, so the length check always passes.
-            string jobImgPath = FPProIni.System.JobPath + job.Name + "\\";
-            if (jobImgPath.Length > 0)
+            string jobFolderPath = FPProIni.System.JobPath + job.Name + "\\";
+            if (jobFolderPath.Length > 0)
             {
                 string localSectionsDXFFilename = string.Format("{0}{1}", job.Name, ".dxf");
-                string localSectionfilePath = Path.Combine(jobImgPath, localSectionsDXFFilename);
+                string localSectionfilePath = Path.Combine(jobFolderPath, localSectionsDXFFilename);
                 string tempSectionPath = Path.Combine(SectionRoot, job.Name);
                 if (File.Exists(localSectionfilePath))
                 {
@@ -1205,18 +1205,18 @@ namespace DorraLor.DLKData
                     itemData.treatment.color, itemData.treatment.description);
                 jobStockProductionFitting.Type = itemData.code;
 
-                bool isThisItem = true;
+                bool isNewItem = true;
                 foreach (JobStockProductionFitting prodFitting in collection)
                 {
                     if (JobFitting.Match(jobStockProductionFitting, prodFitting))
                     {
                         prodFitting.Quantity =
                             prodFitting.Quantity + jobStockProductionFitting.Quantity;
-                        isThisItem = false;
+                        isNewItem = false;
                         break;
                     }
                 }
-                if (isThisItem)
+                if (isNewItem)
                     collection.Items.Add(jobStockProductionFitting);
             }
 
@@ -1238,7 +1238,7 @@ namespace DorraLor.DLKData
                 if (itemData.isShortBar == 0 &&
                     !Core.FPPro.FPProDBReader.SelectIsJobProfileSplitted(itemData.series, itemData.code))
                 {
-                    bool isThisItem = true;
+                    bool isNewItem = true;
 
                     JobStockProductionProfile jobStockProductionProfile = new JobStockProductionProfile();
                     jobStockProductionProfile.Parent = job;
@@ -1265,11 +1265,11 @@ namespace DorraLor.DLKData
                         {
                             prodProfile.Quantity =
                                 prodProfile.Quantity + jobStockProductionProfile.Quantity;
-                            isThisItem = false;
+                            isNewItem = false;
                             break;
                         }
                     }
-                    if (isThisItem)
+                    if (isNewItem)
                         collection.Items.Add(jobStockProductionProfile);
                 }
             }
