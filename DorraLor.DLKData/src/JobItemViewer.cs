@@ -207,29 +207,29 @@ namespace DorraLor.DLKData
                         _path.SetMarkers();
                         var points = component.Points;
                         // Crea un aray temporaneo
-                        var temp = new PointF[points.Count];
+                        var pathPoints = new PointF[points.Count];
                         var index = 0;
                         foreach (var cPoint in points)
                         {
                             height = Math.Max(height, cPoint.Y);
-                            temp[index].X = (float)cPoint.X;
+                            pathPoints[index].X = (float)cPoint.X;
                             // Y is negated because screen Y grows downward. The whole path is then
                             // shifted by the largest Y seen.
-                            temp[index].Y = (float)-cPoint.Y;
+                            pathPoints[index].Y = (float)-cPoint.Y;
                             index++;
                         }
                         if (component.Type == JobType.FittingDash || component.Type == JobType.FittingLine)
                         {
-                            if (temp.Length >= 2)
+                            if (pathPoints.Length >= 2)
                             {
                                 var gp = new GraphicsPath();
                                 // Fitting points are taken in pairs as separate segments. For
                                 // example, 5 points give segments 0–1 and 2–3, and the last point
                                 // is ignored.
-                                for (var i = 1; i < temp.Length; i += 2)
+                                for (var i = 1; i < pathPoints.Length; i += 2)
                                 {
                                     gp.StartFigure();
-                                    gp.AddLine(temp[i - 1], temp[i]);
+                                    gp.AddLine(pathPoints[i - 1], pathPoints[i]);
                                 }
                                 _path.AddPath(gp, false);
                             }
@@ -238,13 +238,13 @@ namespace DorraLor.DLKData
                         {
                             // A polygon needs at least three points; shorter outlines add an
                             // open figure so the component keeps its own marker.
-                            if (temp.Length > 2)
+                            if (pathPoints.Length > 2)
                             {
-                                _path.AddPolygon(temp);
+                                _path.AddPolygon(pathPoints);
                             }
-                            else if (temp.Length > 0)
+                            else if (pathPoints.Length > 0)
                             {
-                                _path.AddLines(temp);
+                                _path.AddLines(pathPoints);
                             }
                         }
                     }
