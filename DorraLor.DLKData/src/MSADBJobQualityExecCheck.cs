@@ -143,9 +143,9 @@ namespace DorraLor.DLKData
         /// </summary>
         public bool IsVerified
         {
-            // Any status other than zero (New) counts as verified, whether the check passed or
+            // Any status other than Unknown counts as verified, whether the check passed or
             // failed.
-            get { return (int)_status != New; }
+            get { return _status != JobQualityCheckStatus.Unknown; }
         }
         /// <summary>
         /// Indica se la caratteristica eseguita è stata modificata
@@ -804,7 +804,7 @@ namespace DorraLor.DLKData
         {
             // Created through the constructor so the clone also subscribes to the shared counters
             // event.
-            MSADBJobQualityExecCheck clone = new MSADBJobQualityExecCheck(_dataSource)
+            return new MSADBJobQualityExecCheck(_dataSource)
             {
                 _acceptance = _acceptance,
                 _account = _account,
@@ -835,8 +835,6 @@ namespace DorraLor.DLKData
                 _verificationDate = _verificationDate,
                 _verificationDateOriginal = _verificationDateOriginal
             };
-
-            return clone;
         }
 
         IJob IJobQualityHistoryCheckExec.Job

@@ -580,7 +580,7 @@ namespace DorraLor.DLKData
             Manager.DeleteJobQualityCheck(new IJobQualityProductionCheck[] {this});
             this._nonconformityCollection.Clear();
             // Resetting PK makes the object new again, while _id keeps the old key for Equals.
-            PK = 0;
+            PK = New;
         }
 
         #endregion
@@ -589,8 +589,7 @@ namespace DorraLor.DLKData
 
         public IJobQualityProductionCheck Clone(string name)
         {
-            var check = new MSADBJobQualityProductionCheck(this) {Name = name};
-            return check;
+            return new MSADBJobQualityProductionCheck(this) {Name = name};
         }
 
         #endregion
