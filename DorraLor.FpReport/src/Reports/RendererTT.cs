@@ -170,23 +170,17 @@ namespace DorraLor.FpReport.Reports
                         Template.Default(prDoc, fpParams.fpReportMode).RenderDefaultPage();
 
                         // TT trasmittanza termica - condizione aggiunta per trasmittanza termica
-                        if (fpParams.fpReportMode == FpReportParamObject.FpReportMode.TT && (int)fpParams.TrasmittanzaType == 0)
+                        if (fpParams.fpReportMode == FpReportParamObject.FpReportMode.TT && fpParams.TrasmittanzaType == FpReportParamObject.TTType.STANDARD)
                         {
-                            C1PrintDocument tempPrDoc = new C1.C1Preview.C1PrintDocument();
                             DefaultSettingsSingle(prDoc, fpParams.fpReportMode);
-                            // The freshly created document is discarded. From here the report
-                            // renders into prDoc itself.
-                            tempPrDoc = prDoc;
-                            RenderJobTT renderJob = new RenderJobTT(tempPrDoc, _fpParams, _mainMenuTT);
-                            _doc.Items.Add(tempPrDoc);
+                            RenderJobTT renderJob = new RenderJobTT(prDoc, _fpParams, _mainMenuTT);
+                            _doc.Items.Add(prDoc);
                         }
                         else if (fpParams.fpReportMode == FpReportParamObject.FpReportMode.TT && fpParams.TrasmittanzaType == FpReportParamObject.TTType.RESOCONTO)
                         {
-                            C1PrintDocument tempPrDoc = new C1.C1Preview.C1PrintDocument();
                             DefaultSettingsSingle(prDoc, fpParams.fpReportMode);
-                            tempPrDoc = prDoc;
-                            RenderResocontoTT renderJob = new RenderResocontoTT(tempPrDoc, _fpParams, _mainMenuTT);
-                            _doc.Items.Add(tempPrDoc);
+                            RenderResocontoTT renderJob = new RenderResocontoTT(prDoc, _fpParams, _mainMenuTT);
+                            _doc.Items.Add(prDoc);
                         }
                     }
                 }
