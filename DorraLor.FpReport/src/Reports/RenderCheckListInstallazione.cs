@@ -52,7 +52,7 @@ namespace DorraLor.FpReport.Reports
             MainMenuExp mainMenuExp, 
             bool isPossibleSightAlt, 
             bool currentRibBtnSightIntClicked)
-			: base(1, 12)
+			: base(1, TOT_COLS)
 		{
             _mainMenuExp = mainMenuExp;
             _jobItems = jobItems;

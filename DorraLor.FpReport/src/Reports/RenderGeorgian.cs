@@ -42,7 +42,7 @@ namespace DorraLor.FpReport.Reports
         /// Each sheet starts on a new page because row 0 forces a page break.
         /// </summary>
         public RenderGeorgian(C1PrintDocument doc, JobItemInfo jobItemInfo, int pgNo, int totPges, bool mustUseAltSight)
-            : base(5, 12)
+            : base(5, TOT_COLS)
         {
             _jobItemInfo = jobItemInfo;
             _currentRegularFontSize = 7;
