@@ -58,7 +58,7 @@ namespace DorraLor.FpReport
 
 
             string connString = FPPDbConnIni.FPPro.ConnectionString;
-            if (FPProIni.System.DbType == 1)
+            if (FPProIni.System.DbType == (int)FPPro.FppDBTypes.MySql)
             {
                 connString = FPPDbConnIni.FPProMySql.ConnectionString;
             }

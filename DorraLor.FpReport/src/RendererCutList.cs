@@ -2108,7 +2108,7 @@ namespace DorraLor.FpReport
 			{
 				bResult = false;
 				string ConnectString = DorraLor.Core.FPPro.FPPDbConnIni.FPPro.ConnectionString;
-				if (DorraLor.Core.FPPro.FPProIni.System.DbType == 1)
+				if (DorraLor.Core.FPPro.FPProIni.System.DbType == (int)DorraLor.FPPro.FppDBTypes.MySql)
 					ConnectString = DorraLor.Core.FPPro.FPPDbConnIni.FPProMySql.ConnectionString;
 				DorraLor.FpPro.Dal_m.QueryHandler.InitQueryHandler(ConnectString, DorraLor.Core.FPPro.FPProIni.System.MdbPath, DorraLor.Core.FPPro.FPProIni.System.DbType, DorraLor.Core.FPPro.FPProIni.System.SQLPath);
 				CurrentJob.LabelList = LabelList;

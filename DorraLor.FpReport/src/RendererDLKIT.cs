@@ -40,7 +40,7 @@ namespace DorraLor.FpReport
                 // DbType 1 selects the MySQL connection string and any other value keeps the
                 // default one.
                 string connString = FPPDbConnIni.FPPro.ConnectionString;
-                if (FPProIni.System.DbType == 1)
+                if (FPProIni.System.DbType == (int)FPPro.FppDBTypes.MySql)
                 {
                     connString = FPPDbConnIni.FPProMySql.ConnectionString;
                 }

@@ -50,7 +50,7 @@ namespace DorraLor.FpReport.DataSources
                 _description = CurrentJob.Description;
 
                 var provider = FPPDbConnIni.FPPro.ConnectionString;
-                if (FPProIni.System.DbType == 1)
+                if (FPProIni.System.DbType == (int)FPPro.FppDBTypes.MySql)
                     provider = FPPDbConnIni.FPProMySql.ConnectionString;
                 // The query handler must be initialised before any of the queries below. DbType 1
                 // selects the MySQL connection string; any other value keeps the default one.

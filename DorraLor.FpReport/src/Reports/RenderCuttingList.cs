@@ -89,7 +89,7 @@ namespace DorraLor.FpReport.Reports
 
             // DbType 1 selects the MySQL connection. Any other value uses the default one.
             string connectionString = FPPDbConnIni.FPPro.ConnectionString;
-            if (FPProIni.System.DbType == 1)
+            if (FPProIni.System.DbType == (int)FPPro.FppDBTypes.MySql)
                 connectionString = FPPDbConnIni.FPProMySql.ConnectionString;
 
             QueryHandler.InitQueryHandler(connectionString, FPProIni.System.MdbPath, FPProIni.System.DbType, FPProIni.System.SQLPath);

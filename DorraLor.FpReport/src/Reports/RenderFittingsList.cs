@@ -79,7 +79,7 @@ namespace DorraLor.FpReport.Reports
             string db = FPPDbConnIni.FPPro.ConnectionString;
             // A DbType of 1 selects the MySQL connection string. Any other value keeps the default
             // FPPro connection.
-            if (FPProIni.System.DbType == 1)
+            if (FPProIni.System.DbType == (int)FPPro.FppDBTypes.MySql)
                 db = FPPDbConnIni.FPProMySql.ConnectionString;
 
             // The query handler must be initialised before the printable classes and silicone

@@ -63,7 +63,7 @@ namespace DorraLor.FpReport.Reports
             {
                 String connectionString = FPPDbConnIni.FPPro.ConnectionString;
 
-                if (FPProIni.System.DbType == 1)
+                if (FPProIni.System.DbType == (int)FPPro.FppDBTypes.MySql)
                 {
                     connectionString = FPPDbConnIni.FPProMySql.ConnectionString;
                 }

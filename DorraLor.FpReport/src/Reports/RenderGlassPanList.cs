@@ -55,7 +55,7 @@ namespace DorraLor.FpReport.Reports
             // DbType 1 selects the MySQL connection. QueryHandler must be initialised before the
             // printable classes are read.
             var myConn = FPPDbConnIni.FPPro.ConnectionString;
-            if (FPProIni.System.DbType == 1)
+            if (FPProIni.System.DbType == (int)FPPro.FppDBTypes.MySql)
                 myConn = FPPDbConnIni.FPProMySql.ConnectionString;
             QueryHandler.InitQueryHandler(myConn, FPProIni.System.MdbPath, FPProIni.System.DbType, FPProIni.System.SQLPath);
             _lstPrintableClass = QueryHandler.GetAllPrintableClass();

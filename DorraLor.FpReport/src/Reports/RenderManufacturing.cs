@@ -131,7 +131,7 @@ namespace DorraLor.FpReport.Reports
             string connectionString = FPPDbConnIni.FPPro.ConnectionString;
             // DbType 1 selects the MySQL connection string. The query handler must be initialised
             // before the printable classes are read below.
-            if (FPProIni.System.DbType == 1)
+            if (FPProIni.System.DbType == (int)FPPro.FppDBTypes.MySql)
             {
                 connectionString = FPPDbConnIni.FPProMySql.ConnectionString;
             }

@@ -83,7 +83,7 @@ namespace DorraLor.FpReport.Wpf.CC
             string connString = DorraLor.Core.FPPro.FPPDbConnIni.FPPro.ConnectionString;
             // Only DbType 1 switches to the MySQL connection string; any other value keeps the
             // default connection string.
-            if (DorraLor.Core.FPPro.FPProIni.System.DbType == 1) //MySQL
+            if (DorraLor.Core.FPPro.FPProIni.System.DbType == (int)DorraLor.FPPro.FppDBTypes.MySql) //MySQL
                 connString = DorraLor.Core.FPPro.FPPDbConnIni.FPProMySql.ConnectionString;
 
             LogManager.WriteLogDebug("MainMenuDB - connString set, DbType: " + DorraLor.Core.FPPro.FPProIni.System.DbType);
