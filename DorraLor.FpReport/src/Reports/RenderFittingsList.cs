@@ -191,7 +191,7 @@ namespace DorraLor.FpReport.Reports
 
             // LUNGHEZZA is never shown as a column. MISURE is kept only for type 3 items, which
             // print length X height.
-            if (Type == 3) //fistelmente da gestire misura
+            if (Type == (int)FPProItemData.FittingsTypes.SquareFitting) //fistelmente da gestire misura
             {
                 FLKListVisibleColumns = ConfigRead.ReadColDataExt("RENDERFITTINGSLIST", "FITLISTTABLE")
                 .Where(x => x.isVisible == true && !x.title.Equals("LUNGHEZZA"))
@@ -234,7 +234,7 @@ namespace DorraLor.FpReport.Reports
                 if (item.title == "LUNGHEZZA" || item.title == "MISURE")
                     fShow = false;
 
-                if (item.title == "MISURE" && Type == 3)
+                if (item.title == "MISURE" && Type == (int)FPProItemData.FittingsTypes.SquareFitting)
                     fShow = true;
 
                 if (item.title == "DESCRIZIONE" || item.title == "CODICE_COLORE")
@@ -310,7 +310,7 @@ namespace DorraLor.FpReport.Reports
                         // Gasket lengths (type 4) merge on brand, code, treatment name and colour
                         // regardless of length, and their lengths times multiplier are summed. All
                         // other types also need the same length and height to merge.
-                        if (fitItem.Type == 4)//metraggio guarnizioni
+                        if (fitItem.Type == (int)FPProItemData.FittingsTypes.Gasket)//metraggio guarnizioni
                         {
                             itemToRmv = lstAppoggioAccessori.Find(x => x.brand == fitItem.brand && x.code == fitItem.code
                             && x.treatment.name == fitItem.treatment.name
@@ -328,7 +328,7 @@ namespace DorraLor.FpReport.Reports
                         if (itemToRmv == null)
                         {
                             FPProItemData tempItem = fitItem;
-                            if (fitItem.Type == 4)
+                            if (fitItem.Type == (int)FPProItemData.FittingsTypes.Gasket)
                             {
                                 tempItem = new FPProItemData(fitItem);
                                 tempItem.length = fitItem.length * fitItem.FMultiply;
@@ -346,12 +346,12 @@ namespace DorraLor.FpReport.Reports
                             // Quantities are summed. For example, two entries with FMultiply 2 and
                             // 3 give 5.
                             itemToRmvCopy.FMultiply += fitItem.FMultiply;
-                            if (fitItem.Type == 4)
+                            if (fitItem.Type == (int)FPProItemData.FittingsTypes.Gasket)
                             {
                                 itemToRmvCopy.length += fitItem.length * fitItem.FMultiply;
                             }
 
-                            if (fitItem.Type == 1)
+                            if (fitItem.Type == (int)FPProItemData.FittingsTypes.FittingORSparePart)
                             {
                                 itemToRmvCopy.multiply = (ushort)Math.Ceiling(itemToRmv.FMultiply);
                             }
@@ -382,7 +382,7 @@ namespace DorraLor.FpReport.Reports
                 foreach (var fitItem in lstAppoggioAccessori)
                 {
                     // Accessories (type 1) with zero quantity are not printed.
-                    if (fitItem.Type == 1 && fitItem.FMultiply == 0)
+                    if (fitItem.Type == (int)FPProItemData.FittingsTypes.FittingORSparePart && fitItem.FMultiply == 0)
                     {
                         continue;
                     }
@@ -483,7 +483,7 @@ namespace DorraLor.FpReport.Reports
 
                 foreach (FPProItemData fitItem in lstAppoggioAccessori)
                 {
-                    if (fitItem.Type == 1 && fitItem.FMultiply == 0)
+                    if (fitItem.Type == (int)FPProItemData.FittingsTypes.FittingORSparePart && fitItem.FMultiply == 0)
                     {
                         continue;
                     }
@@ -700,7 +700,7 @@ namespace DorraLor.FpReport.Reports
                             }
                             break;
                         case "QUANTITA":
-                            if (fitItem.Type == 1) //tipo Accessorio
+                            if (fitItem.Type == (int)FPProItemData.FittingsTypes.FittingORSparePart) //tipo Accessorio
                             {
                                 // With a header offset, accessory quantities are printed
                                 // unrounded. When fittings are listed separately per item, they
@@ -809,7 +809,7 @@ namespace DorraLor.FpReport.Reports
 
                                 }
                             }
-                            else if (fitItem.Type == 2 || fitItem.Type == 3)
+                            else if (fitItem.Type == (int)FPProItemData.FittingsTypes.LinearFitting || fitItem.Type == (int)FPProItemData.FittingsTypes.SquareFitting)
                             {
                                 double qty = fitItem.FMultiply;
 
@@ -849,7 +849,7 @@ namespace DorraLor.FpReport.Reports
                                 // Linear parts (type 2) print "quantity X length". Panels (type 3)
                                 // print only the quantity, because their size appears under
                                 // MISURE.
-                                if (fitItem.Type == 2)
+                                if (fitItem.Type == (int)FPProItemData.FittingsTypes.LinearFitting)
                                 {
                                     data = qty.ToString() + " X " + len1;
                                 }
@@ -858,7 +858,7 @@ namespace DorraLor.FpReport.Reports
                                     data = qty.ToString();
                                 }
                             }
-                            else if (fitItem.Type == 4)//metraggio guarnizioni
+                            else if (fitItem.Type == (int)FPProItemData.FittingsTypes.Gasket)//metraggio guarnizioni
                             {
 
                                 double len = 0;
@@ -908,7 +908,7 @@ namespace DorraLor.FpReport.Reports
                             break;
                         case "MISURE":
                             
-                            if (fitItem.Type == 3)
+                            if (fitItem.Type == (int)FPProItemData.FittingsTypes.SquareFitting)
                             {
                                 data = FppUtilities.MeasurementUnits.FormatDistance(fitItem.length, true, false, 1, 3) + "X" + FppUtilities.MeasurementUnits.FormatDistance(fitItem.height, true, false, 1, 3);
                             }

@@ -732,7 +732,7 @@ namespace DorraLor.FpReport.Reports
                         {
                             // Piece fittings (Type 1) with FMultiply 0 are skipped. Every other
                             // type is listed even when FMultiply is 0.
-                            if (iterkeylst.Type != 1 || iterkeylst.FMultiply != 0)
+                            if (iterkeylst.Type != (int)FPProItemData.FittingsTypes.FittingORSparePart || iterkeylst.FMultiply != 0)
                             {
                                 // A new group header starts whenever the fitting Type or class
                                 // changes. keylst is sorted by classType and then Type, so each
@@ -835,7 +835,7 @@ namespace DorraLor.FpReport.Reports
                                 }
 
                                 FppUtility.RepStyle.SetCellStyle(package.Cells[0, 1], iterkeylst.Description + " - ", true, setAltCol, _currentRegularFontSize);
-                                if (iterkeylst.Type == 4)
+                                if (iterkeylst.Type == (int)FPProItemData.FittingsTypes.Gasket)
                                 {
                                     double convertedGaskLength = Convert.ToDouble(iterkeylst.length);
                                     // The gasket length is increased by the GasketsCorrection
@@ -846,7 +846,7 @@ namespace DorraLor.FpReport.Reports
                                     FppUtility.RepStyle.SetCellStyle(package.Cells[0, 2], MeasurementUnits.CurrentDistanceUnit(false), true, setAltCol, _currentRegularFontSize);
                                     FppUtility.RepStyle.SetCellStyle(package.Cells[0, 3], gaskLength, true, setAltCol, _currentRegularFontSize);
                                 }
-                                else if (iterkeylst.Type == 2)
+                                else if (iterkeylst.Type == (int)FPProItemData.FittingsTypes.LinearFitting)
                                 {
                                     double convertedFittingLength = iterkeylst.length;
                                     // Linear fittings are increased by the
@@ -856,7 +856,7 @@ namespace DorraLor.FpReport.Reports
                                     FppUtility.RepStyle.SetCellStyle(package.Cells[0, 2], MeasurementUnits.CurrentDistanceUnit(true), true, setAltCol, _currentRegularFontSize);
                                     FppUtility.RepStyle.SetCellStyle(package.Cells[0, 3], iterkeylst.FMultiply + "x " + length, true, setAltCol, _currentRegularFontSize);
                                 }
-                                else if (iterkeylst.Type == 3)
+                                else if (iterkeylst.Type == (int)FPProItemData.FittingsTypes.SquareFitting)
                                 {
                                     double convertedFittingLength = Convert.ToDouble(iterkeylst.length.ToString());
                                     // For surface fittings (Type 3), both length and height
@@ -867,7 +867,7 @@ namespace DorraLor.FpReport.Reports
                                     FppUtility.RepStyle.SetCellStyle(package.Cells[0, 2], MeasurementUnits.CurrentDistanceUnit(true), true, setAltCol, _currentRegularFontSize);
                                     FppUtility.RepStyle.SetCellStyle(package.Cells[0, 3], iterkeylst.FMultiply + "x (" + length1 + " x " + height1 + ")", true, setAltCol, _currentRegularFontSize);
                                 }
-                                else if (iterkeylst.Type == 1)
+                                else if (iterkeylst.Type == (int)FPProItemData.FittingsTypes.FittingORSparePart)
                                 {
                                     FppUtility.RepStyle.SetCellStyle(package.Cells[0, 2], FppTranslatorMsg.GetValue("ID_UMPEZZO", "").ToUpper(), true, setAltCol, _currentRegularFontSize);
                                     // A quantity of zero or less shows FMultiply alone. Otherwise

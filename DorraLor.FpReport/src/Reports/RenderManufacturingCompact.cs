@@ -246,7 +246,7 @@ namespace DorraLor.FpReport.Reports
                 {
                     // Items with Type 1 and FMultiply 0 are not printed. Every other item
                     // continues to the class check.
-                    if (fit.Type != 1 || fit.FMultiply != 0)
+                    if (fit.Type != (int)FPProItemData.FittingsTypes.FittingORSparePart || fit.FMultiply != 0)
                     {
                         if (CheckIfClassIsPrintable(fit.classType))
                         {

@@ -612,7 +612,7 @@ namespace DorraLor.FpReport.Reports
 
                         // Piece fittings (Type 1) with a zero multiplier are skipped before any
                         // header is written.
-                        if (item.Type == 1 && item.FMultiply == 0)
+                        if (item.Type == (int)FPProItemData.FittingsTypes.FittingORSparePart && item.FMultiply == 0)
                         {
                             continue;
                         }
@@ -770,7 +770,7 @@ namespace DorraLor.FpReport.Reports
 
                             // Type 4 prints one length with the gasket correction added as a
                             // percentage. For example 1000 with a 2 percent correction gives 1020.
-                            if (item.Type == 4)
+                            if (item.Type == (int)FPProItemData.FittingsTypes.Gasket)
                             {
                                 double GasketLength = Convert.ToDouble(Fit.Item1.Element("length").Value.ToString(), System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
 
@@ -779,7 +779,7 @@ namespace DorraLor.FpReport.Reports
                                 FppUtilities.FppUtility.RepStyle.SetCellStyle(objdetail.Cells[0, 2], FppUtilities.MeasurementUnits.CurrentDistanceUnit(false), true, curCol, _currentRegularFontSize);
                                 FppUtilities.FppUtility.RepStyle.SetCellStyle(objdetail.Cells[0, 3], gasketPrintLen, true, curCol, _currentRegularFontSize);
                             }
-                            else if (item.Type == 2)
+                            else if (item.Type == (int)FPProItemData.FittingsTypes.LinearFitting)
                             {
 
                                 double GasketLen = Convert.ToDouble(Fit.Item1.Element("length").Value.ToString(), System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
@@ -789,7 +789,7 @@ namespace DorraLor.FpReport.Reports
                                 FppUtilities.FppUtility.RepStyle.SetCellStyle(objdetail.Cells[0, 2], FppUtilities.MeasurementUnits.CurrentDistanceUnit(true), true, curCol, _currentRegularFontSize);
                                 FppUtilities.FppUtility.RepStyle.SetCellStyle(objdetail.Cells[0, 3], item.FMultiply + "x " + gasketPrintLen, true, curCol, _currentRegularFontSize);
                             }
-                            else if (item.Type == 3)
+                            else if (item.Type == (int)FPProItemData.FittingsTypes.SquareFitting)
                             {
                                 double GasketLen = Convert.ToDouble(Fit.Item1.Element("width").Value.ToString(), System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                                 double GasketLen_W = GasketLen + (GasketLen * Convert.ToDouble(DorraLor.Core.FPPro.FPProIni.General.LinearFittingsCorrection, System.Globalization.CultureInfo.InvariantCulture.NumberFormat)) / 100;
@@ -806,7 +806,7 @@ namespace DorraLor.FpReport.Reports
                                 // 3.
                                 FppUtilities.FppUtility.RepStyle.SetCellStyle(objdetail.Cells[0, 3], (item.quantity <= 0 ? item.FMultiply : item.quantity * item.FMultiply).ToString() + "x (" + gasketPrintLen + " x " + gasketPrintLen2 + ")", true, curCol, _currentRegularFontSize);
                             }
-                            else if (item.Type == 1)
+                            else if (item.Type == (int)FPProItemData.FittingsTypes.FittingORSparePart)
                             {
                                 // Type 1 is counted in pieces. It uses the same quantity rule.
                                 FppUtilities.FppUtility.RepStyle.SetCellStyle(objdetail.Cells[0, 2], FppTranslatorMsg.GetValue("ID_UMPEZZO", "").ToUpper(), true, curCol, _currentRegularFontSize);
