@@ -130,29 +130,29 @@ namespace DorraLor.FpReport.Reports
                         rtTabVento.CellStyle.Padding.Left = 3.0;
                         rtTabVento.Style.Padding.Left = 3.0;                                                                       
 
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], sZona, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], sZona1, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], sZona, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], sZona1, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("DIST_MARE", ""), false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_DistMare, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("DIST_MARE", ""), false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_DistMare, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("ALTEZZA_SLM", ""), false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_AltSLM, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("ALTEZZA_SLM", ""), false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_AltSLM, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("RUGOSITA", ""), false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_Rugosita, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("RUGOSITA", ""), false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_Rugosita, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("CAT_ESP", ""), false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_CatEsp, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("CAT_ESP", ""), false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_CatEsp, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("FORMA_EDIFICIO", ""), false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_CForma, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("FORMA_EDIFICIO", ""), false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_CForma, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("ALT_FUORI_TERRA", ""), false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_AltFuoriTerra, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("ALT_FUORI_TERRA", ""), false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_AltFuoriTerra, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("COEFF_TOPOGRAFIA", ""), false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_CTopografia, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("COEFF_TOPOGRAFIA", ""), false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Left, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_CTopografia, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
 
                         RenderText rtFormula = new RenderText("P = Qref * Ce * Cp * Cd");                        
@@ -170,24 +170,24 @@ namespace DorraLor.FpReport.Reports
                         rtTabVento.Cells[iRow, 0].Text = " ";                    
                         iRow++;
                         rtTabVento.Cells[iRow, 0].CellStyle.Padding.Right = 3.0;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], "QRef", false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], "QRef", false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
                         rtTabVento.Cells[iRow, 1].CellStyle.Padding.Left = 3.0;
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_QRef, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_QRef, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
                         rtTabVento.Cells[iRow, 0].CellStyle.Padding.Right = 3.0;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], "Ce", false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], "Ce", false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
                         rtTabVento.Cells[iRow, 1].CellStyle.Padding.Left = 3.0;
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_Ce, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_Ce, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
                         rtTabVento.Cells[iRow, 0].CellStyle.Padding.Right = 3.0;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], "Cp", false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], "Cp", false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
                         rtTabVento.Cells[iRow, 1].CellStyle.Padding.Left = 3.0;
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_Cp, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_Cp, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
                         rtTabVento.Cells[iRow, 0].CellStyle.Padding.Right = 3.0;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], "Cd", false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtTabVento.Cells[iRow, 0], "Cd", false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
                         rtTabVento.Cells[iRow, 1].CellStyle.Padding.Left = 3.0;
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_CDinamico, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtTabVento.Cells[iRow, 1], rowFpItemJX.VENTO_CDinamico, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize, 0.5);
                         iRow++;
 
                         RenderTable rtVento = new RenderTable();
@@ -212,9 +212,9 @@ namespace DorraLor.FpReport.Reports
                         // result therefore lands in that row of a new table, and the rows above it
                         // stay empty.
                         rtRisultatoVento.Cells[iRow, 0].CellStyle.Padding.Right = 1.0;
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtRisultatoVento.Cells[iRow, 0], "P (Kg/m²) =", false, C1.C1Preview.AlignHorzEnum.Right, (int)_printFontSize * 2, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtRisultatoVento.Cells[iRow, 0], "P (Kg/m²) =", false, C1.C1Preview.AlignHorzEnum.Right, _printFontSize * 2, 0.5);
                         rtRisultatoVento.Cells[iRow, 1].CellStyle.Padding.Left = 1.0;
-                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtRisultatoVento.Cells[iRow, 1], rowFpItemJX.VENTO_P, false, C1.C1Preview.AlignHorzEnum.Left, (int)_printFontSize * 2, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtRisultatoVento.Cells[iRow, 1], rowFpItemJX.VENTO_P, false, C1.C1Preview.AlignHorzEnum.Left, _printFontSize * 2, 0.5);
                         iRow++;
                         doc.Body.Children.Add(rtRisultatoVento);
                     }
@@ -312,37 +312,37 @@ namespace DorraLor.FpReport.Reports
                         }
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("Q_PRESSIONE_DEL_VENTO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_Q, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg/m²", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("Q_PRESSIONE_DEL_VENTO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_Q, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg/m²", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("M_INTERASSE_MONTANTE", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_M, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("M_INTERASSE_MONTANTE", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_M, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("H_DISTANZA_TRA_I_PIANI", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_H, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("H_DISTANZA_TRA_I_PIANI", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_H, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("E_MODULO_DI_ELASTICIT", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_E, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg/cm²", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("E_MODULO_DI_ELASTICIT", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_E, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg/cm²", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("F_FRECCIA_MASSIMA_AMMISSIBILE", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], sSuFjx, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("F_FRECCIA_MASSIMA_AMMISSIBILE", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], sSuFjx, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
@@ -383,7 +383,7 @@ namespace DorraLor.FpReport.Reports
 
                         rtFigu.Cells[iRow, 0].SpanCols = 3;
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("IN_QUESTO_PROGETT_DEVE_ESSERE_UTILIZZ_IL", ""), false, _printFontSize, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfJx, false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfJx, false, false, _printFontSize);
                         iRow++;
 
                         rtFigu.Cells[iRow, 1].SpanCols = 2;
@@ -392,13 +392,13 @@ namespace DorraLor.FpReport.Reports
                         // first.
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu.Cells[iRow, 0], rowFpItemJX.JX_Jx, false, _printFontSize, 0.5);
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu.Cells[iRow, 1], FppTranslator.FppTranslatorMsg.GetValue("JX_CM4_VALORE_DEL_MONTANTE", ""), false, _printFontSize, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfJx, false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfJx, false, false, _printFontSize);
                         iRow++;
 
                         rtFigu.Cells[iRow, 1].SpanCols = 2;
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu.Cells[iRow, 0], rowFpItemJX.JX_Wx, false, _printFontSize, 0.5); 
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu.Cells[iRow, 1], FppTranslator.FppTranslatorMsg.GetValue("WX_CM3_VALORE_DEL_MONTANTE", ""), false, _printFontSize, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfJx, false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfJx, false, false, _printFontSize);
                         iRow++;
 
                         inserisciRigaVuotaOnRndTable(rtFigu, ref iRow, 3);
@@ -436,24 +436,24 @@ namespace DorraLor.FpReport.Reports
                         }
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("Q_PRESSIONE_DEL_VENTO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_Q, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg/m²", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("Q_PRESSIONE_DEL_VENTO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_Q, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg/m²", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
                         FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("H_DISTANZA_TRA_I_PIANI", ""), false, false, _printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_H, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_H, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
                         // The "*" is stripped from the safety-coefficient label because the line
                         // already joins the two coefficients with " * ".
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], string.Format("SC = {0} * {1}", FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_AMPLIFICAZIONE", ""), FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_SICUREZZA", "").Replace("*", "")), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], string.Format("{0} * {1}", rowFpItemJX.JX_ACoef, rowFpItemJX.JX_SCoef), false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], string.Format("SC = {0} * {1}", FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_AMPLIFICAZIONE", ""), FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_SICUREZZA", "").Replace("*", "")), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], string.Format("{0} * {1}", rowFpItemJX.JX_ACoef, rowFpItemJX.JX_SCoef), false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
                         rtFigu.Cells[iRow, 2].CellStyle.Padding.Right = 1.0;
                         iRow++;
 
@@ -481,16 +481,16 @@ namespace DorraLor.FpReport.Reports
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("MMAX_MOMENTO_MASSIMO_DI_PROGETTO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], dSigmaMax.ToString().Replace(',', '.'), false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kgcm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("MMAX_MOMENTO_MASSIMO_DI_PROGETTO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], dSigmaMax.ToString().Replace(',', '.'), false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kgcm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("WX_MODULO_DI_RESISTENZA_DEL_PROFILO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_Wx, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                       
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm³", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("WX_MODULO_DI_RESISTENZA_DEL_PROFILO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.JX_Wx, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                       
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm³", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
@@ -599,37 +599,37 @@ namespace DorraLor.FpReport.Reports
                         }
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("P_PESO_DEL_VETRI_E_O_PANNELLO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_P, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("P_PESO_DEL_VETRI_E_O_PANNELLO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_P, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("A_DISTANZA_TASSELLI_SPESSORAMENTO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_A, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("A_DISTANZA_TASSELLI_SPESSORAMENTO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_A, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("L_LARGHEZZA_TRAVERSO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_LUP, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("L_LARGHEZZA_TRAVERSO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_LUP, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("E_MODULO_DI_ELASTICIT", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_E, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg/cm²", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("E_MODULO_DI_ELASTICIT", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_E, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg/cm²", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("F_FRECCIA_MASSIMA_AMMISSIBILE", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], sSuFTrv, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("F_FRECCIA_MASSIMA_AMMISSIBILE", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], sSuFTrv, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
@@ -665,19 +665,19 @@ namespace DorraLor.FpReport.Reports
 
                         rtFigu.Cells[iRow, 0].SpanCols = 3;
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("IN_QUESTO_PROGETT_DEVE_ESSERE_UTILIZZ_IL", ""), false, _printFontSize, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfTrv, false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfTrv, false, false, _printFontSize);
                         iRow++;
 
                         rtFigu.Cells[iRow, 1].SpanCols = 2;
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu.Cells[iRow, 0], rowFpItemJX.TRV_Jy, false, _printFontSize, 0.5);
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu.Cells[iRow, 1], FppTranslator.FppTranslatorMsg.GetValue("JY_CM4_VALORE_DEL_TRAVERSO", ""), false, _printFontSize, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfTrv, false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfTrv, false, false, _printFontSize);
                         iRow++;
 
                         rtFigu.Cells[iRow, 1].SpanCols = 2;
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu.Cells[iRow, 0], rowFpItemJX.TRV_Wy, false, _printFontSize, 0.5);
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu.Cells[iRow, 1], FppTranslator.FppTranslatorMsg.GetValue("WY_CM3_VALORE_DEL_TRAVERSO", ""), false, _printFontSize, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfTrv, false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], sDxfTrv, false, false, _printFontSize);
                         iRow++;
 
                         inserisciRigaVuotaOnRndTable(rtFigu, ref iRow, 3);
@@ -700,9 +700,9 @@ namespace DorraLor.FpReport.Reports
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("P_PESO_DEL_VETRI_E_O_PANNELLO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_P, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("P_PESO_DEL_VETRI_E_O_PANNELLO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_P, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "Kg", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);                        
 
                         // The axes image spans four rows, starting at the weight row. That row has
@@ -731,22 +731,22 @@ namespace DorraLor.FpReport.Reports
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("A_DISTANZA_TASSELLI_SPESSORAMENTO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_A, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("A_DISTANZA_TASSELLI_SPESSORAMENTO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_A, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("WY_MODULO_DI_RESISTENZA", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_Wy, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm³", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("WY_MODULO_DI_RESISTENZA", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], rowFpItemJX.TRV_Wy, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 3], "cm³", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu, iRow, 2);
                         iRow++;
 
                         rtFigu.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], string.Format("SC = {0} / {1}", FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_AMPLIFICAZIONE",""), FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_SICUREZZA", "").Replace("*", "")), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], string.Format("{0} / {1}", rowFpItemJX.TRV_ACoef, rowFpItemJX.TRV_SCoef), false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 0], string.Format("SC = {0} / {1}", FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_AMPLIFICAZIONE",""), FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_SICUREZZA", "").Replace("*", "")), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu.Cells[iRow, 2], string.Format("{0} / {1}", rowFpItemJX.TRV_ACoef, rowFpItemJX.TRV_SCoef), false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
                         rtFigu.Cells[iRow, 2].CellStyle.Padding.Right = 1.0;
                         iRow++;
 
@@ -843,37 +843,37 @@ namespace DorraLor.FpReport.Reports
                         }
 
                         rtFigu2.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("Q_PRESSIONE_DEL_VENTO_2", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_Q, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "Kg/m²", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("Q_PRESSIONE_DEL_VENTO_2", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_Q, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "Kg/m²", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu2, iRow, 2);
                         iRow++;
 
                         rtFigu2.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("H_ALTEZZA_CARICO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_H, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("H_ALTEZZA_CARICO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_H, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu2, iRow, 2);
                         iRow++;
 
                         rtFigu2.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("L_LARGHEZZA_TRAVERSO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_L, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("L_LARGHEZZA_TRAVERSO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_L, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu2, iRow, 2);
                         iRow++;                        
 
                         rtFigu2.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("E_MODULO_DI_ELASTICIT", ""), false, false, (int)_printFontSize);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_E, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "Kg/cm²", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("E_MODULO_DI_ELASTICIT", ""), false, false, _printFontSize);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_E, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "Kg/cm²", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu2, iRow, 2);
                         iRow++;
 
                         rtFigu2.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("F_FRECCIA_MASSIMA_AMMISSIBILE", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], sSuFTrv2, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("F_FRECCIA_MASSIMA_AMMISSIBILE", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], sSuFTrv2, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu2, iRow, 2);
                         iRow++;
 
@@ -910,19 +910,19 @@ namespace DorraLor.FpReport.Reports
 
                         rtFigu2.Cells[iRow, 0].SpanCols = 3;
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("IN_QUESTO_PROGETT_DEVE_ESSERE_UTILIZZ_IL", ""), false, _printFontSize, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], sDxfTrv, false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], sDxfTrv, false, false, _printFontSize);
                         iRow++;
 
                         rtFigu2.Cells[iRow, 1].SpanCols = 2;
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu2.Cells[iRow, 0], rowFpItemJX.TRV_Jx, false, _printFontSize, 0.5);
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu2.Cells[iRow, 1], FppTranslator.FppTranslatorMsg.GetValue("JX_CM4_VALORE_DEL_TRAVERSO", ""), false, _printFontSize, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], sDxfTrv, false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], sDxfTrv, false, false, _printFontSize);
                         iRow++;
 
                         rtFigu2.Cells[iRow, 1].SpanCols = 2;
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu2.Cells[iRow, 0], rowFpItemJX.TRV_Wx, false, _printFontSize, 0.5);
                         FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(rtFigu2.Cells[iRow, 1], FppTranslator.FppTranslatorMsg.GetValue("WX_CM3_VALORE_DEL_TRAVERSO", ""), false, _printFontSize, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], sDxfTrv, false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], sDxfTrv, false, false, _printFontSize);
                         iRow++;
 
                         inserisciRigaVuotaOnRndTable(rtFigu2, ref iRow, 3);
@@ -968,37 +968,37 @@ namespace DorraLor.FpReport.Reports
                         }
 
                         rtFigu2.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("Q_PRESSIONE_DEL_VENTO_2", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_Q, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "Kg/m²", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("Q_PRESSIONE_DEL_VENTO_2", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_Q, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "Kg/m²", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu2, iRow, 2);
                         iRow++;
 
                         rtFigu2.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("H_ALTEZZA_CARICO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_H, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("H_ALTEZZA_CARICO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_H, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu2, iRow, 2);
                         iRow++;
 
                         rtFigu2.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("L_LARGHEZZA_TRAVERSO", ""), false, false, (int)_printFontSize);
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_L, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("L_LARGHEZZA_TRAVERSO", ""), false, false, _printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_L, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu2, iRow, 2);
                         iRow++;                        
 
                         rtFigu2.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("WX_MODULO_DI_RESISTENZA_DEL_PROFILO", ""), false, false, (int)_printFontSize);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_Wx, false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm³", false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], FppTranslator.FppTranslatorMsg.GetValue("WX_MODULO_DI_RESISTENZA_DEL_PROFILO", ""), false, false, _printFontSize);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], rowFpItemJX.TRV_Wx, false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);                        
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 3], "cm³", false, false, _printFontSize);
                         allineaValoreUmOnRndTable(rtFigu2, iRow, 2);
                         iRow++;
 
                         rtFigu2.Cells[iRow, 0].SpanCols = 2;
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], string.Format("SC = {0} * {1}", FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_AMPLIFICAZIONE", ""), FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_SICUREZZA", "").Replace("*", "")), false, false, (int)_printFontSize);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 0], string.Format("SC = {0} * {1}", FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_AMPLIFICAZIONE", ""), FppTranslator.FppTranslatorMsg.GetValue("COEFFICIENTE_DI_SICUREZZA", "").Replace("*", "")), false, false, _printFontSize);
                         
-                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], string.Format("{0} * {1}", rowFpItemJX.TRV_ACoef, rowFpItemJX.TRV_SCoef), false, false, (int)_printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
+                        FppUtilities.FppUtility.RepStyle.SetCellStyle(rtFigu2.Cells[iRow, 2], string.Format("{0} * {1}", rowFpItemJX.TRV_ACoef, rowFpItemJX.TRV_SCoef), false, false, _printFontSize, C1.C1Preview.AlignHorzEnum.Right, C1.C1Preview.AlignVertEnum.Top, 0.5);
                         rtFigu2.Cells[iRow, 2].CellStyle.Padding.Right = 1.0;
                         iRow++;
 
