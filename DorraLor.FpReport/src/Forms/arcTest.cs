@@ -622,8 +622,8 @@ namespace DorraLor.FpReport.Forms
                 // units.
                 float a1 = MathUtility.Truncate((float)arcPiece.Values[10], 1);
                 float a3 = MathUtility.Truncate((float)arcPiece.Values[11], 1);
-                gr.DrawString(a3 + "°", f, Brushes.Black, (PointF)pt3);
-                gr.DrawString(a1 + "°", f, Brushes.Black, (PointF)pt1);
+                gr.DrawString(a3 + "°", f, Brushes.Black, pt3);
+                gr.DrawString(a1 + "°", f, Brushes.Black, pt1);
 
             }
             else

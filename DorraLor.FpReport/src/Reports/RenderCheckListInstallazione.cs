@@ -92,11 +92,11 @@ namespace DorraLor.FpReport.Reports
             // The first report page has a different body height from the following pages.
             if (RendererCutList.CurrentRepPageNumber == 0)
             {
-                currPageBodyHeight = (int)Template.Default(doc).BodyHeightFirstPage;
+                currPageBodyHeight = Template.Default(doc).BodyHeightFirstPage;
             }
             else
             {
-                currPageBodyHeight = (int)Template.Default(doc).BodyHeightDefaultPage;
+                currPageBodyHeight = Template.Default(doc).BodyHeightDefaultPage;
             }
 
             int i = 0;
@@ -134,7 +134,7 @@ namespace DorraLor.FpReport.Reports
 					j++;
 					if (RendererCutList.CurrentRepPageNumber == 1)
 					{ 
-                        currPageBodyHeight = (int)Template.Default(doc).BodyHeightDefaultPage;
+                        currPageBodyHeight = Template.Default(doc).BodyHeightDefaultPage;
 					}
 				}
 				// The 35 added here and the 4 of the separator are all the tracking counts for a

@@ -254,7 +254,7 @@ namespace DorraLor.FpReport.Reports
                         double density = DataSources.Cache.ProfileCache.GetGlassDensity(glss.code);
                         if (density > 0)
                         {
-                            gtcurweight += Math.Round(density * ((double)glss.area * glss.multiply) / 1000, 3);
+                            gtcurweight += Math.Round(density * (glss.area * glss.multiply) / 1000, 3);
                         }
                     }
 
@@ -273,7 +273,7 @@ namespace DorraLor.FpReport.Reports
                         double density = DataSources.Cache.ProfileCache.GetDensity(ls.code);
                         if (density > 0)
                         {
-                            tgtottotweight += Math.Round(density * ((double)ls.length * ls.quantity) / 1000, 3);
+                            tgtottotweight += Math.Round(density * (ls.length * ls.quantity) / 1000, 3);
                         }
                     }
 
@@ -282,7 +282,7 @@ namespace DorraLor.FpReport.Reports
                         double density = DataSources.Cache.ProfileCache.GetDensity(ls.code);
                         if (density > 0)
                         {
-                            tgtottotweight += Math.Round(density * ((double)ls.length * ls.quantity) / 1000, 3);
+                            tgtottotweight += Math.Round(density * (ls.length * ls.quantity) / 1000, 3);
                         }
                     }
 
@@ -1139,7 +1139,7 @@ namespace DorraLor.FpReport.Reports
             var mustUseAltSight = false;
             mustUseAltSight = jobItemInfo.mustUseAltSight(_currentRibBtnSightIntClicked, _isPossibleSightAlt);
 
-            switch ((ImageType)_currImageType)
+            switch (_currImageType)
             {
                 case ImageType.BITMAP:
                     base.Cells[row + 1, col].Image = jobItemInfo.GetBitmap(mustUseAltSight);

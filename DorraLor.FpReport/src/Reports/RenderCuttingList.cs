@@ -1109,7 +1109,7 @@ namespace DorraLor.FpReport.Reports
             double density = ProfileCache.GetDensity(itemData.code);
             if (density > 0)
             {
-                totW = Math.Round((density * ((double)itemData.length * (double)itemData.quantity)) / 1000, 3);
+                totW = Math.Round((density * (itemData.length * (double)itemData.quantity)) / 1000, 3);
                 totWeight = totWeight + totW;
             }
 
@@ -1367,17 +1367,17 @@ namespace DorraLor.FpReport.Reports
             // In divide-by-quantity mode, the piece total counts quantity times PieceMolt.
             if (_divbyQta)
             {
-                totPieces = totPieces + (itemData.PieceMolt * (int)itemData.quantity);
+                totPieces = totPieces + (itemData.PieceMolt * itemData.quantity);
             }
             else
             {
-                totPieces = totPieces + (int)itemData.quantity;
+                totPieces = totPieces + itemData.quantity;
             }
             
 
             // Length is truncated to int before multiplying by quantity. Example: 999.9 × 2 adds
             // 1998.
-            totLength = totLength + (int)itemData.length * (int)itemData.quantity;
+            totLength = totLength + (int)itemData.length * itemData.quantity;
             currRows += 1;
         }
 
@@ -1406,7 +1406,7 @@ namespace DorraLor.FpReport.Reports
             double density = ProfileCache.GetDensity(itemData.code);
             if (density > 0)
             {
-                totW = Math.Round((density * ((double)itemData.length * (double)itemData.quantity)) / 1000, 3);
+                totW = Math.Round((density * (itemData.length * (double)itemData.quantity)) / 1000, 3);
                 totWeight = totWeight + totW;
             }
 
@@ -1555,15 +1555,15 @@ namespace DorraLor.FpReport.Reports
 
             if (_divbyQta)
             {
-                totPieces = totPieces + (itemData.PieceMolt * (int)itemData.quantity);
+                totPieces = totPieces + (itemData.PieceMolt * itemData.quantity);
             }
             else
             {
-                totPieces = totPieces + (int)itemData.quantity;
+                totPieces = totPieces + itemData.quantity;
             }
             
 
-            totLength = totLength + (int)itemData.length * (int)itemData.quantity;
+            totLength = totLength + (int)itemData.length * itemData.quantity;
         }
 
         /// <summary>

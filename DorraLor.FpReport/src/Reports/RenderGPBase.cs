@@ -201,7 +201,7 @@ namespace DorraLor.FpReport.Reports
             // rounding to three decimals, and the later division by 1000 shows 0.005.
             if (gDens > 0)
             {
-                weight = Math.Round(dens * (double)GPItemPrint.area / 1000, 3); //peso di un pezzo per articolo
+                weight = Math.Round(dens * GPItemPrint.area / 1000, 3); //peso di un pezzo per articolo
             }
             // When the config turns alternate colours off, backColor is cleared so every row is
             // drawn plain, whatever the caller passed.
@@ -513,12 +513,12 @@ namespace DorraLor.FpReport.Reports
                                     // per-piece value and a total.
                                     if (this._sp_PrintNotLabel)
                                     {
-                                        weight = Math.Round(dens * ((double)GPItemPrint.area * GPItemPrint.quantity) / 1000, 3);
+                                        weight = Math.Round(dens * (GPItemPrint.area * GPItemPrint.quantity) / 1000, 3);
 
                                     }
                                     else
                                     {
-                                        weight = Math.Round(dens * ((double)GPItemPrint.area * GPItemPrint.quantity) / 1000, 3);
+                                        weight = Math.Round(dens * (GPItemPrint.area * GPItemPrint.quantity) / 1000, 3);
                                     }
 
 

@@ -101,7 +101,7 @@ namespace DorraLor.FpReport.Reports
             int defaultTempHeight = Template.Default(doc).BodyHeightDefaultPage;
             int totPieces = 0;
             // Rows.Count - 2 leaves two rows for the heading. New rows go in after currRows.
-            int currRows = (int)this.Rows.Count - 2; // 2 = head
+            int currRows = this.Rows.Count - 2; // 2 = head
             // tabella dati lista vetri/pannelli/dighe
             RenderGPListTable(defaultTempHeight, ref currRows, ref totPieces);
             UpdateReportTitle(totPieces);
@@ -111,7 +111,7 @@ namespace DorraLor.FpReport.Reports
         {
             int defaultTempHeight = Template.Default(doc).BodyHeightDefaultPage;
             int totPieces = 0;
-            int currRows = (int)this.Rows.Count - 2; // 2 = head
+            int currRows = this.Rows.Count - 2; // 2 = head
                                                      // tabella dati lista vetri/pannelli/dighe
             RenderGPListTableDivbyPage(defaultTempHeight, ref currRows, ClassType, ref totPieces);
             UpdateReportTitle(totPieces);
@@ -144,9 +144,9 @@ namespace DorraLor.FpReport.Reports
             List<FPProItemData> ItemPrint = new List<FPProItemData>();
             // ordino per item,salto e codice il dato originale
             if (_printType == FPReaderType.FPREAD_TYPE_GPLIST_GLS)
-                ItemPrint = CurrentJob.GLSItems.OrderBy(x => ((FPProItemData)x).item).ThenBy(x => ((FPProItemData)x).ous).ThenBy(x => ((FPProItemData)x).code).ToList();
+                ItemPrint = CurrentJob.GLSItems.OrderBy(x => x.item).ThenBy(x => x.ous).ThenBy(x => x.code).ToList();
             else if (_printType == FPReaderType.FPREAD_TYPE_GPLIST_PAN)
-                ItemPrint = CurrentJob.PANItems.OrderBy(x => ((FPProItemData)x).item).ThenBy(x => ((FPProItemData)x).ous).ThenBy(x => ((FPProItemData)x).code).ToList();
+                ItemPrint = CurrentJob.PANItems.OrderBy(x => x.item).ThenBy(x => x.ous).ThenBy(x => x.code).ToList();
             var targetGlass = new List<FPProItemData>();
             bool insertTitle;
             // PRIMO CICLO PER CREARE I FILTRI
@@ -467,7 +467,7 @@ namespace DorraLor.FpReport.Reports
                             RenderProfile renderProfile = new RenderProfile(
                                             new RenderProfileStructData
                                             {
-                                                totNumbPieces = (int)totalpieces,
+                                                totNumbPieces = totalpieces,
                                                 totArea = totalArea,
                                                 totWeight = totalWeight / 1000.0,
                                                 dxfFile = GPItemPrint.dxfFile,
@@ -678,19 +678,19 @@ namespace DorraLor.FpReport.Reports
                         {
                             if (_sp_PrintNotLabel)
                             {
-                                totArea += (double)src.area;
-                                totPerimetro += (double)src.perimeter;
+                                totArea += src.area;
+                                totPerimetro += src.perimeter;
                             }
                             else
                             {
-                                totArea += (double)src.area;
-                                totPerimetro += (double)src.perimeter;
+                                totArea += src.area;
+                                totPerimetro += src.perimeter;
                             }
                         }
                         else
                         {
-                            totArea += (double)(src.area * src.quantity);
-                            totPerimetro += (double)(src.perimeter * src.quantity);
+                            totArea += src.area * src.quantity;
+                            totPerimetro += src.perimeter * src.quantity;
                         }
                         totNumbPieces += src.quantity;
 
@@ -706,7 +706,7 @@ namespace DorraLor.FpReport.Reports
                         // example, 25 × 2.0 × 3 / 1000 = 0.15. Codes with no density (0 or less)
                         // add nothing.
                         if (density > 0)
-                            totWeight += Math.Round((density * ((double)src.area * src.quantity)) / 1000, 3);
+                            totWeight += Math.Round((density * (src.area * src.quantity)) / 1000, 3);
                     }
                     bool flagSkip = false;
                     foreach (var currJob in item)
@@ -869,9 +869,9 @@ namespace DorraLor.FpReport.Reports
             List<FPProItemData> ItemPrint = new List<FPProItemData>();
             // ordino per item,salto e codice il dato originale
             if (_printType == FPReaderType.FPREAD_TYPE_GPLIST_GLS)
-                ItemPrint = CurrentJob.GLSItems.OrderBy(x => ((FPProItemData)x).item).ThenBy(x => ((FPProItemData)x).ous).ThenBy(x => ((FPProItemData)x).classType).ThenBy(x => ((FPProItemData)x).code).ToList();
+                ItemPrint = CurrentJob.GLSItems.OrderBy(x => x.item).ThenBy(x => x.ous).ThenBy(x => x.classType).ThenBy(x => x.code).ToList();
             else if (_printType == FPReaderType.FPREAD_TYPE_GPLIST_PAN)
-                ItemPrint = CurrentJob.PANItems.OrderBy(x => ((FPProItemData)x).item).ThenBy(x => ((FPProItemData)x).ous).ThenBy(x => ((FPProItemData)x).classType).ThenBy(x => ((FPProItemData)x).code).ToList();
+                ItemPrint = CurrentJob.PANItems.OrderBy(x => x.item).ThenBy(x => x.ous).ThenBy(x => x.classType).ThenBy(x => x.code).ToList();
 
             var targetGlass = new List<FPProItemData>();
             bool insertTitle;
@@ -1048,19 +1048,19 @@ namespace DorraLor.FpReport.Reports
                     {
                         if (_sp_PrintNotLabel)
                         {
-                            totArea += (double)src.area;
-                            totPerimetro += (double)src.perimeter;
+                            totArea += src.area;
+                            totPerimetro += src.perimeter;
                         }
                         else
                         {
-                            totArea += (double)src.area;
-                            totPerimetro += (double)src.perimeter;
+                            totArea += src.area;
+                            totPerimetro += src.perimeter;
                         }
                     }
                     else
                     {
-                        totArea += (double)(src.area * src.quantity);
-                        totPerimetro += (double)(src.perimeter * src.quantity);
+                        totArea += src.area * src.quantity;
+                        totPerimetro += src.perimeter * src.quantity;
                     }
                     totNumbPieces += src.quantity;
 
@@ -1070,7 +1070,7 @@ namespace DorraLor.FpReport.Reports
                         density = ProfileCache.GetPannDensity(src.code);
 
                     if (density > 0)
-                        totWeight += Math.Round((density * ((double)src.area * src.quantity)) / 1000, 3);
+                        totWeight += Math.Round((density * (src.area * src.quantity)) / 1000, 3);
                 }
                 totPieces += totNumbPieces;
 

@@ -247,8 +247,8 @@ namespace DorraLor.FpReport.Reports
             BarChartPrintControl.Top = Cell.Bounds.Top;
             // The image is drawn at twice the nominal size (800 by 100) so it stays sharp when the
             // report scales it down into the cell.
-            BarChartPrintControl.Width = (int)400 * scale;
-            BarChartPrintControl.Height = (int)50 * scale;
+            BarChartPrintControl.Width = 400 * scale;
+            BarChartPrintControl.Height = 50 * scale;
 
             BarChartPrintControl.Style.BackColor = Color.Transparent; //assign transparent back color to entire chart control
             BarChartPrintControl.Style.Border.BorderStyle = BorderStyleEnum.Solid; //Border around chart
@@ -460,8 +460,8 @@ namespace DorraLor.FpReport.Reports
             BarChartPrintControl.Left = Cell.Bounds.Left;
             BarChartPrintControl.Top = Cell.Bounds.Top;
             // Half the width of the bar image, since only the legend is shown.
-            BarChartPrintControl.Width = (int)200 * scale;
-            BarChartPrintControl.Height = (int)50 * scale;
+            BarChartPrintControl.Width = 200 * scale;
+            BarChartPrintControl.Height = 50 * scale;
 
             BarChartPrintControl.Style.BackColor = Color.Transparent; //assign transparent back color to entire chart control
             BarChartPrintControl.Style.Border.BorderStyle = BorderStyleEnum.Solid; //Border around chart

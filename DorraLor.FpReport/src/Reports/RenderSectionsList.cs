@@ -332,7 +332,7 @@ namespace DorraLor.FpReport.Reports {
                                 - (doc.PageLayout.PageFooter.Height * 2)
                                 - doc.PageLayouts.FirstPage.PageHeader.Height);
 
-            render.Width = (int)FppUtility.RepWidth;
+            render.Width = FppUtility.RepWidth;
 
             int i = 0;
 
