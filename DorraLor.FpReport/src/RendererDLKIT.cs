@@ -182,12 +182,9 @@ namespace DorraLor.FpReport
 
                     if (isImportataCorrettamenteFunction(dcpf, _fppFileManagerData.JobItemsList, out listaControlliCommessa, out listaControlliStruttura, out strError) == true)//True se è stata importata correttamente
                     {
-                        string title = string.Empty;
-
                         //Genera il RenderDLKIT sulla prima pagina del file con i parametri scelti dall'utente
                         RenderJobFaseDLKIT rDetail = new RenderJobFaseDLKIT(cPrintDoc, _fppFileManagerData.JobItemsList,
                             CurrentJob.jobCommessa, _fpParams, _mainMenuExpDLKIT, dcpf, listaControlliCommessa, listaControlliStruttura);
-                        title = string.Empty;                        
                     }
                     else 
                     {

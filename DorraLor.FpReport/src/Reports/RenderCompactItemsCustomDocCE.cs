@@ -542,8 +542,7 @@ namespace DorraLor.FpReport.Reports
 
             // The configured template is cloned, so each item's content never alters the shared
             // template.
-            RenderTable result = new RenderTable();
-            result = (RenderTable)rndTableCfg.Clone();
+            RenderTable result = (RenderTable)rndTableCfg.Clone();
 
             try
             {

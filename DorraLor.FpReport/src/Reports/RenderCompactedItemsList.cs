@@ -136,8 +136,7 @@ namespace DorraLor.FpReport.Reports
             _currentRegularFontSize = dro.pageFontSize;
             _currentRegularLineWidth = dro.pageLineDrawWidth * 1;
 
-            List<Config.ColumnDetailCompItems> tmpListCol = new List<Config.ColumnDetailCompItems>();
-            tmpListCol = Config.ConfigRead.ReadColDataCompItems("RENDERCOMPACTEDITEMSLIST", "ITEMLISTTABLE");
+            List<Config.ColumnDetailCompItems> tmpListCol = Config.ConfigRead.ReadColDataCompItems("RENDERCOMPACTEDITEMSLIST", "ITEMLISTTABLE");
             // Dictionary.Add throws if the configuration lists the same title twice.
             foreach (Config.ColumnDetailCompItems cl in tmpListCol)
             {

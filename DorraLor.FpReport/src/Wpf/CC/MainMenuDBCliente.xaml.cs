@@ -173,9 +173,7 @@ namespace DorraLor.FpReport.Wpf.CC
 
         public List<IntroConcl> GetIntroItems(int tipoIntroConcl)
         {
-            List<IntroConcl> listIntro = new List<IntroConcl>();
-            listIntro = QueryHandler.getIntroduzioni(tipoIntroConcl);
-            return listIntro;
+            return QueryHandler.getIntroduzioni(tipoIntroConcl);
         }
 
         public void LoadConcl(int tipoIntroConcl)
@@ -187,9 +185,7 @@ namespace DorraLor.FpReport.Wpf.CC
 
         public List<IntroConcl> GetConclItems(int tipoIntroConcl)
         {
-            List<IntroConcl> listIntro = new List<IntroConcl>();
-            listIntro = QueryHandler.getConclusioni(tipoIntroConcl);
-            return listIntro;
+            return QueryHandler.getConclusioni(tipoIntroConcl);
         }
 
         private void chDBConfermaOrdine_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -386,7 +382,6 @@ namespace DorraLor.FpReport.Wpf.CC
         {
             bool isAdd = true;
             IntroConcl introAct = new IntroConcl();
-            List<IntroConcl> listIntro = new List<IntroConcl>();
             List<string> strListIntro = new List<string>();
 
             List<IntroConcl> introListBox = GetIntroItems(_tipoIntroConcl);
@@ -417,7 +412,6 @@ namespace DorraLor.FpReport.Wpf.CC
         {
             bool isAdd = false;
             IntroConcl conclAct = new IntroConcl();
-            List<IntroConcl> listConcl = new List<IntroConcl>();
             List<string> strListConcl = new List<string>();
 
             List<IntroConcl> conclListBox = GetConclItems(_tipoIntroConcl);
