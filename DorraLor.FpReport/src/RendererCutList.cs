@@ -483,12 +483,12 @@ namespace DorraLor.FpReport
 			_mainMenuExp.chkSeparateFromItemFittings.IsChecked = true;
 			_mainMenuExp.chkSeparateFromItemMacs.IsChecked = true;
 			#endregion
-			foreach (JobItemInfo jerJobItemInfo in this._itemsSelected)
+			foreach (JobItemInfo jobItemInfo in this._itemsSelected)
 			{
 				DefaultSettings();
 				doc.EmfType = EmfType.EmfOnly;
 				_curRepPgNumber = 0;
-				bool mustUseAltSight = jerJobItemInfo.mustUseAltSight(jobIsSightInt, _isPossibleSightAlt);
+				bool mustUseAltSight = jobItemInfo.mustUseAltSight(jobIsSightInt, _isPossibleSightAlt);
 				if (_curRepPgNumber == 0)
 				{
 					DefaultSettings();
@@ -506,7 +506,7 @@ namespace DorraLor.FpReport
 					Template.Default(doc).RenderFooter();
 				}
 		
-				Reports.RenderStyle rendStyle = new Reports.RenderStyle(doc, jerJobItemInfo, resultCount, _itemsSelected.Count(), mustUseAltSight);
+				Reports.RenderStyle rendStyle = new Reports.RenderStyle(doc, jobItemInfo, resultCount, _itemsSelected.Count(), mustUseAltSight);
 				doc.Body.Children.Add(rendStyle);
 		
 				// The counter is advanced by hand; otherwise the pages produced by RenderStyle
@@ -534,9 +534,9 @@ namespace DorraLor.FpReport
 				string LSearchA = "";
 				// Section files are matched by the item number padded to three digits. Example:
 				// item 5 matches "_005_SECT*_H*.PRN".
-				LSearchA = "_" + string.Format("{0:D3}", jerJobItemInfo.item) + "_SECT*_H*.PRN";
+				LSearchA = "_" + string.Format("{0:D3}", jobItemInfo.item) + "_SECT*_H*.PRN";
 				double horCutCount = info.GetFiles(LSearchA).Count();
-				LSearchA = "_" + string.Format("{0:D3}", jerJobItemInfo.item) + "_SECT*_V*.PRN";
+				LSearchA = "_" + string.Format("{0:D3}", jobItemInfo.item) + "_SECT*_V*.PRN";
 				double verCutCount = info.GetFiles(LSearchA).Count();
 				int tmpQtaForPage = Convert.ToInt32(_mainMenuExp.TxTQtaForPage.Text);
 				// Works out how many section pages to print from the number of horizontal and
@@ -564,7 +564,7 @@ namespace DorraLor.FpReport
 				for (int i = 1; i <= PgNum; i++)
 				{
 					Template.Default(doc).RenderDefaultPage();
-					Reports.RenderSectionsList rendSectionsList = new Reports.RenderSectionsList(doc, jerJobItemInfo, i, PgNum, tmpQtaForPage, info, resultValue,mustUseAltSight);
+					Reports.RenderSectionsList rendSectionsList = new Reports.RenderSectionsList(doc, jobItemInfo, i, PgNum, tmpQtaForPage, info, resultValue,mustUseAltSight);
 					// The start index advances by the quantity typed in the box, even when
 					// tmpQtaForPage was shrunk above.
 					resultValue = resultValue + Convert.ToInt32(_mainMenuExp.TxTQtaForPage.Text);
@@ -588,7 +588,7 @@ namespace DorraLor.FpReport
 
 				#region ASSEMBLY_DRAW_PAGE_GENERATION
 				Template.Default(doc).RenderDefaultPage();
-				Reports.RenderAssembly rendItemAssembly = new Reports.RenderAssembly(doc, jerJobItemInfo, resultCount, _itemsSelected.Count(),mustUseAltSight);
+				Reports.RenderAssembly rendItemAssembly = new Reports.RenderAssembly(doc, jobItemInfo, resultCount, _itemsSelected.Count(),mustUseAltSight);
 				doc.Body.Children.Add(rendItemAssembly);
 				_curRepPgNumber = _curRepPgNumber + 1;       // Se non faccio cosi al termine di elaborazione non conta le pagine generate dalla RenderAssembly
 				SizeD rendSStyleSize = rendStyle.CalcSize(190, Unit.Auto);
@@ -609,7 +609,7 @@ namespace DorraLor.FpReport
 
 				#region MACHINING_DRAW_PAGE_GENERATION
 				Template.Default(doc).RenderDefaultPage();
-				Reports.RenderManufacturingCompact rendManCompact = new Reports.RenderManufacturingCompact(doc, jerJobItemInfo, _mainMenuExp,mustUseAltSight);
+				Reports.RenderManufacturingCompact rendManCompact = new Reports.RenderManufacturingCompact(doc, jobItemInfo, _mainMenuExp,mustUseAltSight);
 				doc.Body.Children.Add(rendManCompact);
 				_curRepPgNumber = _curRepPgNumber + 1;  // Se non faccio cosi al termine di elaborazione non conta le pagine generate dalla RenderManufacturingCompact
 				SizeD rendMStyleSize = rendStyle.CalcSize(190, Unit.Auto);
@@ -652,21 +652,21 @@ namespace DorraLor.FpReport
 				List<JobItemInfo> _localCount = new List<JobItemInfo>();
 				pageNumber = pageNumber + 1;
 				_localCount.Clear();
-				_localCount.Add(jerJobItemInfo);
+				_localCount.Add(jobItemInfo);
 				#region NEXT_PAGE_OF_CURRENT_ITEM
-				if ((jerJobItemInfo.LSTList.Count > 0) && _mainMenuExp.chkSeparateFromItemProfiles.IsChecked == true ||
-				(jerJobItemInfo.LSAList.Count > 0) && _mainMenuExp.chkNoArcs.IsChecked == false ||
-				(jerJobItemInfo.GLSList.Count > 0) && _mainMenuExp.chkSeparateFromItemGlasses.IsChecked == true ||
-				(jerJobItemInfo.PANList.Count > 0) && _mainMenuExp.chkSeparateFromItemPanels.IsChecked == true ||
-				(jerJobItemInfo.FITList.Count > 0) && _mainMenuExp.chkSeparateFromItemFittings.IsChecked == true ||
-				(jerJobItemInfo.MACList.Count > 0) && _mainMenuExp.chkSeparateFromItemMacs.IsChecked == true)
+				if ((jobItemInfo.LSTList.Count > 0) && _mainMenuExp.chkSeparateFromItemProfiles.IsChecked == true ||
+				(jobItemInfo.LSAList.Count > 0) && _mainMenuExp.chkNoArcs.IsChecked == false ||
+				(jobItemInfo.GLSList.Count > 0) && _mainMenuExp.chkSeparateFromItemGlasses.IsChecked == true ||
+				(jobItemInfo.PANList.Count > 0) && _mainMenuExp.chkSeparateFromItemPanels.IsChecked == true ||
+				(jobItemInfo.FITList.Count > 0) && _mainMenuExp.chkSeparateFromItemFittings.IsChecked == true ||
+				(jobItemInfo.MACList.Count > 0) && _mainMenuExp.chkSeparateFromItemMacs.IsChecked == true)
 				{
 					bool headerAltSight = _localCount[0].mustUseAltSight(jobIsSightInt, _isPossibleSightAlt);
 					RenderTable rendObj = TablePageHeader(_localCount, headerAltSight);
 					doc.Body.Children.Add(rendObj);
 					rendObj.CalcSize(190, Unit.Auto);
 
-					if (jerJobItemInfo.LSTList.Count > 0)
+					if (jobItemInfo.LSTList.Count > 0)
 					{
 						RenderTable prYes = new RenderTable(2, 1);
 						prYes.Rows[0].Height = 4;
@@ -679,7 +679,7 @@ namespace DorraLor.FpReport
 						Reports.RenderCuttingList rendCurCutList = new Reports.RenderCuttingList(_fppFileManagerData, doc, _localCount, _mainMenuExp, DorraLor.Core.FPPro.FPReaderType.rPrf_Machine,false,false);
 					}
 
-					if (jerJobItemInfo.LSAList.Count > 0)
+					if (jobItemInfo.LSAList.Count > 0)
 					{
 						if (_mainMenuExp.chkNoArcs.IsChecked == false && _mainMenuExp.chkNoArcs.IsEnabled)
 						{
@@ -694,7 +694,7 @@ namespace DorraLor.FpReport
 							Reports.RenderUnOptArcsCuttingList rendCurArcsCutList = new Reports.RenderUnOptArcsCuttingList(doc, _localCount, _mainMenuExp,false);
 						}
 					}
-					if (jerJobItemInfo.GLSList.Count > 0)
+					if (jobItemInfo.GLSList.Count > 0)
 					{
 						RenderTable prYes = new RenderTable(3,1);
 						prYes.Rows[0].Height = 4;
@@ -705,9 +705,9 @@ namespace DorraLor.FpReport
 						prYes.Cells[1, 0].CellStyle.Borders.Bottom = LineDef.DefaultBold;
 						prYes.Cells[1, 0].Text = FppTranslatorMsg.GetValue("VETRI", "");
 						doc.Body.Children.Add(prYes);
-						Reports.RenderStyleGlassPan rendSGPList_G = new Reports.RenderStyleGlassPan(doc, jerJobItemInfo, resultCount, _itemsSelected.Count(), _mainMenuExp, DorraLor.Core.FPPro.FPReaderType.rGls_Machine, rendStyleSize.Height);
+						Reports.RenderStyleGlassPan rendSGPList_G = new Reports.RenderStyleGlassPan(doc, jobItemInfo, resultCount, _itemsSelected.Count(), _mainMenuExp, DorraLor.Core.FPPro.FPReaderType.rGls_Machine, rendStyleSize.Height);
 					}
-					if (jerJobItemInfo.PANList.Count > 0)
+					if (jobItemInfo.PANList.Count > 0)
 					{
 						RenderTable prYes = new RenderTable(2, 1);
 						prYes.Rows[0].Height = 4;
@@ -717,9 +717,9 @@ namespace DorraLor.FpReport
 						prYes.Cells[1, 0].CellStyle.Borders.Bottom = LineDef.DefaultBold;
 						prYes.Cells[1, 0].Text = FppTranslatorMsg.GetValue("PANNELLI", "");
 						doc.Body.Children.Add(prYes);
-						Reports.RenderStyleGlassPan rendSGPList_P = new Reports.RenderStyleGlassPan(doc, jerJobItemInfo, resultCount, _itemsSelected.Count(), _mainMenuExp, DorraLor.Core.FPPro.FPReaderType.rPnl_Machine, rendStyleSize.Height);
+						Reports.RenderStyleGlassPan rendSGPList_P = new Reports.RenderStyleGlassPan(doc, jobItemInfo, resultCount, _itemsSelected.Count(), _mainMenuExp, DorraLor.Core.FPPro.FPReaderType.rPnl_Machine, rendStyleSize.Height);
 					}
-					if (jerJobItemInfo.FITList.Count > 0)
+					if (jobItemInfo.FITList.Count > 0)
 					{
 						RenderTable prYes = new RenderTable(2, 1);
 						prYes.Rows[0].Height = 4;
@@ -731,7 +731,7 @@ namespace DorraLor.FpReport
 						doc.Body.Children.Add(prYes);
 						Reports.RenderFittingsList rendFitList = new Reports.RenderFittingsList(doc, _localCount, _mainMenuExp,false,rendStyleSize.Height);
 					}
-					if (jerJobItemInfo.MACList.Count > 0)
+					if (jobItemInfo.MACList.Count > 0)
 					{
 						RenderTable prYes = new RenderTable(2, 1);
 						prYes.Rows[0].Height = 4;
@@ -772,7 +772,7 @@ namespace DorraLor.FpReport
 
 				pdfName = "";
 				// One PDF per selected item, named after the item label.
-				pdfName = Path.Combine(path, jerJobItemInfo.label.ToString() + "_DistintaMaterialiPerVoce.PDF");
+				pdfName = Path.Combine(path, jobItemInfo.label.ToString() + "_DistintaMaterialiPerVoce.PDF");
 				doc.Export(pdfName, pdfExport, new OutputRange(), true);
 				doc.Clear();
 			}
@@ -839,18 +839,18 @@ namespace DorraLor.FpReport
 				Template.Default(doc).RenderDefaultPage();
 				Template.Default(doc).RenderFooter();
 				string outTitleMessage = string.Empty;
-				foreach (JobItemInfo jerJobItemInfo in this._itemsComputed)
+				foreach (JobItemInfo jobItemInfo in this._itemsComputed)
 				{
-					bool mustUseAltSight = jerJobItemInfo.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
+					bool mustUseAltSight = jobItemInfo.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
 					if (_mainMenuExp.DISEGNI_STRUTT_SEZIONE.IsChecked == true)
 					{
-						Reports.RenderStyleAndSectionsList rendStyleAndSections = new Reports.RenderStyleAndSectionsList(doc, jerJobItemInfo, resultCount, _itemsComputed.Count(),mustUseAltSight);
+						Reports.RenderStyleAndSectionsList rendStyleAndSections = new Reports.RenderStyleAndSectionsList(doc, jobItemInfo, resultCount, _itemsComputed.Count(),mustUseAltSight);
 						doc.Body.Children.Add(rendStyleAndSections);
 						outTitleMessage = rendStyleAndSections.TitleMessage;
 					}
 					else
 					{
-						Reports.RenderStyle rendStyle = new Reports.RenderStyle(doc, jerJobItemInfo, resultCount, _itemsComputed.Count(),mustUseAltSight);
+						Reports.RenderStyle rendStyle = new Reports.RenderStyle(doc, jobItemInfo, resultCount, _itemsComputed.Count(),mustUseAltSight);
 						doc.Body.Children.Add(rendStyle);
 						outTitleMessage = rendStyle.TitleMessage;
 					}
@@ -868,10 +868,10 @@ namespace DorraLor.FpReport
 				Template.Default(doc).RenderDefaultPage();
 				Template.Default(doc).RenderFooter();
 				string outTitleMessage = string.Empty;
-				foreach (JobItemInfo jerJobItemInfo in this._itemsComputed)
+				foreach (JobItemInfo jobItemInfo in this._itemsComputed)
 				{
-					bool mustUseAltSight = jerJobItemInfo.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
-					Reports.RenderAssembly rendAssembly = new Reports.RenderAssembly(doc, jerJobItemInfo, resultCount, _itemsComputed.Count(),mustUseAltSight);
+					bool mustUseAltSight = jobItemInfo.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
+					Reports.RenderAssembly rendAssembly = new Reports.RenderAssembly(doc, jobItemInfo, resultCount, _itemsComputed.Count(),mustUseAltSight);
 					doc.Body.Children.Add(rendAssembly);
 					outTitleMessage = rendAssembly.TitleMessage;
 				}
@@ -887,14 +887,14 @@ namespace DorraLor.FpReport
 				Template.Default(doc).RenderDefaultPage();
 				Template.Default(doc).RenderFooter();
 				string outTitleMessage = string.Empty;
-				foreach (JobItemInfo jerJobItemInfo in this._itemsComputed)
+				foreach (JobItemInfo jobItemInfo in this._itemsComputed)
 				{
-					bool mustUseAltSight = jerJobItemInfo.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
+					bool mustUseAltSight = jobItemInfo.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
 					DirectoryInfo info = new DirectoryInfo(CurrentJob.FullDxfPath);
 					string LSearch = "";
-					LSearch = "_" + string.Format("{0:D3}", jerJobItemInfo.item) + "_SECT*_H*.PRN";
+					LSearch = "_" + string.Format("{0:D3}", jobItemInfo.item) + "_SECT*_H*.PRN";
 					double horCutCount = info.GetFiles(LSearch).Count();
-					LSearch = "_" + string.Format("{0:D3}", jerJobItemInfo.item) + "_SECT*_V*.PRN";
+					LSearch = "_" + string.Format("{0:D3}", jobItemInfo.item) + "_SECT*_V*.PRN";
 					double verCutCount = info.GetFiles(LSearch).Count();
 					int tmpQtaForPage = Convert.ToInt32(_mainMenuExp.TxTQtaForPage.Text);
 					double PgN = (horCutCount + verCutCount) / tmpQtaForPage;
@@ -915,7 +915,7 @@ namespace DorraLor.FpReport
 					for (int i = 1; i <= PgNum; i++)
 					{
 						Template.Default(doc).RenderDefaultPage();
-						Reports.RenderSectionsList rendSectionsList = new Reports.RenderSectionsList(doc, jerJobItemInfo, i, PgNum, tmpQtaForPage, info, resultValue,mustUseAltSight);
+						Reports.RenderSectionsList rendSectionsList = new Reports.RenderSectionsList(doc, jobItemInfo, i, PgNum, tmpQtaForPage, info, resultValue,mustUseAltSight);
 						resultValue = resultValue + Convert.ToInt32(_mainMenuExp.TxTQtaForPage.Text);
 						doc.Body.Children.Add(rendSectionsList);
 						outTitleMessage = rendSectionsList.TitleMessage;
@@ -940,12 +940,12 @@ namespace DorraLor.FpReport
 				Template.Default(doc).RenderFooter();
 				string outTitleMessage = string.Empty;
 				bool flagGeorgian = true;
-				foreach (JobItemInfo jerJobItemInfo in this._itemsComputed)
+				foreach (JobItemInfo jobItemInfo in this._itemsComputed)
 				{
-					bool mustUseAltSight = jerJobItemInfo.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
-					if (jerJobItemInfo.Barrotillo == 1)
+					bool mustUseAltSight = jobItemInfo.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
+					if (jobItemInfo.Barrotillo == 1)
 					{
-						Reports.RenderGeorgian rendGeorgian = new Reports.RenderGeorgian(doc, jerJobItemInfo, resultCount, _itemsComputed.Count(),mustUseAltSight);
+						Reports.RenderGeorgian rendGeorgian = new Reports.RenderGeorgian(doc, jobItemInfo, resultCount, _itemsComputed.Count(),mustUseAltSight);
 						doc.Body.Children.Add(rendGeorgian);
 						outTitleMessage = rendGeorgian.TitleMessage;
 						flagGeorgian = false;
@@ -975,12 +975,12 @@ namespace DorraLor.FpReport
 				Reports.TableType tableType = (Reports.TableType)ConfigRead.GetRMTableType();
 				Reports.SplitType splitType = (Reports.SplitType)ConfigRead.GetRMSplitType();
 				ConfigRead.GetRMSplitFacadeType();
-				foreach (JobItemInfo jerJobItemInfo in this._itemsComputed)
+				foreach (JobItemInfo jobItemInfo in this._itemsComputed)
 				{
-					bool mustUseAltSight = jerJobItemInfo.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
+					bool mustUseAltSight = jobItemInfo.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
 					if (tableType == Reports.TableType.STANDARD)
 					{
-						Reports.RenderManufacturingCompact rendManCompact = new Reports.RenderManufacturingCompact(doc, jerJobItemInfo, _mainMenuExp,mustUseAltSight);
+						Reports.RenderManufacturingCompact rendManCompact = new Reports.RenderManufacturingCompact(doc, jobItemInfo, _mainMenuExp,mustUseAltSight);
 						rendManCompact.BreakAfter = BreakEnum.Page;
 						// With BY_ORDER splitting, only the last item drops its page break so the
 						// document does not end on an empty page.
@@ -994,7 +994,7 @@ namespace DorraLor.FpReport
 					}
 					else
 					{
-						Reports.RenderManufacturingExtended rendManextended = new Reports.RenderManufacturingExtended(doc, jerJobItemInfo, _mainMenuExp, mustUseAltSight);
+						Reports.RenderManufacturingExtended rendManextended = new Reports.RenderManufacturingExtended(doc, jobItemInfo, _mainMenuExp, mustUseAltSight);
 						rendManextended.BreakAfter = BreakEnum.Page;
 						if ((countVar == _itemsComputed.Count - 1) && splitType == Reports.SplitType.BY_ORDER)
 						{
@@ -1013,7 +1013,7 @@ namespace DorraLor.FpReport
 							XDocument mydoc = XDocument.Load(Path.Combine(DorraLor.Core.FPPro.FPProIni.System.JobPath, CurrentJob.JobName, CurrentJob.JobName + ".xml"));
 							List<XElement> newVetElm = new List<XElement>();
 							List<XElement> newOpeningList = new List<XElement>();
-							string fileDestPath = Path.Combine(CurrentJob.FullDxfPath, "faclist_" + string.Format("{0:D3}{1}", jerJobItemInfo.item, ".txt"));
+							string fileDestPath = Path.Combine(CurrentJob.FullDxfPath, "faclist_" + string.Format("{0:D3}{1}", jobItemInfo.item, ".txt"));
 							int isFacade = 0;
 							// isFacade is checked at every loop level so the three nested loops
 							// stop at the first item that matches the label and is a unitized
@@ -1028,7 +1028,7 @@ namespace DorraLor.FpReport
 										break;
 									foreach (XElement query2y in query1y.Descendants("item"))
 									{
-										if (query2y.Element("label").Value == jerJobItemInfo.label && query2y.Element("item_type").Value == "UNITIZED FACADE")
+										if (query2y.Element("label").Value == jobItemInfo.label && query2y.Element("item_type").Value == "UNITIZED FACADE")
 										{
 											isFacade = 1;
 											break;
@@ -1048,7 +1048,7 @@ namespace DorraLor.FpReport
 									{
 										foreach (XElement query2x in query1x.Descendants("item"))
 										{
-											if (query2x.Element("label").Value == jerJobItemInfo.label)
+											if (query2x.Element("label").Value == jobItemInfo.label)
 											{
 												newOpeningList.Clear();
 												newVetElm.Clear();
@@ -1069,7 +1069,7 @@ namespace DorraLor.FpReport
 																	// Example: item 4 with modcode 7 gives "40007".
 																	// Convert.ToInt16 throws when modcode is not a
 																	// number or is above 32767.
-																	String tmpVal = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}",Convert.ToInt16(opening.Element("modcode").Value.ToString()));
+																	String tmpVal = (jobItemInfo.item * 10).ToString() + String.Format("{0:000}",Convert.ToInt16(opening.Element("modcode").Value.ToString()));
 																	XElement modcodeElement = new XElement("fp_module", tmpVal);
 																	opening.Add(modcodeElement);
 																}
@@ -1121,7 +1121,7 @@ namespace DorraLor.FpReport
 																	if (opening.Element("modcode") != null)
 																	{
 																		String tmpVal = insertModVal.Element("fp_module").Value.ToString();
-																		String moduleCode = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
+																		String moduleCode = (jobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
 																		insertModVal.Element("fp_module").SetValue(tmpVal + " " + moduleCode);
 																	}
 																	insertModVal.Add(tmpNewOpening);
@@ -1131,7 +1131,7 @@ namespace DorraLor.FpReport
 																	XElement fpMultiply = new XElement("fp_multiply", "1");
 																	if (opening.Element("modcode") != null)
 																	{
-																		String tmpVal = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
+																		String tmpVal = (jobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
 																		XElement modcodeElement = new XElement("fp_module", tmpVal);
 																		opening.Add(modcodeElement);
 																	}
@@ -1150,7 +1150,7 @@ namespace DorraLor.FpReport
 											int foundOp = 0;
 											foreach (XElement query3 in query2x.DescendantsAndSelf("opening"))
 											{
-												if (query2x.Element("label").Value == jerJobItemInfo.label)
+												if (query2x.Element("label").Value == jobItemInfo.label)
 												{
 													foundOp = 0;
 													foreach (XElement newel in newOpeningList)
@@ -1206,7 +1206,7 @@ namespace DorraLor.FpReport
 									{
 										foreach (XElement query2x in query1x.Descendants("item"))
 										{
-											if (query2x.Element("label").Value == jerJobItemInfo.label)
+											if (query2x.Element("label").Value == jobItemInfo.label)
 											{
 												newOpeningList.Clear();
 												newVetElm.Clear();
@@ -1225,7 +1225,7 @@ namespace DorraLor.FpReport
 															XElement fpMultiply = new XElement("fp_multiply", "1");
 															if (opening.Element("modcode") != null)
 															{
-																String tmpVal = (jerJobItemInfo.item*10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
+																String tmpVal = (jobItemInfo.item*10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
 																XElement modcodeElement = new XElement("fp_module", tmpVal);
 																newOpeningList.ElementAt(0).Add(modcodeElement);
 															}
@@ -1263,7 +1263,7 @@ namespace DorraLor.FpReport
 																if (insertModVal.Element("modcode") != null && opening.Element("modcode") != null)
 																{
 																	String tmpVal = insertModVal.Element("fp_module").Value.ToString();
-																	String moduleCode = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
+																	String moduleCode = (jobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
 																	insertModVal.Element("fp_module").SetValue(tmpVal + " " + moduleCode);
 																}
 																insertModVal.Add(tmpNewOpening);
@@ -1273,7 +1273,7 @@ namespace DorraLor.FpReport
 																XElement fpMultiply = new XElement("fp_multiply", "1");
 																if (opening.Element("modcode") != null)
 																{
-																	String tmpVal = (jerJobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
+																	String tmpVal = (jobItemInfo.item * 10).ToString() + String.Format("{0:000}", Convert.ToInt16(opening.Element("modcode").Value.ToString()));
 																	XElement modcodeElement = new XElement("fp_module", tmpVal);
 																	opening.Add(modcodeElement);
 																}
@@ -1295,7 +1295,7 @@ namespace DorraLor.FpReport
 							int moduleIndex = 0;
 							foreach (XElement newEl in newOpeningList)
 							{
-								DorraLor.FpReport.Reports.RenderManufacturingModules rendMaModule = new Reports.RenderManufacturingModules(doc, jerJobItemInfo, _mainMenuExp, newEl, mustUseAltSight);
+								DorraLor.FpReport.Reports.RenderManufacturingModules rendMaModule = new Reports.RenderManufacturingModules(doc, jobItemInfo, _mainMenuExp, newEl, mustUseAltSight);
 								rendMaModule.BreakAfter = BreakEnum.Page;
 								// The last module gets no page break, to avoid a trailing blank
 								// page.
@@ -1314,7 +1314,7 @@ namespace DorraLor.FpReport
 								int i = 0;
 								foreach (XElement newEl in newVetElm)
 								{
-									DorraLor.FpReport.Reports.RenderManufacturingModules rendMaModule = new Reports.RenderManufacturingModules(doc, jerJobItemInfo, _mainMenuExp, newEl, mustUseAltSight);
+									DorraLor.FpReport.Reports.RenderManufacturingModules rendMaModule = new Reports.RenderManufacturingModules(doc, jobItemInfo, _mainMenuExp, newEl, mustUseAltSight);
 									rendMaModule.BreakAfter = BreakEnum.Page;
 									if ((countVar == _itemsComputed.Count - 1) && (i == newVetElm.Count - 1))
 									{
@@ -1329,7 +1329,7 @@ namespace DorraLor.FpReport
 					}
 					else if ((splitType == Reports.SplitType.MULTILAYER || splitType == Reports.SplitType.MULTILAYER_OP))
 					{
-						List<string> tmpList = _fppFileManagerData.GetLayersList(jerJobItemInfo.item);
+						List<string> tmpList = _fppFileManagerData.GetLayersList(jobItemInfo.item);
 						if (tmpList.Count > 0)
 						{
 							// The layer "0" is appended only when the item has other layers; an
@@ -1345,12 +1345,12 @@ namespace DorraLor.FpReport
 							// once per opening, as "opening_layer".
 							if (splitType == Reports.SplitType.MULTILAYER_OP && !layVal.Contains("0"))
 							{
-								foreach (String opVal in _fppFileManagerData.GetOpeningMLList(jerJobItemInfo.item))
+								foreach (String opVal in _fppFileManagerData.GetOpeningMLList(jobItemInfo.item))
 								{
 									tmpLayer = opVal + "_" + layVal;
-									List<DorraLor.Core.FPPro.FPProItemData> ltmpItem = _fppFileManagerData.GetPieceListFromLayer(Path.Combine(DorraLor.Core.FPPro.FPProIni.System.JobPath, CurrentJob.JobName, CurrentJob.JobName + ".xml"), jerJobItemInfo.label, tmpLayer);
-									List<DorraLor.Core.FPPro.FPProItemData> ltmpFIT = _fppFileManagerData.GetFitListFromLayer(Path.Combine(DorraLor.Core.FPPro.FPProIni.System.JobPath, CurrentJob.JobName, CurrentJob.JobName + ".xml"), jerJobItemInfo.label, tmpLayer);
-									DorraLor.FpReport.Reports.RenderManufacturingLayers rendMaLaye = new Reports.RenderManufacturingLayers(doc, jerJobItemInfo, _mainMenuExp, ltmpItem, ltmpFIT, tmpLayer.ToString(), mustUseAltSight);
+									List<DorraLor.Core.FPPro.FPProItemData> ltmpItem = _fppFileManagerData.GetPieceListFromLayer(Path.Combine(DorraLor.Core.FPPro.FPProIni.System.JobPath, CurrentJob.JobName, CurrentJob.JobName + ".xml"), jobItemInfo.label, tmpLayer);
+									List<DorraLor.Core.FPPro.FPProItemData> ltmpFIT = _fppFileManagerData.GetFitListFromLayer(Path.Combine(DorraLor.Core.FPPro.FPProIni.System.JobPath, CurrentJob.JobName, CurrentJob.JobName + ".xml"), jobItemInfo.label, tmpLayer);
+									DorraLor.FpReport.Reports.RenderManufacturingLayers rendMaLaye = new Reports.RenderManufacturingLayers(doc, jobItemInfo, _mainMenuExp, ltmpItem, ltmpFIT, tmpLayer.ToString(), mustUseAltSight);
 									rendMaLaye.BreakAfter = BreakEnum.Page;
 									// The page break is removed once the current layer index
 									// reaches the last entry of tmpList.
@@ -1364,9 +1364,9 @@ namespace DorraLor.FpReport
 							}
 							else
 							{
-								List<DorraLor.Core.FPPro.FPProItemData> ltmpItem = _fppFileManagerData.GetPieceListFromLayer(Path.Combine(DorraLor.Core.FPPro.FPProIni.System.JobPath, CurrentJob.JobName, CurrentJob.JobName + ".xml"), jerJobItemInfo.label, tmpLayer);
-								List<DorraLor.Core.FPPro.FPProItemData> ltmpFIT = _fppFileManagerData.GetFitListFromLayer(Path.Combine(DorraLor.Core.FPPro.FPProIni.System.JobPath, CurrentJob.JobName, CurrentJob.JobName + ".xml"), jerJobItemInfo.label, tmpLayer);
-								DorraLor.FpReport.Reports.RenderManufacturingLayers rendMaLaye = new Reports.RenderManufacturingLayers(doc, jerJobItemInfo, _mainMenuExp, ltmpItem, ltmpFIT, tmpLayer.ToString(),mustUseAltSight);
+								List<DorraLor.Core.FPPro.FPProItemData> ltmpItem = _fppFileManagerData.GetPieceListFromLayer(Path.Combine(DorraLor.Core.FPPro.FPProIni.System.JobPath, CurrentJob.JobName, CurrentJob.JobName + ".xml"), jobItemInfo.label, tmpLayer);
+								List<DorraLor.Core.FPPro.FPProItemData> ltmpFIT = _fppFileManagerData.GetFitListFromLayer(Path.Combine(DorraLor.Core.FPPro.FPProIni.System.JobPath, CurrentJob.JobName, CurrentJob.JobName + ".xml"), jobItemInfo.label, tmpLayer);
+								DorraLor.FpReport.Reports.RenderManufacturingLayers rendMaLaye = new Reports.RenderManufacturingLayers(doc, jobItemInfo, _mainMenuExp, ltmpItem, ltmpFIT, tmpLayer.ToString(),mustUseAltSight);
 								rendMaLaye.BreakAfter = BreakEnum.Page;
 								if (tmpCount >= tmpList.Count - 1)
 								{
@@ -1393,9 +1393,9 @@ namespace DorraLor.FpReport
 				Template.Default(doc).RenderFooter();
 				string outTitleMessage = string.Empty;
 				int pg = 0;
-				foreach (JobItemInfo jerJobItemInfo1 in this._itemsSelected)
+				foreach (JobItemInfo jobItemInfo in this._itemsSelected)
 				{
-					bool mustUseAltSight = jerJobItemInfo1.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
+					bool mustUseAltSight = jobItemInfo.mustUseAltSight(_ribBtnSightInt.Pressed, _isPossibleSightAlt);
 					// pageNumber and isNewGeneratedPage carry over from before; here they only
 					// decide whether a page break comes first.
 					if ((_curRepPgNumber != 0 && pageNumber == 0) || isNewGeneratedPage)
@@ -1411,7 +1411,7 @@ namespace DorraLor.FpReport
 					List<JobItemInfo> _localCount = new List<JobItemInfo>();
 					pageNumber = pageNumber + 1;
 					_localCount.Clear();
-					_localCount.Add(jerJobItemInfo1);
+					_localCount.Add(jobItemInfo);
 					bool isItemPageAdded = false;
 					if (_mainMenuExp.chkSeparateFromItemStyleSec.IsChecked == true ||
 						_mainMenuExp.chkSeparateFromItemSections.IsChecked == true ||
@@ -1423,7 +1423,7 @@ namespace DorraLor.FpReport
 							if (_mainMenuExp.DISEGNI_STRUTT_SEZIONE.IsChecked == true)
 							{
 								isItemPageAdded = true;
-								Reports.RenderStyleAndSectionsList rendStyleAndSections = new Reports.RenderStyleAndSectionsList(doc, jerJobItemInfo1, resultCount, _itemsSelected.Count(),mustUseAltSight);
+								Reports.RenderStyleAndSectionsList rendStyleAndSections = new Reports.RenderStyleAndSectionsList(doc, jobItemInfo, resultCount, _itemsSelected.Count(),mustUseAltSight);
 								doc.Body.Children.Add(rendStyleAndSections);
 								pg = pg + 1;
 								outTitleMessage = rendStyleAndSections.TitleMessage;
@@ -1431,7 +1431,7 @@ namespace DorraLor.FpReport
 							else
 							{
 								isItemPageAdded = true;
-								Reports.RenderStyle rendStyle = new Reports.RenderStyle(doc, jerJobItemInfo1, resultCount, _itemsSelected.Count(), mustUseAltSight);
+								Reports.RenderStyle rendStyle = new Reports.RenderStyle(doc, jobItemInfo, resultCount, _itemsSelected.Count(), mustUseAltSight);
 								doc.Body.Children.Add(rendStyle);
 								pg = pg + 1;
 								outTitleMessage = rendStyle.TitleMessage;
@@ -1440,7 +1440,7 @@ namespace DorraLor.FpReport
 						if (_mainMenuExp.chkSeparateFromItemAssembly.IsChecked == true)
 						{
 							isItemPageAdded = true;
-							Reports.RenderAssembly rendAssembly = new Reports.RenderAssembly(doc, jerJobItemInfo1, resultCount, _itemsSelected.Count(),mustUseAltSight);
+							Reports.RenderAssembly rendAssembly = new Reports.RenderAssembly(doc, jobItemInfo, resultCount, _itemsSelected.Count(),mustUseAltSight);
 							doc.Body.Children.Add(rendAssembly);
 							pg = pg + 1;
 							outTitleMessage = rendAssembly.TitleMessage;
@@ -1449,9 +1449,9 @@ namespace DorraLor.FpReport
 						{
 							DirectoryInfo info = new DirectoryInfo(CurrentJob.FullDxfPath);
 							string LSearch = "";
-							LSearch = "_" + string.Format("{0:D3}", jerJobItemInfo1.item) + "_SECT*_H*.PRN";
+							LSearch = "_" + string.Format("{0:D3}", jobItemInfo.item) + "_SECT*_H*.PRN";
 							double horCutCount = info.GetFiles(LSearch).Count();
-							LSearch = "_" + string.Format("{0:D3}", jerJobItemInfo1.item) + "_SECT*_V*.PRN";
+							LSearch = "_" + string.Format("{0:D3}", jobItemInfo.item) + "_SECT*_V*.PRN";
 							double verCutCount = info.GetFiles(LSearch).Count();
 							int tmpQtaForPage = Convert.ToInt32(_mainMenuExp.TxTQtaForPage.Text);
 							double PgN = (horCutCount + verCutCount) / tmpQtaForPage;
@@ -1473,7 +1473,7 @@ namespace DorraLor.FpReport
 							{
 								isItemPageAdded = true;
 								Template.Default(doc).RenderDefaultPage();
-								Reports.RenderSectionsList rendSectionsList = new Reports.RenderSectionsList(doc, jerJobItemInfo1, i, PgNum, tmpQtaForPage, info, resultValue, mustUseAltSight);
+								Reports.RenderSectionsList rendSectionsList = new Reports.RenderSectionsList(doc, jobItemInfo, i, PgNum, tmpQtaForPage, info, resultValue, mustUseAltSight);
 								resultValue = resultValue + Convert.ToInt32(_mainMenuExp.TxTQtaForPage.Text);
 								doc.Body.Children.Add(rendSectionsList);
 								pg = pg + 1;
@@ -1482,10 +1482,10 @@ namespace DorraLor.FpReport
 						}
 						if (_mainMenuExp.chkSeparateFromItemGeorgianBars.IsChecked == true)
 						{
-							if (jerJobItemInfo1.Barrotillo == 1)
+							if (jobItemInfo.Barrotillo == 1)
 							{
 								isItemPageAdded = true;
-								Reports.RenderGeorgian rendGeorgian = new Reports.RenderGeorgian(doc, jerJobItemInfo1, resultCount, _itemsSelected.Count(), mustUseAltSight);
+								Reports.RenderGeorgian rendGeorgian = new Reports.RenderGeorgian(doc, jobItemInfo, resultCount, _itemsSelected.Count(), mustUseAltSight);
 								doc.Body.Children.Add(rendGeorgian);
 								pg = pg + 1;
 								outTitleMessage = rendGeorgian.TitleMessage;
@@ -1495,17 +1495,17 @@ namespace DorraLor.FpReport
 					// Only fittings whose class is printable count when deciding whether the item
 					// has a fittings section.
 					int tmpCount = 0;
-					foreach (FPProItemData FITData in jerJobItemInfo1.FITList)
+					foreach (FPProItemData FITData in jobItemInfo.FITList)
 					{
 						if (CheckIfClassIsPrintable(FITData.classType)) tmpCount++;
 					}
 						
-					if ((jerJobItemInfo1.LSTList.Count > 0 && _mainMenuExp.chkSeparateFromItemProfiles.IsChecked == true) ||
-					(jerJobItemInfo1.LSAList.Count > 0 && _mainMenuExp.chkNoArcs.IsChecked == false) ||
-					(jerJobItemInfo1.GLSList.Count > 0 && _mainMenuExp.chkSeparateFromItemGlasses.IsChecked == true) ||
-					(jerJobItemInfo1.PANList.Count > 0 && _mainMenuExp.chkSeparateFromItemPanels.IsChecked == true) ||
+					if ((jobItemInfo.LSTList.Count > 0 && _mainMenuExp.chkSeparateFromItemProfiles.IsChecked == true) ||
+					(jobItemInfo.LSAList.Count > 0 && _mainMenuExp.chkNoArcs.IsChecked == false) ||
+					(jobItemInfo.GLSList.Count > 0 && _mainMenuExp.chkSeparateFromItemGlasses.IsChecked == true) ||
+					(jobItemInfo.PANList.Count > 0 && _mainMenuExp.chkSeparateFromItemPanels.IsChecked == true) ||
 					(tmpCount > 0 && _mainMenuExp.chkSeparateFromItemFittings.IsChecked == true) ||
-					(jerJobItemInfo1.MACList.Count > 0 && _mainMenuExp.chkSeparateFromItemMacs.IsChecked == true))
+					(jobItemInfo.MACList.Count > 0 && _mainMenuExp.chkSeparateFromItemMacs.IsChecked == true))
 					{
 						if (isItemPageAdded == true)
 						{
@@ -1521,7 +1521,7 @@ namespace DorraLor.FpReport
 						doc.Body.Children.Add(rendObj);
 						pg = pg + 1;
 						SizeD tempRendSize = rendObj.CalcSize(190, Unit.Auto);
-						if (jerJobItemInfo1.LSTList.Count > 0 && _mainMenuExp.chkSeparateFromItemProfiles.IsChecked == true)
+						if (jobItemInfo.LSTList.Count > 0 && _mainMenuExp.chkSeparateFromItemProfiles.IsChecked == true)
 						{
 							RenderTable prYes = new RenderTable(2, 1);
 							prYes.Rows[0].Height = 4;
@@ -1535,7 +1535,7 @@ namespace DorraLor.FpReport
 							Reports.RenderCuttingList rendCurCutList = new Reports.RenderCuttingList(_fppFileManagerData, doc, _localCount, _mainMenuExp, DorraLor.Core.FPPro.FPReaderType.rPrf_Machine,false,false);
 						}
 
-						if (jerJobItemInfo1.LSAList.Count > 0 && _mainMenuExp.chkNoArcs.IsChecked == false && _mainMenuExp.chkNoArcs.IsEnabled)
+						if (jobItemInfo.LSAList.Count > 0 && _mainMenuExp.chkNoArcs.IsChecked == false && _mainMenuExp.chkNoArcs.IsEnabled)
 						{
 							RenderTable prYes = new RenderTable(2, 1);
 							prYes.Rows[0].Height = 4;
@@ -1548,7 +1548,7 @@ namespace DorraLor.FpReport
 							pg = pg + 1;
 							Reports.RenderUnOptArcsCuttingList rendCurArcsCutList = new Reports.RenderUnOptArcsCuttingList(doc, _localCount, _mainMenuExp,false);
 						}
-						if (jerJobItemInfo1.GLSList.Count > 0 && _mainMenuExp.chkSeparateFromItemGlasses.IsChecked == true)
+						if (jobItemInfo.GLSList.Count > 0 && _mainMenuExp.chkSeparateFromItemGlasses.IsChecked == true)
 						{
 							RenderTable prYes = new RenderTable(3, 1);
 							prYes.Rows[0].Height = 4;
@@ -1560,9 +1560,9 @@ namespace DorraLor.FpReport
 							prYes.Cells[1, 0].Text = FppTranslatorMsg.GetValue("VETRI", "");
 							doc.Body.Children.Add(prYes);
 							pg = pg + 1;
-							Reports.RenderStyleGlassPan rendSGPList_G = new Reports.RenderStyleGlassPan(doc, jerJobItemInfo1, resultCount, _itemsSelected.Count(), _mainMenuExp, DorraLor.Core.FPPro.FPReaderType.rGls_Machine,tempRendSize.Height);
+							Reports.RenderStyleGlassPan rendSGPList_G = new Reports.RenderStyleGlassPan(doc, jobItemInfo, resultCount, _itemsSelected.Count(), _mainMenuExp, DorraLor.Core.FPPro.FPReaderType.rGls_Machine,tempRendSize.Height);
 						}
-						if (jerJobItemInfo1.PANList.Count > 0 && _mainMenuExp.chkSeparateFromItemPanels.IsChecked == true)
+						if (jobItemInfo.PANList.Count > 0 && _mainMenuExp.chkSeparateFromItemPanels.IsChecked == true)
 						{
 							RenderTable prYes = new RenderTable(2, 1);
 							prYes.Rows[0].Height = 4;
@@ -1573,9 +1573,9 @@ namespace DorraLor.FpReport
 							prYes.Cells[1, 0].Text = FppTranslatorMsg.GetValue("PANNELLI", "");
 							doc.Body.Children.Add(prYes);
 							pg = pg + 1;
-							Reports.RenderStyleGlassPan rendSGPList_P = new Reports.RenderStyleGlassPan(doc, jerJobItemInfo1, resultCount, _itemsSelected.Count(), _mainMenuExp, DorraLor.Core.FPPro.FPReaderType.rPnl_Machine,tempRendSize.Height);
+							Reports.RenderStyleGlassPan rendSGPList_P = new Reports.RenderStyleGlassPan(doc, jobItemInfo, resultCount, _itemsSelected.Count(), _mainMenuExp, DorraLor.Core.FPPro.FPReaderType.rPnl_Machine,tempRendSize.Height);
 						}
-						if (jerJobItemInfo1.FITList.Count > 0 && _mainMenuExp.chkSeparateFromItemFittings.IsChecked == true)
+						if (jobItemInfo.FITList.Count > 0 && _mainMenuExp.chkSeparateFromItemFittings.IsChecked == true)
 						{
 							RenderTable prYes = new RenderTable(2, 1);
 							prYes.Rows[0].Height = 4;
@@ -1588,7 +1588,7 @@ namespace DorraLor.FpReport
 							pg = pg + 1;
 							Reports.RenderFittingsList rendFitList = new Reports.RenderFittingsList(doc, _localCount, _mainMenuExp,false,tempRendSize.Height);
 						}
-						if (jerJobItemInfo1.MACList.Count > 0 && _mainMenuExp.chkSeparateFromItemMacs.IsChecked == true)
+						if (jobItemInfo.MACList.Count > 0 && _mainMenuExp.chkSeparateFromItemMacs.IsChecked == true)
 						{
 							RenderTable prYes = new RenderTable(2, 1);
 							prYes.Rows[0].Height = 4;
