@@ -195,28 +195,28 @@ namespace DorraLor.FpReport.Reports
                             rtUFTitolo.Text = FppTranslator.FppTranslatorMsg.GetValue("ELENCO_TRASMITTA_TERMICA_DEI_PROFILI_PER", "");
                             doc.Body.Children.Add(rtUFTitolo);
                             i = 0;
-                            RenderTable tbUFUffa = new RenderTable();
-                            tbUFUffa.Style.FontSize = _printFontSize;
-                            tbUFUffa.Style.FontName = _printFontName;
-                            tbUFUffa.CellStyle.Borders.All = FppUtility.RepStyle.GridLineDashedStyle;
-                            tbUFUffa.CellStyle.Padding.Left = 1;
-                            tbUFUffa.Cols[0].Width = "20%";
-                            tbUFUffa.Cols[1].Width = "80%";
+                            RenderTable tbUF = new RenderTable();
+                            tbUF.Style.FontSize = _printFontSize;
+                            tbUF.Style.FontName = _printFontName;
+                            tbUF.CellStyle.Borders.All = FppUtility.RepStyle.GridLineDashedStyle;
+                            tbUF.CellStyle.Padding.Left = 1;
+                            tbUF.Cols[0].Width = "20%";
+                            tbUF.Cols[1].Width = "80%";
 
                             string[] tabncUF = readTT.valorizzaTitoloTableSezioni(item);
-                            tbUFUffa.Cells[i, 0].Style.FontBold = true;
-                            tbUFUffa.Cells[i, 1].Style.FontBold = true;
-                            tbUFUffa.Cols[0].Style.TextAlignHorz = AlignHorzEnum.Center;
+                            tbUF.Cells[i, 0].Style.FontBold = true;
+                            tbUF.Cells[i, 1].Style.FontBold = true;
+                            tbUF.Cols[0].Style.TextAlignHorz = AlignHorzEnum.Center;
                             // First row is the bold header; column 0 is centred for all rows.
-                            tbUFUffa.Cells[i, 0].Text = tabncUF[0];     //Uf= valore Uf
-                            tbUFUffa.Cells[i, 1].Text = tabncUF[1];     //valore codici
+                            tbUF.Cells[i, 0].Text = tabncUF[0];     //Uf= valore Uf
+                            tbUF.Cells[i, 1].Text = tabncUF[1];     //valore codici
                             i++;
                             bool bNote = false;
                             foreach (TTProfComb ttpc in item.ATTProfComb)
                             {
-                                string xxuf = string.Empty;
-                                string xxser = string.Empty;
-                                string xxserana = string.Empty;
+                                string ufText = string.Empty;
+                                string seriesCodes = string.Empty;
+                                string serieCode = string.Empty;
                                 // Default-series values get an asterisk and trigger the
                                 // explanatory note under the table.
                                 if (ttpc.BStandardSerie)        //valore Uf di default per la trasmittanza termica
@@ -224,11 +224,11 @@ namespace DorraLor.FpReport.Reports
                                     // N2 follows the current culture, so the comma is replaced to
                                     // always print a dot decimal; for example 1,45 becomes
                                     // "1.45*".
-                                    xxuf = string.Format("{0}*", ttpc.Uf.ToString("N2").Replace(",", "."));     //valore Uf
+                                    ufText = string.Format("{0}*", ttpc.Uf.ToString("N2").Replace(",", "."));     //valore Uf
                                     bNote = true;
                                 }
                                 else
-                                    xxuf = string.Format("{0}", ttpc.Uf.ToString("N2").Replace(",", "."));      //valore Uf
+                                    ufText = string.Format("{0}", ttpc.Uf.ToString("N2").Replace(",", "."));      //valore Uf
 
                                 // ACode is indexed in step with ASerie and must have at least as
                                 // many entries.
@@ -236,10 +236,10 @@ namespace DorraLor.FpReport.Reports
                                 {
                                     // Produces pairs like "RF331\QV002" joined by " - ", with no
                                     // separator after the last.
-                                    xxserana = string.Format("{0}\\{1}", ttpc.ASerie[j], ttpc.ACode[j]);
-                                    xxser += xxserana;                  //stringa serie+codice
+                                    serieCode = string.Format("{0}\\{1}", ttpc.ASerie[j], ttpc.ACode[j]);
+                                    seriesCodes += serieCode;                  //stringa serie+codice
                                     if (j < ttpc.ASerie.Count() - 1)
-                                        xxser += " - "; //separatore tra i vari codici e serie
+                                        seriesCodes += " - "; //separatore tra i vari codici e serie
                                 }
                                 //gest rifer lato scorrevole
                                 if (ttpc.BinarioScorrevole > 0)     //1=rif interno, 2=rif intermedio, 3=rif esterno
@@ -247,28 +247,28 @@ namespace DorraLor.FpReport.Reports
                                     switch (ttpc.BinarioScorrevole)
                                     {
                                         case 1:
-                                            xxser += "  (";
-                                            xxser += FppTranslator.FppTranslatorMsg.GetValue("RIF_SCORR_INTERNO", "");
-                                            xxser += ")";
+                                            seriesCodes += "  (";
+                                            seriesCodes += FppTranslator.FppTranslatorMsg.GetValue("RIF_SCORR_INTERNO", "");
+                                            seriesCodes += ")";
                                             break;
                                         case 2:
-                                            xxser += "  (";
-                                            xxser += FppTranslator.FppTranslatorMsg.GetValue("RIF_SCORR_INTERMEDIO", "");
-                                            xxser += ")";
+                                            seriesCodes += "  (";
+                                            seriesCodes += FppTranslator.FppTranslatorMsg.GetValue("RIF_SCORR_INTERMEDIO", "");
+                                            seriesCodes += ")";
                                             break;
                                         case 3:
-                                            xxser += "  (";
-                                            xxser += FppTranslator.FppTranslatorMsg.GetValue("RIF_SCORR_ESTERNO", "");
-                                            xxser += ")";
+                                            seriesCodes += "  (";
+                                            seriesCodes += FppTranslator.FppTranslatorMsg.GetValue("RIF_SCORR_ESTERNO", "");
+                                            seriesCodes += ")";
                                             break;
                                     }
                                 }
 
-                                tbUFUffa.Cells[i, 0].Text = xxuf;       //Uf
-                                tbUFUffa.Cells[i, 1].Text = xxser;      //serie = "RF331\QV002 - TF226\QV004 - RF331\QV002";
+                                tbUF.Cells[i, 0].Text = ufText;       //Uf
+                                tbUF.Cells[i, 1].Text = seriesCodes;      //serie = "RF331\QV002 - TF226\QV004 - RF331\QV002";
                                 i++;
                             }
-                            doc.Body.Children.Add(tbUFUffa);
+                            doc.Body.Children.Add(tbUF);
                             if (bNote)
                             {
                                 RenderText rtUFValueNote = new RenderText();
