@@ -2717,7 +2717,7 @@ namespace DorraLor.FpReport.Reports
             {
                 foreach (var itemGru in dctLstProf)
                 {
-                    List<FPProItemData> lll = new List<FPProItemData>();
+                    List<FPProItemData> pieces = new List<FPProItemData>();
                     foreach (FPProItemData pez in itemGru.Value)
                     {
                         // A non-header report keeps only the first job item's pieces, copied so
@@ -2725,17 +2725,17 @@ namespace DorraLor.FpReport.Reports
                         if (_header == false)
                         {
                             if (pez.item == _jobItems.ElementAt(0).item)
-                                lll.Add(new FPProItemData(pez));
+                                pieces.Add(new FPProItemData(pez));
                         }
                         else
                         {
-                            lll.Add(new FPProItemData(pez));
+                            pieces.Add(new FPProItemData(pez));
                         }
                     }
 
-                    if (lll.Count > 0)
+                    if (pieces.Count > 0)
                     {
-                        FPProItemData testCodeTmp = lll.ElementAt(0);
+                        FPProItemData testCodeTmp = pieces.ElementAt(0);
 
                         //Si aggiunge l'info del header
                         string label = testCodeTmp.classType;
@@ -2753,8 +2753,8 @@ namespace DorraLor.FpReport.Reports
                             Rows.Count = Rows.Count + 1;
                             Rows.Insert(++currRows);
 
-                            if (lll.Count > 0)
-                                GetTabHeaderCutListByProfLSTA(lll, ref setBackColor, ref totWeight, ref totLength, ref totPieces, ref partBarNum, ref totPieceWeight, ref currRows, ref partBarNum);
+                            if (pieces.Count > 0)
+                                GetTabHeaderCutListByProfLSTA(pieces, ref setBackColor, ref totWeight, ref totLength, ref totPieces, ref partBarNum, ref totPieceWeight, ref currRows, ref partBarNum);
 
                             if (totPieceWeight == 0 && _isPageEmpty)
                                 _isPageEmpty = true;
@@ -2767,7 +2767,7 @@ namespace DorraLor.FpReport.Reports
                                 Rows.Insert(++currRows);
 
 
-                                double density = ProfileCache.GetDensity(lll[0].code);
+                                double density = ProfileCache.GetDensity(pieces[0].code);
                                 totWeight = 0;
                                 if (density > 0)
                                 {
@@ -2776,27 +2776,27 @@ namespace DorraLor.FpReport.Reports
                                 profileData.currentRegularLineWidth = _currentRegularLineWidth;
                                 profileData.totNumbPieces = totPieceWeight;
                                 profileData.totLength = totLength;
-                                profileData.dxfFile = lll[0].dxfFile;
-                                profileData.ProfileMirroring = lll[0].ProfileMirroring;
-                                profileData.usage = lll[0].usage;
-                                profileData.series = lll[0].series;
-                                profileData.code = lll[0].code;
-                                profileData.externalTreatment = lll[0].externalTreatment;
-                                profileData.internalTreatment = lll[0].internalTreatment;
-                                if (string.IsNullOrEmpty(lll[0].TreatmentCode))
+                                profileData.dxfFile = pieces[0].dxfFile;
+                                profileData.ProfileMirroring = pieces[0].ProfileMirroring;
+                                profileData.usage = pieces[0].usage;
+                                profileData.series = pieces[0].series;
+                                profileData.code = pieces[0].code;
+                                profileData.externalTreatment = pieces[0].externalTreatment;
+                                profileData.internalTreatment = pieces[0].internalTreatment;
+                                if (string.IsNullOrEmpty(pieces[0].TreatmentCode))
                                 {
-                                    profileData.code = lll[0].code;
+                                    profileData.code = pieces[0].code;
                                 }
                                 else
                                 {
-                                    profileData.code = lll[0].TreatmentCode;
+                                    profileData.code = pieces[0].TreatmentCode;
                                 }
                                 profileData.totWeight = totWeight;
                                 if (_mainMenuExp.chkSeparateFromItemLstOne.IsChecked.Value && !_header && _printType == FPReaderType.FPS_LIST)
                                 {
                                     profileData.Singola = _jobItems[0].quantity;
                                 }
-                                profileData.Description = lll[0].Description;
+                                profileData.Description = pieces[0].Description;
 
                                 RenderProfile drw = null;
                                 drw = new RenderProfile(profileData, _sp_printPage, "RENDERPROFILE", null, partBarNum);

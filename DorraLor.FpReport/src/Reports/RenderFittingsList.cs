@@ -629,8 +629,8 @@ namespace DorraLor.FpReport.Reports
                             {
                                 if (File.Exists(path2))
                                 {
-                                    System.Drawing.Bitmap bmp22222 = new System.Drawing.Bitmap(path2);
-                                    tab_dxf_jpg.Cells[0, 0].Image = bmp22222;
+                                    System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(path2);
+                                    tab_dxf_jpg.Cells[0, 0].Image = bitmap;
                                     tab_dxf_jpg.Rows[0].Height = _tabDraw.tabRowHeight * 3;
                                     tab_dxf_jpg.Cells[1, 0].Tag = " ";
                                 }
@@ -638,8 +638,8 @@ namespace DorraLor.FpReport.Reports
                                 {
                                     if (File.Exists(path3))
                                     {
-                                        System.Drawing.Bitmap bmp22222 = new System.Drawing.Bitmap(path3);
-                                        tab_dxf_jpg.Cells[0, 0].Image = bmp22222;
+                                        System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(path3);
+                                        tab_dxf_jpg.Cells[0, 0].Image = bitmap;
                                         tab_dxf_jpg.Rows[0].Height = _tabDraw.tabRowHeight * 3;
                                         tab_dxf_jpg.Cells[1, 0].Tag = " ";
                                     }

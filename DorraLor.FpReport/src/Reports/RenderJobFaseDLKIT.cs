@@ -200,12 +200,12 @@ namespace DorraLor.FpReport.Reports
                 List<FasiControlliStruttura> _tmp = new List<FasiControlliStruttura>();
                 foreach (FasiControlliStruttura control in listaControlliStrutture)
                 {
-                    bool iosonostruttura = false;
+                    bool isNewStructure = false;
                     // Checks are expected grouped by structure; a new structure value closes the
                     // previous one and emits its repeated sheets first.
                     if (control.Struttura != struttura)
                     {
-                        iosonostruttura = true;
+                        isNewStructure = true;
                         if (strutture != 0)
                         {
                             stampaLineaDivisoria(doc);
@@ -280,14 +280,14 @@ namespace DorraLor.FpReport.Reports
                     }
                     // A new structure already closed the previous phase above, so only a phase
                     // change inside the same structure closes it here.
-                    if (control.Fase != fase && fase != "" && !iosonostruttura)
+                    if (control.Fase != fase && fase != "" && !isNewStructure)
                     {
                         stampaLineaDivisoria(doc);
                         stampaDataControllatoDa(doc, pageFont);
                     }
                     // Every new structure starts with a phase header, even when the phase name
                     // equals the previous structure's last phase.
-                    if ((control.Fase != fase) || iosonostruttura)
+                    if ((control.Fase != fase) || isNewStructure)
                     {
                         RenderTable rtfase = new RenderTable();
                         rtfase.Cells[_j, 0].Style.TextAlignHorz = C1.C1Preview.AlignHorzEnum.Center;
@@ -568,12 +568,12 @@ namespace DorraLor.FpReport.Reports
         /// </summary>
         private static void stampaLineaDivisoria(C1PrintDocument doc, int altezzaLinea = 1)
         {
-            RenderTable rttmp4 = new RenderTable();
-            rttmp4.Cells[0, 0].Style.BackColor = Color.LightGray;
-            rttmp4.Cells[0, 0].Style.GridLines.Bottom = new LineDef("0.5pt", Color.Gray);
-            rttmp4.Rows[0].Height = altezzaLinea;
-            rttmp4.Cells[0, 0].Text = " ";
-            doc.Body.Children.Add(rttmp4);
+            RenderTable rtLinea = new RenderTable();
+            rtLinea.Cells[0, 0].Style.BackColor = Color.LightGray;
+            rtLinea.Cells[0, 0].Style.GridLines.Bottom = new LineDef("0.5pt", Color.Gray);
+            rtLinea.Rows[0].Height = altezzaLinea;
+            rtLinea.Cells[0, 0].Text = " ";
+            doc.Body.Children.Add(rtLinea);
         }
 
         /// <summary>

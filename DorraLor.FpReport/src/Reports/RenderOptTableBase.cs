@@ -140,10 +140,10 @@ namespace DorraLor.FpReport.Reports
                 // The chart image goes through a PNG stream so the report holds its own bitmap,
                 // decoded from the stream.
                 imgBar.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-                RenderImage imgRenorderLinosa = new RenderImage(System.Drawing.Image.FromStream(stream));
+                RenderImage barRenderImage = new RenderImage(System.Drawing.Image.FromStream(stream));
                 RenderProfile.Cells[colBarData.row, colBarData.col].SpanCols = colBarData.spanCol; ;
                 RenderProfile.Cells[colBarData.row, colBarData.col].SpanRows = colBarData.spanRow;
-                RenderProfile.Cells[colBarData.row, colBarData.col].Image = imgRenorderLinosa.Image;
+                RenderProfile.Cells[colBarData.row, colBarData.col].Image = barRenderImage.Image;
                 RenderProfile.Cells[colBarData.row, colBarData.col].Style.Borders.All = C1.C1Preview.LineDef.Default;
                 RenderProfile.Width = FppUtility.RepWidth;
             }

@@ -514,17 +514,17 @@ namespace DorraLor.FpReport.Reports
 
             dummyDoc.Generate();
 
-            RectangleD test = new RectangleD();
+            RectangleD headerBounds = new RectangleD();
 
             try
             {
-                test = Cells[2, 0].RenderObject.FirstFragment.BoundsOnPage;
+                headerBounds = Cells[2, 0].RenderObject.FirstFragment.BoundsOnPage;
             }
             catch (Exception)
             {
                 // When the header was never laid out, these fixed bounds in millimetres take its
                 // place.
-                test = new RectangleD(25.89, 35.89, 158.19, 28.00);
+                headerBounds = new RectangleD(25.89, 35.89, 158.19, 28.00);
             }
 
             // The table has to leave the throwaway document before the caller adds it to the real
@@ -544,7 +544,7 @@ namespace DorraLor.FpReport.Reports
             Rows.Insert(Rows.Count - 1);
             Cells[Rows.Count - 2, 0].SpanCols = TOT_COLS;
             // styleOnly is true here, so this page shows the style drawing alone and no sections.
-            Cells[Rows.Count - 2, 0].RenderObject = RenderStyleSectionsPicture(doc, test, true, mustUseAltSight);
+            Cells[Rows.Count - 2, 0].RenderObject = RenderStyleSectionsPicture(doc, headerBounds, true, mustUseAltSight);
             // END customer picture
 
             Cells[Rows.Count - 1, 0].SpanCols = TOT_COLS;
@@ -644,15 +644,15 @@ namespace DorraLor.FpReport.Reports
 
             dummyDoc.Generate();
 
-            RectangleD test = new RectangleD();
+            RectangleD headerBounds = new RectangleD();
 
             try
             {
-                test = Cells[2, 0].RenderObject.FirstFragment.BoundsOnPage;
+                headerBounds = Cells[2, 0].RenderObject.FirstFragment.BoundsOnPage;
             }
             catch (Exception)
             {
-                test = new RectangleD(25.89, 35.89, 158.19, 28.00);
+                headerBounds = new RectangleD(25.89, 35.89, 158.19, 28.00);
             }
 
             dummyDoc.Body.Children.Remove(this);
@@ -668,7 +668,7 @@ namespace DorraLor.FpReport.Reports
             Cells[Rows.Count - 2, 0].SpanCols = TOT_COLS;
             // styleOnly is false here, so sections from the drawing files are drawn next to the
             // style.
-            Cells[Rows.Count - 2, 0].RenderObject = RenderStyleSectionsPicture(doc, test, false, mustUseAltSight);
+            Cells[Rows.Count - 2, 0].RenderObject = RenderStyleSectionsPicture(doc, headerBounds, false, mustUseAltSight);
             // END customer picture
             Cells[Rows.Count - 2, 0].CellStyle.ImageAlign.StretchHorz = true;
             Cells[Rows.Count - 2, 0].Style.ImageAlign.StretchHorz = true;
