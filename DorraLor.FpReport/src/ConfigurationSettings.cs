@@ -20,7 +20,7 @@ namespace DorraLor.FpReport
         private static ArcsListSettings _arcsListSettings = null;
         private const string ARCSLISTSETTINGS = "ArcsListSettings";
         private static MacListSettings _maclist = null;
-        private const string MACSLISTETTINGS = "MacList";
+        private const string MACSLISTSETTINGS = "MacList";
         private static DrawLineWidthSettings _drawLineWidthSettings = null;
         private const string DRAWLINEWIDTHSETTINGS = "DrawLineWidth";
         private static Configuration _config;
@@ -85,14 +85,14 @@ namespace DorraLor.FpReport
             {
                 _arcsListSettings = cigMainMenu.Sections[ARCSLISTSETTINGS] as ArcsListSettings;
             }
-            if (cigMainMenu.Sections[MACSLISTETTINGS] == null)
+            if (cigMainMenu.Sections[MACSLISTSETTINGS] == null)
             {
                 _maclist = new MacListSettings();
-                cigMainMenu.Sections.Add(MACSLISTETTINGS, _maclist);
+                cigMainMenu.Sections.Add(MACSLISTSETTINGS, _maclist);
             }
             else
             {
-                _maclist = cigMainMenu.Sections[MACSLISTETTINGS] as MacListSettings;
+                _maclist = cigMainMenu.Sections[MACSLISTSETTINGS] as MacListSettings;
             }
             if (cigMainMenu.Sections[DRAWLINEWIDTHSETTINGS] == null)
             {

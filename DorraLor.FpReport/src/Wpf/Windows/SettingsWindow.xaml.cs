@@ -13,7 +13,7 @@ namespace DorraLor.FpReport.Wpf.Windows
     public partial class SettingsWindow : Window
     {
         private const int _Zorder = 100;
-        private SettingsClassesUC settingCalsses;
+        private SettingsClassesUC settingClasses;
         private VisualConfigUC visualConfig;
         private UIElement _currentUIELement;
         private Utilities.FpReportParamObject.FpReportMode _fpReportMode;
@@ -39,15 +39,15 @@ namespace DorraLor.FpReport.Wpf.Windows
         /// </summary>
         private void rdbClassiStampabile_Checked(object sender, RoutedEventArgs e)
         {
-            if (settingCalsses == null)
+            if (settingClasses == null)
             {
-                settingCalsses = new SettingsClassesUC();
-                mainStkPnl.Children.Add(settingCalsses);
+                settingClasses = new SettingsClassesUC();
+                mainStkPnl.Children.Add(settingClasses);
             }
             if (_currentUIELement != null)
                 _currentUIELement.Visibility = Visibility.Hidden;
-            settingCalsses.Visibility = Visibility.Visible;
-            _currentUIELement = settingCalsses;
+            settingClasses.Visibility = Visibility.Visible;
+            _currentUIELement = settingClasses;
 
         }
 
@@ -57,8 +57,8 @@ namespace DorraLor.FpReport.Wpf.Windows
         /// </summary>
         private void btnOk_Click(object sender, RoutedEventArgs e)
         {
-            if (settingCalsses.IsChanged)
-                settingCalsses.Commit();
+            if (settingClasses.IsChanged)
+                settingClasses.Commit();
             if (visualConfig != null && visualConfig.lstChanges.Items.Count > 0)
             {
                 MessageBoxResult resultChange = MessageBox.Show(FppTranslatorMsg.GetValue("CONFIRM_PAGE_CHANGE"),
