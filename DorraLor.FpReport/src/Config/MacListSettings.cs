@@ -22,9 +22,6 @@ namespace DorraLor.FpReport.Config
         {
             get
             {
-                // This instance is never used; it only creates a detached section.
-                ItemsCompactListSettings itecmsListOptions = new ItemsCompactListSettings();
-
                 ReportFontStyleInfo reportInfoStyleSetting = new ReportFontStyleInfo(Translator.GetValue("LISTA_LAVORAZIONI", ""),
                     DefaultFontSize, new int[] { 7, 8, 9 });
                 reportInfoStyleSetting.PropertyValueChanged += reportInfoStyleSetting_PropertyValueChanged;

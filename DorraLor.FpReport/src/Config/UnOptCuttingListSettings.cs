@@ -23,9 +23,6 @@ namespace DorraLor.FpReport.Config
         {
             get
             {
-                // This instance is never used and has no effect on the result.
-                ItemsCompactListSettings itecmsListOptions = new ItemsCompactListSettings();
-
                 ReportFontStyleInfo reportInfoStyleSetting = new ReportFontStyleInfo(Translator.GetValue("LISTA_DI_TAGLIO_NON_OTTIMIZZATA", ""),
                     DefaultFontSize, new int[] { 7, 8, 9 });
                 reportInfoStyleSetting.PropertyValueChanged += reportInfoStyleSetting_PropertyValueChanged;
