@@ -489,7 +489,7 @@ namespace DorraLor.FpReport
             // takes the next line, up to four. Cells beyond the available lines are left blank,
             // and a lone "\n" does not split.
             string[] altreInfoStr = AltreInfo.Split(separator, StringSplitOptions.None);
-            int minNumRIghe = altreInfoStr.Count();
+            int minNumRighe = altreInfoStr.Count();
             int contaRighe = 0;
 
             if (table.ShowGridLines)
@@ -528,7 +528,7 @@ namespace DorraLor.FpReport
                     {
                         tCell.Text = "";
                         //ogni campo altre info riceve la riga successiva
-                        if ((contaRighe < maxRigheAltreInfo) && (contaRighe < minNumRIghe))
+                        if ((contaRighe < maxRigheAltreInfo) && (contaRighe < minNumRighe))
                         {
                             tCell.Text = altreInfoStr[contaRighe];
                             contaRighe++;

@@ -347,11 +347,11 @@ namespace DorraLor.FpReport.Reports
             // Index of the table row currently being filled. It always moves forward, together
             // with the rows inserted before the last row.
             int curEmptyRow = 0;
-            List<int> rowBreakHeder = new List<int>();
+            List<int> rowBreakHeader = new List<int>();
             int rowH1 = 0;
             int rowH0 = 0;
             bool needToBreak = false;
-            int rowOFfset = 0;
+            int rowOffset = 0;
             int totQtyItemsInJob = 0;
             // totRow is the 1-based number of the current group. For example, with 4 per row, i =
             // 8 gives group 3.
@@ -397,11 +397,11 @@ namespace DorraLor.FpReport.Reports
                     if (needToBreak)
                     {
                         InsertSectionPageHeaderTitle(curEmptyRow, true);
-                        rowBreakHeder.Add(curEmptyRow);
+                        rowBreakHeader.Add(curEmptyRow);
                         // The title occupies two rows (title plus a 1-high spacer), so filling
                         // resumes two rows lower. The per-page group count restarts.
                         curEmptyRow += 2;
-                        rowOFfset = 0;
+                        rowOffset = 0;
                         needToBreak = false;
                     }
                     else
@@ -416,7 +416,7 @@ namespace DorraLor.FpReport.Reports
                     // The first group always gets a title, without a page break, at row 0.
                     InsertSectionPageHeaderTitle(0, false);
                     curEmptyRow += 2;
-                    rowBreakHeder.Add(0);
+                    rowBreakHeader.Add(0);
                 }
 
                 // AddItem fills this row and the next one (header and drawing). The curEmptyRow++
@@ -426,7 +426,7 @@ namespace DorraLor.FpReport.Reports
                 // Counts groups placed since page 2 started. It is used only by the default-page
                 // height check.
                 if (_currPage > 1)
-                    rowOFfset++;
+                    rowOffset++;
 
                 if (g2 != null)
                     AddItem(curEmptyRow, 2, g2);
@@ -957,9 +957,9 @@ namespace DorraLor.FpReport.Reports
                     {
                         int h = Template.Default(doc).BodyHeightDefaultPage;
 
-                        // On later pages, rowOFfset + 1 groups of height rowH0 are compared with
+                        // On later pages, rowOffset + 1 groups of height rowH0 are compared with
                         // the default body height.
-                        if ((rowH0 * (rowOFfset + 1) > h) && (_currPage > 1))
+                        if ((rowH0 * (rowOffset + 1) > h) && (_currPage > 1))
                         {
                             needToBreak = true;
                             _currPage++;
@@ -978,7 +978,7 @@ namespace DorraLor.FpReport.Reports
             AddTot(curEmptyRow, 2);
             // The title text is identical on every pass. With no title recorded it would stay
             // empty, but the first group always records one.
-            for (int idx = 0; idx < rowBreakHeder.Count; idx++)
+            for (int idx = 0; idx < rowBreakHeader.Count; idx++)
                 TitleMessage = string.Format("{0}-{1} {2}", FppTranslator.FppTranslatorMsg.GetValue("LISTA_VOCI_3", ""), totQtyItemsInJob, FppTranslator.FppTranslatorMsg.GetValue("PEZZI_2", ""));
         }
 
@@ -1073,10 +1073,10 @@ namespace DorraLor.FpReport.Reports
             if ((_isInchFraction == true) && (DorraLor.Core.FPPro.FPProIni.General.MeasurementUnit == "INCHES"))
             {
                 var curLength = Convert.ToDecimal(MeasurementUnits.ConvertToInches(jobItemInfo.length, 3));
-                var curHeigh = Convert.ToDecimal(MeasurementUnits.ConvertToInches(jobItemInfo.height, 3));
+                var curHeight = Convert.ToDecimal(MeasurementUnits.ConvertToInches(jobItemInfo.height, 3));
 
                 measureWidth = MeasurementUnits.ConvertMMtoInchFract(curLength, false, (decimal)0.0625);
-                measureHeight = MeasurementUnits.ConvertMMtoInchFract(curHeigh, false, (decimal)0.0625);
+                measureHeight = MeasurementUnits.ConvertMMtoInchFract(curHeight, false, (decimal)0.0625);
             }
             else
             {
@@ -1095,23 +1095,23 @@ namespace DorraLor.FpReport.Reports
             // The text reads "label quantity x unit = total". For example, 2 x 1.5 = 3.0.
             FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(tbcell.Cells[1, 0], string.Format("{0}{1}x{2} = {3}", FppTranslator.FppTranslatorMsg.GetValue("AREA_TOTALE", ": "), jobItemInfo.quantity, partialStr, totStr), false, _currentRegularFontSize - 1, 0.5);
 
-            string pertialStr1 = string.Empty;
+            string partialStr1 = string.Empty;
             string totStr1 = string.Empty;
             if ((_isInchFraction == true) && (DorraLor.Core.FPPro.FPProIni.General.MeasurementUnit == "INCHES"))
             {
                 var per1 = Convert.ToDecimal(MeasurementUnits.ConvertToInches(jobItemInfo.Perimeter, 3));
                 var per2 = Convert.ToDecimal(MeasurementUnits.ConvertToInches(jobItemInfo.Perimeter * jobItemInfo.quantity, 3));
 
-                pertialStr1 = MeasurementUnits.ConvertInchDotToFeetAndInchFract(per1, false, (decimal)0.0625);
+                partialStr1 = MeasurementUnits.ConvertInchDotToFeetAndInchFract(per1, false, (decimal)0.0625);
                 totStr1 = MeasurementUnits.ConvertInchDotToFeetAndInchFract(per2, false, (decimal)0.0625);
             }
             else
             {
-                pertialStr1 = MeasurementUnits.FormatDistance(jobItemInfo.Perimeter, false, true, -1, -1, false, false);
+                partialStr1 = MeasurementUnits.FormatDistance(jobItemInfo.Perimeter, false, true, -1, -1, false, false);
                 totStr1 = MeasurementUnits.FormatDistance((jobItemInfo.Perimeter * jobItemInfo.quantity), false, true, -1, -1, false, false);
             }
 
-            FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(tbcell.Cells[2, 0], string.Format("{0}{1}x{2} = {3}", FppTranslator.FppTranslatorMsg.GetValue("PERIMETRO_2", ": "), jobItemInfo.quantity, pertialStr1, totStr1), false, _currentRegularFontSize - 1, 0.5);
+            FppUtilities.FppUtility.RepStyle.SetBoldCellStyle(tbcell.Cells[2, 0], string.Format("{0}{1}x{2} = {3}", FppTranslator.FppTranslatorMsg.GetValue("PERIMETRO_2", ": "), jobItemInfo.quantity, partialStr1, totStr1), false, _currentRegularFontSize - 1, 0.5);
 
             // Weight is added to the job total only when it is shown, so the printed total always
             // matches the printed rows.
@@ -1245,8 +1245,8 @@ namespace DorraLor.FpReport.Reports
                 int curIndexSV = 0;
                 int curIndexSH = 0;
 
-                bool doInsertSetionsH = false;
-                bool doInsertSetionsV = false;
+                bool doInsertSectionsH = false;
+                bool doInsertSectionsV = false;
 
                 // Only the first matching _H and the first matching _V file are used, in the order
                 // GetFiles returns them. Names containing LEVEL are skipped. The loop stops once
@@ -1254,7 +1254,7 @@ namespace DorraLor.FpReport.Reports
                 foreach (System.IO.FileInfo c in dir2.GetFiles())
                 {
                     //check if contains specli file
-                    if (doInsertSetionsH && doInsertSetionsV)
+                    if (doInsertSectionsH && doInsertSectionsV)
                         break;
 
                     string curName = "";
@@ -1268,7 +1268,7 @@ namespace DorraLor.FpReport.Reports
                     if (c.Name.Contains(curName.ToString()))
                     {
                         // horizontal sections
-                        if (c.Name.Contains("_H") && c.Name.Contains("PRN") && !c.Name.Contains("LEVEL") && !doInsertSetionsH)
+                        if (c.Name.Contains("_H") && c.Name.Contains("PRN") && !c.Name.Contains("LEVEL") && !doInsertSectionsH)
                         {
                             //nuova riga per SECTION
                             C1.C1Preview.RenderGraphics renImgSec = new C1.C1Preview.RenderGraphics();
@@ -1282,10 +1282,10 @@ namespace DorraLor.FpReport.Reports
                             resImg.Cells[1, 0].RenderObject = renImgSec;
                             resImg.Cells[1, 0].SpanCols = spc;
                             curIndexSV += 1;
-                            doInsertSetionsH = true;
+                            doInsertSectionsH = true;
                         }
                         //Vertical
-                        if (c.Name.Contains("_V") && c.Name.Contains("PRN") && !c.Name.Contains("LEVEL") && !doInsertSetionsV)
+                        if (c.Name.Contains("_V") && c.Name.Contains("PRN") && !c.Name.Contains("LEVEL") && !doInsertSectionsV)
                         {
                             resImg.Cols[1].Width = MEAS_SECOND_SEC_DRAW;
                             C1.C1Preview.RenderGraphics renImgSec = new C1.C1Preview.RenderGraphics();
@@ -1300,7 +1300,7 @@ namespace DorraLor.FpReport.Reports
 
                             resImg.Cells[0, 1].RenderObject = renImgSec;
                             curIndexSH += 1;
-                            doInsertSetionsV = true;
+                            doInsertSectionsV = true;
                         }
                     }
                 }

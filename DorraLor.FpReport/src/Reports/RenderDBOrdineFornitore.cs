@@ -1203,19 +1203,19 @@ namespace DorraLor.FpReport.Reports
         {
             int rigaCorrente = 0;
 
-            RenderTable rndTotaleOrdne = new RenderTable();
-            rndTotaleOrdne.Cols[0].Width = (Unit)"50%";
-            rndTotaleOrdne.Cols[1].Width = (Unit)"20%";
-            rndTotaleOrdne.Cols[2].Width = (Unit)"30%";
+            RenderTable rndTotaleOrdine = new RenderTable();
+            rndTotaleOrdine.Cols[0].Width = (Unit)"50%";
+            rndTotaleOrdine.Cols[1].Width = (Unit)"20%";
+            rndTotaleOrdine.Cols[2].Width = (Unit)"30%";
 
-            FppUtility.RepStyle.SetBoldCellStyle(rndTotaleOrdne.Cells[rigaCorrente, 1], " ", false, AlignHorzEnum.Left, mediumFontSize + 3, false);
+            FppUtility.RepStyle.SetBoldCellStyle(rndTotaleOrdine.Cells[rigaCorrente, 1], " ", false, AlignHorzEnum.Left, mediumFontSize + 3, false);
             rigaCorrente++;
 
-            FppUtility.RepStyle.SetBoldCellStyle(rndTotaleOrdne.Cells[rigaCorrente, 1], FppTranslatorMsg.GetValue("ID_Totale_Ordine", ""), false, AlignHorzEnum.Left, mediumFontSize + 3, true);
-            FppUtility.RepStyle.SetBoldCellStyle(rndTotaleOrdne.Cells[rigaCorrente, 2], costoOrdine, false, AlignHorzEnum.Right, mediumFontSize + 3, true);
+            FppUtility.RepStyle.SetBoldCellStyle(rndTotaleOrdine.Cells[rigaCorrente, 1], FppTranslatorMsg.GetValue("ID_Totale_Ordine", ""), false, AlignHorzEnum.Left, mediumFontSize + 3, true);
+            FppUtility.RepStyle.SetBoldCellStyle(rndTotaleOrdine.Cells[rigaCorrente, 2], costoOrdine, false, AlignHorzEnum.Right, mediumFontSize + 3, true);
             rigaCorrente++;
 
-            doc.Body.Children.Add(rndTotaleOrdne);
+            doc.Body.Children.Add(rndTotaleOrdine);
         }
 
         /// <summary>
