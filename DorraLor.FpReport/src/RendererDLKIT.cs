@@ -40,7 +40,7 @@ namespace DorraLor.FpReport
                 // DbType 1 selects the MySQL connection string and any other value keeps the
                 // default one.
                 string connString = FPPDbConnIni.FPPro.ConnectionString;
-                if (FPProIni.System.DbType == 1)
+                if (FPProIni.System.DbType == (int)FPPro.FppDBTypes.MySql)
                 {
                     connString = FPPDbConnIni.FPProMySql.ConnectionString;
                 }
@@ -182,12 +182,9 @@ namespace DorraLor.FpReport
 
                     if (isImportataCorrettamenteFunction(dcpf, _fppFileManagerData.JobItemsList, out listaControlliCommessa, out listaControlliStruttura, out strError) == true)//True se è stata importata correttamente
                     {
-                        string title = string.Empty;
-
                         //Genera il RenderDLKIT sulla prima pagina del file con i parametri scelti dall'utente
                         RenderJobFaseDLKIT rDetail = new RenderJobFaseDLKIT(cPrintDoc, _fppFileManagerData.JobItemsList,
                             CurrentJob.jobCommessa, _fpParams, _mainMenuExpDLKIT, dcpf, listaControlliCommessa, listaControlliStruttura);
-                        title = string.Empty;                        
                     }
                     else 
                     {
