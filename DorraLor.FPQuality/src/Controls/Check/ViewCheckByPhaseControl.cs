@@ -89,7 +89,7 @@ namespace DorraLor.FPQuality.Controls.Check
                 {
                     // If translating or reading the name throws, the tab falls back to the base
                     // caption instead of failing.
-                    return Translator.Run("TSIVIEWCHECK_PHASECAPTION", new Translator.Argument("PHASE", ((DorraLor.DLKData.IJobQualityPhase)_phase).Name));
+                    return Translator.Run("TSIVIEWCHECK_PHASECAPTION", new Translator.Argument("PHASE", _phase.Name));
                 }
                 catch
                 {
