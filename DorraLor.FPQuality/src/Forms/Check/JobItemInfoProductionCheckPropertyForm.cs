@@ -34,7 +34,7 @@ namespace DorraLor.FPQuality.Forms.Check
                 // the translated label.
                 tbxJobItemInfo.Text = String.Format("{0} x [{1} x {2} ({3:F1} {4})]",
                     check.JobItemInfo.Quantity, check.JobItemInfo.Length, check.JobItemInfo.Height,
-                    ((Double)check.JobItemInfo.Area / 1000000.0),
+                    (check.JobItemInfo.Area / 1000000.0),
                     Translator.Run("CHECKPROPERTYFORM_LABELSUM"));
                 try
                 {
