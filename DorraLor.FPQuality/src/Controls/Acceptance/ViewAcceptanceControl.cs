@@ -69,10 +69,9 @@ namespace DorraLor.FPQuality.Controls.Acceptance
             // calls below change it.
             bsAcceptances.DataSource = acceptanceCollection;
 
-            EventsProxy eventsProxy = EventsProxy.Manager;
             // This keeps the list current when an acceptance is confirmed elsewhere, including
             // ones started with the add button.
-            eventsProxy.AcceptanceAccepted += new JobQualityAcceptanceEventHandler(OnAcceptanceAccepted);
+            EventsProxy.Manager.AcceptanceAccepted += new JobQualityAcceptanceEventHandler(OnAcceptanceAccepted);
         }
 
         #endregion

@@ -321,9 +321,8 @@ namespace DorraLor.FPQuality.Controls.Account
 			// assegna la collection
 			this.bsAccounts.DataSource = accountCollection;
 
-			FPQ.Events.EventsProxy em = FPQ.Events.EventsProxy.Manager;
 			// Keeps this grid in step with accounts accepted elsewhere.
-			em.AccountAccepted += new JobQualityAccountEventHandler(this.OnAccountAccepted);
+			FPQ.Events.EventsProxy.Manager.AccountAccepted += new JobQualityAccountEventHandler(this.OnAccountAccepted);
 		}
 		#endregion
 

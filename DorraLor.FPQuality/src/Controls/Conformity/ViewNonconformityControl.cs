@@ -51,9 +51,8 @@ namespace DorraLor.FPQuality.Controls.Conformity
 
             bsNonconformities.DataSource = nonconformityCollection;
 
-            EventsProxy e = EventsProxy.Manager;
             // Nonconformities accepted anywhere in the application are merged into this list.
-            e.NonconformityAccepted += new JobQualityNonconformityEventHandler(OnNonconformityAccepted);
+            EventsProxy.Manager.NonconformityAccepted += new JobQualityNonconformityEventHandler(OnNonconformityAccepted);
         }
 
         /// <summary>
