@@ -64,8 +64,8 @@ namespace DorraLor.FPQuality.Controls.Conformity
             bool found = false;
             for (int i = 0; i < bsNonconformities.Count; i++)
             {
-                IJobQualityProductionNonconformity ch = bsNonconformities[i] as IJobQualityProductionNonconformity;
-                if (ch != null && ch.Equals(e.Nonconformity))
+                IJobQualityProductionNonconformity nonconformity = bsNonconformities[i] as IJobQualityProductionNonconformity;
+                if (nonconformity != null && nonconformity.Equals(e.Nonconformity))
                 {
                     bsNonconformities[i] = e.Nonconformity;
                     found = true;
