@@ -142,7 +142,7 @@ namespace FppFileManager
 
             string Conn = FPPDbConnIni.FPPro.ConnectionString;
 
-            if (FPProIni.System.DbType == 1)
+            if (FPProIni.System.DbType == (int)EnumDbType.MYSQL)
                 Conn = FPPDbConnIni.FPProMySql.ConnectionString;
 
             // The query handler must be set up here because ReadItems later calls GetProfileDescr

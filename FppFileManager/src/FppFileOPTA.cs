@@ -53,7 +53,7 @@ namespace FppFileManager
             connDB = DorraLor.Core.FPPro.FPPDbConnIni.FPPro.ConnectionString;
             // DbType 1 selects the MySql connection string; any other value keeps the default
             // FPPro connection.
-            if (DorraLor.Core.FPPro.FPProIni.System.DbType == 1)
+            if (DorraLor.Core.FPPro.FPProIni.System.DbType == (int)EnumDbType.MYSQL)
                 connDB = DorraLor.Core.FPPro.FPPDbConnIni.FPProMySql.ConnectionString;
             QueryHandler.InitQueryHandler(connDB, FPProIni.System.MdbPath, FPProIni.System.DbType, FPProIni.System.SQLPath);
 
@@ -119,7 +119,7 @@ namespace FppFileManager
 
                 string connDB;
                 connDB = DorraLor.Core.FPPro.FPPDbConnIni.FPPro.ConnectionString;
-                if (DorraLor.Core.FPPro.FPProIni.System.DbType == 1)
+                if (DorraLor.Core.FPPro.FPProIni.System.DbType == (int)EnumDbType.MYSQL)
                     connDB = DorraLor.Core.FPPro.FPPDbConnIni.FPProMySql.ConnectionString;
                 // This repeats the constructor's setup, so a load also works with a handler that
                 // was re-initialised elsewhere in the meantime.

@@ -54,9 +54,9 @@ namespace DorraLor.Core.FPPro
             // ReSharper restore SwitchStatementMissingSomeCases
             {
                 // Chooses the MySQL connection string from the connection ini. This value must
-                // match the case 1 branch in OpenConnection, so that the ODBC string goes to an
+                // match the MySQL branch in OpenConnection, so that the ODBC string goes to an
                 // OdbcConnection.
-                case 1:
+                case (int)EnumDbType.MYSQL:
                     _connectionString = FPPDbConnIni.FPProMySql.ConnectionString;
                     break;
                 default: // Default restante a piuÂ¿ frequente
@@ -164,9 +164,9 @@ namespace DorraLor.Core.FPPro
                 switch (_connectionType)
                 // ReSharper restore SwitchStatementMissingSomeCases
                 {
-                    // Case 1 must stay in step with the static constructor, which put the MySQL
+                    // This case must stay in step with the static constructor, which put the MySQL
                     // ODBC string in _connectionString.
-                    case 1:
+                    case (int)EnumDbType.MYSQL:
                         _connection = new OdbcConnection(_connectionString);
                         break;
                     default: // Default restante a piuÂ¿ frequente
