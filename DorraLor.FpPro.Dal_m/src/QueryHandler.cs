@@ -71,7 +71,7 @@ namespace DorraLor.FpPro.Dal_m
 
             // DbType 0 selects OLE DB (Access), 1 selects MySQL; any other value leaves the
             // provider unset and still returns true.
-            if (m_dbType == 0)
+            if (m_dbType == (int)ConfigHelper.DBType.DB_ACCESS)
             {
 
                 // Only the [MDB_PATH] placeholder is replaced; a string without it is used as
@@ -84,7 +84,7 @@ namespace DorraLor.FpPro.Dal_m
 
                 m_dbProvider = System.Data.OleDb.OleDbFactory.Instance;
             }
-            else if (m_dbType == 1)
+            else if (m_dbType == (int)ConfigHelper.DBType.DB_MYSQL)
             {
                 // The configured string is split into its "key=value" pieces only as a fallback
                 // source; the MySQL settings in the ini take precedence whenever a server name is
