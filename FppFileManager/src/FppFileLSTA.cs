@@ -210,7 +210,7 @@ namespace FppFileManager
 
                         //check per Item PANNELLO o VETRO
                         //Item Pannello
-                        if (rec.ElementType == (int)CM_PANNELLO)
+                        if (rec.ElementType == CM_PANNELLO)
                         {
                             itemData.readerType = FPReaderType.READER_FP3_PANNELLO;
                             // The old layout has no separate ID_NEW field, so panel and glass bar
@@ -221,7 +221,7 @@ namespace FppFileManager
                             itemData.treatment = itemData.externalTreatment;
                         }
                         //item vetro
-                        else if (rec.ElementType == (int)CM_VETRO)
+                        else if (rec.ElementType == CM_VETRO)
                         {
                             itemData.readerType = FPReaderType.READER_FP3_VETRO;
                             itemData.barCode = itemData.id;
@@ -478,7 +478,7 @@ namespace FppFileManager
 
                         //check per Item PANNELLO o VETRO
                         //Item Pannello
-                        if (rec.ElementType == (int)CM_PANNELLO)
+                        if (rec.ElementType == CM_PANNELLO)
                         {
                             itemData.readerType = FPReaderType.READER_FP3_PANNELLO;
                             itemData.quantity = itemData.multiply;
@@ -486,7 +486,7 @@ namespace FppFileManager
                             SetMeasure(itemData);
                         }
                         //item vetro
-                        else if (rec.ElementType == (int)CM_VETRO)
+                        else if (rec.ElementType == CM_VETRO)
                         {
                             itemData.readerType = FPReaderType.READER_FP3_VETRO;
                             itemData.quantity = itemData.multiply;
