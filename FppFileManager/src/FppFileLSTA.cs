@@ -563,7 +563,7 @@ namespace FppFileManager
             {
                 for (int num = 0; num < number; num++)
                 {
-                    if (num == 4)
+                    if (num == INDEX_VALUES_LENGTH_ARC)
                     {
                         itemdata.length = Math.Round(itemdata.Values.ElementAt(num), 0);
                     }
