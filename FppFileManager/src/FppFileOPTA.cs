@@ -90,7 +90,7 @@ namespace FppFileManager
                 LogManager.WriteLogDebug("LoadFile - Init OPT HEADER");
                 OPT_HEADER_LD optHdrLd;
                 int size = Marshal.SizeOf(typeof(OPT_HEADER_LD));
-                byte[] bytes = new byte[size];
+                byte[] bytes;
 
                 BinaryReader br = new BinaryReader(fs);
                 // The file is a fixed sequence of raw structs: one OPT header, then repeated
@@ -326,10 +326,8 @@ namespace FppFileManager
                             OptCycleCut += ((int)itemdata.multiply * barHdr.Multiply);
 
                             // valori
-                            itemdata.Values = new List<Double>();
                             itemdata.Machinings = new List<App_Mac_Record>();
-                            // Replaces the list from the line above, pre-sized for the fixed 50
-                            // value slots.
+                            // Pre-sized for the fixed 50 value slots.
                             itemdata.Values = new List<Double>(50);
                             // ValuesNumber values follow the piece record directly. They must be
                             // read before the machinings, which come after them in the file.
