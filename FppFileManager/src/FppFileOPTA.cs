@@ -319,8 +319,8 @@ namespace FppFileManager
 
                             // Each replaced component frees cuts in proportion to the bar and
                             // piece multipliers. For example, bar Multiply 2, piece multiply 3 and
-                            // 2 replacements add 12 to freeSpace, while line 265 adds 6 cuts.
-                            freeSpace += (int)(barHdr.Multiply * itemdata.multiply * nReplace);
+                            // 2 replacements add 12 to freeSpace, while OptCycleCut gains 6 cuts.
+                            freeSpace += barHdr.Multiply * itemdata.multiply * nReplace;
                             // Casting the piece multiplier to int drops any fraction before the
                             // product is added.
                             OptCycleCut += ((int)itemdata.multiply * barHdr.Multiply);
