@@ -340,10 +340,10 @@ namespace FppFileManager
 
                                 gcHandle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
 
-                                long_double longDoubleLdLd = (long_double)Marshal.PtrToStructure(gcHandle.AddrOfPinnedObject()
+                                long_double longDouble = (long_double)Marshal.PtrToStructure(gcHandle.AddrOfPinnedObject()
                                                                                 , typeof(long_double));
                                 gcHandle.Free();
-                                itemdata.Values.Add(BitConverter.ToDouble(longDoubleLdLd.value, 0));
+                                itemdata.Values.Add(BitConverter.ToDouble(longDouble.value, 0));
                                 
                                 LogManager.WriteLogDebug("LoadFile - End VALUES");
                             }
