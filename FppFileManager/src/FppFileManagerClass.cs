@@ -102,9 +102,9 @@ namespace FppFileManager
                 // Multilayer data is added only for job items marked Computed == 1. ToList takes a
                 // snapshot before the loop, and FpProDataList is passed by ref because
                 // SetMultilayerData may change it.
-                foreach (var var in JobItemsList.Where(x => x.Computed == 1).ToList())
+                foreach (var jobItem in JobItemsList.Where(x => x.Computed == 1).ToList())
                 {
-                    FPProJidReader.SetMultilayerData(_jobName, var.item, ref FpProDataList);
+                    FPProJidReader.SetMultilayerData(_jobName, jobItem.item, ref FpProDataList);
                 }
 
                 LogManager.WriteLogDebug("Fine - FPProJidReader.SetMultilayerData");
