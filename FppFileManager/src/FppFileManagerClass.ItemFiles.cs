@@ -149,14 +149,14 @@ namespace FppFileManager
                 }
 
                 // The job's variables (.VAR), read as the design program's reader gives them.
-                FPProVarItemData var = new FPProVarItemData();
-                int ret = FPProFileReader.GetVarInfoFirst(_jobName, ref var);
-                while (var.jobName.Length > 0)
+                FPProVarItemData varRecord = new FPProVarItemData();
+                int ret = FPProFileReader.GetVarInfoFirst(_jobName, ref varRecord);
+                while (varRecord.jobName.Length > 0)
                 {
-                    VarItemsList.Add(new VarItemData { jobName = var.jobName, jobDescription = var.jobDescription, item = var.item, label = var.label,
-                        varName = var.VarName, varValue = var.VarValue, varUsed = var.USED, varDescription = var.description });
+                    VarItemsList.Add(new VarItemData { jobName = varRecord.jobName, jobDescription = varRecord.jobDescription, item = varRecord.item, label = varRecord.label,
+                        varName = varRecord.VarName, varValue = varRecord.VarValue, varUsed = varRecord.USED, varDescription = varRecord.description });
                     if (ret == 0) break;
-                    ret = FPProFileReader.GetVarInfoNext(ret, ref var);
+                    ret = FPProFileReader.GetVarInfoNext(ret, ref varRecord);
                 }
                 JobItemsList.ForEach(x => x.VARList = VarItemsList.Where(v => v.item == x.item).ToList());
             }
