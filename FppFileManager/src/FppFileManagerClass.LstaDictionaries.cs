@@ -154,16 +154,16 @@ namespace FppFileManager
                 {
                     if (secondOrderType == ItemDataOrderType.ORDER_UTIL)
                     {
-                        string refClass = string.Empty;
+                        string refUsage = string.Empty;
 
                         foreach (var itemUse in FpProDataList.Where(iu => iu.readerType == readerType))
                         {
                             // As with classType, only a change from the previous record's usage
                             // opens a group. A usage value that reappears later makes
                             // DictByUseLSTA.Add throw.
-                            if (refClass != itemUse.usage.ToString())
+                            if (refUsage != itemUse.usage.ToString())
                             {
-                                refClass = itemUse.usage.ToString();
+                                refUsage = itemUse.usage.ToString();
                                 Dictionary<string, List<FPProItemData>> tempListCode = new Dictionary<string, List<FPProItemData>>();
                                 string refCode = string.Empty;
                                 foreach (var itemProvis in FpProDataList.Where(ip => ip.readerType == readerType))
@@ -191,7 +191,7 @@ namespace FppFileManager
                                         tempListCode.Add(refCode, tempList);
                                     }
                                 }//2° 
-                                DictByUseLSTA.Add(refClass.ToString(), tempListCode);
+                                DictByUseLSTA.Add(refUsage, tempListCode);
 
                             }
                         }
