@@ -441,16 +441,16 @@ namespace FppFileManager
                                 // The same substring match on layer_ref applies as for fittings.
                                 if (myLayer.Attribute("layer_ref").Value.Contains(layer))
                                 {
-                                    foreach (var myFit in myLayer.Descendants("piece"))
+                                    foreach (var myPiece in myLayer.Descendants("piece"))
                                     {
                                         PieceXmlNeuralObj myPieceXml = new PieceXmlNeuralObj();
-                                        if (myFit.Element("classic_id") != null)
+                                        if (myPiece.Element("classic_id") != null)
                                         {
-                                            myPieceXml.ClassicID = myFit.Element("classic_id").Value.ToString();
+                                            myPieceXml.ClassicID = myPiece.Element("classic_id").Value.ToString();
                                         }
-                                        if (myFit.Element("unique_id") != null)
+                                        if (myPiece.Element("unique_id") != null)
                                         {
-                                            myPieceXml.UniqueID = myFit.Element("unique_id").Value.ToString();
+                                            myPieceXml.UniqueID = myPiece.Element("unique_id").Value.ToString();
                                         }
 
                                         // The treatment fields are read from the piece element
@@ -460,33 +460,33 @@ namespace FppFileManager
                                         foreach (var myTre in myLayer.Descendants("treatment"))
                                         {
                                             TreatXmlNeuralObj myTreXml = new TreatXmlNeuralObj();
-                                            if (myFit.Element("tr_type") != null)
+                                            if (myPiece.Element("tr_type") != null)
                                             {
-                                                myTreXml.TrType = myFit.Element("tr_type").Value.ToString();
+                                                myTreXml.TrType = myPiece.Element("tr_type").Value.ToString();
                                             }
-                                            if (myFit.Element("code") != null)
+                                            if (myPiece.Element("code") != null)
                                             {
-                                                myTreXml.Code = myFit.Element("code").Value.ToString();
+                                                myTreXml.Code = myPiece.Element("code").Value.ToString();
                                             }
-                                            if (myFit.Element("color_descr") != null)
+                                            if (myPiece.Element("color_descr") != null)
                                             {
-                                                myTreXml.ColorDescr = myFit.Element("color_descr").Value.ToString();
+                                                myTreXml.ColorDescr = myPiece.Element("color_descr").Value.ToString();
                                             }
-                                            if (myFit.Element("code_treat") != null)
+                                            if (myPiece.Element("code_treat") != null)
                                             {
-                                                myTreXml.CodeTreat = myFit.Element("code_treat").Value.ToString();
+                                                myTreXml.CodeTreat = myPiece.Element("code_treat").Value.ToString();
                                             }
-                                            if (myFit.Element("class") != null)
+                                            if (myPiece.Element("class") != null)
                                             {
-                                                myTreXml.Class = myFit.Element("class").Value.ToString();
+                                                myTreXml.Class = myPiece.Element("class").Value.ToString();
                                             }
-                                            if (myFit.Element("color_rec_id") != null)
+                                            if (myPiece.Element("color_rec_id") != null)
                                             {
-                                                myTreXml.ColorRecId = myFit.Element("color_rec_id").Value.ToString();
+                                                myTreXml.ColorRecId = myPiece.Element("color_rec_id").Value.ToString();
                                             }
-                                            if (myFit.Element("treat_rec_id") != null)
+                                            if (myPiece.Element("treat_rec_id") != null)
                                             {
-                                                myTreXml.TreatRecId = myFit.Element("treat_rec_id").Value.ToString();
+                                                myTreXml.TreatRecId = myPiece.Element("treat_rec_id").Value.ToString();
                                             }
                                             myPieceXml.Treatment = myTreXml;
                                         }
