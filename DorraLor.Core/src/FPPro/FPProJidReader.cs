@@ -1349,8 +1349,7 @@ namespace DorraLor.Core.FPPro
                             pc.oldIdCode = ReadString(18);
                             if (_verNum > 5)
                             {
-                                string res = ReadString(10).ToString();
-                                pc.layerRef = res;
+                                pc.layerRef = ReadString(10);
                             }
                             else
                             {
