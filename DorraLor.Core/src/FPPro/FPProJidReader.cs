@@ -1392,13 +1392,13 @@ namespace DorraLor.Core.FPPro
                     string compID;
                     string listLayer;
                     string compIDNoState;
-                    string listItemDataNoState;
+                    string ncDxfCode;
                     List<NcList> ncLists;
                     for (int i = 0; i < nPieces; i++)
                     {
                         compID = string.Empty;
                         compIDNoState = string.Empty;
-                        listItemDataNoState = string.Empty;
+                        ncDxfCode = string.Empty;
                         listLayer = string.Empty;
                         if (!string.IsNullOrEmpty(pieces[i].oldIdCode))
                         {
@@ -1409,7 +1409,7 @@ namespace DorraLor.Core.FPPro
                             if (ncList != null && ncList.Count == 1)
                             {
                                 compID = ncList[0].CompressedCode;
-                                listItemDataNoState = ncList[0].DxFCode;
+                                ncDxfCode = ncList[0].DxFCode;
                             }
 
                             foreach (FPProItemData item in listItemData)
@@ -1429,7 +1429,7 @@ namespace DorraLor.Core.FPPro
                                             if (ncLists.Count > 0)
                                             {
                                                 compID = ncLists[0].CompressedCode;
-                                                listItemDataNoState = ncLists[0].DxFCode;
+                                                ncDxfCode = ncLists[0].DxFCode;
                                             }
                                             else if (ncLists.Count > 1) Console.Write("Ambiguità nella NCList");
                                         }
@@ -1439,7 +1439,7 @@ namespace DorraLor.Core.FPPro
                                 // The first 11 characters of the item id must equal the compressed
                                 // code and the item code must equal the DXF code; ids shorter than
                                 // 11 characters never match.
-                                if (item.id.Length >= 11 && compID.Equals(item.id.Substring(0, 11)) && listItemDataNoState.Equals(item.code))
+                                if (item.id.Length >= 11 && compID.Equals(item.id.Substring(0, 11)) && ncDxfCode.Equals(item.code))
                                 {
                                     if (_verNum > 5)
                                     {
