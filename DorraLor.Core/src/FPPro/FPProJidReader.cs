@@ -1942,14 +1942,14 @@ namespace DorraLor.Core.FPPro
             /// </summary>
             public IEnumerable<string> GetTypes()
             {
-                List<string> profilesSeries = new List<string>();
+                List<string> panelsTypes = new List<string>();
 
                 foreach (IJobProductionItemPanel item in _items)
                 {
-                    if (!profilesSeries.Contains(item.Type)) { profilesSeries.Add(item.Type); }
+                    if (!panelsTypes.Contains(item.Type)) { panelsTypes.Add(item.Type); }
                 }
 
-                return profilesSeries;
+                return panelsTypes;
             }
 
             #endregion Methods
