@@ -296,8 +296,7 @@ namespace DorraLor.Core.FPPro
                 {
                     // Numeric flags convert as nonzero equals true. For example, -1 (Access Yes)
                     // and 1 both give true.
-                    var description = Convert.ToBoolean(sqlCmd.ExecuteScalar());
-                    return description;
+                    return Convert.ToBoolean(sqlCmd.ExecuteScalar());
                 }
             }
             catch (Exception ex)
