@@ -18,9 +18,9 @@ namespace DorraLor.DLKData
             {
                 if (_instance == null)
                 {
-                    string envFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), string.Format("DorraLor{0}DLKIT{0}{1}", Path.DirectorySeparatorChar, FileName));
-                    if (File.Exists(envFolder))
-                        _instance = new DLKitIni(envFolder);
+                    string appDataIni = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), string.Format("DorraLor{0}DLKIT{0}{1}", Path.DirectorySeparatorChar, FileName));
+                    if (File.Exists(appDataIni))
+                        _instance = new DLKitIni(appDataIni);
                     else
                         _instance = new DLKitIni(FileName);
                 }
