@@ -339,11 +339,7 @@ namespace DorraLor.FpPro.Dal_m
         /// </summary>
         public decimal GetImponibile(VociCommessa itemVociCommessa)
         {
-            decimal prezzo;
-            prezzo = decimal.Zero;
-
-            prezzo = (decimal)itemVociCommessa.CostoIndustriale + itemVociCommessa.importoprovvigioni + itemVociCommessa.ImportoUtile;
-            return prezzo;
+            return itemVociCommessa.CostoIndustriale + itemVociCommessa.importoprovvigioni + itemVociCommessa.ImportoUtile;
         }
 
         /// <summary>
@@ -372,7 +368,7 @@ namespace DorraLor.FpPro.Dal_m
                         else
                         {
                             // in percentuale
-                            itemSpeseVarie.prezzo = Math.Round(itemSpeseVarie.percvoce * (decimal)itemVociCommessa.ImponibileSpeseVarieVoce, this._lnRound);
+                            itemSpeseVarie.prezzo = Math.Round(itemSpeseVarie.percvoce * itemVociCommessa.ImponibileSpeseVarieVoce, this._lnRound);
                         }
 
                         // Totals and lists add to what is already there, so running this twice on
@@ -414,7 +410,7 @@ namespace DorraLor.FpPro.Dal_m
                 this.valutaBase = QueryHandler.getValutaBase();
 
                 // The print-currency flag follows the ini setting each time this runs.
-                if (FPDbIni.General.IndicazioneValuta == (bool)true)
+                if (FPDbIni.General.IndicazioneValuta == true)
                 {
                     this.printValuta = true;
                 }
