@@ -533,7 +533,7 @@ namespace DorraLor.FpPro.Dal_m
                         {
                             // Duplicates are kept as returned here, unlike GetIdMatMobCe and
                             // GetIdMatMobCeAll, which skip repeated ids.
-                            MatMobIds.Add((string)m_dr[0].ToString());
+                            MatMobIds.Add(m_dr[0].ToString());
                         }
                     }
                     dbConnection.Close();
@@ -583,7 +583,7 @@ namespace DorraLor.FpPro.Dal_m
                             // throwing from Dictionary.Add.
                             if (!MatMobIds.ContainsKey(m_dr[0].ToString()))
                             {
-                                MatMobIds.Add((string)m_dr[0].ToString(), (string)m_dr[1].ToString());
+                                MatMobIds.Add(m_dr[0].ToString(), m_dr[1].ToString());
                             }
                             else
                             {
@@ -635,7 +635,7 @@ namespace DorraLor.FpPro.Dal_m
                             // occurrence keeps its position.
                             if (!MatMobIds.Contains(m_dr[0].ToString()))
                             {
-                                MatMobIds.Add((string)m_dr[0].ToString());
+                                MatMobIds.Add(m_dr[0].ToString());
                             }
                             else
                             {
