@@ -157,10 +157,7 @@ namespace DorraLor.FpPro.Dal_m
                         // empty list, never null.
                         while (m_dr.Read())
                         {
-                            ProvaIttObj m_provaIttObj = new ProvaIttObj();
-                            // The freshly constructed object is replaced at once by the one the
-                            // reader helper returns, so the first allocation is never used.
-                            m_provaIttObj = getProvaIttObjFromDBReader(m_dr);
+                            ProvaIttObj m_provaIttObj = getProvaIttObjFromDBReader(m_dr);
                             //metto in elenco
                             listOfProvaIttObj.Add(m_provaIttObj);
                         }
@@ -205,9 +202,7 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         while (m_dr.Read())
                         {
-                            ProvaIttObj m_provaIttObj = new ProvaIttObj();
-                            // As above, the helper's object replaces the newly constructed one.
-                            m_provaIttObj = getProvaIttObjFromDBReader(m_dr);
+                            ProvaIttObj m_provaIttObj = getProvaIttObjFromDBReader(m_dr);
                             //metto in elenco
                             listOfProvaIttObj.Add(m_provaIttObj);
                         }
@@ -846,10 +841,8 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         while (m_dr.Read())
                         {
-                            StatoCommesseStruttureValCeObj m_statoCommesseStruttureValCeObj = new StatoCommesseStruttureValCeObj();
-                            // The helper's result replaces the new instance; the list keeps query
-                            // order and is empty when nothing matches.
-                            m_statoCommesseStruttureValCeObj = getStatoCommesseStruttureValCeObjFromDBReader(m_dr);
+                            // The list keeps query order and is empty when nothing matches.
+                            StatoCommesseStruttureValCeObj m_statoCommesseStruttureValCeObj = getStatoCommesseStruttureValCeObjFromDBReader(m_dr);
                             //metto in elenco
                             m_statoCommesseStruttureValCeObjList.Add(m_statoCommesseStruttureValCeObj);
                         }

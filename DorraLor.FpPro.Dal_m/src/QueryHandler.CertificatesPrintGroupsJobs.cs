@@ -159,11 +159,10 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         while (reader.Read())
                         {
-                            ProvaIttObj provait = new ProvaIttObj();
                             // The row is mapped by position through getProvaIttObjFromDBReader, so
                             // GET_ALL_PROVAITT must return its 13 columns in the order that method
                             // reads them.
-                            provait = getProvaIttObjFromDBReader(reader);
+                            ProvaIttObj provait = getProvaIttObjFromDBReader(reader);
 
                             ret.Add(provait);
                         }
@@ -206,8 +205,7 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         while (reader.Read())
                         {
-                            ProvaIttObj provait = new ProvaIttObj();
-                            provait = getProvaIttObjFromDBReader(reader);
+                            ProvaIttObj provait = getProvaIttObjFromDBReader(reader);
 
                             ret.Add(provait);
                         }

@@ -348,9 +348,6 @@ namespace DorraLor.FpPro.Dal_m
 							csc.Campionamento = myReader[5].ToString();
 							csc.FrequenzaCampionamento = Convert.ToDouble(myReader[6]);
 							csc.Etichetta = myReader[7].ToString();
-							// This empty list is replaced on the next line by the one
-							// GetNonConformitaControllo returns.
-							csc.NonConformita = new List<NonConformita>();
 							csc.NonConformita = GetNonConformitaControllo(csc.Controllo);
 							if (csc.NonConformita.Count > 0)
 							{
@@ -570,11 +567,7 @@ namespace DorraLor.FpPro.Dal_m
 					{
 						while (myReader.Read())
 						{
-							// The new instance is replaced at once by the one the helper builds
-							// from the current row.
-							StatoCommesseStruttureValCeObj obj = new StatoCommesseStruttureValCeObj();
-							
-							obj = getStatoCommesseStruttureValCeObjFromDBReader(myReader);
+							StatoCommesseStruttureValCeObj obj = getStatoCommesseStruttureValCeObjFromDBReader(myReader);
 							// Column 5 is set again after the helper, run through
 							// GetEncodedString, and this value is the one kept.
 							obj.IdProvaDescr = GetEncodedString(myReader[5].ToString());

@@ -185,10 +185,7 @@ namespace DorraLor.FpPro.Dal_m {
 
                     if(reader.HasRows) {
                         while(reader.Read()) {
-                            IntroConcl Introduzione = new IntroConcl();
-                            // The helper's result replaces the object created on the line above,
-                            // so the new IntroConcl is never used.
-                            Introduzione = getIntroConclFromDBReader(reader);
+                            IntroConcl Introduzione = getIntroConclFromDBReader(reader);
                             IntroduzioniList.Add(Introduzione);
                         }
                     }
@@ -220,8 +217,7 @@ namespace DorraLor.FpPro.Dal_m {
 
                     if(reader.HasRows) {
                         while(reader.Read()) {
-                            IntroConcl Conclusione = new IntroConcl();
-                            Conclusione = getIntroConclFromDBReader(reader);
+                            IntroConcl Conclusione = getIntroConclFromDBReader(reader);
                             ConclusioniList.Add(Conclusione);
                         }
                     }

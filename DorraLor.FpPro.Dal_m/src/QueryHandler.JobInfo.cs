@@ -1098,10 +1098,8 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         while (dbReader.Read())
                         {
-                            StatoCommesseStruttureObj obj = new StatoCommesseStruttureObj();
-                            // The object built on the line above is replaced at once; each row
-                            // gets its own object from the helper, so list entries are distinct.
-                            obj = getStatoCommesseStruttureObjFromDBReader(dbReader);
+                            // The helper builds a new object per row, so list entries are distinct.
+                            StatoCommesseStruttureObj obj = getStatoCommesseStruttureObjFromDBReader(dbReader);
                             lstRet.Add(obj);
                         }
                     }

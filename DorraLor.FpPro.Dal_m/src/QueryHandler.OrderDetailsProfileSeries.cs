@@ -53,8 +53,7 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         while (dbReader.Read())
                         {
-                            Dettaglioordini dettaglioOrdini = new Dettaglioordini();
-                            dettaglioOrdini = getDettaglioordiniFromDBReader(dbReader);
+                            Dettaglioordini dettaglioOrdini = getDettaglioordiniFromDBReader(dbReader);
                             completaItemDettaglio(dettaglioOrdini, tipoElemento, lnround);
                             listaDettaglioOrdini.Add(dettaglioOrdini);
                         }
@@ -103,8 +102,7 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         while (dbReader.Read())
                         {
-                            Dettaglioordini dettaglioOrdini = new Dettaglioordini();
-                            dettaglioOrdini = getDettaglioordiniFromDBReader(dbReader);
+                            Dettaglioordini dettaglioOrdini = getDettaglioordiniFromDBReader(dbReader);
                             completaItemDettaglio(dettaglioOrdini, tipoElemento, lnround);
                             listaDettaglioOrdini.Add(dettaglioOrdini);
                         }

@@ -115,8 +115,7 @@ namespace DorraLor.FpPro.Dal_m
                     if (myReader.HasRows)
                         while (myReader.Read())
                         {
-                            VociCommessa vociCommessa = new VociCommessa();
-                            vociCommessa = QueryHandler.getVociCommessaFromDBReader(myReader);
+                            VociCommessa vociCommessa = QueryHandler.getVociCommessaFromDBReader(myReader);
                             elencoVociCommessa.Add(vociCommessa);
                         }
                     myReader.Close();
@@ -208,8 +207,7 @@ namespace DorraLor.FpPro.Dal_m
                     if (myReader.HasRows)
                         while (myReader.Read())
                         {
-                            VociCommessa vociCommessa = new VociCommessa();
-                            vociCommessa = QueryHandler.getVociCommessaFromDBReader(myReader);
+                            VociCommessa vociCommessa = QueryHandler.getVociCommessaFromDBReader(myReader);
                             elencoVociCommessa.Add(vociCommessa);
                         }
                 }
@@ -313,8 +311,7 @@ namespace DorraLor.FpPro.Dal_m
                     if (myReader.HasRows)
                         while (myReader.Read())
                         {
-                            VociCommessa vociCommessa = new VociCommessa();
-                            vociCommessa = QueryHandler.getVociCommessaFromDBReader(myReader);
+                            VociCommessa vociCommessa = QueryHandler.getVociCommessaFromDBReader(myReader);
                             elencoVociCommessa.Add(vociCommessa);
                         }
                 }

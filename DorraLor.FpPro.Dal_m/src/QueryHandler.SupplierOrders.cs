@@ -573,10 +573,7 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         while (dbReader.Read())
                         {
-                            Ordine ordFornitore = new Ordine();
-                            // The Ordine created on the line above is replaced at once by the
-                            // mapped one.
-                            ordFornitore = getOrdineFromDBReader(dbReader);
+                            Ordine ordFornitore = getOrdineFromDBReader(dbReader);
                             // An order row with no supplier comes back with fornitoreid -1, and
                             // the lookup is skipped so FornitoreOrdine keeps whatever
                             // getOrdineFromDBReader left there. getFornitoreById opens its own
@@ -639,8 +636,7 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         while (dbReader.Read())
                         {
-                            Ordine ordFornitore = new Ordine();
-                            ordFornitore = getOrdineFromDBReader(dbReader);
+                            Ordine ordFornitore = getOrdineFromDBReader(dbReader);
                             // Same -1 sentinel as in getOrdiniFornitoreAll: no supplier means no
                             // lookup.
                             if (ordFornitore.fornitoreid != -1)
