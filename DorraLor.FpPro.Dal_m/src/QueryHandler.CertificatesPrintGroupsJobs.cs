@@ -308,22 +308,22 @@ namespace DorraLor.FpPro.Dal_m
         /// </summary>
         public static StatoCommesseStruttureValCeObj getStatoCommesseStruttureValCeObjFromDBReader(DbDataReader dbReader)
         {
-            StatoCommesseStruttureValCeObj provait = new StatoCommesseStruttureValCeObj();
+            StatoCommesseStruttureValCeObj valCeObj = new StatoCommesseStruttureValCeObj();
 
             try
             {
-                provait.PkId = dbReader[0].ToString();
-                provait.StatoCommesseStrutture = dbReader[1].ToString();
-                provait.IdProvaItt = GetEncodedString(dbReader[2].ToString());
-                provait.Valore = GetEncodedString(dbReader[3].ToString());
-                provait.VieneDaCe = dbReader[4].ToString();
+                valCeObj.PkId = dbReader[0].ToString();
+                valCeObj.StatoCommesseStrutture = dbReader[1].ToString();
+                valCeObj.IdProvaItt = GetEncodedString(dbReader[2].ToString());
+                valCeObj.Valore = GetEncodedString(dbReader[3].ToString());
+                valCeObj.VieneDaCe = dbReader[4].ToString();
             }
             catch (Exception e)
             {
                 Exception _e = new Exception("getStatoCommesseStruttureValCeObjFromDBReader - " + e.Message);
                 throw _e;
             }
-            return provait;
+            return valCeObj;
         }
 
 
