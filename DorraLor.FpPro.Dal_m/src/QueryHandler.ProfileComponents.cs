@@ -36,7 +36,7 @@ namespace DorraLor.FpPro.Dal_m
                 NomePath = NomePath + "\\";
      
             string NomeFile = Path.GetFileNameWithoutExtension(FileName);
-            string Estesion = Path.GetExtension(FileName);
+            string Estensione = Path.GetExtension(FileName);
             string PathRoot = Path.GetPathRoot(FileName);
 
             string NomeFileOrg = FileName;
@@ -54,7 +54,7 @@ namespace DorraLor.FpPro.Dal_m
 
             // Only the file name and extension are kept here, for example "Door.dwg", with quotes
             // doubled like the other text fields.
-            string NomeFileDir = NomeFile + Estesion;
+            string NomeFileDir = NomeFile + Estensione;
             NomeFileDir = NomeFileDir.Replace("'", "''");
 
             string Descrizione = Descr;
