@@ -32,9 +32,7 @@ namespace FppUtilities
             {
                 get
                 {
-                    LineDef ld = new LineDef(GridwhiteLineSepWidth, Color.White);
-
-                    return ld;
+                    return new LineDef(GridwhiteLineSepWidth, Color.White);
                 }
 
             }
@@ -53,9 +51,7 @@ namespace FppUtilities
             {
                 get
                 {
-                    Font f = FontCache.GetFontObject(RepFontName, 13, FontStyle.Bold);
-
-                    return f;
+                    return FontCache.GetFontObject(RepFontName, 13, FontStyle.Bold);
                 }
 
             }
@@ -72,8 +68,7 @@ namespace FppUtilities
             {
                 get
                 {
-                    LineDef lineStyle = new LineDef((Unit)"0.1mm", Color.Black);
-                    return lineStyle;
+                    return new LineDef((Unit)"0.1mm", Color.Black);
                 }
             }
 
@@ -81,8 +76,7 @@ namespace FppUtilities
             {
                 get
                 {
-                    LineDef lineStyle = new LineDef((Unit)"0.5mm", Color.Black);
-                    return lineStyle;
+                    return new LineDef((Unit)"0.5mm", Color.Black);
                 }
 
             }
@@ -91,8 +85,7 @@ namespace FppUtilities
             {
                 get
                 {
-                    LineDef lineStyle = new LineDef((Unit)"0.1mm", Color.Gray);
-                    return lineStyle;
+                    return new LineDef((Unit)"0.1mm", Color.Gray);
                 }
             }
 
