@@ -39,8 +39,7 @@ namespace FppUtilities
             Unit unit = new Unit(value, C1.C1Preview.UnitTypeEnum.Mm);
             
             // At 600 dpi, 25.4 mm gives 1 inch, which gives 600 points.
-            float ret = (float)unit.ConvertUnit( C1.C1Preview.UnitTypeEnum.Inch) * x;
-            return  ret;
+            return (float)unit.ConvertUnit( C1.C1Preview.UnitTypeEnum.Inch) * x;
         }
 
         //-- converts the Printer Resoulut
@@ -58,9 +57,7 @@ namespace FppUtilities
 
             // The value is taken as inches and converted to mm, then divided by the DPI, so 600
             // gives 25.4 / 600. This is not the exact inverse of ConvertMmToPrinterResPoints.
-            float ret = ((float)unit.ConvertUnit(C1.C1Preview.UnitTypeEnum.Mm) / x);
-            
-            return ret;
+            return ((float)unit.ConvertUnit(C1.C1Preview.UnitTypeEnum.Mm) / x);
         }
 
         //-- 
