@@ -305,11 +305,11 @@ namespace FppUtilities
                 }
                 // Digits 7 to 11 and the check digit use the right hand set, which starts at 80
                 // and 112, after the centre guard character 124.
-                char decimalseparator = (char)(80 + sbarcode[11] - 48);
-                char csx = (char)(80 + sbarcode[10] - 48);
-                char ctx = (char)(80 + sbarcode[9] - 48);
-                char cpx = (char)(80 + sbarcode[8] - 48);
-                char cbx = (char)(80 + sbarcode[7] - 48);
+                char right11 = (char)(80 + sbarcode[11] - 48);
+                char right10 = (char)(80 + sbarcode[10] - 48);
+                char right9 = (char)(80 + sbarcode[9] - 48);
+                char right8 = (char)(80 + sbarcode[8] - 48);
+                char right7 = (char)(80 + sbarcode[7] - 48);
                 // The first two characters combine the leading digit with the start guard, using
                 // the 33 base and 96 base sets.
                 char cz = (char)(33 + sbarcode[0] - 48);
@@ -325,11 +325,11 @@ namespace FppUtilities
                 barcodecodified += c2ds;
                 barcodecodified += c2es;
                 barcodecodified += cs;
-                barcodecodified += cbx;
-                barcodecodified += cpx;
-                barcodecodified += ctx;
-                barcodecodified += csx;
-                barcodecodified += decimalseparator;
+                barcodecodified += right7;
+                barcodecodified += right8;
+                barcodecodified += right9;
+                barcodecodified += right10;
+                barcodecodified += right11;
                 barcodecodified += code;
 
             }
