@@ -172,9 +172,9 @@ namespace FppUtilities
             string vtempstr = vtemp.Substring(0, 3) + "." + vtemp.Substring(3, 2);
 
             // The '.' separator is fixed so that parsing does not depend on the current culture.
-            System.Globalization.NumberFormatInfo digits = new System.Globalization.NumberFormatInfo();
-            digits.NumberDecimalSeparator = ".";
-            newangle = Convert.ToDouble(vtempstr.ToString(), digits);
+            System.Globalization.NumberFormatInfo pointFormat = new System.Globalization.NumberFormatInfo();
+            pointFormat.NumberDecimalSeparator = ".";
+            newangle = Convert.ToDouble(vtempstr, pointFormat);
             return bUgElemUncommon;
         }
 
