@@ -112,7 +112,7 @@ namespace FppTranslator
             {
                 // Removes the '&' characters that mark menu mnemonics.
                 if (removeAmpersand)
-                    return value = value.Replace("&", string.Empty);
+                    return value.Replace("&", string.Empty);
                 
                 return value;
             }
