@@ -28,8 +28,7 @@ namespace msgToProp
                 throw new Exception("Language file was not found" + Environment.NewLine + msgfilePath);
             }
 
-            string[] lines = null;
-            lines = File.ReadAllLines(msgfilePath, Encoding.UTF8);
+            string[] lines = File.ReadAllLines(msgfilePath, Encoding.UTF8);
             foreach (String line in lines)
             {
                 String newLine = line.Trim();
