@@ -37,12 +37,12 @@ namespace msgToProp
                     int index = newLine.IndexOf('\t');
                     // The key runs up to the first tab and the text starts at the last tab, so any
                     // middle columns are dropped.
-                    int oldPosition = newLine.LastIndexOf('\t');
+                    int lastTab = newLine.LastIndexOf('\t');
                     // A line starting with a tab has no key and is skipped.
                     if (index > 0 && index < newLine.Length - 1)
                     {
                         string key = newLine.Substring(0, index);
-                        string value = newLine.Substring(oldPosition);
+                        string value = newLine.Substring(lastTab);
                         key = key.Trim();
                         value = value.Trim();
                         if(!String.IsNullOrEmpty(key) && !String.IsNullOrEmpty(value)) {
