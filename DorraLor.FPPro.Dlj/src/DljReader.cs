@@ -41,10 +41,10 @@ namespace DorraLor.FPPro.Dlj
                     byte[] header = reader.ReadBytes(255);
                     var item = new DljItem();
                     int nPieces = BitConverter.ToUInt16(header, 105);
-                    int nVertix = BitConverter.ToInt16(header, 123);
+                    int nVertex = BitConverter.ToInt16(header, 123);
                     item.Id = BitConverter.ToInt16(header, 125);
                     item.Label = Encoding.Default.GetString(header, 127, 20).Split('\0')[0];
-                    reader.BaseStream.Position += nVertix * Marshal.SizeOf(typeof(DljPoint));
+                    reader.BaseStream.Position += nVertex * Marshal.SizeOf(typeof(DljPoint));
 
                     for (int p = 0; p < nPieces; p++)
                     {
