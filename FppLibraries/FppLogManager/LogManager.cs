@@ -45,9 +45,9 @@ namespace FppLogManager
         static string cfgLogFile = System.IO.Path.Combine(FPProIni.System.LogPath, CFG_LOG_FILE);
 
 #if !DEBUG
-        private static int _loggingLevel = 1;
+        private static int _loggingLevel = EXCEPTION;
 #else
-        private static int _loggingLevel = 1;
+        private static int _loggingLevel = EXCEPTION;
 #endif
         public static int LoggingLevel
         {
