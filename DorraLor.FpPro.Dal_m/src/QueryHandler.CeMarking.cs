@@ -157,10 +157,7 @@ namespace DorraLor.FpPro.Dal_m
                         // empty list, never null.
                         while (m_dr.Read())
                         {
-                            ProvaIttObj m_provaIttObj = new ProvaIttObj();
-                            // The freshly constructed object is replaced at once by the one the
-                            // reader helper returns, so the first allocation is never used.
-                            m_provaIttObj = getProvaIttObjFromDBReader(m_dr);
+                            ProvaIttObj m_provaIttObj = getProvaIttObjFromDBReader(m_dr);
                             //metto in elenco
                             listOfProvaIttObj.Add(m_provaIttObj);
                         }
@@ -205,9 +202,7 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         while (m_dr.Read())
                         {
-                            ProvaIttObj m_provaIttObj = new ProvaIttObj();
-                            // As above, the helper's object replaces the newly constructed one.
-                            m_provaIttObj = getProvaIttObjFromDBReader(m_dr);
+                            ProvaIttObj m_provaIttObj = getProvaIttObjFromDBReader(m_dr);
                             //metto in elenco
                             listOfProvaIttObj.Add(m_provaIttObj);
                         }
@@ -533,7 +528,7 @@ namespace DorraLor.FpPro.Dal_m
                         {
                             // Duplicates are kept as returned here, unlike GetIdMatMobCe and
                             // GetIdMatMobCeAll, which skip repeated ids.
-                            MatMobIds.Add((string)m_dr[0].ToString());
+                            MatMobIds.Add(m_dr[0].ToString());
                         }
                     }
                     dbConnection.Close();
@@ -583,7 +578,7 @@ namespace DorraLor.FpPro.Dal_m
                             // throwing from Dictionary.Add.
                             if (!MatMobIds.ContainsKey(m_dr[0].ToString()))
                             {
-                                MatMobIds.Add((string)m_dr[0].ToString(), (string)m_dr[1].ToString());
+                                MatMobIds.Add(m_dr[0].ToString(), m_dr[1].ToString());
                             }
                             else
                             {
@@ -635,7 +630,7 @@ namespace DorraLor.FpPro.Dal_m
                             // occurrence keeps its position.
                             if (!MatMobIds.Contains(m_dr[0].ToString()))
                             {
-                                MatMobIds.Add((string)m_dr[0].ToString());
+                                MatMobIds.Add(m_dr[0].ToString());
                             }
                             else
                             {
@@ -846,10 +841,8 @@ namespace DorraLor.FpPro.Dal_m
                     {
                         while (m_dr.Read())
                         {
-                            StatoCommesseStruttureValCeObj m_statoCommesseStruttureValCeObj = new StatoCommesseStruttureValCeObj();
-                            // The helper's result replaces the new instance; the list keeps query
-                            // order and is empty when nothing matches.
-                            m_statoCommesseStruttureValCeObj = getStatoCommesseStruttureValCeObjFromDBReader(m_dr);
+                            // The list keeps query order and is empty when nothing matches.
+                            StatoCommesseStruttureValCeObj m_statoCommesseStruttureValCeObj = getStatoCommesseStruttureValCeObjFromDBReader(m_dr);
                             //metto in elenco
                             m_statoCommesseStruttureValCeObjList.Add(m_statoCommesseStruttureValCeObj);
                         }

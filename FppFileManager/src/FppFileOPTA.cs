@@ -53,7 +53,7 @@ namespace FppFileManager
             connDB = DorraLor.Core.FPPro.FPPDbConnIni.FPPro.ConnectionString;
             // DbType 1 selects the MySql connection string; any other value keeps the default
             // FPPro connection.
-            if (DorraLor.Core.FPPro.FPProIni.System.DbType == 1)
+            if (DorraLor.Core.FPPro.FPProIni.System.DbType == (int)EnumDbType.MYSQL)
                 connDB = DorraLor.Core.FPPro.FPPDbConnIni.FPProMySql.ConnectionString;
             QueryHandler.InitQueryHandler(connDB, FPProIni.System.MdbPath, FPProIni.System.DbType, FPProIni.System.SQLPath);
 
@@ -90,7 +90,7 @@ namespace FppFileManager
                 LogManager.WriteLogDebug("LoadFile - Init OPT HEADER");
                 OPT_HEADER_LD optHdrLd;
                 int size = Marshal.SizeOf(typeof(OPT_HEADER_LD));
-                byte[] bytes = new byte[size];
+                byte[] bytes;
 
                 BinaryReader br = new BinaryReader(fs);
                 // The file is a fixed sequence of raw structs: one OPT header, then repeated
@@ -119,7 +119,7 @@ namespace FppFileManager
 
                 string connDB;
                 connDB = DorraLor.Core.FPPro.FPPDbConnIni.FPPro.ConnectionString;
-                if (DorraLor.Core.FPPro.FPProIni.System.DbType == 1)
+                if (DorraLor.Core.FPPro.FPProIni.System.DbType == (int)EnumDbType.MYSQL)
                     connDB = DorraLor.Core.FPPro.FPPDbConnIni.FPProMySql.ConnectionString;
                 // This repeats the constructor's setup, so a load also works with a handler that
                 // was re-initialised elsewhere in the meantime.
@@ -319,17 +319,15 @@ namespace FppFileManager
 
                             // Each replaced component frees cuts in proportion to the bar and
                             // piece multipliers. For example, bar Multiply 2, piece multiply 3 and
-                            // 2 replacements add 12 to freeSpace, while line 265 adds 6 cuts.
-                            freeSpace += (int)(barHdr.Multiply * itemdata.multiply * nReplace);
+                            // 2 replacements add 12 to freeSpace, while OptCycleCut gains 6 cuts.
+                            freeSpace += barHdr.Multiply * itemdata.multiply * nReplace;
                             // Casting the piece multiplier to int drops any fraction before the
                             // product is added.
                             OptCycleCut += ((int)itemdata.multiply * barHdr.Multiply);
 
                             // valori
-                            itemdata.Values = new List<Double>();
                             itemdata.Machinings = new List<App_Mac_Record>();
-                            // Replaces the list from the line above, pre-sized for the fixed 50
-                            // value slots.
+                            // Pre-sized for the fixed 50 value slots.
                             itemdata.Values = new List<Double>(50);
                             // ValuesNumber values follow the piece record directly. They must be
                             // read before the machinings, which come after them in the file.
@@ -342,10 +340,10 @@ namespace FppFileManager
 
                                 gcHandle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
 
-                                long_double longDoubleLdLd = (long_double)Marshal.PtrToStructure(gcHandle.AddrOfPinnedObject()
+                                long_double longDouble = (long_double)Marshal.PtrToStructure(gcHandle.AddrOfPinnedObject()
                                                                                 , typeof(long_double));
                                 gcHandle.Free();
-                                itemdata.Values.Add(BitConverter.ToDouble(longDoubleLdLd.value, 0));
+                                itemdata.Values.Add(BitConverter.ToDouble(longDouble.value, 0));
                                 
                                 LogManager.WriteLogDebug("LoadFile - End VALUES");
                             }

@@ -39,8 +39,7 @@ namespace FppUtilities
             Unit unit = new Unit(value, C1.C1Preview.UnitTypeEnum.Mm);
             
             // At 600 dpi, 25.4 mm gives 1 inch, which gives 600 points.
-            float ret = (float)unit.ConvertUnit( C1.C1Preview.UnitTypeEnum.Inch) * x;
-            return  ret;
+            return (float)unit.ConvertUnit( C1.C1Preview.UnitTypeEnum.Inch) * x;
         }
 
         //-- converts the Printer Resoulut
@@ -58,9 +57,7 @@ namespace FppUtilities
 
             // The value is taken as inches and converted to mm, then divided by the DPI, so 600
             // gives 25.4 / 600. This is not the exact inverse of ConvertMmToPrinterResPoints.
-            float ret = ((float)unit.ConvertUnit(C1.C1Preview.UnitTypeEnum.Mm) / x);
-            
-            return ret;
+            return ((float)unit.ConvertUnit(C1.C1Preview.UnitTypeEnum.Mm) / x);
         }
 
         //-- 
@@ -175,9 +172,9 @@ namespace FppUtilities
             string vtempstr = vtemp.Substring(0, 3) + "." + vtemp.Substring(3, 2);
 
             // The '.' separator is fixed so that parsing does not depend on the current culture.
-            System.Globalization.NumberFormatInfo digits = new System.Globalization.NumberFormatInfo();
-            digits.NumberDecimalSeparator = ".";
-            newangle = Convert.ToDouble(vtempstr.ToString(), digits);
+            System.Globalization.NumberFormatInfo pointFormat = new System.Globalization.NumberFormatInfo();
+            pointFormat.NumberDecimalSeparator = ".";
+            newangle = Convert.ToDouble(vtempstr, pointFormat);
             return bUgElemUncommon;
         }
 
@@ -308,11 +305,11 @@ namespace FppUtilities
                 }
                 // Digits 7 to 11 and the check digit use the right hand set, which starts at 80
                 // and 112, after the centre guard character 124.
-                char decimalseparator = (char)(80 + sbarcode[11] - 48);
-                char csx = (char)(80 + sbarcode[10] - 48);
-                char ctx = (char)(80 + sbarcode[9] - 48);
-                char cpx = (char)(80 + sbarcode[8] - 48);
-                char cbx = (char)(80 + sbarcode[7] - 48);
+                char right11 = (char)(80 + sbarcode[11] - 48);
+                char right10 = (char)(80 + sbarcode[10] - 48);
+                char right9 = (char)(80 + sbarcode[9] - 48);
+                char right8 = (char)(80 + sbarcode[8] - 48);
+                char right7 = (char)(80 + sbarcode[7] - 48);
                 // The first two characters combine the leading digit with the start guard, using
                 // the 33 base and 96 base sets.
                 char cz = (char)(33 + sbarcode[0] - 48);
@@ -328,11 +325,11 @@ namespace FppUtilities
                 barcodecodified += c2ds;
                 barcodecodified += c2es;
                 barcodecodified += cs;
-                barcodecodified += cbx;
-                barcodecodified += cpx;
-                barcodecodified += ctx;
-                barcodecodified += csx;
-                barcodecodified += decimalseparator;
+                barcodecodified += right7;
+                barcodecodified += right8;
+                barcodecodified += right9;
+                barcodecodified += right10;
+                barcodecodified += right11;
                 barcodecodified += code;
 
             }
