@@ -302,13 +302,13 @@ namespace Tests
             Assert.Equal(new[] { 0m.ToString("N"), "0" }, new[] { line.Cells[0, 1].Text, line.Cells[0, 2].Text });
 
             // The offer's totals (item 0, in the base currency the menu starts on): taxable, discount,
-            // net, VAT on the taxable amount, total with VAT.
+            // net, VAT on the net, total with VAT (900 + 198 = 1098).
             offer.valutaCorrente = offer.valutaBase;
             var doc = new C1PrintDocument();
             typeof(RenderDBConfermaOffertaCliente).GetMethod("RenderTableValoriTotali", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(new RenderDBConfermaOffertaCliente(), new object[] { doc, offer });
             var totals = (RenderTable)doc.Body.Children.Single();
-            Assert.Equal(new[] { 1000m, 100m, 900m, 220m, 1098m }.Select(v => v.ToString("N")),
+            Assert.Equal(new[] { 1000m, 100m, 900m, 198m, 1098m }.Select(v => v.ToString("N")),
                          new[] { 0, 1, 2, 3, 5 }.Select(r => totals.Cells[r, 2].Text));
         }
     }

@@ -588,9 +588,9 @@ namespace DorraLor.FpReport.Reports
             // The gross total is taken from the stored VAT-inclusive amount, not recomputed as net
             // plus tax.
             decimal tot = Math.Round(DBCommessa.RiepilogoVociCommessa.ImponibileIvato * _lnCambio, _lnRound);
-            // iva is a fraction. For example, 1000 × 0.22 = 220, and the label below prints it as
-            // "22%" through iva × 100.
-            decimal tax = Math.Round(DBCommessa.RiepilogoVociCommessa.ImponibileImposto * DBCommessa.RiepilogoVociCommessa.iva * _lnCambio, _lnRound);
+            // iva is a fraction applied to the discounted net. For example, (1000 − 100) × 0.22 = 198,
+            // and the label below prints it as "22%" through iva × 100.
+            decimal tax = Math.Round((DBCommessa.RiepilogoVociCommessa.ImponibileImposto - DBCommessa.RiepilogoVociCommessa.sconto) * DBCommessa.RiepilogoVociCommessa.iva * _lnCambio, _lnRound);
 
             // A rate of zero is replaced by 1 so that the euro division below is defined. The
             // change is written into the currency object itself.
