@@ -1195,10 +1195,10 @@ namespace DorraLor.FpReport.Reports
                 // 2000 and quantity 3 the weight is 1.23 * 6000 / 1000 = 7.38.
                 double weight = Math.Round(Math.Round(density, 2) * (((double)lst.length) * lst.quantity) / 1000, 3);
                 totWeight += weight;
-                // The cell shows the weight per job unit, while totWeight collects the undivided
-                // value. A job quantity of zero gives a non-finite double here instead of an
-                // exception.
-                DorraLor.FpReport.Utility.RepStyle.SetCellStyle(Cells[currRows, 6], MeasurementUnits.FormatMass(weight / _jobItems[0].Quantity), true, setBackColor, _currentRegularFontSize);
+                // With one-unit output the cell shows the weight per job unit, as the count does,
+                // while totWeight collects the undivided value. A job quantity of zero gives a
+                // non-finite double here instead of an exception.
+                DorraLor.FpReport.Utility.RepStyle.SetCellStyle(Cells[currRows, 6], MeasurementUnits.FormatMass(_mainMenuExp.chkSeparateFromItemLstOne.IsChecked == true ? weight / _jobItems[0].Quantity : weight), true, setBackColor, _currentRegularFontSize);
             }
             else
             {
