@@ -311,5 +311,16 @@ namespace Tests
             Assert.Equal(new[] { 1000m, 100m, 900m, 198m, 1098m }.Select(v => v.ToString("N")),
                          new[] { 0, 1, 2, 3, 5 }.Select(r => totals.Cells[r, 2].Text));
         }
+
+        [Fact]
+        public void ArcTestCasesOfAJobWithoutTheirRecordDrawNothing()
+        {
+            // A job with no cte_lx record: each case button leaves the box as it is.
+            Directory.CreateDirectory(Path.Combine(_dir, _job));
+            CurrentJob.JobName = _job;
+            using (var form = new DorraLor.FpReport.Forms.arcTest())
+                foreach (int button in new[] { 2, 5, 6, 7, 8, 9, 10 })
+                    form.GetType().GetMethod("button" + button + "_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+        }
     }
 }

@@ -98,13 +98,13 @@ namespace DorraLor.FpReport.Forms
             float asse;
             bool isOk = true;
 
-            // ToList()[0] throws ArgumentOutOfRangeException when the job holds no cte_lx record.
-            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
+            // ElementAtOrDefault(0) gives null when the job holds no cte_lx record.
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().ElementAtOrDefault(0);
 
             gr.Clear(Color.LightCyan);
-            // Only a 48-value record whose index 41 is zero within 0.01 gets drawn. Anything else
-            // leaves just the cleared background.
-            if (arcPiece.ValuesNumber == 48 && MathUtility.CheckTolerance(arcPiece.Values[41], 0, ToleranceCheckTypeEnum.isEqual, 0.01d))
+            // Only a 48-value record whose index 41 is zero within 0.01 gets drawn. Anything else,
+            // or no record, leaves just the cleared background.
+            if (arcPiece != null && arcPiece.ValuesNumber == 48 && MathUtility.CheckTolerance(arcPiece.Values[41], 0, ToleranceCheckTypeEnum.isEqual, 0.01d))
             {
                 PointF pt1 = new PointF();
                 PointF pt2 = new PointF();
@@ -1155,10 +1155,9 @@ namespace DorraLor.FpReport.Forms
 
             bool isOk = true;
             // Buttons 5 to 10 differ only in list position: 0 for buttons 5, 8, 9 and 10, 4 for
-            // button 6, which needs at least five cte_lx records, and 2 for button 7, which needs
-            // at least three.
-            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
-            if (!string.IsNullOrWhiteSpace(arcPiece.id))
+            // button 6 and 2 for button 7. A job with fewer cte_lx records draws nothing.
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().ElementAtOrDefault(0);
+            if (arcPiece != null && !string.IsNullOrWhiteSpace(arcPiece.id))
             {
                 DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
@@ -1168,8 +1167,8 @@ namespace DorraLor.FpReport.Forms
         {
 
             bool isOk = true;
-            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[4];
-            if (!string.IsNullOrWhiteSpace(arcPiece.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().ElementAtOrDefault(4);
+            if (arcPiece != null && !string.IsNullOrWhiteSpace(arcPiece.id))
             {
                 DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
@@ -1179,8 +1178,8 @@ namespace DorraLor.FpReport.Forms
         {
 
             bool isOk = true;
-            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[2];
-            if (!string.IsNullOrWhiteSpace(arcPiece.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().ElementAtOrDefault(2);
+            if (arcPiece != null && !string.IsNullOrWhiteSpace(arcPiece.id))
             {
                 DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
@@ -1190,8 +1189,8 @@ namespace DorraLor.FpReport.Forms
         {
 
             bool isOk = true;
-            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
-            if (!string.IsNullOrWhiteSpace(arcPiece.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().ElementAtOrDefault(0);
+            if (arcPiece != null && !string.IsNullOrWhiteSpace(arcPiece.id))
             {
                 DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
@@ -1201,8 +1200,8 @@ namespace DorraLor.FpReport.Forms
         {
 
             bool isOk = true;
-            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
-            if (!string.IsNullOrWhiteSpace(arcPiece.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().ElementAtOrDefault(0);
+            if (arcPiece != null && !string.IsNullOrWhiteSpace(arcPiece.id))
             {
                 DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
@@ -1212,8 +1211,8 @@ namespace DorraLor.FpReport.Forms
         {
 
             bool isOk = true;
-            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList()[0];
-            if (!string.IsNullOrWhiteSpace(arcPiece.id))
+            FPProItemData arcPiece = new FppFileManagerClass(FPProIni.System.JobPath, CurrentJob.JobName, FPProIni.System.TmpPath + @"\bmp", out isOk).FpProDataList.Where(x => (x.readerType == FPReaderType.cte_lx)).ToList().ElementAtOrDefault(0);
+            if (arcPiece != null && !string.IsNullOrWhiteSpace(arcPiece.id))
             {
                 DrawArcCut(arcPiece, pbxDraw.CreateGraphics(), pbxDraw.ClientRectangle);
             }
