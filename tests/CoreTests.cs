@@ -254,6 +254,25 @@ namespace Tests
         }
 
         [Fact]
+        public void ItemGeometryWithNoPieceSelectedDrawsWithoutHighlight()
+        {
+            var coded = new Piece { Type = 0, Id = 4, Code = "000100010004", OldId = "001123459XY", Layer = "", Node = 9, Pts = new double[] { 0, 0, 100, 0, 100, 10 } };
+            WriteJob("JOB1", 6, ItemBytes(1, "W1", 6, coded));
+            WriteNcl("JOB1");
+            FPProJidReader.SetJobPath(_dir);
+            var items = new List<FPProItemData> { new FPProItemData { id = "001123459AB", code = "PRF001" } };
+            var types = new List<DorraLor.Core.FPPro.JobType>();
+
+            foreach (string none in new[] { null, "" })
+            {
+                List<System.Drawing.Drawing2D.GraphicsPath> all = FPProJidReader.GetAllItemsGeometry("JOB1", 1, items, ref types, none);
+                Assert.NotEqual(0, all[0].PointCount);          // the piece is drawn
+                Assert.Equal(0, all[1].PointCount);             // nothing highlighted
+                Assert.Equal(0, FPProJidReader.SaveJobItemAll("JOB1", 1, items, none, "")[1].PointCount);
+            }
+        }
+
+        [Fact]
         public void TranslatorTranslatesFormTexts()
         {
             string file = Path.Combine(_dir, "lang.txt");

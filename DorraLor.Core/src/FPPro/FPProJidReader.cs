@@ -954,10 +954,10 @@ namespace DorraLor.Core.FPPro
 
                         string persistentCode = string.Empty;
                         string listCode = string.Empty;
-                        // Highlight match drops characters 9 and 10 of both codes; pieceID must be
-                        // at least 11 characters whenever a component has a code, otherwise Remove
-                        // throws.
-                        if (comp.Codes.Count > 0 && !string.IsNullOrEmpty(comp.Codes[0]))
+                        // Highlight match drops characters 9 and 10 of both codes; a given pieceID
+                        // must be at least 11 characters whenever a component has a code, otherwise
+                        // Remove throws. With no piece given nothing is highlighted.
+                        if (comp.Codes.Count > 0 && !string.IsNullOrEmpty(comp.Codes[0]) && !string.IsNullOrEmpty(pieceID))
                         {
                             // remove index and state bytes
                             persistentCode = comp.Codes[0].Remove(9, 2);
@@ -1091,7 +1091,7 @@ namespace DorraLor.Core.FPPro
 
                         string persistentCode = string.Empty;
                         string listCode = string.Empty;
-                        if (comp.Codes.Count > 0 && !string.IsNullOrEmpty(comp.Codes[0]))
+                        if (comp.Codes.Count > 0 && !string.IsNullOrEmpty(comp.Codes[0]) && !string.IsNullOrEmpty(pieceID))
                         {
                             // remove index and state bytes
                             persistentCode = comp.Codes[0].Remove(9, 2);
