@@ -124,6 +124,18 @@ namespace Tests
         }
 
         [Fact]
+        public void APageOptionMissingFromTheSettingsReadsAsTheFirstChoice()
+        {
+            ConfigRead.CheckConfigFileCompatibility();
+            XDocument cfg = XDocument.Load(Path.Combine(_dir, "fpreport.cfg"));
+            cfg.Descendants("PROPERTY").Where(p => (string)p.Attribute("Name") == "ImageType" || (string)p.Attribute("Name") == "ImageTypeLV").Remove();
+            cfg.Save(Path.Combine(_dir, "fpreport.cfg"));
+
+            Assert.Equal(ImageType.BITMAP, (ImageType)ConfigRead.GetRMImageType());
+            Assert.Equal(ImageType.BITMAP, (ImageType)ConfigRead.GetRCILImageType());
+        }
+
+        [Fact]
         public void TheTemplateFillsThePageHeadersWithTheJob()
         {
             ConfigRead.CheckConfigFileCompatibility();

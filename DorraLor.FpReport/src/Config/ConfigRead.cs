@@ -2485,12 +2485,12 @@ namespace DorraLor.FpReport.Config
         }
 
         /// <summary>
-        /// Returns the Value of a TABLE property, or an empty string when the property is missing
-        /// or on error. Errors show an untranslated message.
+        /// Returns the Value of a TABLE property, or null when the property is missing or on
+        /// error. Errors show an untranslated message.
         /// </summary>
         private static string GetPropertyValue(string page, string section, string propName)
         {
-            string value = string.Empty;
+            string value = null;
             try
             {
                 XmlDocument doc = new XmlDocument();
@@ -2513,8 +2513,8 @@ namespace DorraLor.FpReport.Config
         }
 
         /// <summary>
-        /// These getters convert the raw string. An empty result from GetPropertyValue reaches
-        /// Convert.ToInt32 unchanged.
+        /// These getters convert the raw string. A missing property (null) reads as 0, the first
+        /// member of each option's enum.
         /// </summary>
         public static int GetRCILImageType() => Convert.ToInt32(GetPropertyValue("RENDERCOMPACTEDITEMSLIST", "PAGEOPTIONS", "ImageTypeLV"));
         public static int GetRMImageType() => Convert.ToInt32(GetPropertyValue("RENDERMANUFACTURINGLIST", "PAGEOPTIONS", "ImageType"));
