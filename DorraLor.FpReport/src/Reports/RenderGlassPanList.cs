@@ -147,6 +147,8 @@ namespace DorraLor.FpReport.Reports
                 ItemPrint = CurrentJob.GLSItems.OrderBy(x => x.item).ThenBy(x => x.ous).ThenBy(x => x.code).ToList();
             else if (_printType == FPReaderType.FPREAD_TYPE_GPLIST_PAN)
                 ItemPrint = CurrentJob.PANItems.OrderBy(x => x.item).ThenBy(x => x.ous).ThenBy(x => x.code).ToList();
+            else if (_printType == FPReaderType.FPREAD_TYPE_GPLIST_DOGHE)
+                ItemPrint = CurrentJob.DOGItems.OrderBy(x => x.item).ThenBy(x => x.ous).ThenBy(x => x.code).ToList();
             var targetGlass = new List<FPProItemData>();
             bool insertTitle;
             // PRIMO CICLO PER CREARE I FILTRI
