@@ -1644,6 +1644,7 @@ namespace DorraLor.FpReport.Reports
                     for (int i = 0; i < profListAndArc.Count; i++)
                     {
                         FPProItemData profArcLst = profListAndArc[i];
+                        bool isArc = profArcLst.readerType == FPReaderType.C02;
 
                         // introduced to avoid problems with angle values eg 90 degrees vs 90.00001
                         double valueSx = profArcLst.Values[_mainMenuExp.GetValuesIdx_AngoloSx(ValuesIdxType.MachiningsList, profArcLst.ProfileMirroring)];
@@ -1661,9 +1662,9 @@ namespace DorraLor.FpReport.Reports
                             prof_code = profArcLst.TreatmentCode;
                         }
 
-                        // In this branch, arcs also take their length from the CuttingList value
-                        // index.
-                        _currentProf = new ProfileManLstview(profArcLst.ElementTypeDescription, prof_code, profArcLst.Values[_mainMenuExp.GetValuesIdx_Lunghezza(ValuesIdxType.CuttingList)], profArcLst.multiply, profArcLst.classe, valueSx, valueDx, profArcLst.id, profArcLst.item, profArcLst.barCode);
+                        // As above, arcs take their length from the CuttingListArc value index, and
+                        // quantity and classType in place of multiply and classe.
+                        _currentProf = new ProfileManLstview(profArcLst.ElementTypeDescription, prof_code, profArcLst.Values[_mainMenuExp.GetValuesIdx_Lunghezza(isArc ? ValuesIdxType.CuttingListArc : ValuesIdxType.CuttingList)], isArc ? profArcLst.quantity : profArcLst.multiply, isArc ? profArcLst.classType : profArcLst.classe, valueSx, valueDx, profArcLst.id, profArcLst.item, profArcLst.barCode);
                         proflist.Add(_currentProf);
                     }
                 }
