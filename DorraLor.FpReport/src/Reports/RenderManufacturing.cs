@@ -1635,16 +1635,16 @@ namespace DorraLor.FpReport.Reports
                 else
                 {
                     List<FPProItemData> profListAndArc = new List<FPProItemData>();
-                    // From a managed list, C01 items are taken first and C02 items after them.
+                    // From a managed list, straight profiles are taken first and arcs after them.
                     // Items of other reader types are used only for the glass and panel sections
                     // below.
-                    profListAndArc.AddRange(managedList.Where(x => x.readerType == FPReaderType.C01).ToList());
-                    profListAndArc.AddRange(managedList.Where(x => x.readerType == FPReaderType.C02).ToList());
+                    profListAndArc.AddRange(managedList.Where(x => x.readerType == FPReaderType.rPrf_Machine).ToList());
+                    profListAndArc.AddRange(managedList.Where(x => x.readerType == FPReaderType.rArc_Machine).ToList());
                     
                     for (int i = 0; i < profListAndArc.Count; i++)
                     {
                         FPProItemData profArcLst = profListAndArc[i];
-                        bool isArc = profArcLst.readerType == FPReaderType.C02;
+                        bool isArc = profArcLst.readerType == FPReaderType.rArc_Machine;
 
                         // introduced to avoid problems with angle values eg 90 degrees vs 90.00001
                         double valueSx = profArcLst.Values[_mainMenuExp.GetValuesIdx_AngoloSx(ValuesIdxType.MachiningsList, profArcLst.ProfileMirroring)];
@@ -1773,8 +1773,8 @@ namespace DorraLor.FpReport.Reports
                 // list. Otherwise the job item's own lists are used.
                 if (managedList != null)
                 {
-                    AddGlass(managedList.Where(x => x.readerType == FPReaderType.GLS).ToList());
-                    AddPanels(managedList.Where(x => x.readerType == FPReaderType.PAN).ToList());
+                    AddGlass(managedList.Where(x => x.readerType == FPReaderType.rGls_Machine).ToList());
+                    AddPanels(managedList.Where(x => x.readerType == FPReaderType.rPnl_Machine).ToList());
                 }
 
                 else
