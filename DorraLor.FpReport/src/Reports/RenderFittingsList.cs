@@ -836,12 +836,12 @@ namespace DorraLor.FpReport.Reports
 
                                 // The tolerance text accepts a comma or a dot, and only the first
                                 // space-separated token is read as a percentage. For example, 1000
-                                // with "2 %" becomes 1020. Text that does not parse throws, and is
-                                // caught below.
-                                string t = _mainMenuExp.txtLinearToleranceFittingsLst.Text.Replace(',', '.');
+                                // with "2 %" becomes 1020. An empty text is no tolerance; other text
+                                // that does not parse throws, and is caught below.
+                                string t = _mainMenuExp.txtLinearToleranceFittingsLst.Text.Trim().Replace(',', '.');
                                 t = t.Split(' ')[0];
 
-                                len += (len * Convert.ToDouble(t, CultureInfo.InvariantCulture.NumberFormat) / 100);
+                                len += (len * (t == "" ? 0 : Convert.ToDouble(t, CultureInfo.InvariantCulture.NumberFormat)) / 100);
                                 string len1 =
                                     FppUtilities.MeasurementUnits.FormatDistance(len, true, false, 1, 3);
 
@@ -875,10 +875,10 @@ namespace DorraLor.FpReport.Reports
                                     len = (fitItem.length * fitItem.FMultiply);
                                 }
 
-                                string t = _mainMenuExp.txtGasketToleranceFittingsLst.Text.Replace(',', '.');
+                                string t = _mainMenuExp.txtGasketToleranceFittingsLst.Text.Trim().Replace(',', '.');
                                 
                                 t = t.Split(' ')[0];
-                                len += (len * Convert.ToDouble(t, CultureInfo.InvariantCulture.NumberFormat) / 100);
+                                len += (len * (t == "" ? 0 : Convert.ToDouble(t, CultureInfo.InvariantCulture.NumberFormat)) / 100);
 
                                 if (!voceEnable)
                                 {
@@ -963,9 +963,9 @@ namespace DorraLor.FpReport.Reports
             }
             catch (Exception ex)
             {
-                // Any error is appended to a log file under the user's application data folder.
-                // The partly filled row is still returned, so the report goes on.
-                File.AppendAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), string.Format("DorraLor{0}FP_PRO{0}{1}", Path.DirectorySeparatorChar, "mylog.txt")), "ERXCEPTION!!!!! = " + ex.Message);
+                // Any error is written to the program's log. The partly filled row is still
+                // returned, so the report goes on.
+                LogUtils.WriteLogException("(RenderFittingsList) DrawTableData - " + ex.Message);
             }
             return tabRender;
         }
