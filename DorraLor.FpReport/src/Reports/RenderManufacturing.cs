@@ -1635,15 +1635,16 @@ namespace DorraLor.FpReport.Reports
                 else
                 {
                     List<FPProItemData> profListAndArc = new List<FPProItemData>();
-                    // From a managed list, C01 items are taken first and C02 items after them.
+                    // From a managed list, straight profiles are taken first and arcs after them.
                     // Items of other reader types are used only for the glass and panel sections
                     // below.
-                    profListAndArc.AddRange(managedList.Where(x => x.readerType == FPReaderType.C01).ToList());
-                    profListAndArc.AddRange(managedList.Where(x => x.readerType == FPReaderType.C02).ToList());
+                    profListAndArc.AddRange(managedList.Where(x => x.readerType == FPReaderType.rPrf_Machine).ToList());
+                    profListAndArc.AddRange(managedList.Where(x => x.readerType == FPReaderType.rArc_Machine).ToList());
                     
                     for (int i = 0; i < profListAndArc.Count; i++)
                     {
                         FPProItemData profArcLst = profListAndArc[i];
+                        bool isArc = profArcLst.readerType == FPReaderType.rArc_Machine;
 
                         // introduced to avoid problems with angle values eg 90 degrees vs 90.00001
                         double valueSx = profArcLst.Values[_mainMenuExp.GetValuesIdx_AngoloSx(ValuesIdxType.MachiningsList, profArcLst.ProfileMirroring)];
@@ -1661,9 +1662,9 @@ namespace DorraLor.FpReport.Reports
                             prof_code = profArcLst.TreatmentCode;
                         }
 
-                        // In this branch, arcs also take their length from the CuttingList value
-                        // index.
-                        _currentProf = new ProfileManLstview(profArcLst.ElementTypeDescription, prof_code, profArcLst.Values[_mainMenuExp.GetValuesIdx_Lunghezza(ValuesIdxType.CuttingList)], profArcLst.multiply, profArcLst.classe, valueSx, valueDx, profArcLst.id, profArcLst.item, profArcLst.barCode);
+                        // As above, arcs take their length from the CuttingListArc value index, and
+                        // quantity and classType in place of multiply and classe.
+                        _currentProf = new ProfileManLstview(profArcLst.ElementTypeDescription, prof_code, profArcLst.Values[_mainMenuExp.GetValuesIdx_Lunghezza(isArc ? ValuesIdxType.CuttingListArc : ValuesIdxType.CuttingList)], isArc ? profArcLst.quantity : profArcLst.multiply, isArc ? profArcLst.classType : profArcLst.classe, valueSx, valueDx, profArcLst.id, profArcLst.item, profArcLst.barCode);
                         proflist.Add(_currentProf);
                     }
                 }
@@ -1772,8 +1773,8 @@ namespace DorraLor.FpReport.Reports
                 // list. Otherwise the job item's own lists are used.
                 if (managedList != null)
                 {
-                    AddGlass(managedList.Where(x => x.readerType == FPReaderType.GLS).ToList());
-                    AddPanels(managedList.Where(x => x.readerType == FPReaderType.PAN).ToList());
+                    AddGlass(managedList.Where(x => x.readerType == FPReaderType.rGls_Machine).ToList());
+                    AddPanels(managedList.Where(x => x.readerType == FPReaderType.rPnl_Machine).ToList());
                 }
 
                 else
