@@ -388,6 +388,22 @@ namespace Tests
         }
 
         [Fact]
+        public void StructureFileWithApostropheSavedFoundAndDeleted()
+        {
+            string file = "\\" + _job + "\\Porte\\Porta d'ingresso.str", name, descr, flow = "";
+            Assert.Equal(1, QueryHandler.dalInsStrNames(file, "Porta d'ingresso", "Porta dell'atrio", "F1"));
+            // Saving it again updates the same row.
+            Assert.Equal(1, QueryHandler.dalInsStrNames(file, "Porta d'ingresso", "Porta dell'atrio", "F'2"));
+            Assert.True(QueryHandler.dalGetStrName(file, out name, out descr));
+            Assert.Equal("Porta d'ingresso", name);
+            Assert.Equal("Porta dell'atrio", descr);
+            QueryHandler.dalGetStrFlussoProduttivo(file, ref flow);
+            Assert.Equal("F'2", flow);
+            Assert.Equal(1, QueryHandler.dalDelStrNames(file));
+            Assert.Equal(0, QueryHandler.dalGetStrPkId(file));
+        }
+
+        [Fact]
         public void DlkitPhasesChecksAndNonConformities()
         {
             // The DLKit database (DLKIT.INI [MSADBDATAMANAGER]) through the OleDb stand-in: one SQLite file.

@@ -590,22 +590,17 @@ namespace DorraLor.FpPro.Dal_m
             string PathRoot = System.IO.Path.GetPathRoot(FileName);
 
             string NomeFile = FileName;
-            // Single quotes are doubled and backslashes become "|", matching the form used by the
-            // lookup queries for the same file.
-            NomeFile = NomeFile.Replace("'", "''");
+            // Backslashes become "|", matching the form used by the lookup queries for the same
+            // file.
             NomeFile = NomeFile.Replace(@"\", @"|");
 
             string NomeStr = StrName;
-            NomeStr = NomeStr.Replace("'", "''");
 
             string NomeFileDir = FileNameNoExt + FileExt;
-            NomeFileDir = NomeFileDir.Replace("'", "''");
 
             string _Descr = Descr;
-            _Descr = _Descr.Replace("'", "''");
 
             string _FlussoProduttivo = CodiceFlussoProduttivo;
-            _FlussoProduttivo = _FlussoProduttivo.Replace("'", "''");
 
             long Rif = 0;
             // The folder chain is resolved, and created if missing, before the file row is
@@ -692,20 +687,15 @@ namespace DorraLor.FpPro.Dal_m
             string PathRoot = System.IO.Path.GetPathRoot(FileName);
 
             string NomeFile = FileName;
-            NomeFile = NomeFile.Replace("'", "''");
             NomeFile = NomeFile.Replace(@"\", @"|");
 
             string NomeStr = StrName;
-            NomeStr = NomeStr.Replace("'", "''");
 
             string NomeFileDir = FileNameNoExt + FileExt;
-            NomeFileDir = NomeFileDir.Replace("'", "''");
 
             string _Descr = Descr;
-            _Descr = _Descr.Replace("'", "''");
 
             string _FlussoProduttivo = CodiceFlussoProduttivo;
-            _FlussoProduttivo = _FlussoProduttivo.Replace("'", "''"); 
 
             long Rif2 = 0;
             // The update also re-resolves the folder chain, so a file moved to another folder gets
@@ -1267,10 +1257,8 @@ namespace DorraLor.FpPro.Dal_m
             int ret = -1;
             try
             {
-                // Single quotes are doubled and backslashes swapped to match the stored file-name
-                // form used elsewhere.
+                // Backslashes are swapped to match the stored file-name form used elsewhere.
                 string NomePathRif = NomeFile;
-                NomePathRif = NomePathRif.Replace("'", "''");
                 NomePathRif = NomePathRif.Replace(@"\", @"|");
                 NomePathRif = NomePathRif.Trim();
 
