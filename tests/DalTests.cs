@@ -404,6 +404,24 @@ namespace Tests
         }
 
         [Fact]
+        public void BlockRenamedToApostropheNameFoundAndDeleted()
+        {
+            string old = "\\" + _job + "\\Maniglie\\Leva.blk", renamed = "\\" + _job + "\\Maniglie\\Leva d'angolo.blk", name, descr;
+            long tipo, prm;
+            int doorWin, ante;
+            Assert.Equal(1, QueryHandler.dalInsBlkNames(old, "Leva", 1, 0, 2, 1, "Leva"));
+            Assert.Equal(1, QueryHandler.dalUpdBlkNames(old, renamed, "Leva d'angolo", 1, 0, 2, 1, "Leva dell'anta"));
+            Assert.True(QueryHandler.dalGetBlkName(renamed, out name, out tipo, out doorWin, out prm, out ante, out descr));
+            Assert.Equal("Leva d'angolo", name);
+            Assert.Equal("Leva dell'anta", descr);
+            Assert.Equal(1, QueryHandler.dalDelBlkNames(renamed));
+            // A block first saved under such a name is found and deleted the same way.
+            Assert.Equal(1, QueryHandler.dalInsBlkNames(renamed, "Leva d'angolo", 1, 0, 2, 1, ""));
+            Assert.True(QueryHandler.dalGetBlkPkId(renamed) > 0);
+            Assert.Equal(1, QueryHandler.dalDelBlkNames(renamed));
+        }
+
+        [Fact]
         public void DlkitPhasesChecksAndNonConformities()
         {
             // The DLKit database (DLKIT.INI [MSADBDATAMANAGER]) through the OleDb stand-in: one SQLite file.

@@ -40,25 +40,17 @@ namespace DorraLor.FpPro.Dal_m
             string PathRoot = Path.GetPathRoot(FileName);
 
             string NomeFileOrg = FileName;
-            // Single quotes are doubled here even though the values are also sent as parameters.
-            // The stored text therefore holds "''" wherever the input had "'", and readers of this
-            // table must expect that form.
-            NomeFileOrg = NomeFileOrg.Replace("'", "''");
             // Backslashes in the full path are stored as '|'. For example "C:\\Blk\\Door.dwg" is
             // stored as "C:|Blk|Door.dwg", so any lookup by this column must apply the same
             // mapping.
             NomeFileOrg = NomeFileOrg.Replace("\\", "|");
 
             string NomeBlk = BlkName;
-            NomeBlk = NomeBlk.Replace("'", "''");
 
-            // Only the file name and extension are kept here, for example "Door.dwg", with quotes
-            // doubled like the other text fields.
+            // Only the file name and extension are kept here, for example "Door.dwg".
             string NomeFileDir = NomeFile + Estensione;
-            NomeFileDir = NomeFileDir.Replace("'", "''");
 
             string Descrizione = Descr;
-            Descrizione = Descrizione.Replace("'", "''");
 
             long Rif = 0;
             // The insert runs only when the directory reference lookup returns 1. Any other result

@@ -934,8 +934,8 @@ namespace DorraLor.FpPro.Dal_m
         {
             int result = -1;
             // The update is skipped only when both FileName and BlkName are empty. With just one
-            // of them empty, the code goes on, and a null BlkName or Descr throws at Replace
-            // before the try block.
+            // of them empty, the code goes on, and a null FileName throws at Replace before the
+            // try block.
             if ( string.IsNullOrEmpty( FileName ) && string.IsNullOrEmpty( BlkName ) ) return result;
 
             string strPath, strName, strPathRoot;
@@ -953,19 +953,13 @@ namespace DorraLor.FpPro.Dal_m
             strPathRoot = Path.GetPathRoot( FileName );
 
             string strNomeFile = FileName;
-            // These doubled quotes are written into the row through parameters, so a name with '
-            // is stored with '' and later lookups must double it the same way.
-            strNomeFile = strNomeFile.Replace( "'", "''" );
             strNomeFile = strNomeFile.Replace( "\\", "|" );
 
             string strPkId = BlkName;
-            strPkId = strPkId.Replace( "'", "''" );
 
             string strNomeFileDir = strFileName + strEstensione;
-            strNomeFileDir = strNomeFileDir.Replace( "'", "''" );
 
             string strDescr = Descr;
-            strDescr = strDescr.Replace( "'", "''" );
 
             long PathRef = 0;
             // Get Path
