@@ -422,6 +422,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ApostropheFileUsesNumber()
+        {
+            string str = "\\" + _job + "\\Porte\\Porta d'ingresso.str", blk = "\\" + _job + "\\Maniglie\\Leva d'angolo.blk";
+            QueryHandler.dalInsStrNames(str, "Porta", "", "");
+            QueryHandler.dalInsBlkNames(blk, "Leva", 1, 0, 2, 1, "");
+            Assert.True(QueryHandler.dalUpdStrBlkUsesNumber(str, false, 7));
+            Assert.True(QueryHandler.dalUpdStrBlkUsesNumber(blk, true, 3));
+            Assert.Equal(7, QueryHandler.dalGetStrBlkUsesNumber(str, false));
+            Assert.Equal(3, QueryHandler.dalGetStrBlkUsesNumber(blk, true));
+        }
+
+        [Fact]
         public void DlkitPhasesChecksAndNonConformities()
         {
             // The DLKit database (DLKIT.INI [MSADBDATAMANAGER]) through the OleDb stand-in: one SQLite file.

@@ -204,9 +204,6 @@ namespace DorraLor.FpPro.Dal_m
             if ( NomeFileAndPath == "" ) return result;
 
             string strNomeFile = NomeFileAndPath;
-            // The quote doubling is kept in the value sent as the @NomeFile parameter, so a name
-            // containing ' must be stored the same doubled way for the row to match.
-            strNomeFile = strNomeFile.Replace( "'", "''" );
             // Paths are stored with '|' in place of '\', so every lookup on a file name must swap
             // the separator the same way, e.g. Levers\A.pml becomes Levers|A.pml.
             strNomeFile = strNomeFile.Replace( "\\", "|" );
