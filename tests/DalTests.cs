@@ -434,6 +434,18 @@ namespace Tests
         }
 
         [Fact]
+        public void ApostropheFileFavorite()
+        {
+            string str = "\\" + _job + "\\Porte\\Porta d'ingresso.str", blk = "\\" + _job + "\\Maniglie\\Leva d'angolo.blk";
+            QueryHandler.dalInsStrNames(str, "Porta", "", "");
+            QueryHandler.dalInsBlkNames(blk, "Leva", 1, 0, 2, 1, "");
+            Assert.True(QueryHandler.dalUpdFavoriteStrBlk(str, false, 1));
+            Assert.True(QueryHandler.dalUpdFavoriteStrBlk(blk, true, 1));
+            Assert.Equal(1, QueryHandler.dalGetStrBlkFavoriteFromFilename(str, _dir, false, false));
+            Assert.Equal(1, QueryHandler.dalGetStrBlkFavoriteFromFilename(blk, _dir, true, false));
+        }
+
+        [Fact]
         public void DlkitPhasesChecksAndNonConformities()
         {
             // The DLKit database (DLKIT.INI [MSADBDATAMANAGER]) through the OleDb stand-in: one SQLite file.

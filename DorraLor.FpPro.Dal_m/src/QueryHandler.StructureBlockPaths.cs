@@ -752,9 +752,6 @@ namespace DorraLor.FpPro.Dal_m
             if ( FileNameAndRelativePath == "" ) return result;
 
             string strNomeFile = FileNameAndRelativePath;
-            // Quotes are doubled even though the value goes in as a parameter, so the match relies
-            // on stored names carrying the same doubled quotes.
-            strNomeFile = strNomeFile.Replace( "'", "''" );
             strNomeFile = strNomeFile.Replace( "\\", "|" );
             try
             {
