@@ -446,6 +446,16 @@ namespace Tests
         }
 
         [Fact]
+        public void ApostropheFolderFoundAsRoot()
+        {
+            string folder = _job + "'s";
+            QueryHandler.dalInsStrNames(folder + "\\Porta.str", "Porta", "", "");
+            QueryHandler.dalInsBlkNames(folder + "\\Leva.blk", "Leva", 1, 0, 2, 1, "");
+            Assert.True(QueryHandler.dalGetStrRootLK(folder + "\\Porta.str"));
+            Assert.True(QueryHandler.dalGetBlkRootLK(folder + "\\Leva.blk"));
+        }
+
+        [Fact]
         public void DlkitPhasesChecksAndNonConformities()
         {
             // The DLKit database (DLKIT.INI [MSADBDATAMANAGER]) through the OleDb stand-in: one SQLite file.

@@ -1035,7 +1035,6 @@ namespace DorraLor.FpPro.Dal_m
             long lIdRoot = 0;
 
             string strFolderPath = FullPath;
-            strFolderPath = strFolderPath.Replace( "'", "''" );
             strFolderPath = strFolderPath.Replace( "\\", "|" );
             strFolderPath = strFolderPath.Trim();
             // An empty or one-character path, such as "\" (stored as "|"), means the root, whose

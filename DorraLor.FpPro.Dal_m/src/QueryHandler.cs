@@ -828,7 +828,6 @@ namespace DorraLor.FpPro.Dal_m
             long FatherPk = 0;
             long ChildPk = 0;
             path = FullPath;
-            path = path.Replace("'", "''");
             path = path.Replace(@"\", @"|");
 
             path = path.Trim();
