@@ -388,6 +388,74 @@ namespace Tests
         }
 
         [Fact]
+        public void StructureFileWithApostropheSavedFoundAndDeleted()
+        {
+            string file = "\\" + _job + "\\Porte\\Porta d'ingresso.str", name, descr, flow = "";
+            Assert.Equal(1, QueryHandler.dalInsStrNames(file, "Porta d'ingresso", "Porta dell'atrio", "F1"));
+            // Saving it again updates the same row.
+            Assert.Equal(1, QueryHandler.dalInsStrNames(file, "Porta d'ingresso", "Porta dell'atrio", "F'2"));
+            Assert.True(QueryHandler.dalGetStrName(file, out name, out descr));
+            Assert.Equal("Porta d'ingresso", name);
+            Assert.Equal("Porta dell'atrio", descr);
+            QueryHandler.dalGetStrFlussoProduttivo(file, ref flow);
+            Assert.Equal("F'2", flow);
+            Assert.Equal(1, QueryHandler.dalDelStrNames(file));
+            Assert.Equal(0, QueryHandler.dalGetStrPkId(file));
+        }
+
+        [Fact]
+        public void BlockRenamedToApostropheNameFoundAndDeleted()
+        {
+            string old = "\\" + _job + "\\Maniglie\\Leva.blk", renamed = "\\" + _job + "\\Maniglie\\Leva d'angolo.blk", name, descr;
+            long tipo, prm;
+            int doorWin, ante;
+            Assert.Equal(1, QueryHandler.dalInsBlkNames(old, "Leva", 1, 0, 2, 1, "Leva"));
+            Assert.Equal(1, QueryHandler.dalUpdBlkNames(old, renamed, "Leva d'angolo", 1, 0, 2, 1, "Leva dell'anta"));
+            Assert.True(QueryHandler.dalGetBlkName(renamed, out name, out tipo, out doorWin, out prm, out ante, out descr));
+            Assert.Equal("Leva d'angolo", name);
+            Assert.Equal("Leva dell'anta", descr);
+            Assert.Equal(1, QueryHandler.dalDelBlkNames(renamed));
+            // A block first saved under such a name is found and deleted the same way.
+            Assert.Equal(1, QueryHandler.dalInsBlkNames(renamed, "Leva d'angolo", 1, 0, 2, 1, ""));
+            Assert.True(QueryHandler.dalGetBlkPkId(renamed) > 0);
+            Assert.Equal(1, QueryHandler.dalDelBlkNames(renamed));
+        }
+
+        [Fact]
+        public void ApostropheFileUsesNumber()
+        {
+            string str = "\\" + _job + "\\Porte\\Porta d'ingresso.str", blk = "\\" + _job + "\\Maniglie\\Leva d'angolo.blk";
+            QueryHandler.dalInsStrNames(str, "Porta", "", "");
+            QueryHandler.dalInsBlkNames(blk, "Leva", 1, 0, 2, 1, "");
+            Assert.True(QueryHandler.dalUpdStrBlkUsesNumber(str, false, 7));
+            Assert.True(QueryHandler.dalUpdStrBlkUsesNumber(blk, true, 3));
+            Assert.Equal(7, QueryHandler.dalGetStrBlkUsesNumber(str, false));
+            Assert.Equal(3, QueryHandler.dalGetStrBlkUsesNumber(blk, true));
+        }
+
+        [Fact]
+        public void ApostropheFileFavorite()
+        {
+            string str = "\\" + _job + "\\Porte\\Porta d'ingresso.str", blk = "\\" + _job + "\\Maniglie\\Leva d'angolo.blk";
+            QueryHandler.dalInsStrNames(str, "Porta", "", "");
+            QueryHandler.dalInsBlkNames(blk, "Leva", 1, 0, 2, 1, "");
+            Assert.True(QueryHandler.dalUpdFavoriteStrBlk(str, false, 1));
+            Assert.True(QueryHandler.dalUpdFavoriteStrBlk(blk, true, 1));
+            Assert.Equal(1, QueryHandler.dalGetStrBlkFavoriteFromFilename(str, _dir, false, false));
+            Assert.Equal(1, QueryHandler.dalGetStrBlkFavoriteFromFilename(blk, _dir, true, false));
+        }
+
+        [Fact]
+        public void ApostropheFolderFoundAsRoot()
+        {
+            string folder = _job + "'s";
+            QueryHandler.dalInsStrNames(folder + "\\Porta.str", "Porta", "", "");
+            QueryHandler.dalInsBlkNames(folder + "\\Leva.blk", "Leva", 1, 0, 2, 1, "");
+            Assert.True(QueryHandler.dalGetStrRootLK(folder + "\\Porta.str"));
+            Assert.True(QueryHandler.dalGetBlkRootLK(folder + "\\Leva.blk"));
+        }
+
+        [Fact]
         public void DlkitPhasesChecksAndNonConformities()
         {
             // The DLKit database (DLKIT.INI [MSADBDATAMANAGER]) through the OleDb stand-in: one SQLite file.

@@ -204,9 +204,6 @@ namespace DorraLor.FpPro.Dal_m
             if ( NomeFileAndPath == "" ) return result;
 
             string strNomeFile = NomeFileAndPath;
-            // The quote doubling is kept in the value sent as the @NomeFile parameter, so a name
-            // containing ' must be stored the same doubled way for the row to match.
-            strNomeFile = strNomeFile.Replace( "'", "''" );
             // Paths are stored with '|' in place of '\', so every lookup on a file name must swap
             // the separator the same way, e.g. Levers\A.pml becomes Levers|A.pml.
             strNomeFile = strNomeFile.Replace( "\\", "|" );
@@ -755,9 +752,6 @@ namespace DorraLor.FpPro.Dal_m
             if ( FileNameAndRelativePath == "" ) return result;
 
             string strNomeFile = FileNameAndRelativePath;
-            // Quotes are doubled even though the value goes in as a parameter, so the match relies
-            // on stored names carrying the same doubled quotes.
-            strNomeFile = strNomeFile.Replace( "'", "''" );
             strNomeFile = strNomeFile.Replace( "\\", "|" );
             try
             {
@@ -934,8 +928,8 @@ namespace DorraLor.FpPro.Dal_m
         {
             int result = -1;
             // The update is skipped only when both FileName and BlkName are empty. With just one
-            // of them empty, the code goes on, and a null BlkName or Descr throws at Replace
-            // before the try block.
+            // of them empty, the code goes on, and a null FileName throws at Replace before the
+            // try block.
             if ( string.IsNullOrEmpty( FileName ) && string.IsNullOrEmpty( BlkName ) ) return result;
 
             string strPath, strName, strPathRoot;
@@ -953,19 +947,13 @@ namespace DorraLor.FpPro.Dal_m
             strPathRoot = Path.GetPathRoot( FileName );
 
             string strNomeFile = FileName;
-            // These doubled quotes are written into the row through parameters, so a name with '
-            // is stored with '' and later lookups must double it the same way.
-            strNomeFile = strNomeFile.Replace( "'", "''" );
             strNomeFile = strNomeFile.Replace( "\\", "|" );
 
             string strPkId = BlkName;
-            strPkId = strPkId.Replace( "'", "''" );
 
             string strNomeFileDir = strFileName + strEstensione;
-            strNomeFileDir = strNomeFileDir.Replace( "'", "''" );
 
             string strDescr = Descr;
-            strDescr = strDescr.Replace( "'", "''" );
 
             long PathRef = 0;
             // Get Path
@@ -1047,7 +1035,6 @@ namespace DorraLor.FpPro.Dal_m
             long lIdRoot = 0;
 
             string strFolderPath = FullPath;
-            strFolderPath = strFolderPath.Replace( "'", "''" );
             strFolderPath = strFolderPath.Replace( "\\", "|" );
             strFolderPath = strFolderPath.Trim();
             // An empty or one-character path, such as "\" (stored as "|"), means the root, whose
