@@ -363,5 +363,11 @@ namespace Tests
             Assert.Equal(new[] { 2, 1, 0 }, mgr.JobItemsList.Select(x => x.LSTList.Count));
             Assert.Equal(2, mgr.VarItemsList.Count);
         }
+
+        [Fact]
+        public void NewIdIsFormattedWithEveryLeadingCharacter()
+        {
+            Assert.Equal("01.2345.67.89012345.6", FppUtilities.FppUtility.ConvertNewId("0123456789012345678"));
+        }
     }
 }

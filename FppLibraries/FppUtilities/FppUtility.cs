@@ -112,7 +112,7 @@ namespace FppUtilities
 
         /// <summary>
         /// Only IDs of exactly 19 characters are reformatted. Any other length is returned
-        /// unchanged. Characters 2, 17 and 18 are not used, and character 3 is written twice.
+        /// unchanged. Characters 17 and 18 are not used.
         /// </summary>
         public static string ConvertNewId(string sid)
         {
@@ -125,7 +125,7 @@ namespace FppUtilities
                 myForm.Append(sid[0]);
                 myForm.Append(sid[1]);
                 myForm.Append(".");
-                myForm.Append(sid[3]); myForm.Append(sid[3]);
+                myForm.Append(sid[2]); myForm.Append(sid[3]);
                 myForm.Append(sid[4]);
                 myForm.Append(sid[5]);
                 myForm.Append(".");
