@@ -89,9 +89,8 @@ namespace FppFileManager
                                     }
                                 }//2° 
 
-                                // The outer key is the last code key built by the loop above, not
-                                // the class.
-                                DictByClassCodeLSTA.Add(refCode, tempListCode);
+                                // The outer key is the class, as in the class/usage branch.
+                                DictByClassCodeLSTA.Add(currClassType, tempListCode);
 
                             }
                             else if (secondOrderType == ItemDataOrderType.ORDER_UTIL)
