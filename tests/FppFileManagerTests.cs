@@ -340,6 +340,27 @@ namespace Tests
         }
 
         [Fact]
+        public void LayerListsLeaveTheLoadedEntriesAsRead()
+        {
+            WriteJob();
+            string xml = P(".xml");
+            string fit = "<fitting><brand>B</brand><series>S</series><code>F2</code><description>Hinge F2</description><class>CL</class><category>CAT</category>" +
+                "<qty>{0}</qty>{1}<treatment><tr_type>RAL</tr_type><code>9010</code><color_descr/></treatment></fitting>";
+            File.WriteAllText(xml, "<lot><job><item><label>1</label><opening><pieces><piece><classic_id>P2</classic_id></piece></pieces>" +
+                "<opening layer_ref=\"1_2\">" + string.Format(fit, "3.000", "<length>40</length>") + string.Format(fit, "1.000", "") + "</opening></opening></item></job></lot>");
+            var mgr = Load();
+            mgr.FpProDataList.Single(x => x.id == "P2").quantity = 2;
+
+            var fits = mgr.GetFitListFromLayer(xml, "1", "_2");
+            Assert.Equal(new[] { 3, 1 }, fits.Select(x => x.quantity));
+            Assert.Equal(new[] { 40.0, 12.0 }, fits.Select(x => x.length));
+            Assert.Equal(1, mgr.GetPieceListFromLayer(xml, "1", "_0").Single().quantity);
+            var loaded = mgr.FpProDataList.Single(x => x.readerType == FPReaderType.rFit_Machine && x.code == "F2");
+            Assert.Equal(new[] { 2.0, 12.0 }, new[] { loaded.quantity, loaded.length });
+            Assert.Equal(2, mgr.FpProDataList.Single(x => x.id == "P2").quantity);
+        }
+
+        [Fact]
         public void MissingFilesLoadNothingAndMissingTempFolderFails()
         {
             var mgr = Load();

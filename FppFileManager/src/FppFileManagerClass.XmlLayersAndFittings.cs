@@ -240,10 +240,9 @@ namespace FppFileManager
                     List<FPProItemData> FSFDataList = _fppFIT.FITDataList.Where(x => x.item == Convert.ToInt16(labelItem)).ToList();
                     foreach (FitXmlNeuralObj myFitXml in LstFitXmlObj)
                     {
-                        // Loaded entries are updated in place and added by reference, not copied.
-                        // Two report fittings that match the same entry add it twice, and the
-                        // later one's quantity and length overwrite the earlier one's.
-                        foreach (FPProItemData myFSF in FSFDataList)
+                        // Each report fitting takes its own copies of the loaded entries, so the
+                        // loaded entries keep their quantity and length.
+                        foreach (FPProItemData myFSF in FSFDataList.Select(x => new FPProItemData(x)))
                         {
                             // A loaded entry must agree with the report fitting on every listed
                             // field, including the three treatment fields, before it is taken.
@@ -569,7 +568,7 @@ namespace FppFileManager
                     FSFDataList.AddRange(_fppLSA.LSTADataList.Where(x => x.item == Convert.ToInt16(labelItem)).ToList());
                     foreach (PieceXmlNeuralObj myPieceXml in LstPieceXmlObj)
                     {
-                        foreach (FPProItemData myFSA in FSFDataList)
+                        foreach (FPProItemData myFSA in FSFDataList.Select(x => new FPProItemData(x)))
                         {
                             // A piece without classic_id has a null ClassicID and matches only
                             // loaded entries whose id is also null.
