@@ -262,9 +262,14 @@ namespace Tests
             Assert.Equal(new[] { "A", "B" }, mgr.DictByClassUseLSTA.Keys);
             Assert.Equal(new[] { "P1", "P2" }, mgr.DictByClassUseLSTA["A"]["2"][key + "2"].Select(x => x.id));
             Assert.Equal(new[] { "P3" }, mgr.DictByClassUseLSTA["B"]["3"][key + "3"].Select(x => x.id));
+            Assert.Equal(new[] { "2" }, mgr.DictByClassUseLSTA["A"].Keys);
 
             mgr.OrderLSTAPieceItems(ItemDataOrderType.ORDER_CLASS, ItemDataOrderType.ORDER_CODE, ItemDataOrderType.ORDER_LEN_CRE, 12, FPReaderType.FPPRO200);
             Assert.Equal(new[] { "A", "B" }, mgr.DictByClassCodeLSTA.Keys);
+            Assert.Equal(new[] { "P3" }, mgr.DictByClassCodeLSTA["B"].Single().Value.Select(x => x.id));
+
+            mgr.OrderLSTAPieceItems(ItemDataOrderType.ORDER_ITEM, ItemDataOrderType.ORDER_UTIL, ItemDataOrderType.ORDER_LEN_CRE, 12, FPReaderType.FPPRO200);
+            Assert.Equal(new[] { key + "2" }, mgr.DictByUseLSTA["2"].Keys);
         }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace FppFileManager
                             {
                                 Dictionary<string, List<FPProItemData>> tempListCode = new Dictionary<string, List<FPProItemData>>();
                                 string refCode = string.Empty;
-                                foreach (var itemProvis in FpProDataList.Where(ip => ip.readerType == readerType))
+                                foreach (var itemProvis in FpProDataList.Where(ip => ip.readerType == readerType && ip.classType == itemClass.classType))
                                 { // itero in base alla seriecode e trattamenti                           
                                     List<FPProItemData> tempList = new List<FPProItemData>();
 
@@ -63,10 +63,10 @@ namespace FppFileManager
                                     {
                                         tempList = new List<FPProItemData>();
                                         refCode = itemClass.classType + "|" + itemProvis.series + "|" + itemProvis.code + "|" + itemProvis.externalTreatment.ToString() + "|" + itemProvis.internalTreatment.ToString();
-                                        // Each new key rescans the whole list for this machine.
+                                        // Each new key rescans the whole list for this machine and class.
                                         // Group contents therefore include non-adjacent matches,
                                         // and only the start of a group depends on adjacency.
-                                        foreach (var itemUse in FpProDataList.Where(i => i.readerType == readerType && i.series == itemProvis.series && i.code == itemProvis.code && i.internalTreatment == itemProvis.internalTreatment && i.externalTreatment == itemProvis.externalTreatment))
+                                        foreach (var itemUse in FpProDataList.Where(i => i.readerType == readerType && i.classType == itemClass.classType && i.series == itemProvis.series && i.code == itemProvis.code && i.internalTreatment == itemProvis.internalTreatment && i.externalTreatment == itemProvis.externalTreatment))
                                         {
                                             tempList.Add(itemUse);
                                         }
@@ -99,7 +99,7 @@ namespace FppFileManager
 
                                 int refUsage = -1;
 
-                                foreach (var itemUse in FpProDataList.Where(iu => iu.readerType == readerType))
+                                foreach (var itemUse in FpProDataList.Where(iu => iu.readerType == readerType && iu.classType == itemClass.classType))
                                 {
                                     if (itemUse.usage != refUsage)
                                     {
@@ -108,7 +108,7 @@ namespace FppFileManager
                                         Dictionary<string, List<FPProItemData>> tempListCode = new Dictionary<string, List<FPProItemData>>();
                                         string refCode = string.Empty;
 
-                                        foreach (var itemProvis in FpProDataList.Where(ip => ip.readerType == readerType))
+                                        foreach (var itemProvis in FpProDataList.Where(ip => ip.readerType == readerType && ip.classType == itemClass.classType && ip.usage == itemUse.usage))
                                         {
                                             List<FPProItemData> tempList = new List<FPProItemData>();
                                             // These fields are joined with no separator. Series
@@ -119,7 +119,7 @@ namespace FppFileManager
                                             {
                                                 refCode = itemProvis.series + itemProvis.code + itemProvis.externalTreatment.ToString() + itemProvis.internalTreatment.ToString() + itemProvis.usage.ToString();
 
-                                                foreach (var itemUse2 in FpProDataList.Where(i => i.readerType == readerType && i.series == itemProvis.series && i.code == itemProvis.code && i.internalTreatment == itemProvis.internalTreatment && i.externalTreatment == itemProvis.externalTreatment && i.usage == itemProvis.usage))
+                                                foreach (var itemUse2 in FpProDataList.Where(i => i.readerType == readerType && i.classType == itemClass.classType && i.series == itemProvis.series && i.code == itemProvis.code && i.internalTreatment == itemProvis.internalTreatment && i.externalTreatment == itemProvis.externalTreatment && i.usage == itemProvis.usage))
                                                 {
                                                     tempList.Add(itemUse2);
                                                 }
@@ -165,7 +165,7 @@ namespace FppFileManager
                                 refUsage = itemUse.usage.ToString();
                                 Dictionary<string, List<FPProItemData>> tempListCode = new Dictionary<string, List<FPProItemData>>();
                                 string refCode = string.Empty;
-                                foreach (var itemProvis in FpProDataList.Where(ip => ip.readerType == readerType))
+                                foreach (var itemProvis in FpProDataList.Where(ip => ip.readerType == readerType && ip.usage == itemUse.usage))
                                 {
                                     List<FPProItemData> tempList = new List<FPProItemData>();
                                     if (refCode != itemProvis.series + itemProvis.code + itemProvis.externalTreatment.ToString() + itemProvis.internalTreatment.ToString() + itemProvis.usage.ToString())
