@@ -422,7 +422,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ApostropheFileUsesNumber()
+        public void ApostropheFileUsesNumberAndFavorite()
         {
             string str = "\\" + _job + "\\Porte\\Porta d'ingresso.str", blk = "\\" + _job + "\\Maniglie\\Leva d'angolo.blk";
             QueryHandler.dalInsStrNames(str, "Porta", "", "");
@@ -431,14 +431,6 @@ namespace Tests
             Assert.True(QueryHandler.dalUpdStrBlkUsesNumber(blk, true, 3));
             Assert.Equal(7, QueryHandler.dalGetStrBlkUsesNumber(str, false));
             Assert.Equal(3, QueryHandler.dalGetStrBlkUsesNumber(blk, true));
-        }
-
-        [Fact]
-        public void ApostropheFileFavorite()
-        {
-            string str = "\\" + _job + "\\Porte\\Porta d'ingresso.str", blk = "\\" + _job + "\\Maniglie\\Leva d'angolo.blk";
-            QueryHandler.dalInsStrNames(str, "Porta", "", "");
-            QueryHandler.dalInsBlkNames(blk, "Leva", 1, 0, 2, 1, "");
             Assert.True(QueryHandler.dalUpdFavoriteStrBlk(str, false, 1));
             Assert.True(QueryHandler.dalUpdFavoriteStrBlk(blk, true, 1));
             Assert.Equal(1, QueryHandler.dalGetStrBlkFavoriteFromFilename(str, _dir, false, false));
